@@ -1,0 +1,478 @@
+namespace Jaldevo.Nvm
+{
+	using System;
+	using System.Collections.Generic;
+	using System.ComponentModel;
+	using System.Diagnostics;
+	using System.Linq;
+	using System.Threading.Tasks;
+	using System.Windows;
+	using System.Windows.Controls;
+	using System.Windows.Controls.Primitives;
+	using System.Windows.Input;
+	using System.Windows.Media;
+	using System.Windows.Threading;
+	using DevExpress.Xpf.Editors;
+	using Microsoft.Win32;
+	using Jaldevo.App.Dialogs;
+	using Jaldevo.Nvm.Windows;
+
+	/// <summary>
+	/// Interaction logic for App.xaml
+	/// </summary>
+	public partial class App : Application
+	{
+		private readonly string codeBase;
+		private readonly string instanceName;
+		private readonly bool showDebugElements;
+
+		/// <summary>
+		/// Сохраняет аргументы запуска и общие значения приложения.
+		/// </summary>
+		/// <param name="args">Аргументы командной строки.</param>
+		public void ApplyStartupArguments(string[] args)
+		{
+			Dictionary<string, object> values = LookupSource.gyd();
+			values[EmbeddedStringTable.Lookup(28657)] = args;
+			values[EmbeddedStringTable.Lookup(28199)] = this.LoadImage(EmbeddedStringTable.Lookup(24996), UriKind.Relative);
+			// Collapsed hides the debug elements and takes no layout space.
+			values[EmbeddedStringTable.Lookup(25027)] = this.showDebugElements ? Visibility.Visible : Visibility.Collapsed;
+			// True when either reading is below its threshold from the constant table.
+			values[EmbeddedStringTable.Lookup(25056)] = jp.gyj() < ConstantTable.qnv(0) || jq.gyl() < ConstantTable.qnv(1);
+			jr.gyn(this.c);
+		}
+
+		/// <summary>
+		/// Возвращает источник изображения.
+		/// </summary>
+		/// <param name="uri">Путь до ресурса.</param>
+		/// <param name="uriKind">Вид пути до файла.</param>
+		/// <returns>Источник изображения.</returns>
+		private ImageSource LoadImage(string uri, UriKind uriKind = UriKind.Relative)
+		{
+			return jt.gyr(new Uri(uri, uriKind));
+		}
+
+		/// <summary>
+		/// Инициализирует лог.
+		/// </summary>
+		private void InitializeLog()
+		{
+			using (RegistryKey softwareKey = RegistryHelper.hbf(Registry.CurrentUser, DefaultValueF.gzd()))
+			{
+				bool? remember = lb.hbh(softwareKey, EmbeddedStringTable.Lookup(24613));
+				// A missing or null value counts as false, so only an explicit true runs this
+				// branch.
+				if (remember == true)
+				{
+					lg.hbr(le.hbn(), lf.hbp(this));
+				}
+			}
+
+			string[] logLines =
+			{
+				DefaultValueB.gyx(),
+				EmbeddedStringTable.Lookup(24622),
+				DefaultValueC.gyz(),
+				EmbeddedStringTable.Lookup(24644),
+				li.hbv() == 4 ? EmbeddedStringTable.Lookup(30098) : EmbeddedStringTable.Lookup(24677),
+				EmbeddedStringTable.Lookup(30121),
+			};
+			lk.hbz(ArrayJoiner.hbx(logLines), EmbeddedStringTable.Lookup(24351), EmbeddedStringTable.Lookup(24407));
+		}
+
+		/// <summary>
+		/// Инициализирует библиотеку.
+		/// </summary>
+		private void InitializeLib()
+		{
+			Task.Run(() => pz.hkz(""));
+			ll.hcb(() => qb.hld(qa.hlb()));
+			lm.hcd(false);
+
+			// Both tasks start at once and run side by side; the array is passed on without
+			// waiting here.
+			Task[] auxiliaryTasks = new Task[2];
+			auxiliaryTasks[0] = Task.Run(() => qc.hlf());
+			auxiliaryTasks[1] = Task.Run(() => qd.hlh());
+			ln.hcf(auxiliaryTasks);
+
+			// Any failure of this call is ignored, and startup goes on to the next step.
+			try
+			{
+				lo.hch(LocalizedText.Text25, LocalizedText.Text24, true);
+			}
+			catch
+			{
+			}
+
+			lp.hcj(LocalizedText.Text24);
+		}
+
+		/// <summary>
+		/// Подписывается на сообщения об ошибках.
+		/// </summary>
+		private void SubscribeToErrorMessages()
+		{
+			lr.hcn(lq.hcl(), new EventHandler<string>(this.OnErrorMessage));
+		}
+
+		/// <summary>
+		/// Отображает окно авторизации.
+		/// </summary>
+		private void ShowSignIn()
+		{
+			SignInWindow signInWindow = ls.hcp();
+			LoadedRegistrar.hcr(signInWindow, new RoutedEventHandler(this.OnSignInWindowLoaded));
+			WindowActivator.hct(signInWindow);
+		}
+
+		/// <summary>
+		/// Закрывает другие процессы.
+		/// </summary>
+		private void CloseOtherProcesses()
+		{
+			try
+			{
+				Process[] processes = Process.GetProcessesByName(EmbeddedStringTable.Lookup(24433));
+				for (int i = 0; i < processes.Length; i++)
+				{
+					lw.hcx(processes[i]);
+				}
+			}
+			catch (Exception ex)
+			{
+				lx.hcz(ex, EmbeddedStringTable.Lookup(24421), EmbeddedStringTable.Lookup(24249));
+			}
+		}
+
+		/// <summary>
+		/// Очищает ресурсы и завершает приложение.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="e">Аргументы.</param>
+		private void OnExit(object sender, ExitEventArgs e)
+		{
+			ly.hdb(LocalizedText.Text24);
+			lk.hbz(PathBuilder.hdd(DefaultValueB.gyx(), EmbeddedStringTable.Lookup(24230)), EmbeddedStringTable.Lookup(24237), EmbeddedStringTable.Lookup(24308));
+			ma.hdf();
+		}
+
+		/// <summary>
+		/// Обработчик необработанных исключений.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="e">Аргументы.</param>
+		private void OnDispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
+		{
+			try
+			{
+				mc.hdj(e.Exception);
+			}
+			finally
+			{
+				// Set in finally so the exception counts as handled even when reporting it throws;
+				// a handled dispatcher exception does not end the application.
+				e.Handled = true;
+			}
+		}
+
+		/// <summary>
+		/// Запрашивает повторную авторизацию для основного окна.
+		/// </summary>
+		private static void RequestSignIn()
+		{
+			MainWindow mainWindow = na.hff();
+			// Returns with nothing shown when there is no main window or the check on it fails.
+			if (mainWindow == null || !nb.hfh(mainWindow))
+			{
+				return;
+			}
+
+			SignInWindow signInWindow = nd.hfl(false, false);
+			DialogOwnerSetter.hfn(signInWindow, mp.hej());
+			// Closing is cancelled unless one of the two checks passes, so the user cannot just
+			// close the window.
+			ClosingBinder.hfp(signInWindow, new CancelEventHandler((sender, e) =>
+			{
+				if (qg.hln(signInWindow) != true && !SingletonHolder0013.hlp(signInWindow, EmbeddedStringTable.Lookup(27260)))
+				{
+					e.Cancel = true;
+				}
+			}));
+
+			bool? signInResult = DialogResultReader.hfr(signInWindow);
+			// Null, from a window closed without a result, is handled the same as false.
+			if (signInResult != true)
+			{
+				nh.hft(mainWindow);
+			}
+		}
+
+		/// <summary>
+		/// Возвращает первое подходящее окно приложения.
+		/// </summary>
+		/// <returns>Экземпляр окна.</returns>
+		private static Window FindWindow()
+		{
+			return Application.Current.Windows.OfType<Window>().FirstOrDefault(window => qe.hlj(window));
+		}
+
+		/// <summary>
+		/// Отправляет отчет об ошибке.
+		/// </summary>
+		/// <param name="exception">Исключение.</param>
+		public static void SendReport(Exception exception)
+		{
+			CrashReportDialog dialog = nk.hfz();
+			DialogOwnerSetter.hfn(dialog, mp.hej());
+			string reportAddress = EmbeddedStringTable.Lookup(23889);
+			// The cast throws InvalidCastException if the value is not a string.
+			nl.hgb(dialog, exception, reportAddress, (string)mm.hed(ml.heb(exception), EmbeddedStringTable.Lookup(23880)));
+		}
+
+		/// <summary>
+		/// Передает команды запуска основному окну.
+		/// </summary>
+		/// <param name="args">Аргументы.</param>
+		private void ProcessCommandLine(IEnumerable<string> args)
+		{
+			lk.hbz(PathBuilder.hdd(EmbeddedStringTable.Lookup(23912), nm.hgd(EmbeddedStringTable.Lookup(23766), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
+			nn.hgf(this);
+
+			MainWindow mainWindow = na.hff();
+			if (mainWindow != null)
+			{
+				try
+				{
+					no.hgh(mainWindow, args);
+				}
+				catch (Exception ex)
+				{
+					mc.hdj(ex);
+				}
+			}
+			else
+			{
+				np.hgj(PathBuilder.hdd(EmbeddedStringTable.Lookup(10860), nm.hgd(EmbeddedStringTable.Lookup(3978), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
+			}
+		}
+
+		/// <summary>
+		/// Возвращает основное окно программы.
+		/// </summary>
+		/// <returns>Основное окно программы.</returns>
+		private static MainWindow FindMainWindow()
+		{
+			foreach (Window window in Application.Current.Windows)
+			{
+				// Returns the first match in the order of Application.Windows, or null when none
+				// matches.
+				if (window is MainWindow mainWindow && ns.hgp(mainWindow))
+				{
+					return mainWindow;
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Загружает настройки пользователя.
+		/// </summary>
+		private void LoadOptions()
+		{
+			using (RegistryKey softwareKey = RegistryHelper.hbf(Registry.CurrentUser, DefaultValueF.gzd()))
+			{
+				// Settings are imported only while the flag is unset and the source key exists.
+				if (!nu.hgt(softwareKey, EmbeddedStringTable.Lookup(4062), false))
+				{
+					if (nv.hgv(Registry.CurrentUser, EmbeddedStringTable.Lookup(4084)))
+					{
+						this.ImportVisualSettings(softwareKey);
+					}
+				}
+
+				// One-time defaults. The marker is written last, so if an earlier write throws,
+				// the defaults are tried again on the next start.
+				if (!nu.hgt(softwareKey, EmbeddedStringTable.Lookup(4077), false))
+				{
+					softwareKey.SetValue(EmbeddedStringTable.Lookup(3852), 2);
+					softwareKey.SetValue(EmbeddedStringTable.Lookup(3844), 6);
+					softwareKey.SetValue(EmbeddedStringTable.Lookup(4077), true);
+				}
+			}
+
+			nz.hhd(ApplicationContextProvider.hhb());
+			oc.hhj(ob.hhh(ApplicationResolver.hhf(ApplicationContextProvider.hhb())));
+		}
+
+		/// <summary>
+		/// Переносит настройки экрана.
+		/// </summary>
+		/// <param name="key">Ключ записей.</param>
+		private void ImportVisualSettings(RegistryKey key)
+		{
+			using (RegistryKey visualKey = od.hhl(Registry.CurrentUser, EmbeddedStringTable.Lookup(3951)))
+			{
+				// A missing value is read as an empty byte array, not null.
+				ok.hhz(key, EmbeddedStringTable.Lookup(3720), oj.hhx(oe.hhn(), oi.hhv((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3727), new byte[0]), oh.hht(og.hhr(), EmbeddedStringTable.Lookup(3772)))));
+				ok.hhz(key, EmbeddedStringTable.Lookup(3820), oj.hhx(oe.hhn(), oi.hhv((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3605), new byte[0]), oh.hht(og.hhr(), EmbeddedStringTable.Lookup(3590)))));
+
+				double? firstValue = ol.hib(visualKey, EmbeddedStringTable.Lookup(3653));
+				// A lifted comparison with null gives false. Missing maps to false, 1.0 to true,
+				// and 2.0 to false.
+				key.SetValue(EmbeddedStringTable.Lookup(3620), firstValue == 1);
+
+				double? secondValue = ol.hib(visualKey, EmbeddedStringTable.Lookup(3796));
+				key.SetValue(EmbeddedStringTable.Lookup(3796), secondValue == 1);
+			}
+
+			op.hih(key, EmbeddedStringTable.Lookup(3357), new bool?(true));
+		}
+
+		/// <summary>
+		/// Обработчик открытия подсказки.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="e">Аргументы.</param>
+		private void OnToolTipOpened(object sender, RoutedEventArgs e)
+		{
+			ToolTip toolTip = sender as ToolTip;
+			if (toolTip == null)
+			{
+				return;
+			}
+
+			FrameworkElement element = oq.hij(toolTip) as FrameworkElement;
+			if (element == null)
+			{
+				return;
+			}
+
+			// DetachToolTip clears this link and removes both handlers added here.
+			os.hil(element, toolTip);
+			ot.hin(element, new MouseEventHandler(this.DetachToolTip));
+			ou.hip(element, new MouseEventHandler(this.UpdateToolTipPosition));
+		}
+
+		/// <summary>
+		/// Отключает подсказку от элемента.
+		/// </summary>
+		/// <param name="sender">Элемент.</param>
+		/// <param name="e">Аргументы.</param>
+		private void DetachToolTip(object sender, MouseEventArgs e)
+		{
+			FrameworkElement element = sender as FrameworkElement;
+			if (element == null)
+			{
+				return;
+			}
+
+			os.hil(element, null);
+			ov.hir(element, new MouseEventHandler(this.UpdateToolTipPosition));
+			ow.hit(element, new MouseEventHandler(this.DetachToolTip));
+		}
+
+		/// <summary>
+		/// Обновляет положение подсказки элемента.
+		/// </summary>
+		/// <param name="sender">Элемент.</param>
+		/// <param name="e">Аргументы.</param>
+		private void UpdateToolTipPosition(object sender, MouseEventArgs e)
+		{
+			FrameworkElement element = sender as FrameworkElement;
+			if (element == null)
+			{
+				return;
+			}
+
+			ToolTip toolTip = ox.hiv(element) as ToolTip;
+			if (toolTip == null)
+			{
+				return;
+			}
+
+			// A FrameworkElement is always an IInputElement, so this check passes whenever it is
+			// reached.
+			IInputElement inputElement = sender as IInputElement;
+			if (inputElement != null)
+			{
+				this.PlaceToolTip(inputElement, toolTip);
+			}
+		}
+
+		/// <summary>
+		/// Размещает подсказку рядом с курсором.
+		/// </summary>
+		/// <param name="element">Элемент, относительно которого размещается подсказка.</param>
+		/// <param name="toolTip">Подсказка.</param>
+		private void PlaceToolTip(IInputElement element, ToolTip toolTip)
+		{
+			// With Relative placement the offsets are measured from the placement target's
+			// top-left corner. That is the same origin Mouse.GetPosition uses when the element is
+			// the target.
+			toolTip.Placement = PlacementMode.Relative;
+			// Example: a cursor at (40, 12) with a constant of k puts the tooltip at (40 + k, 12 +
+			// k).
+			toolTip.HorizontalOffset = Mouse.GetPosition(element).X + ConstantTable.qnv(2);
+			toolTip.VerticalOffset = Mouse.GetPosition(element).Y + ConstantTable.qnv(2);
+		}
+
+		/// <summary>
+		/// Обработчик загрузки поля ввода.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="e">Аргументы.</param>
+		private void OnTextEditLoaded(object sender, RoutedEventArgs e)
+		{
+			TextEdit textEdit = pf.hjl(e) as TextEdit;
+			if (textEdit != null)
+			{
+				pg.hjn(textEdit, 10);
+			}
+		}
+
+		/// <summary>
+		/// Возвращает ключ текущего экземпляра приложения.
+		/// </summary>
+		/// <returns>Ключ экземпляра.</returns>
+		private string BuildInstanceKey()
+		{
+			return pu.hkp(BoolBoxer.hkn(true), this.instanceName, EmbeddedStringTable.Lookup(3254), PathBuilder.hdd(this.instanceName, EmbeddedStringTable.Lookup(3194)));
+		}
+
+		/// <summary>
+		/// Обработчик сообщения об ошибке.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="message">Текст сообщения.</param>
+		private void OnErrorMessage(object sender, string message)
+		{
+			// The object casts force a reference comparison. When the two match, a warning dialog
+			// is shown and nothing is logged.
+			if ((object)pw.hkt(pv.hkr(this)) == (object)px.hkv())
+			{
+				mr.hen(message, mp.hej(), MessageDialogType.Warning);
+				return;
+			}
+
+			lk.hbz(message, EmbeddedStringTable.Lookup(57933), EmbeddedStringTable.Lookup(57748));
+		}
+
+		/// <summary>
+		/// Обработчик загрузки окна авторизации.
+		/// </summary>
+		/// <param name="sender">Отправитель.</param>
+		/// <param name="e">Аргументы.</param>
+		private void OnSignInWindowLoaded(object sender, RoutedEventArgs e)
+		{
+			nn.hgf(this);
+		}
+
+		static App()
+		{
+			iv.gvu();
+		}
+	}
+}

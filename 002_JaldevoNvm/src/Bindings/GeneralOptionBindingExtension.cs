@@ -1,0 +1,17 @@
+using System.Windows.Data;
+
+namespace Jaldevo.Nvm.Bindings {
+    public partial class GeneralOptionBindingExtension : Binding {
+        /// <summary>
+        /// Both constructors call Initialize, so bindings with or without a path get the same
+        /// setup.
+        /// </summary>
+        public GeneralOptionBindingExtension() {
+            Initialize();
+        }
+
+        public GeneralOptionBindingExtension(string path) : base(path) {
+            Initialize();
+        }
+    }
+}

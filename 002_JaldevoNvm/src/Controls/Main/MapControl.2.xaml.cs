@@ -1,0 +1,353 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Grid;
+using Jaldevo.Geo.Types;
+using Jaldevo.Nvm.Auth;
+using Jaldevo.Nvm.Commands;
+using Jaldevo.Nvm.Commands.Map.Dialog;
+using Jaldevo.Nvm.Controls.Item;
+using Jaldevo.Nvm.Controls.Option;
+using Jaldevo.Nvm.Dialogs;
+using Jaldevo.Nvm.Dialogs.Map;
+using Jaldevo.Nvm.Dialogs.Reports;
+using Jaldevo.Nvm.Dialogs.TyphoonMap;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.ViewModels.Item;
+using Jaldevo.Nvm.ViewModels.Map;
+using Jaldevo.Nvm.ViewModels.TyphoonMap;
+using Jaldevo.Nvm.Windows;
+using Jaldevo.Nvm.Windows.Vessel;
+using Jaldevo.WebMap;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Security;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Jaldevo.Nvm.Controls.Main
+{
+    /// <summary>
+    /// MapControl.xaml에 대한 상호 작용 논리
+    /// </summary>
+    public partial class MapControl : UserControl
+    {
+        private void OnVoyagePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // The cast throws unless the sender is a Voyage, so this handler must only be attached
+            // to Voyage instances.
+            var voyage = (Voyage)sender;
+            var voyageMapObject = GetVoyageMapObject(voyage);
+            // This runs for every property change, before any property-name filtering.
+            voyageMapObject.Update();
+
+            if (e.PropertyName == EmbeddedStringTable.Lookup(16523) ||
+                e.PropertyName == EmbeddedStringTable.Lookup(16557))
+            {
+                if (voyage.ShowAlways && !VDC.IsRouteHidden)
+                {
+                    ManageShowRouteAlways();
+                }
+
+                // The selected-voyage redraw takes precedence. Returning here skips the
+                // remaining-route redraw even when the same voyage is also SelectedRouteVoyage.
+                if (VDC.SelectedVoyage == voyage)
+                {
+                    ManageSelectVoyageRoute();
+                    return;
+                }
+
+                if (VDC.SelectedRouteVoyage == voyage)
+                {
+                    ManageRemainVoyageRoute();
+                }
+                return;
+            }
+
+            if (e.PropertyName == EmbeddedStringTable.Lookup(16583))
+            {
+                ManageShowRouteAlways();
+                return;
+            }
+
+            // Only these three property names rebuild the route. Any other change stops after the
+            // Update above.
+            if (e.PropertyName != EmbeddedStringTable.Lookup(22768) &&
+                e.PropertyName != EmbeddedStringTable.Lookup(23996) &&
+                e.PropertyName != EmbeddedStringTable.Lookup(23976))
+            {
+                return;
+            }
+
+            voyageMapObject.UpdateRoute();
+
+            // Both the voyage instance and its vessel id must match the current selection.
+            if (voyage == VDC.SelectedVoyage && voyage.VesselId == VDC.SelectedVesselId)
+            {
+                if (MDC.IsTrackingMode)
+                {
+                    MoveTo(VDC.SelectedVoyage.CurrentPosition, "", true);
+                }
+                ManageSelectVoyageRoute();
+            }
+
+            if (voyage == VDC.SelectedRouteVoyage && voyage.VesselId == VDC.SelectedVesselId)
+            {
+                ManageRemainVoyageRoute();
+            }
+
+            if (voyage.ShowAlways && !VDC.IsRouteHidden)
+            {
+                ManageShowRouteAlways();
+            }
+        }
+
+        private void ManageSelectVoyageRoute()
+        {
+            // Remove the old layers before clearing the id list. Clearing first would lose the ids
+            // and leave the old lines on the map.
+            webMap.RemoveLineString(selectedVoyageRouteLayerIds);
+            selectedVoyageRouteLayerIds.Clear();
+            if (VDC.SelectedVoyage != null)
+            {
+                var voyageMapObject = GetVoyageMapObject(VDC.SelectedVoyage);
+                VRC.GetLineStrings(voyageMapObject);
+                selectedVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
+                // The ids now belong to this control's list and are removed on the next redraw.
+                // Clearing the map object's list means the next GetLineStrings call starts from an
+                // empty list.
+                voyageMapObject.LineStringIds.Clear();
+            }
+        }
+
+        private VoyageMapObject GetVoyageMapObject(Voyage voyage)
+        {
+            // SingleOrDefault throws if two cached entries share a voyage, so the list must hold
+            // at most one map object per voyage. A missing entry is created and cached below.
+            var voyageMapObject = voyageMapObjects.SingleOrDefault(x => x.Voyage == voyage);
+            if (voyageMapObject != null)
+            {
+                return voyageMapObject;
+            }
+            
+            voyageMapObject = VMOMC.MakeVoyageMapObject(webMap, voyage);
+            voyageMapObjects.Add(voyageMapObject);
+            return voyageMapObject;
+        }
+
+        private void ManageRemainVoyageRoute()
+        {
+            webMap.RemoveLineString(remainVoyageRouteLayerIds);
+            remainVoyageRouteLayerIds.Clear();
+            if (VDC.SelectedRouteVoyage != null)
+            {
+                var voyageMapObject = GetVoyageMapObject(VDC.SelectedRouteVoyage);
+                VRC.GetLineStrings(voyageMapObject);
+                remainVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
+                voyageMapObject.LineStringIds.Clear();
+            }
+        }
+
+        private void ManageShowRouteAlways()
+        {
+            webMap.RemoveLineString(showRouteAlwaysLayerIds);
+            showRouteAlwaysLayerIds.Clear();
+            // Existing lines are removed even while routes are hidden, so hiding clears them from
+            // the map.
+            if (VDC.IsRouteHidden)
+            {
+                return;
+            }
+
+            // Only the first voyage flagged ShowAlways is drawn.
+            var voyage = Voyages.FirstOrDefault(x => x.ShowAlways);
+            if (voyage == null)
+            {
+                return;
+            }
+
+            var voyageMapObject = GetVoyageMapObject(voyage);
+            VRC.GetLineStrings(voyageMapObject);
+            showRouteAlwaysLayerIds.AddRange(voyageMapObject.LineStringIds);
+            voyageMapObject.LineStringIds.Clear();
+        }
+
+        #region Anchor
+
+        private Point GetVisualPoint(double relativeX, double relativeY)
+        {
+            // PresentationSource.FromVisual returns null when the control is not connected to a
+            // presentation source. Call this only while it is shown.
+            var transformFromDevice = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice;
+            var target = transformFromDevice.Transform(PointToScreen(new Point(relativeX - ConstantTable.qnv(162), relativeY - ConstantTable.qnv(162))));
+            return target;
+        }
+
+        private void BAnchor_Loaded(object sender, RoutedEventArgs e)
+        {
+            var window = Window.GetWindow(this);
+
+            if (window == null)
+            {
+                return;
+            }
+
+            window.ContentRendered += delegate
+            {
+                UpdateAnchors();
+            };
+            this.SizeChanged += delegate (object sender2, SizeChangedEventArgs e2)
+            {
+                UpdateAnchors();
+
+                var newSize = e2.NewSize;
+
+                // Small jitter is ignored. For example, a width change from 800 to 805 is skipped,
+                // while 800 to 811 triggers the snapshot update.
+                if (Math.Abs(newSize.Width - mapSize.Width) > 10 ||
+                    Math.Abs(newSize.Height - mapSize.Height) > 10)
+                {
+                    if (VDC.Snapshot.IsSnapshotSize)
+                    {
+                        VDC.SnapshotSizeChanged();
+                    }
+                }
+            };
+        }
+
+        #endregion
+
+        #region Event: WebMap
+
+        private void WebMap_MouseMoved(object sender, GeoPoint e)
+        {
+            MousePositionX = e.X;
+            MousePositionY = e.Y;
+        }
+
+        private void WebMap_WheelChanged(object sender, int wheelDelta)
+        {
+            if (isWaitingInput)
+            {
+                return;
+            }
+
+            // A delta of zero falls through to the zoom-out branch.
+            if (wheelDelta > 0)
+            {
+                ZoomIn(false);
+            }
+            else
+            {
+                ZoomOut(false);
+            }
+        }
+
+        private void WebMap_FreeRouteDistanceChanged(object sender, int distance)
+        {
+            if (freeRouteDialog == null)
+            {
+                return;
+            }
+            freeRouteDialog.Distance = distance;
+        }
+
+        private void WebMap_FreeRoutePaused(object sender, EventArgs e)
+        {
+            if (freeRouteDialog != null)
+            {
+                freeRouteDialog.IsFreeRouteEditing = false;
+            }
+        }
+
+        private void WebMap_FeatureClicked(object sender, string featureId)
+        {
+            // Checks run in a fixed order: vessel symbols, captain reports, ports, then typhoons.
+            // The first match wins, and an id matching none does nothing.
+            if (voyageMapObjects.Any(x => x.VesselSymbolId == featureId))
+            {
+                OnVesselClicked(featureId);
+                return;
+            }
+
+            // SingleOrDefault throws if more than one voyage claims this feature id.
+            var voyage = voyageMapObjects.SingleOrDefault(x => x.ContainsCaptainReport(featureId));
+            if (voyage != null)
+            {
+                OnCaptainReportClicked(voyage, featureId);
+                return;
+            }
+
+            if (portsMapObject.ContainsPoint(featureId))
+            {
+                PMC.OpenPortInfoWindow(portsMapObject, featureId);
+                return;
+            }
+
+            var typhoon = typhoonMapObjects.SingleOrDefault(x => x.CurrentPositionPointId == featureId);
+            if (typhoon != null)
+            {
+                TC.OpenCurrentPositionInfoWindow(typhoon, featureId);
+            }
+        }
+
+        #endregion
+
+        #region Event: Objects
+
+        private void OnVesselClicked(string pointId)
+        {
+            try
+            {
+                // The flag is set only for the duration of this click. The finally block resets it
+                // even if a call throws.
+                directMoveAllowed = true;
+
+                var voyageMapObject = voyageMapObjects.SingleOrDefault(x => x.VesselSymbolId == pointId);
+                // If no map object matches, Voyage is null. The click is then handled as a
+                // selected-voyage click only when nothing is selected.
+                if (voyageMapObject?.Voyage == VDC.SelectedVoyage)
+                {
+                    if (!MDC.IsTrackingMode)
+                    {
+                        VDC.StopTracking();
+                    }
+                }
+                else
+                {
+                    VDC.ClickVesselItemCommand(voyageMapObject?.Voyage);
+                }
+            }
+            finally
+            {
+                directMoveAllowed = false;
+            }
+        }
+
+        private void OnCaptainReportClicked(VoyageMapObject voyageMapObject, string pointId)
+        {
+            var data = CLAMC.GetCaptainReport(voyageMapObject.Voyage, pointId);
+            if (data is NoonReport b)
+            {
+                var report = b;
+                var dialog = DialogMaker.Make<CaptainReportDialog>(voyageMapObject.Voyage, report);
+                dialog.Owner = Window.GetWindow(this);
+                // Clear any cursor override before the modal dialog opens, so the override does
+                // not stay in effect while the dialog is shown.
+                Mouse.OverrideCursor = null;
+                dialog.ShowDialog(() => OnCaptainReportDialogClosed(dialog));
+                return;
+            }
+
+            // Report types other than NoonReport and AisReport open nothing.
+            if (data is AisReport)
+            {
+                var pt = CLAMC.GetPt(webMap);
+                var position = CLAMC.GetWindowPosition(this, pt, 6, 6);
+                MReportDialog.ShowDialog(voyageMapObject.Voyage, data, position, true, VDC.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
+            }
+        }
+
+        #endregion Event: Objects
+    }
+}

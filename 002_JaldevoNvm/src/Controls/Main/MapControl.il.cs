@@ -1,0 +1,346 @@
+using DevExpress.Mvvm.Native;
+using JaldevoApp.Enums;
+using JaldevoCore.Types;
+using Jaldevo.App.Data;
+using Jaldevo.Avoidance.Enums;
+using Jaldevo.Avoidance.Structs;
+using Jaldevo.Data;
+using Jaldevo.Data.Algorithm;
+using Jaldevo.Data.AutomaticTuner;
+using Jaldevo.Data.Avoidance;
+using Jaldevo.Data.CreepingLine;
+using Jaldevo.Data.Estimation;
+using Jaldevo.Enums;
+using Jaldevo.Extensions;
+using Jaldevo.Geo.Statics;
+using Jaldevo.Geo.Types;
+using Jaldevo.Logger;
+using Jaldevo.Main.Controls.MapObject;
+using Jaldevo.Model.Extensions;
+using Jaldevo.Model.ModelBase;
+using Jaldevo.Model.ModelBase.Parameter;
+using Jaldevo.Model.ModelBase.UserSetting;
+using Jaldevo.Model.Statics;
+using Jaldevo.Model.Types;
+using Jaldevo.Model.Types.AutomaticTuner;
+using Jaldevo.Model.Types.BaseObject;
+using Jaldevo.Model.Types.BaseObject.Static;
+using Jaldevo.Model.Types.Shape;
+using Jaldevo.Model.Types.Voyage;
+using Jaldevo.Model.UserSetting;
+using Jaldevo.Nvm.Controls.Navigation.VesselNavigation;
+using Jaldevo.Nvm.Extensions;
+using Jaldevo.Nvm.Statics;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.Types.IO;
+using Jaldevo.Nvm.ViewModel;
+using Jaldevo.Nvm.Windows.Vessel;
+using Jaldevo.Nvm.Windows.Voyage;
+using Jaldevo.Nvm.Windows.Weather;
+using Jaldevo.Types;
+using Jaldevo.Weather.Enums;
+using Jaldevo.Weather.Statics;
+using Jaldevo.Weather.Structs;
+using Jaldevo.WebMap;
+using Jaldevo.WebMap.Types;
+using Jaldevo.Win32;
+using Jaldevo.Win32.Controls;
+using Jaldevo.Windows;
+using Jaldevo.XtraReport.Statics;
+using Jaldevo.XtraReport.ViewModels;
+using JaldevoWebMap.Types;
+using NvmCommon;
+using NvmCommon.Extensions;
+using NvmCommon.Message;
+using NvmCommon.Statics;
+using NvmCommon.Types;
+using NvmFileHub;
+using NvmModel;
+using NvmModel.Extensions;
+using NvmModel.Static;
+using NvmModel.Types;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.Drawing;
+using System.Web;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using System.Windows.Threading;
+
+namespace Jaldevo.Nvm.Controls.Main
+{
+	public partial class MapControl : UserControl, IComponentConnector
+    {
+		public void DrawVesselArrow(GeoPoint position, int angle, string vesselName)
+		{
+			// Half-transparent arrow (alpha 128 of 255) that contrasts with the skin: white on the
+			// black skin, black otherwise.
+			Color arrowColor = ((!MapControl.IsMapSkinBlack()) ? Color.FromArgb(128, 0, 0, 0) : Color.FromArgb(128, 255, 255, 255));
+			this.aisVesselMapObject = MapObjectCreator.CreateArrowMarker(this.webMap, position, null, null, new int?(angle), vesselName, NvmModel.Extensions.ColorExtension.GetLabelColor(arrowColor), false, null, null);
+			this.aisVesselMapObject.AddToLayer(this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, true, true, false));
+			this.aisVesselMapObject.Draw();
+		}
+
+		public void RemoveVesselArrow()
+		{
+			if (this.aisVesselMapObject != null)
+			{
+				this.aisVesselMapObject.Remove();
+			}
+			// MarkerImageId is read here, before the field is cleared below, so this order must
+			// stay. With no arrow, a null id is passed.
+			this.webMap.RemoveMapObjects(null, (this.aisVesselMapObject == null) ? null : this.aisVesselMapObject.MarkerImageId, null);
+			this.aisVesselMapObject = null;
+		}
+
+		public void ManageTargetPoint(GeoPoint position, string title = "", bool hasReportPoint = false)
+		{
+			// The previous target is removed first. Otherwise its layer id would be overwritten
+			// and that layer could no longer be removed.
+			this.RemoveTargetPoint();
+			List<ValueTuple<GeoPoint, PointOption>> pointTuples = new List<ValueTuple<GeoPoint, PointOption>>
+			{
+				new ValueTuple<GeoPoint, PointOption>(position, new PointOption(5, null, null, IconType.Round, "", TitleAlignment.TopCenter, null, null, false, true, 5, true, true))
+			};
+			// A report point adds a second point at the same position: a titled flag drawn over
+			// the round marker.
+			if (hasReportPoint)
+			{
+				Color targetLineColor = UserSettings.Instance.MapOption.TargetLineColor;
+				pointTuples.Add(new ValueTuple<GeoPoint, PointOption>(position, new PointOption(255, new Color?(targetLineColor), new Color?(UserSettings.Instance.MapOption.TargetIconBorderColor), IconType.SolidFlag, title, TitleAlignment.TopCenter, new Color?(UserSettings.Instance.MapOption.TargetIconBorderColor), null, false, true, 5, true, true)));
+			}
+			this.targetLayerId = this.webMap.GetStringIdString(KeyNames.TargetLayer, 0, true, true, false);
+			this.webMap.AddPoints(this.targetLayerId, pointTuples);
+		}
+
+		public void RemoveTargetPoint()
+		{
+			this.webMap.RemoveMapObjects(null, this.targetLayerId, null);
+			// Cleared so a later call passes a null id instead of removing a layer that is already
+			// gone.
+			this.targetLayerId = null;
+		}
+
+		private void RemoveAisHistory()
+		{
+			this.webMap.RemoveMapObjects(this.aisHistoryLayerIds, null, null);
+			this.aisHistoryLayerIds.Clear();
+			this.aisHistoryPointIdMap.Clear();
+		}
+
+		private void DrawAisHistory()
+		{
+			string labelId = default(string);
+			List<string> labelIds = default(List<string>);
+			int pointCount = default(int);
+			LineOption lineOption = default(LineOption);
+			string polylineId = default(string);
+			AisHistoryContext context = new AisHistoryContext();
+			context.geoPoints = new List<GeoPoint>();
+			context.aisPointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
+			this.ViewModel.AisHistoryPoints.ForEach(new Action<AisReport>(context.AddAisTrack));
+			// Layer ids are only appended here. RemoveAisHistory is what clears them along with
+			// the id-to-report map, so calling this twice without it keeps both sets on the map.
+			labelId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
+			this.aisHistoryLayerIds.Add(labelId);
+			labelIds = this.webMap.AddPoints(labelId, context.aisPointTuples);
+			for (pointCount = 0; pointCount < this.ViewModel.AisHistoryPoints.Count; pointCount++)
+			{
+				AisReport report = this.ViewModel.AisHistoryPoints[pointCount];
+				// Reports and returned ids are matched by index, so AddAisTrack must add exactly
+				// one point per report and AddPoints must return ids in the same order. Fewer ids
+				// than reports makes this indexing throw.
+				this.aisHistoryPointIdMap.Add(labelIds[pointCount], report);
+			}
+			// A polyline needs at least two points, so a single report draws only its marker.
+			if (context.geoPoints.Count > 1)
+			{
+				// The track line contrasts with the skin: light gray on black, black otherwise.
+				Color lineColor = (MapControl.IsMapSkinBlack() ? Color.LightGray : Color.Black);
+				lineOption = new LineOption(2, lineColor, LineStyle.Solid, 0);
+				polylineId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, false);
+				this.aisHistoryLayerIds.Add(polylineId);
+				this.webMap.AddPolyline(polylineId, context.geoPoints, lineOption);
+			}
+		}
+
+		private void DrawWeather()
+		{
+			this.webMap.SetRadarVisibility(false);
+			Label lblForecastTime = this.lblForecastTime;
+			string text = "fh 1";
+			DateTime time = this.ViewModel.ForecastResult.Time;
+			lblForecastTime.Content = text + time.ToDateString();
+			this.webMap.ViewWeatherObjects(this.ViewModel.ForecastResult.WeatherInfos);
+		}
+
+		private void RemoveWeather()
+		{
+			this.webMap.RemoveMapObjects(null, this.weatherLayerId, null);
+			// Radar visibility is restored here after DrawWeather turned it off, so these two
+			// calls must stay paired.
+			this.webMap.SetRadarVisibility(true);
+			this.weatherLayerId = null;
+		}
+
+		private void ManageSeaIce()
+		{
+			// Old layers are removed before the option is checked, so turning ShowSeaIce off
+			// clears the ice, and every call redraws from scratch.
+			this.webMap.RemoveMapObjects(this.seaIceLayerIds, null, null);
+			this.seaIceLayerIds.Clear();
+			if (!this.ViewModel.MapOption.ShowSeaIce)
+			{
+				return;
+			}
+			Color icelineColor = this.ViewModel.IceLineInfo.GetColor().GetLineColor();
+			Color dangerColor = "#33FF0000".GetColorByString(null);
+			string dangerSeaIconLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceArea, new Color?(dangerColor), KeyNames.IceDangerSeaIconLayer, 3);
+			this.seaIceLayerIds.Add(dangerSeaIconLayerId);
+			string icelineLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceLine, new Color?(icelineColor), KeyNames.IceLineLayer, 3);
+			this.seaIceLayerIds.Add(icelineLayerId);
+		}
+
+		private void ManageOceanDepth()
+		{
+			this.webMap.RemoveMapObjects(null, this.oceanDepthLayerId, null);
+			// The id is cleared before the option check, so nothing stale stays when
+			// ShowOceanDepth is off.
+			this.oceanDepthLayerId = null;
+			if (!this.ViewModel.MapOption.ShowOceanDepth)
+			{
+				return;
+			}
+			Color contourColor = (MapControl.IsMapSkinBlack() ? KnownColor.White.ColorStructure() : KnownColor.Black.ColorStructure());
+			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.Text21, new Color?(contourColor), null, 3);
+		}
+
+		private static bool IsMapSkinBlack()
+		{
+			return UserSettings.Instance.MapOption.MapSkin == MapSkinType.Black;
+		}
+
+		private void ManageGraticule()
+		{
+			this.webMap.SetGraticuleVisibility(this.ViewModel.MapOption.ShowGraticule);
+		}
+
+		private void ManageCountryNames()
+		{
+			this.webMap.RemoveMapObjects(this.countryNameLayerIds, null, null);
+			this.countryNameLayerIds.Clear();
+			if (!this.ViewModel.MapOption.ShowBorderedCountries)
+			{
+				return;
+			}
+			this.DrawBorderedCountries();
+		}
+
+		private void ManageTheSeas()
+		{
+			this.webMap.RemoveMapObjects(this.seaNameLayerIds, null, null);
+			this.seaNameLayerIds.Clear();
+			if (!this.ViewModel.MapOption.ShowSeaName)
+			{
+				return;
+			}
+			this.DrawSeaName();
+		}
+
+		private void DrawLoadLineZone(LoadLineZone loadLineZone)
+		{
+			string polygonLayerId = default(string);
+			string labelLayerId = default(string);
+			LoadLineZoneContext context = new LoadLineZoneContext();
+			context.polygonTuples = new List<Tuple<PolyData, PolygonOption>>();
+			context.lablePointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
+			polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
+			labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
+			loadLineZone.PolyDatas.For(new Action<PolyData>(context.AddPolygon));
+			// Both ids are recorded before drawing, and each call adds two new layers per zone to
+			// loadLineZoneLayerIds.
+			this.loadLineZoneLayerIds.Add(polygonLayerId);
+			this.loadLineZoneLayerIds.Add(labelLayerId);
+			loadLineZone.PolyDatas.ForEach(delegate(PolyData p)
+			{
+				p.Labels.ForEach(new Action<PolyDataLabel>(context.AddPolygonLabel));
+			});
+			this.webMap.AddPolygons(polygonLayerId, context.polygonTuples);
+			this.webMap.AddPoints(labelLayerId, context.lablePointTuples);
+		}
+
+		private void DrawVoyageVessels(List<Voyage> voyages)
+		{
+			// The layer id is created on the first call and reused afterwards. ClearVoyages
+			// removes the image but keeps this id, so later draws go back onto the same layer.
+			this.voyageVesselsLayerId = (this.voyageVesselsLayerId ?? this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, !this.ViewModel.ShowDependantsAlways, true, false));
+			using (List<Voyage>.Enumerator enumerator = voyages.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					VesselMapObject vesselMapObject = this.ObjectToMapObject(enumerator.Current).VesselMapObject;
+					vesselMapObject.AddToLayer(this.voyageVesselsLayerId);
+					vesselMapObject.Draw();
+				}
+			}
+		}
+
+		private void DrawPgnTooltipBlock()
+		{
+			this.webMap.ViewIceDataMapObjects(LocalizedText.Text22, new Color?(Color.Transparent), null, 10);
+		}
+
+		private void RemoveAnchorZone()
+		{
+			this.webMap.RemoveMapObjects(null, this.anchorZoneLayerId, null);
+			this.anchorZoneLayerId = null;
+		}
+
+		private void ClearVoyages()
+		{
+			// Only the cached objects are dropped here. Their drawings are removed by the route
+			// layer ids below.
+			this.voyageMapObjects.Clear();
+			this.webMap.RemoveMapObjects(this.selectedVoyageRouteLayerIds, null, null);
+			this.selectedVoyageRouteLayerIds.Clear();
+			this.webMap.RemoveMapObjects(this.remainVoyageRouteLayerIds, null, null);
+			this.remainVoyageRouteLayerIds.Clear();
+			this.webMap.RemoveMapObjects(this.showRouteAlwaysLayerIds, null, null);
+			this.showRouteAlwaysLayerIds.Clear();
+			this.webMap.RemoveMapImage(this.voyageVesselsLayerId);
+		}
+
+		private void ReleaseEvents()
+		{
+			// Every handler attached to the view model, its options and the timers is detached
+			// here. A missing pair would keep this control reachable from the view model after
+			// release.
+			this.ViewModel.MapOption.PropertyChanged -= this.OnMapOptionChanged;
+			this.ViewModel.MapOption.PropertyChanging -= this.OnMapOptionChanging;
+			this.ViewModel.NetworkOption.PropertyChanged -= this.OnNetworkOptionChanged;
+			this.ViewModel.NavigationOption.PropertyChanged -= this.OnNavigationOptionChanged;
+			this.ViewModel.VoyagesAdded -= this.OnVoyageListChanged;
+			this.ViewModel.VoyagesRemoved -= this.OnVoyageListChanged;
+			this.ViewModel.TyphoonList.CollectionChanged -= this.OnTyphoonListChanged;
+			((INotifyPropertyChanged)this.ViewModel).PropertyChanged -= this.OnViewModelPropertyChanged;
+			this.typhoonReloadTimer.Tick -= this.OnTyphoonReloadTimerFired;
+			this.icelineReloadTimer.Tick -= this.OnIcelineReloadTimerFired;
+			this.typhoonPositionCalcTimer.Tick -= this.OnTyphoonPositionCalcTimerFired;
+			this.voyagePositionCalcTimer.Tick -= this.OnVoyagePositionCalcTimerFired;
+			this.ViewModel.ForecastResult.PropertyChanged -= this.OnForecastResultPropertyChanged;
+			this.ViewModel.AnchorZones.CollectionChanged -= this.OnAnchorZoneChanged;
+			this.ViewModel.IceLineInfo.PropertyChanged -= this.OnIceLineInfoChanged;
+			// The parent window may not be set. Every other handler is released above first, so
+			// they are detached even when there is no window.
+			if (this.parentWindow == null)
+			{
+				return;
+			}
+			this.parentWindow.Activated -= this.OnParentWindowActivationChanged;
+			this.parentWindow.Deactivated -= this.OnParentWindowActivationChanged;
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Xpf.Editors;
+using Microsoft.Win32;
+using Jaldevo.App;
+using Jaldevo.App.Dialogs;
+using Jaldevo.App.Facade;
+using Jaldevo.App.TextStyles;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.Windows.Vessel;
+using Jaldevo.Types;
+
+namespace Jaldevo.Nvm.Controls.Reports;
+
+public partial class DepartureReportControl : UserControl
+{
+    /// <summary>
+    /// Wrapped lets Enter on the last focusable field cycle back to the first field.
+    /// </summary>
+    private readonly TraversalRequest nextDirection = new TraversalRequest(FocusNavigationDirection.Next)
+    {
+        Wrapped = true
+    };
+
+    public static readonly DependencyProperty ReportProperty = DependencyProperty.Register(nameof(Report),
+        typeof(DepartureReport),
+        typeof(DepartureReportControl),
+        new PropertyMetadata(OnReportChanged));
+
+    public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly),
+        typeof(bool),
+        typeof(DepartureReportControl),
+        new PropertyMetadata());
+
+    public DepartureReport? Report
+    {
+        get => (DepartureReport?)GetValue(ReportProperty);
+        set => SetValue(ReportProperty, value);
+    }
+
+    public bool IsReadOnly
+    {
+        get => (bool)GetValue(IsReadOnlyProperty);
+        set => SetValue(IsReadOnlyProperty, value);
+    }
+
+    public DepartureReportControl()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// Enter advances focus to the next field. e.Handled is left unset, so the Enter key still
+    /// bubbles on to parent elements.
+    /// </summary>
+    private void UcDepartureReport_KeyDown(object sender, KeyEventArgs e)
+    {
+        var key = e.Key;
+        var enter = Key.Enter;
+        if (key == enter)
+        {
+            if (Keyboard.FocusedElement is UIElement focusedElement)
+            {
+                focusedElement.MoveFocus(nextDirection);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Once a port type is chosen from the list, focus goes straight to the cargo field.
+    /// </summary>
+    private void PortType_PopupClosed(object sender, ClosePopupEventArgs e)
+    {
+        gteCargo.Focus();
+    }
+}

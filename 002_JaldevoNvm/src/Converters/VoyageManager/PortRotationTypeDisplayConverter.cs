@@ -1,0 +1,28 @@
+using DevExpress.Mvvm.UI;
+using Jaldevo.Nvm.ContainerCommon;
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Markup;
+
+namespace Jaldevo.Nvm.Converters.VoyageManager
+{
+    public class PortRotationTypeDisplayConverter : MarkupExtension, IValueConverter
+    {
+        /// <summary>
+        /// Can be set as a markup property, because ProvideValue returns this same instance as the
+        /// converter.
+        /// </summary>
+        public bool UseFullName { get; set; }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override object ProvideValue(IServiceProvider serviceProvider)
+        {
+            return this;
+        }
+    }
+}

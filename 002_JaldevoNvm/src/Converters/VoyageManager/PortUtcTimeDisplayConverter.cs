@@ -1,0 +1,33 @@
+using Jaldevo.Nvm.ContainerCommon;
+using Jaldevo.Nvm.Types;
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Markup;
+
+namespace Jaldevo.Nvm.Converters.VoyageManager
+{
+    public class PortUtcTimeDisplayConverter : MarkupExtension, IMultiValueConverter
+    {
+        /// <summary>
+        /// Static helper that code can call without an instance. The offset is first turned into
+        /// the time zone summary the text is built from.
+        /// </summary>
+        public static string Convert(DateTime utcTime, TimeSpan utcTimeOffset, TimeZoneData timeZoneData)
+        {
+            var offsetSummary = timeZoneData.GetSummaryList(utcTimeOffset);
+
+            return CalendarDateTimeText.GetText(utcTime, offsetSummary);
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+
+        public override object ProvideValue(IServiceProvider serviceProvider)
+        {
+            return this;
+        }
+    }
+}
