@@ -202,16 +202,50 @@ namespace Jaldevo.Nvm
             mainWin.ShowDialog();
             VM.OnMainWindowClosed();
 
-            MainCloseReason? reason = mainWin.UserCloseReason;
+            MainCloseReason? reason = mainWin.CloseReason;
 
             // Sign-out brings this window back for a new sign-in; any other close reason ends it.
-            if (reason == MainCloseReason.SignOut)
+            if (reason == MainCloseReason.LogOut)
             {
                 Show();
                 return;
             }
 
             Close();
+        }
+
+        /// <summary>
+        /// Enter, the button and auto sign-in can arrive while a sign-in is running; only one
+        /// proceeds. A failed sign-in leaves the window up with the view model's error message.
+        /// </summary>
+        private void SignIn()
+        {
+            if (isSigningIn)
+                return;
+
+            isSigningIn = true;
+            try
+            {
+                if (!VM.SignIn())
+                {
+                    SetInitialFocus();
+                    return;
+                }
+            }
+            finally
+            {
+                isSigningIn = false;
+            }
+
+            ShowMainWindow();
+        }
+
+        /// <summary>
+        /// Opens the option window on the given page (e.g. the network settings before sign-in).
+        /// </summary>
+        private void ShowOptionPopup(OptionDialogType dialogType, EventHandler deleteCache)
+        {
+            OptionWindow.ShowDialog(this, dialogType, deleteCache);
         }
 
         private MainWindow CreateMainWindow()

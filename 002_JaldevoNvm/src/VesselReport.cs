@@ -55,7 +55,7 @@ public partial class VesselReport : XtraReport, IReportHost
         // fills labels 1 and 2, while "A/B" fills only label 1.
         for (int i = 0; i < xrLabelValue.Count - 1; i++)
         {
-            VesselGearDesc _VesselGearDesc = xrLabelValue[i].ToEnum<VesselGearDesc>();
+            VesselGearDesc _VesselGearDesc = new VesselGearDesc(xrLabelValue[i]);
             int number = i + 1;
 
             // Label names are numbered from 1, so the report must hold xrBottomPairN,

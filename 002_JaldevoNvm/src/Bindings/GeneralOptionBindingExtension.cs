@@ -13,5 +13,13 @@ namespace Jaldevo.Nvm.Bindings {
         public GeneralOptionBindingExtension(string path) : base(path) {
             Initialize();
         }
+
+        /// <summary>
+        /// The binding reads and writes the user's general options.
+        /// </summary>
+        private void Initialize() {
+            Source = Jaldevo.Nvm.Types.OptionManager.Instance.General;
+            Mode = BindingMode.TwoWay;
+        }
     }
 }

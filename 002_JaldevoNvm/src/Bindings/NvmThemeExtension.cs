@@ -122,5 +122,18 @@ namespace Jaldevo.Nvm.Bindings
         {
             return Get(this.Key);
         }
+
+        /// <summary>
+        /// The palette as a resource dictionary: one brush per palette property, keyed by its name.
+        /// </summary>
+        private static System.Windows.ResourceDictionary ThemeResource(INvmThemeColor themeColor)
+        {
+            var resources = new System.Windows.ResourceDictionary();
+            foreach (var property in typeof(INvmThemeColor).GetProperties())
+            {
+                resources[property.Name] = property.GetValue(themeColor);
+            }
+            return resources;
+        }
     }
 }

@@ -88,6 +88,64 @@ namespace Jaldevo.Nvm.Controls
         }
 
         /// <summary>
+        /// Fuel burnt inside ECA areas; kept for the voyage while the control is shown.
+        /// </summary>
+        public Jaldevo.Nvm.Types.EcaFuelType EcaFuelType { get; set; }
+
+        /// <summary>
+        /// Margin added around ECA areas; kept for the voyage while the control is shown.
+        /// </summary>
+        public double EcaMarginDistance { get; set; }
+
+        private Jaldevo.Nvm.Types.EcaStrategy ecaStrategy;
+        private bool useDefaultEcaVessel;
+        private bool respectEcaDropInDateTime;
+
+        /// <summary>
+        /// Shows the ECA option of a voyage (voyage manager).
+        /// </summary>
+        public void Show(bool useEca, Jaldevo.Nvm.Types.EcaFuelType ecaFuelType, double ecaMarginDistance)
+        {
+            this.EcaFuelType = ecaFuelType;
+            this.EcaMarginDistance = ecaMarginDistance;
+            this.IsEca = useEca;
+            this.Show();
+        }
+
+        /// <summary>
+        /// Shows the ECA strategy of a voyage (simple voyage manager); ECA is on unless the
+        /// strategy is None.
+        /// </summary>
+        public void Show(Jaldevo.Nvm.Types.EcaStrategy ecaStrategy, bool useDefaultEcaVessel, bool respectEcaDropInDateTime)
+        {
+            this.ecaStrategy = ecaStrategy;
+            this.useDefaultEcaVessel = useDefaultEcaVessel;
+            this.respectEcaDropInDateTime = respectEcaDropInDateTime;
+            this.IsEca = ecaStrategy != Jaldevo.Nvm.Types.EcaStrategy.None;
+            this.Show();
+        }
+
+        /// <summary>
+        /// The strategy shown, or None once ECA has been switched off.
+        /// </summary>
+        public Jaldevo.Nvm.Types.EcaStrategy GetEcaStrategy()
+        {
+            if (!this.IsEca)
+                return Jaldevo.Nvm.Types.EcaStrategy.None;
+            return this.ecaStrategy == Jaldevo.Nvm.Types.EcaStrategy.None ? Jaldevo.Nvm.Types.EcaStrategy.ShortestDistance : this.ecaStrategy;
+        }
+
+        public bool GetUseDefaultEcaVessel()
+        {
+            return this.useDefaultEcaVessel;
+        }
+
+        public bool GetRespectEcaDropInDateTime()
+        {
+            return this.respectEcaDropInDateTime;
+        }
+
+        /// <summary>
         /// Closes control.
         /// </summary>
         public void Close()

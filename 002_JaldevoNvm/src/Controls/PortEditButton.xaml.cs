@@ -108,5 +108,16 @@ namespace Jaldevo.Nvm.Controls
             }
         }
 
+        public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(nameof(EditValue), typeof(object), typeof(PortEditButton));
+
+        /// <summary>
+        /// The value of the port cell the button belongs to (a port, a coordinate or nothing);
+        /// bound by the cell template.
+        /// </summary>
+        public object EditValue
+        {
+            get => GetValue(EditValueProperty);
+            set => SetValue(EditValueProperty, value);
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Jaldevo.Nvm.Converters
     {
         protected override object Convert(object sender, VesselConsumptionChangeEventArgs args)
         {
-            return new Tuple<VesselConsumptionAreaType, VesselConsumptionItemType>(args.VesselConsumptionAreaType, args.VesselConsumptionItemType);
+            return new Tuple<VesselConsumptionAreaType, VesselConsumptionItemType>(args.Area, args.Item);
         }
     }
 }

@@ -105,6 +105,7 @@ namespace Jaldevo.Nvm.Converters
                 foreach (var rotation in allCaptainReport)
                 {
                     FleetStatusItem fleetItem = new FleetStatusItem();
+                    fleetItem.VoyageItem = voyage;
                     fleetItem.FleetStatusVesselName = voyage.VesselName;
                     // A voyage without an MMSI is looked up as 0.
                     fleetItem.FleetStatusFormId = VesselUtils.GetFormIdByMmsi((int)(voyage.VesselMmsi ?? 0));

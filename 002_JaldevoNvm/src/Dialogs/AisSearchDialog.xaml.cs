@@ -26,6 +26,22 @@ namespace Jaldevo.Nvm.Dialogs
 		public AisVessel SeletedVessel { get; set; }
 		public event Action<AisVessel, List<IPort>> SelectedVesselChanged;
 		public event Action<AisVessel> SelectVessel;
+
+		/// <summary>
+		/// The main window follows the vessel focused in the result list.
+		/// </summary>
+		public void SetOnSelectedVesselChanged(Action<AisVessel, List<IPort>> onSelectedVesselChanged)
+		{
+			SelectedVesselChanged += onSelectedVesselChanged;
+		}
+
+		/// <summary>
+		/// The main window starts a voyage for the vessel picked with the select button.
+		/// </summary>
+		public void SetOnSelectAisVessel(Action<AisVessel> onSelectAisVessel)
+		{
+			SelectVessel += onSelectAisVessel;
+		}
 		public bool ShowReport { get; set; }
 		public bool ShowButton { get; set; }
 

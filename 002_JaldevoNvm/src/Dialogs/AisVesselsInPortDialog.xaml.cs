@@ -126,7 +126,7 @@ namespace Jaldevo.Nvm.Dialogs
             // CurrentItem is null when no row is current. An id of 0 is never reported.
             if (value != null && value.Id > 0)
             {
-                selectedVesselChanged?.Invoke(value.Id);
+                selectedVesselChanged?.Invoke((ulong)value.Id);
             }
         }
 

@@ -45,7 +45,7 @@ namespace Jaldevo.Nvm.Dialogs
             // The reporter parameter string is URL-encoded so its reserved characters survive
             // inside the link.
             return "S_CREW_010"
-                + HttpUtility.UrlEncode(Security.GetReporterParameterString(voyage));
+                + System.Net.WebUtility.UrlEncode(Security.GetReporterParameterString(voyage));
         }
 
         private void BtnSendMail_Click(object sender, RoutedEventArgs e)

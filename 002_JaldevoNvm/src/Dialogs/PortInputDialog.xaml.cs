@@ -167,5 +167,55 @@ private void UcControl_ContentRendered(object sender, EventArgs e)
   // start-port editor right away.
   peStartPort.SetFocus();
 }
+
+/// <summary>
+/// Confirmation event under the name the manager windows use.
+/// </summary>
+public event FinishEventHandler Finish
+{
+  add => OnConfirm += value;
+  remove => OnConfirm -= value;
+}
+
+public IPort Port
+{
+  get => SelectedPort;
+  set => SelectedPort = value;
+}
+
+public DateTime? SelectedDate
+{
+  get => Time;
+  set => Time = value;
+}
+
+public DateTime? PortTime => Time;
+
+public TimeSpan UtcOffset
+{
+  get => TimeZone;
+  set => TimeZone = value;
+}
+
+public bool IsPortEditable
+{
+  get => PortEditable;
+  set => PortEditable = value;
+}
+
+private void SetTimeZone(IPort port)
+{
+  TimeZone = port.UtcOffset;
+}
+
+private static void SetLocalization(Window window, string title)
+{
+  window.Title = title;
+}
+
+private static void ShowErrorOptions(Window owner, string messageKey)
+{
+  MessageBox.Show(owner, messageKey, owner.Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+}
 }
 }

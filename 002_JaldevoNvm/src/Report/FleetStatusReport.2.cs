@@ -14,202 +14,46 @@ namespace Jaldevo.Nvm.Report
         /// creates each one, sets its properties and attaches it to a parent band, row or
         /// collection. Only what is attached there ever prints or shows up in the parameters panel.
         /// </summary>
-        private TopMarginBand topMarginBand;
-        private BottomMarginBand bottomMarginBand;
-        private XRPageInfo footerPageInfo;
-        private DetailBand detailBand;
         /// <summary>
         /// summaryLabel1 and summaryLabel2 carry fixed caption text. summaryLabel3 and
         /// summaryLabel4 get their content from expression bindings. All four sit in detailBand
         /// with the title and headerTable.
         /// </summary>
-        private XRLabel summaryLabel1;
-        private XRLabel summaryLabel2;
-        private XRLabel summaryLabel3;
-        private XRLabel summaryLabel4;
-        private XRLabel titleLabel;
-        private XRPageInfo pageInfo;
-        private XRTable headerTable;
-        private XRTableRow headerRow1;
-        private XRTableCell headerCell1;
-        private XRTableCell headerCell2;
-        private XRTableCell headerCell3;
-        private XRTableCell headerCell4;
-        private XRTableCell headerCell5;
-        private XRTableRow headerRow2;
-        private XRTableCell headerRow2Cell1;
-        private XRTableCell headerRow2Cell2;
-        private XRTableCell headerRow2Cell3;
-        private XRTableCell headerRow2Cell4;
-        private XRTableCell headerRow2Cell5;
         /// <summary>
         /// The seven Parameter fields are added to the report in one Parameters.AddRange call near
         /// the end of BuildReportLayout. The order of that call is the order the parameters panel
         /// shows them and the index order FleetStatusReportxx walks.
         /// </summary>
-        private Parameter personalOptionParameter;
-        private Parameter mapOptionParameter;
-        private Parameter consumptionOptionParameter;
-        private Parameter timeOptionParameter;
-        private XRControlStyle labelStyle;
-        private Parameter titleParameter;
         /// <summary>
         /// detailBand2 is a DetailReportBand, a nested report with its own detail band and group
         /// header. It is not a DetailBand like detailBand. The three DetailReportBand fields print
         /// in the order of their Level values (0, 2 and 1), not in declaration order.
         /// </summary>
-        private DetailReportBand detailBand2;
-        private DetailBand vesselDetailBand;
-        private XRTable vesselTable;
-        private XRTableRow vesselRow;
-        private XRTableCell vesselCell1;
-        private XRTableCell vesselCell2;
-        private XRTableCell vesselCell3;
-        private XRTableCell vesselCell4;
-        private XRTableCell vesselCell5;
-        private XRTableCell vesselCell6;
-        private XRTableCell vesselCell7;
-        private XRTableCell vesselCell8;
         /// <summary>
         /// groupHeader2 heads vesselTable, groupHeader3 heads detailTable and groupHeader1 heads
         /// footerTable. Each header table has the same width as the data table under it.
         /// </summary>
-        private GroupHeaderBand groupHeader2;
-        private XRLabel groupLabel2;
-        private XRTable groupTable2;
-        private XRTableRow groupRow2A;
-        private XRTableCell groupRow2ACell1;
-        private XRTableCell groupRow2ACell2;
-        private XRTableCell groupRow2ACell3;
-        private XRTableCell groupRow2ACell4;
-        private XRTableCell groupRow2ACell5;
-        private XRTableRow groupRow2B;
-        private XRTableCell groupRow2BCell1;
-        private XRTableCell groupRow2BCell2;
-        private XRTableCell groupRow2BCell3;
-        private XRTableCell groupRow2BCell4;
-        private XRTableCell groupRow2BCell5;
-        private XRTableCell groupRow2BCell6;
-        private XRTableCell groupRow2BCell7;
-        private XRTableCell groupRow2BCell8;
-        private ReportFooterBand reportFooter;
         /// <summary>
         /// detailLabel prints in reportFooter together with logoPictureBox, not in any detail band.
         /// </summary>
-        private XRLabel detailLabel;
-        private XRPictureBox logoPictureBox;
-        private DetailReportBand secondDetailReport;
-        private DetailBand secondDetailBand;
-        private XRTable detailTable;
-        private XRTableRow detailRow;
-        private XRTableCell detailCell1;
-        private XRTableCell detailCell2;
-        private XRTableCell detailCell3;
-        private XRTableCell detailCell4;
-        private XRTableCell detailCell5;
-        private XRTableCell detailCell6;
-        private XRTableCell detailCell7;
-        private XRTableCell detailCell8;
-        private XRTableCell detailCell9;
-        private XRTableCell detailCell10;
-        private XRTableCell detailCell11;
-        private XRTableCell detailCell12;
-        private XRTableCell detailCell13;
         /// <summary>
         /// groupTable3 and groupTable1 are built cell for cell alike: three rows of 3, 7 and 13
         /// cells, the same weights, the same spans. A change to one heading layout usually has to
         /// be repeated in the other.
         /// </summary>
-        private GroupHeaderBand groupHeader3;
-        private XRLabel groupLabel3;
-        private XRTable groupTable3;
-        private XRTableRow groupRow3A;
-        private XRTableCell groupRow3ACell1;
-        private XRTableCell groupRow3ACell2;
-        private XRTableCell groupRow3ACell3;
-        private XRTableRow groupRow3B;
-        private XRTableCell groupRow3BCell1;
-        private XRTableCell groupRow3BCell2;
-        private XRTableCell groupRow3BCell3;
-        private XRTableCell groupRow3BCell4;
-        private XRTableCell groupRow3BCell5;
-        private XRTableCell groupRow3BCell6;
-        private XRTableCell groupRow3BCell7;
-        private XRTableRow groupRow3C;
-        private XRTableCell groupRow3CCell1;
-        private XRTableCell groupRow3CCell2;
-        private XRTableCell groupRow3CCell3;
-        private XRTableCell groupRow3CCell4;
-        private XRTableCell groupRow3CCell5;
-        private XRTableCell groupRow3CCell6;
-        private XRTableCell groupRow3CCell7;
-        private XRTableCell groupRow3CCell8;
-        private XRTableCell groupRow3CCell9;
-        private XRTableCell groupRow3CCell10;
-        private XRTableCell groupRow3CCell11;
-        private XRTableCell groupRow3CCell12;
-        private XRTableCell groupRow3CCell13;
         /// <summary>
         /// optionsParameter and countParameter are the only parameters with AllowNull set. An
         /// expression or handler that reads them has to cope with a null value.
         /// </summary>
-        private Parameter optionsParameter;
-        private Parameter countParameter;
-        private DetailReportBand thirdDetailReport;
-        private DetailBand thirdDetailBand;
         /// <summary>
         /// Despite its name, footerTable is the data table of thirdDetailBand. It prints once per
         /// record of thirdDetailReport, not in a report or page footer. Its 13 cells mirror
         /// detailTable column for column.
         /// </summary>
-        private XRTable footerTable;
-        private XRTableRow footerRow;
-        private XRTableCell footerCell1;
-        private XRTableCell footerCell2;
-        private XRTableCell footerCell3;
-        private XRTableCell footerCell4;
-        private XRTableCell footerCell5;
-        private XRTableCell footerCell6;
-        private XRTableCell footerCell7;
-        private XRTableCell footerCell8;
-        private XRTableCell footerCell9;
-        private XRTableCell footerCell10;
-        private XRTableCell footerCell11;
-        private XRTableCell footerCell12;
-        private XRTableCell footerCell13;
         /// <summary>
         /// groupHeader1 belongs to thirdDetailReport, even though the number in its name is lower
         /// than that of groupHeader2 and groupHeader3.
         /// </summary>
-        private GroupHeaderBand groupHeader1;
-        private XRLabel groupLabel1;
-        private XRTable groupTable1;
-        private XRTableRow groupRow1A;
-        private XRTableCell groupRow1ACell1;
-        private XRTableCell groupRow1ACell2;
-        private XRTableCell groupRow1ACell3;
-        private XRTableRow groupRow1B;
-        private XRTableCell groupRow1BCell1;
-        private XRTableCell groupRow1BCell2;
-        private XRTableCell groupRow1BCell3;
-        private XRTableCell groupRow1BCell4;
-        private XRTableCell groupRow1BCell5;
-        private XRTableCell groupRow1BCell6;
-        private XRTableCell groupRow1BCell7;
-        private XRTableRow groupRow1C;
-        private XRTableCell groupRow1CCell1;
-        private XRTableCell groupRow1CCell2;
-        private XRTableCell groupRow1CCell3;
-        private XRTableCell groupRow1CCell4;
-        private XRTableCell groupRow1CCell5;
-        private XRTableCell groupRow1CCell6;
-        private XRTableCell groupRow1CCell7;
-        private XRTableCell groupRow1CCell8;
-        private XRTableCell groupRow1CCell9;
-        private XRTableCell groupRow1CCell10;
-        private XRTableCell groupRow1CCell11;
-        private XRTableCell groupRow1CCell12;
-        private XRTableCell groupRow1CCell13;
 
         /// <summary>
         /// All layout is built in code, and the constructor does nothing else. Parameter values and
@@ -1549,7 +1393,7 @@ namespace Jaldevo.Nvm.Report
             // Shares its starting text, Lookup(39057), and its BeforePrint handler with
             // groupRow3ACell3. The caption above the table and the caption cell inside it start
             // out alike, and the handler runs for each.
-            this.groupLabel3.BeforePrint += this.FormatGroup3Caption;
+            this.groupLabel3.BeforePrint += this.OnConsumptionTypeLabelBeforePrint;
             // groupTable3
             this.groupTable3.BackColor = Color.FromArgb(ConstantTable.gur(35), ConstantTable.gur(35), ConstantTable.gur(35));
             this.groupTable3.LocationFloat = new PointFloat(ConstantTable.qnu(3), ConstantTable.qnu(47));
@@ -1612,7 +1456,7 @@ namespace Jaldevo.Nvm.Report
             this.groupRow3ACell3.Weight = ConstantTable.qnv(50);
             // The same handler as groupLabel3. It runs once for each of the two controls whenever
             // groupHeader3 prints.
-            this.groupRow3ACell3.BeforePrint += this.FormatGroup3Caption;
+            this.groupRow3ACell3.BeforePrint += this.OnConsumptionTypeLabelBeforePrint;
             // groupRow3B
             this.groupRow3B.Cells.AddRange(new XRTableCell[] {
                 this.groupRow3BCell1,
@@ -2197,7 +2041,7 @@ namespace Jaldevo.Nvm.Report
             this.groupLabel1.Text = EmbeddedStringTable.Lookup(38658);
             // Shares its starting text, Lookup(38658), and its handler with groupRow1ACell3, just
             // as groupLabel3 does with groupRow3ACell3.
-            this.groupLabel1.BeforePrint += this.FormatGroup1Caption;
+            this.groupLabel1.BeforePrint += this.OnConsumptionLabelBeforePrint;
             // groupTable1
             this.groupTable1.BackColor = Color.FromArgb(ConstantTable.gur(35), ConstantTable.gur(35), ConstantTable.gur(35));
             this.groupTable1.LocationFloat = new PointFloat(ConstantTable.qnu(3), ConstantTable.qnu(47));
@@ -2254,7 +2098,7 @@ namespace Jaldevo.Nvm.Report
             this.groupRow1ACell3.Weight = ConstantTable.qnv(50);
             // The second control this handler is attached to, after groupLabel1. It runs once for
             // each whenever groupHeader1 prints.
-            this.groupRow1ACell3.BeforePrint += this.FormatGroup1Caption;
+            this.groupRow1ACell3.BeforePrint += this.OnConsumptionLabelBeforePrint;
             // groupRow1B
             this.groupRow1B.Cells.AddRange(new XRTableCell[] {
                 this.groupRow1BCell1,

@@ -147,6 +147,56 @@ namespace Jaldevo.Nvm.Report {
             ApplyParameterValues();
         }
 
+        /// <summary>
+        /// The parameters panel opens with the user's current units and display choices.
+        /// </summary>
+        private void ApplyParameterValues() {
+            ApplyPersonalOptions(OptionManager.Instance.Personal);
+        }
+
+        /// <summary>
+        /// Arrival (isArrival) or departure consumption of the bunker type named by the column
+        /// value; null when the value names no bunker type.
+        /// </summary>
+        private double? ConvertConsumptionAmountToDefaultUnit(PortBunker bunker, ShowConsumptionType type, bool isArrival, string bunkerTypeValue) {
+            int bunkerType;
+            if (!int.TryParse(bunkerTypeValue, out bunkerType)) {
+                return null;
+            }
+            return GetBunkerConsumption(bunker, type, isArrival, bunkerType);
+        }
+
+        private void FormatFooterConsumption(object sender, CancelEventArgs e) {
+            FormatFooterTotal(sender as XRControl, true);
+        }
+
+        private void FormatFooterRatio(object sender, CancelEventArgs e) {
+            FormatFooterTotal(sender as XRControl, false);
+        }
+
+        /// <summary>
+        /// A footer cell totals the arrival or departure consumption of its bunker type (its Tag)
+        /// over all rows; a zero total leaves the cell blank.
+        /// </summary>
+        private void FormatFooterTotal(XRControl control, bool isArrival) {
+            if (control == null || fleetItems == null) {
+                return;
+            }
+            int bunkerType;
+            if (!int.TryParse(Convert.ToString(control.Tag), out bunkerType)) {
+                return;
+            }
+            ShowConsumptionType type = (ShowConsumptionType)consumptionTypeParam.Value;
+            double total = 0d;
+            foreach (FleetStatusItem item in fleetItems) {
+                if (item.Bunker != null) {
+                    total += GetBunkerConsumption(item.Bunker, type, isArrival, bunkerType) ?? 0d;
+                }
+            }
+            control.Text = total == 0d ? "" : labelTextBuilder + total.ToString();
+            control.ToolTip = control.Text;
+        }
+
         protected override void Dispose(bool disposing) {
             if (disposing && components != null) {
                 components.Dispose();

@@ -10,5 +10,8 @@ namespace Jaldevo.Nvm.Report
     Actual,
     Difference,
     Hide,
+    Ballast,
+    Laden,
+    Total,
   }
 }

@@ -7,5 +7,8 @@ namespace Jaldevo.Nvm.Report
   {
     Hide,
     Show,
+    ALL,
+    Big,
+    RotationSerial,
   }
 }

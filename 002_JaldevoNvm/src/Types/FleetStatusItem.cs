@@ -18,5 +18,22 @@ namespace Jaldevo.Nvm.Types
         public double? DifferenceStamingDays { get; set; }
         public PortBunker Bunker { get; set; } // 벙커링 정보
         public bool IsCurrentSection { get; set; }
+
+        /// <summary>
+        /// The voyage the row belongs to; the fleet status report draws a divider where it changes.
+        /// </summary>
+        public Voyage VoyageItem { get; set; }
+        public string FleetStatusVesselName { get; set; }
+        public int FleetStatusFormId { get; set; }
+        public int FleetStatusRotationId { get; set; }
+        public string FleetStatusPortAbbreviation { get; set; }
+        public string Status { get; set; }
+        /// <summary>
+        /// Local date and time of the latest report, offset already applied.
+        /// </summary>
+        public DateTime? DateTimeLt { get; set; }
+        public double? Datum { get; set; }
+        public double? CurrentDatumDifference { get; set; }
+        public bool IsCurrentRow { get; set; }
     }
 }

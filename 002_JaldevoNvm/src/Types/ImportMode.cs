@@ -7,5 +7,9 @@ namespace Jaldevo.Nvm.Types
   {
     Folder,
     File,
+    Excel,
+    FileSystem,
+    InMemory,
+    Vessel,
   }
 }

@@ -40,5 +40,52 @@ namespace Jaldevo.Nvm.Types
             GearQuantity = gearQuantity;
             GearPosition = gearPosition;
         }
+
+        public VesselGearDesc(string gearType, double gearWeight, int gearQuantity, string gearPosition)
+            : this(gearType, gearWeight.ToString(System.Globalization.CultureInfo.InvariantCulture), gearQuantity.ToString(System.Globalization.CultureInfo.InvariantCulture), gearPosition)
+        {
+        }
+
+        /// <summary>
+        /// Unit* are the names the vessel dialog's gear grid uses for the same values.
+        /// </summary>
+        public string UnitType
+        {
+            get => GearType;
+            set => GearType = value;
+        }
+
+        public string UnitWeight
+        {
+            get => GearWeight;
+            set => GearWeight = value;
+        }
+
+        public string UnitQty
+        {
+            get => GearQuantity;
+            set => GearQuantity = value;
+        }
+
+        public string UnitDesc
+        {
+            get => GearPosition;
+            set => GearPosition = value;
+        }
+
+        /// <summary>
+        /// Number of gear units of this kind; one unless set.
+        /// </summary>
+        public int UnitCount { get; set; } = 1;
+
+        public string BottomPairName() => throw new NotImplementedException();
+
+        public string BottomPairCode() => throw new NotImplementedException();
+
+        public string BottomPairSize() => throw new NotImplementedException();
+
+        public string PelagicPairText() => throw new NotImplementedException();
+
+        public string TrapText() => throw new NotImplementedException();
     }
 }

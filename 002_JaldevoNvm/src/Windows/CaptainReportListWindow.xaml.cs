@@ -17,7 +17,7 @@ namespace Jaldevo.Nvm.Windows
     /// Interaction logic for CaptainReportListWindow.xaml
     /// </summary>
     public partial class CaptainReportListWindow
-        : App.Windows.BaseWindow
+        : BaseWindow
     {
         #region Dependency Properties
         public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(CaptainReportListWindow));
@@ -26,6 +26,14 @@ namespace Jaldevo.Nvm.Windows
         public bool IsChanged { get; set; }
         private CaptainReportListVM ViewModel => (CaptainReportListVM)DataContext;
         public event Action<CaptainReport> SelectedReportChanged;
+
+        /// <summary>
+        /// The main window follows the selected report on its map.
+        /// </summary>
+        public void SetOnSelectedCaptainReportChanged(Action<CaptainReport> onSelectedReportChanged)
+        {
+            SelectedReportChanged += onSelectedReportChanged;
+        }
         public bool IsReadOnly
         {
             get => (bool)GetValue(IsReadOnlyProperty);
@@ -76,9 +84,9 @@ namespace Jaldevo.Nvm.Windows
                 Owner = this
             };
             // An AisReport returned by the dialog neither refreshes the list nor sets IsChanged.
-            if (dialog.ShowDialog() == true && !(dialog.Report is AisReport))
+            if (dialog.ShowDialog() == true && !(dialog.CaptainReport is AisReport))
             {
-                ViewModel.Refresh(dialog.Report);
+                ViewModel.Refresh(dialog.CaptainReport);
                 IsChanged = true;
             }
         }
@@ -104,7 +112,7 @@ namespace Jaldevo.Nvm.Windows
             };
             if (dialog.ShowDialog() == true)
             {
-                ViewModel.Add(dialog.Report);
+                ViewModel.Add(dialog.CaptainReport);
                 IsChanged = true;
             }
         }

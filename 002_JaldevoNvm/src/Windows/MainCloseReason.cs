@@ -8,5 +8,7 @@ namespace Jaldevo.Nvm.Windows
     SignOut,
     TrayQuit,
     Exit,
+    LogOut,
+    CloseMainWindow,
   }
 }

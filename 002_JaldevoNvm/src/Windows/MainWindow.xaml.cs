@@ -177,7 +177,7 @@ namespace Jaldevo.Nvm.Windows
             // hide and cancels it.
             CloseReason = MainCloseReason.LogOut;
             ViewModel.SignOut();
-            mcMap.Clear();
+            mcMap.ClearMap();
             AutoRefreshTimer.Shared.SetRefreshHandler(null, TimeSpan.FromSeconds(60));
             AutoRefreshTimer.Shared.SetLicenseCheckHandler(null, TimeSpan.FromHours(1));
             Close();
@@ -195,7 +195,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiFullExtend_ItemClick(object sender, ItemClickEventArgs e)
         {
-            mcMap.FullExtend();
+            mcMap.ZoomOutToFullExtend();
         }
 
         private void BbiOption_ItemClick(object sender, ItemClickEventArgs e)
@@ -212,16 +212,16 @@ namespace Jaldevo.Nvm.Windows
             {
                 // The callback unchecks the ribbon item when free routing is closed from its own
                 // dialog.
-                mcMap.ShowFreeRouting((dialog, args) => freeRouteBtn.IsChecked = false);
+                mcMap.OpenFreeRouteDialog((dialog, args) => freeRouteBtn.IsChecked = false);
                 return;
             }
 
-            mcMap.CloseFreeRouting();
+            mcMap.CloseFreeRouteDialog();
         }
 
         private void BbiReload_ItemClick(object sender, ItemClickEventArgs e)
         {
-            mcMap.Reload();
+            mcMap.Refresh();
         }
         #endregion
 
@@ -298,7 +298,7 @@ namespace Jaldevo.Nvm.Windows
                 return true;
             }
 
-            if (mcMap.ZoomLevel > 1)
+            if (mcMap.GetZoomLevel() > 1)
             {
                 return true;
             }
@@ -425,7 +425,7 @@ namespace Jaldevo.Nvm.Windows
                 {
                     // 창 닫기는 트레이로 숨김
                     e.Cancel = true;
-                    mcMap.CloseFreeRouting();
+                    mcMap.CloseFreeRouteDialog();
                     CloseOtherWindows();
                     Hide();
                     return;
@@ -603,7 +603,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiFeedback_ItemClick(object sender, ItemClickEventArgs e)
         {
-            new FeedbackDialog(this).ShowModal();
+            new FeedbackWindow(this).ShowModal();
         }
 
         private void BbiVoyageManager_ItemClick(object sender, ItemClickEventArgs e)
@@ -625,7 +625,7 @@ namespace Jaldevo.Nvm.Windows
                 return;
             }
 
-            new CaptainReportWindow(this, oVoyage).ShowModal();
+            new AutoCaptainReportDialog(this, oVoyage).ShowModal();
         }
         #endregion
 
@@ -909,19 +909,19 @@ namespace Jaldevo.Nvm.Windows
             // The label offset shrinks by 10 per character of the vessel name. A 4-character name
             // gives 0, and a 10-character name gives -60.
             int iLabelOffset = 40 - aisVessel.VslName.Length * 10;
-            mcMap.ShowAisPositionItem(aisVessel.Position, iLabelOffset, aisVessel.VslName);
-            mcMap.ShowAisVessel(aisVessel.Position, "", false);
-            mcMap.CenterTo(aisVessel.Position);
+            mcMap.DrawVesselArrow(aisVessel.Position, iLabelOffset, aisVessel.VslName);
+            mcMap.ManageTargetPoint(aisVessel.Position, "", false);
+            mcMap.MoveTo(aisVessel.Position);
 
             // The centre is taken after CenterTo, so the info window opens over the vessel.
             Point center = new Point(mcMap.MapWidth / 2, mcMap.MapHeight / 2);
-            WindowPosition windowPosition = mcMap.GetWindowPosition(center, 100, 100);
+            WindowPosition windowPosition = mcMap.GetMapWindowPosition(center, 100, 100);
 
             // Closing the info window removes the position marker and the vessel drawn on the map.
-            AisVesselInfoWindow.Show(aisVessel, defaultPorts, windowPosition, SelectAisVessel, () =>
+            AisVesselInfoDialog.ShowVesselInfoDialog(aisVessel, defaultPorts, windowPosition, SelectAisVessel, () =>
             {
-                mcMap.RemoveAisPositionItem();
-                mcMap.RemoveAisVessel();
+                mcMap.RemoveVesselArrow();
+                mcMap.RemoveTargetPoint();
             });
         }
 
@@ -946,9 +946,9 @@ namespace Jaldevo.Nvm.Windows
                 return;
             }
 
-            Voyage voyage = CreateVoyage(aisVessel, dlg.VTPSpec, GetSelectedFolderId());
+            Voyage voyage = CreateVoyage(aisVessel, dlg.SelectedType, GetSelectedFolderId());
 
-            if (dlg.VTPSpec == VoyageType.Simple)
+            if (dlg.SelectedType == VoyageType.Simple)
             {
                 SimpleVoyageManagerWindow oSimpleManager = new SimpleVoyageManagerWindow(this, voyage, defaultPorts);
                 oSimpleManager.monitoringStartedCallBack = MonitoringStartedCallBack;
@@ -962,7 +962,7 @@ namespace Jaldevo.Nvm.Windows
             }
 
             // Template types other than Simple and Normal create nothing.
-            if (dlg.VTPSpec != VoyageType.Normal)
+            if (dlg.SelectedType != VoyageType.Normal)
             {
                 return;
             }
@@ -1007,11 +1007,11 @@ namespace Jaldevo.Nvm.Windows
         /// </summary>
         private int GetSelectedFolderId()
         {
-            TreeListNode node = this.mftcFolderTab.SelectedNode;
+            TreeListNode node = this.mftcFolderTab.FocusedNode;
 
             if (node.Content is Folder folder)
             {
-                return folder.Id;
+                return folder.Id.GetValueOrDefault();
             }
             if (node.Content is Voyage voyage)
             {
@@ -1063,7 +1063,7 @@ namespace Jaldevo.Nvm.Windows
         public async Task<string> GetCaptureImagePath()
         {
             string path = Path.Combine(FileRepo.GetTempDirectory(true), string.Format("MapCapture_{0:yyyyMMddHHmmss}.png", DateTime.Now));
-            await mcMap.SaveImageAsync(path);
+            await mcMap.SaveCaptureImage(path);
             return path;
         }
 
@@ -1110,16 +1110,16 @@ namespace Jaldevo.Nvm.Windows
         private void BbiVesselManager_ItemClick(object sender, ItemClickEventArgs e)
         {
             // The window is built while the loading indicator is shown, then shown modally.
-            this.ldDecorator.ShowWaiting(() => new VesselListWindow(new WindowParameter(this, WindowStartupLocation.CenterOwner), false)).ShowModal();
+            this.ldDecorator.ShowWaiting(() => VesselListWindow.Load(new WindowPosition(this, WindowStartupLocation.CenterOwner), false)).ShowModal();
         }
 
         private void BbiVoyageShareManager_ItemClick(object sender, ItemClickEventArgs e)
         {
-            VoyageShareManagerWindow oShareManager = this.ldDecorator.ShowWaiting(() => new VoyageShareManagerWindow(new WindowParameter(this, WindowStartupLocation.CenterOwner)));
+            VoyageShareManagerWindow oShareManager = this.ldDecorator.ShowWaiting(() => new VoyageShareManagerWindow(new WindowPosition(this, WindowStartupLocation.CenterOwner)));
             oShareManager.ShowModal();
 
             // 공유 변경 후 목록 갱신
-            if (oShareManager.ShareCanceled)
+            if (oShareManager.IsChanged)
             {
                 ViewModel.Refresh();
             }
@@ -1127,7 +1127,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiVoyageReport_ItemClick(object sender, ItemClickEventArgs e)
         {
-            ShowVoyageReport();
+            VoyageReportClick();
         }
 
         private void VoyageReportClick()
@@ -1198,12 +1198,12 @@ namespace Jaldevo.Nvm.Windows
 
         private void MftcFolderTab_VoyageReportClick(object sender, EventArgs e)
         {
-            this.ShowVoyageReport();
+            this.VoyageReportClick();
         }
 
         private void MstcSearchTab_VoyageReportClick(object sender, EventArgs e)
         {
-            this.ShowVoyageReport();
+            this.VoyageReportClick();
         }
 
         private void MftcFolderTab_FleetStatusReportClick(object sender, EventArgs e)
@@ -1236,7 +1236,7 @@ namespace Jaldevo.Nvm.Windows
         {
             ViewModel.ChangeSortType();
             tcTab.Focus();
-            mftcFolderTab.RefreshSort();
+            mftcFolderTab.Refresh();
 
             // The search is re-run only on the Search tab (index 1) and only if a search has
             // already been done, so that its results pick up the new sort.
@@ -1250,7 +1250,7 @@ namespace Jaldevo.Nvm.Windows
         {
             ViewModel.ChangeSortOrder();
             tcTab.Focus();
-            mftcFolderTab.RefreshSort();
+            mftcFolderTab.Refresh();
 
             // The search is re-run only on the Search tab (index 1) and only if a search has
             // already been done, so that its results pick up the new sort.
@@ -1343,7 +1343,7 @@ namespace Jaldevo.Nvm.Windows
             bool? result = oDialog.ShowDialog();
             if (result == true)
             {
-                ViewModel.ChargeJaldevoPoint(oDialog.JaldevoPoint);
+                ViewModel.ChargeJaldevoPoint(oDialog.JaldevoPointInfo);
             }
         }
         #endregion
@@ -1382,7 +1382,7 @@ namespace Jaldevo.Nvm.Windows
 
             if (bciFreeRoute.IsChecked == false)
             {
-                mcMap.ShowFreeRouting((dialog, args) => bciFreeRoute.IsChecked = false);
+                mcMap.OpenFreeRouteDialog((dialog, args) => bciFreeRoute.IsChecked = false);
             }
         }
         #endregion
@@ -1404,7 +1404,7 @@ namespace Jaldevo.Nvm.Windows
             {
                 // The anchor zone is shown and the map is centred on the chosen port.
                 ViewModel.ShowAnchorZone(oFindPort.SelectedPort.PortId);
-                mcMap.CenterTo(new GeoPoint(oFindPort.SelectedPort.Lat, oFindPort.SelectedPort.Lon));
+                mcMap.MoveTo(new GeoPoint(oFindPort.SelectedPort.Lat, oFindPort.SelectedPort.Lon));
             }
         }
 
@@ -1421,7 +1421,7 @@ namespace Jaldevo.Nvm.Windows
             }
 
             ViewModel.ShowPortArea(oFindPort.SelectedPort.PortId);
-            mcMap.CenterTo(new GeoPoint(oFindPort.SelectedPort.Lat, oFindPort.SelectedPort.Lon));
+            mcMap.MoveTo(new GeoPoint(oFindPort.SelectedPort.Lat, oFindPort.SelectedPort.Lon));
 
             // The vessel list window is placed 300 above the bottom of the main window.
             double top = this.ActualHeight - 300;

@@ -80,7 +80,7 @@ namespace Jaldevo.Nvm.Windows
                 if (ViewModel.GetVesselCount(ViewModel.Data.VesselObject.Name) > 0)
                 {
                     var window = DialogExtension.ShowWaiting<VesselListWindow>(ldDecorator,
-                        () => new VesselListWindow(this.WithStartupLocation(WindowStartupLocation.CenterOwner), ViewModel.Data.VesselName));
+                        () => VesselListWindow.Load(this.WithStartupLocation(WindowStartupLocation.CenterOwner), ViewModel.Data.VesselName));
                     window.ShowResult(() => ViewModel.ApplyVessel(window.SelectedVessel));
                 }
             }
@@ -117,7 +117,7 @@ namespace Jaldevo.Nvm.Windows
         private void Refresh()
         {
             UpdateNextVoyageButton();
-            vmcSimpleVessel.gVesselInfo.Refresh();
+            vmcSimpleVessel.gVesselInfo.RefreshData();
             vmpcSimplePortRotation.Refresh();
         }
 
@@ -163,7 +163,7 @@ namespace Jaldevo.Nvm.Windows
         private void VmcSimpleVessel_GetVesselSpecClick(object sender, EventArgs e)
         {
             var window = DialogExtension.ShowWaiting<VesselListWindow>(ldDecorator,
-                () => new VesselListWindow(this.WithStartupLocation(WindowStartupLocation.CenterOwner), ViewModel.Data.VesselName));
+                () => VesselListWindow.Load(this.WithStartupLocation(WindowStartupLocation.CenterOwner), ViewModel.Data.VesselName));
             window.ShowDialogResult(() =>
             {
                 ViewModel.ApplyVessel(window.SelectedVessel);
@@ -173,7 +173,7 @@ namespace Jaldevo.Nvm.Windows
        
         private void VmpcSimplePortRotation_ReportListClick(object sender, EventArgs e)
         {            
-            new UnhandledCaptainReportListWindow(ViewModel.Data, vmpcSimplePortRotation.tvPortSection.FocusedPortVisit, Window.GetWindow(this)).ShowDialog();
+            new UnhandledCaptainReportListWindow(ViewModel.Data, GetPosition(WindowStartupLocation.CenterOwner)).ShowDialog();
         }
         
         private void BsiNavigationFormula_ItemClick(object sender, ItemClickEventArgs e)
@@ -218,7 +218,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void EocEcaOption_Closed(object sender, EventArgs e)
         {
-            if (eocEcaOption.DialogResult != null && eocEcaOption.DialogResult == true)
+            if (eocEcaOption.ControlResult != null && eocEcaOption.ControlResult == true)
             {
                 ViewModel.OnEcaOptionChanged(eocEcaOption.GetEcaStrategy(), eocEcaOption.GetUseDefaultEcaVessel(), eocEcaOption.GetRespectEcaDropInDateTime());
             }
@@ -227,7 +227,7 @@ namespace Jaldevo.Nvm.Windows
         private void BtnCreateNextVoyage_Click(object sender, RoutedEventArgs e)
         {
             // UpdateOnVesselInformation runs first here, as it does in save, delete and closing.
-            vmcSimpleVessel.UpdateOnVesselInformation();
+            vmcSimpleVessel.CloseEditor();
 
             // There are three paths. A completed voyage binds a next voyage. An existing next
             // voyage is opened after confirmation. Otherwise the user goes back to voyage
@@ -348,11 +348,11 @@ namespace Jaldevo.Nvm.Windows
             if (newVoyage.VoyageType == VoyageType.ActualVoyage)
             {
                 // The new window edits a clone of the voyage.
-                new ActualVoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
+                new SimpleVoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
             }
             else if (newVoyage.VoyageType == VoyageType.PreVoyage)
             {
-                new PreVoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
+                new SimpleVoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
             } 
         }
 
@@ -377,7 +377,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiSave_ItemClick(object sender, ItemClickEventArgs e)
         {
-            vmcSimpleVessel.UpdateOnVesselInformation();
+            vmcSimpleVessel.CloseEditor();
 
             if (CheckValidData())
             {
@@ -390,7 +390,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiDelete_ItemClick(object sender, ItemClickEventArgs e)
         {
-            vmcSimpleVessel.UpdateOnVesselInformation();
+            vmcSimpleVessel.CloseEditor();
 
             if (MessageBoxHelper.ShowMessageQuestion(this, StringResources.Messasge_CreateNextVoyage_Delete))
             {
@@ -414,7 +414,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BwSimpleVoyageManager_Closing(object sender, CancelEventArgs e)
         {
-            vmcSimpleVessel.UpdateOnVesselInformation();
+            vmcSimpleVessel.CloseEditor();
 
             // The close is canceled only when the returned text equals
             // Messasge_CreateNextVoyage_SaveChanges.
@@ -458,8 +458,8 @@ namespace Jaldevo.Nvm.Windows
 
         private void ShowVesselDialog(VesselData vessel)
         {
-            var window = new VesselDialog(CurrentLanguage, vessel, false);
-            window.ShowDialogResult(() => ViewModel.UpdateVessel(window.Vessel));
+            var window = new VesselDialog(GetPosition(WindowStartupLocation.CenterOwner), vessel, false);
+            window.ShowDialogResult(() => ViewModel.UpdateVessel(window.Item));
         }
 
         private void ShowNewVesselDialog()
@@ -469,7 +469,7 @@ namespace Jaldevo.Nvm.Windows
             vessel.Id = 0;
             vessel.VoyageKey = ViewModel.Data.Key;
 
-            var window = new VesselDialog(CurrentLanguage, vessel, false);
+            var window = new VesselDialog(GetPosition(WindowStartupLocation.CenterOwner), vessel, false);
             window.ShowDialogResult(() => ApplyNewVessel(window));
         }
 
@@ -601,6 +601,40 @@ namespace Jaldevo.Nvm.Windows
             var messageResult = MessageBoxHelper.ShowMessageSelection(this, StringResources.Messasge_TheLastPositionCannotBeSet, StringResources.Label_CurrentPosition);
             // A dismissed selection returns null, which is treated as Cancel.
             return messageResult ?? StringResources.Button_Cancel;
+        }
+
+        /// <summary>
+        /// Set by the main window: called when this voyage starts monitoring.
+        /// </summary>
+        internal EventHandler monitoringStartedCallBack
+        {
+            set { MonitoringStarted += value; }
+        }
+
+        /// <summary>
+        /// Set by the main window: called when the session has to be signed out.
+        /// </summary>
+        internal EventHandler signoutAction
+        {
+            set { SignOut += value; }
+        }
+
+        private void BtnStartMonitoring_Click(object sender, RoutedEventArgs e)
+        {
+            StartMonitoring();
+        }
+
+        private void UtcReservedComplete_PopupClosed(object sender, DevExpress.Xpf.Editors.ClosePopupEventArgs e)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// The vessel entered in the new-vessel dialog becomes the voyage's vessel.
+        /// </summary>
+        private void ApplyNewVessel(VesselDialog window)
+        {
+            ViewModel.UpdateVessel(window.Item);
         }
     }
 }

@@ -117,7 +117,7 @@ namespace Jaldevo.Nvm.Windows
 
             // The apply runs only inside this callback, so IsChanged stays false when the dialog
             // ends without passing validation.
-            captainReportDlg.ValidationPass(() =>
+            captainReportDlg.ShowDialogResult(() =>
             {
                 ViewModel.ApplyCaptainReport(captainReportDlg.CaptainReport, selectedPortRotation);
                 IsChanged = true;

@@ -83,7 +83,7 @@ namespace Jaldevo.Nvm.Windows
 
                 if (ViewModel.GetVesselCount(ViewModel.Voyage.AisVessel.Imo) > 0)
                 {
-                    VesselListWindow vesselListWindow = DialogExtension.ShowWaiting(ldDecorator, () => new VesselListWindow(GetPosition(WindowStartupLocation.CenterOwner), ViewModel.Voyage.VesselName));
+                    VesselListWindow vesselListWindow = DialogExtension.ShowWaiting(ldDecorator, () => VesselListWindow.Load(GetPosition(WindowStartupLocation.CenterOwner), ViewModel.Voyage.VesselName));
                     vesselListWindow.ShowDialog(() => ViewModel.SetVessel(vesselListWindow.SelectedVessel));
                 }
                 Refresh();
@@ -206,7 +206,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void VmcVessel_GetVesselSpecClick(object sender, EventArgs e)
         {
-            VesselListWindow vesselListWindow = DialogExtension.ShowWaiting(ldDecorator, () => new VesselListWindow(GetPosition(WindowStartupLocation.CenterOwner), ViewModel.Voyage.VesselName));
+            VesselListWindow vesselListWindow = DialogExtension.ShowWaiting(ldDecorator, () => VesselListWindow.Load(GetPosition(WindowStartupLocation.CenterOwner), ViewModel.Voyage.VesselName));
             vesselListWindow.Show(() =>
             {
                 ViewModel.SetVessel(vesselListWindow.SelectedVessel);
@@ -222,13 +222,13 @@ namespace Jaldevo.Nvm.Windows
             if (dialog.ShowDialog() != true)
                 return;
 
-            ViewModel.SetRoutingPoints(ViewModel.SelectedPortIndex, dialog.RoutingPoints);
+            ViewModel.SetRoutingPoints(ViewModel.SelectedPortIndex, dialog.Ports);
             ViewModel.Calculate();
         }
 
         private void VmpcPort_ReportListClick(object sender, EventArgs e)
         {
-            CaptainReportListWindow window = new CaptainReportListWindow(ViewModel.Voyage, ViewModel.SelectedPortIndex, CurrentPosition);
+            CaptainReportListWindow window = new CaptainReportListWindow(ViewModel.Voyage, ViewModel.SelectedPortIndex, this);
             window.ShowDialog();
             if (window.IsChanged)
                 ViewModel.ReloadCaptainReports();
@@ -255,7 +255,7 @@ namespace Jaldevo.Nvm.Windows
             // The vessel section is cloned so edits in the dialog reach the voyage only through
             // the callback.
             SpeedConsumptionOptionWindow dialog = new SpeedConsumptionOptionWindow(portRotation.SpeedConsumption, (VesselSection)ViewModel.Voyage.Vessel.Clone(), position, nextPortName, portRotation.Port.Name);
-            dialog.Show(() => ViewModel.SetSpeedConsumption(ViewModel.SelectedPortIndex, dialog.SpeedConsumption));
+            dialog.Show(() => ViewModel.SetSpeedConsumption(ViewModel.SelectedPortIndex, dialog.SpeedConsumptionOption));
         }
 
         private void VmpcPort_ArrivalCalendarClick(object sender, EventArgs e)
@@ -422,7 +422,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void VmcVessel_FocusChanged(object sender, KeyEventArgs e)
         {
-            vmpcPort.FocusSheet();
+            vmpcPort.SetFocus();
         }
 
         private WindowPosition GetWindowPosition(Visual visual, double relativePointX, double relativePointY, WindowPositionType positionType = WindowPositionType.Default, bool checkWindowScale = true)
@@ -481,9 +481,9 @@ namespace Jaldevo.Nvm.Windows
 
         private void EocEcaOption_Closed(object sender, EventArgs e)
         {
-            if (eocEcaOption.Result == true)
+            if (eocEcaOption.ControlResult == true)
             {
-                ViewModel.SetEcaOption(eocEcaOption.UseEca, eocEcaOption.EcaFuelType, eocEcaOption.EcaMarginDistance);
+                ViewModel.SetEcaOption(eocEcaOption.IsEca, eocEcaOption.EcaFuelType, eocEcaOption.EcaMarginDistance);
             }
         }
 
@@ -521,7 +521,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BtnAutoCaptainReport_Click(object sender, RoutedEventArgs e)
         {
-            new AutoCaptainReportWindow(this, ViewModel.Voyage).ShowDialog();
+            new AutoCaptainReportDialog(this, ViewModel.Voyage).ShowDialog();
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace Jaldevo.Nvm.Windows
             }
             if (newVoyage.VoyageType == VoyageType.Ballast)
             {
-                new BallastVoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
+                new VoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
             }
         }
 
@@ -688,8 +688,8 @@ namespace Jaldevo.Nvm.Windows
 
         private void CommitSheetEditor()
         {
-            vmcVessel.CommitSheetEditor();
-            vmpcPort.CommitSheetEditor();
+            vmcVessel.CloseEditor();
+            vmpcPort.CloseEditor();
         }
 
         private void BbiUnhandledCaptainReport_ItemClick(object sender, ItemClickEventArgs e)
@@ -740,8 +740,8 @@ namespace Jaldevo.Nvm.Windows
 
         private void ShowVesselDialog(VesselData vessel)
         {
-            VesselDialog dialog = new VesselDialog(Window.GetWindow(this), vessel, false);
-            dialog.Show(() => ViewModel.SetVesselData(dialog.Vessel));
+            VesselDialog dialog = new VesselDialog(GetPosition(WindowStartupLocation.CenterOwner), vessel, false);
+            dialog.Show(() => ViewModel.SetVesselData(dialog.Item));
         }
 
         private void ShowNewVesselDialog()
@@ -751,7 +751,7 @@ namespace Jaldevo.Nvm.Windows
             VesselData vessel = new VesselData(ViewModel.Voyage.Vessel, null);
             vessel.Id = 0;
             vessel.Name = ViewModel.Voyage.AisVesselName;
-            VesselDialog dialog = new VesselDialog(Window.GetWindow(this), vessel, false);
+            VesselDialog dialog = new VesselDialog(GetPosition(WindowStartupLocation.CenterOwner), vessel, false);
             dialog.Show(() => ApplyNewVessel(dialog));
         }
 
@@ -855,6 +855,92 @@ namespace Jaldevo.Nvm.Windows
             if (answer == null)
                 answer = EmbeddedStringTable.Lookup(60634);
             return answer;
+        }
+
+        /// <summary>
+        /// Set by the main window: called when this voyage starts monitoring.
+        /// </summary>
+        internal EventHandler monitoringStartedCallBack
+        {
+            set { MonitoringStarted += value; }
+        }
+
+        /// <summary>
+        /// Set by the main window: called when the session has to be signed out.
+        /// </summary>
+        internal EventHandler signoutAction
+        {
+            set { SignOut += value; }
+        }
+
+        /// <summary>
+        /// Monitoring needs valid vessel data and an AIS vessel with a positive MMSI (as the
+        /// history import does); the voyage is saved as monitored, the main window is told and
+        /// this window closes.
+        /// </summary>
+        private void BtnStartMonitoring_Click(object sender, RoutedEventArgs e)
+        {
+            CommitSheetEditor();
+            if (ViewModel.IsReadOnly || ViewModel.Voyage.IsMonitoring)
+                return;
+
+            AisVessel aisVessel = ViewModel.Voyage.AisVessel;
+            if (!CheckValidData() || aisVessel == null || aisVessel.Mmsi <= 0)
+                return;
+
+            ViewModel.Voyage.IsMonitoring = true;
+            if (ViewModel.IsCalculationRequired)
+                ViewModel.Calculate();
+            ViewModel.Save();
+            UpdateNextVoyageButton();
+            MonitoringStarted?.Invoke(ViewModel.Voyage, EventArgs.Empty);
+            Close();
+        }
+
+        private void UtcReservedComplete_PopupClosed(object sender, ClosePopupEventArgs e)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// The start port's arrival can no longer change once the vessel has left it.
+        /// </summary>
+        private void ValidateStartPortArrival(PortRotation startPortRotation, CancelEventArgs e)
+        {
+            e.Cancel = startPortRotation == null || startPortRotation.IsDeparted;
+        }
+
+        /// <summary>
+        /// An arrival is kept only for a port whose arrival may still be edited.
+        /// </summary>
+        private void ValidateArrival(PortRotation portRotation, CancelEventArgs e)
+        {
+            e.Cancel = portRotation == null || !portRotation.CanEditArrival(ViewModel.Voyage);
+        }
+
+        /// <summary>
+        /// A departure cannot be set once the vessel has arrived at the next port.
+        /// </summary>
+        private void ValidateDeparture(PortRotation nextPort, CancelEventArgs e)
+        {
+            e.Cancel = nextPort != null && nextPort.IsArrived;
+        }
+
+        /// <summary>
+        /// Print preview of a report over this window.
+        /// </summary>
+        private void ShowReport(object report, double zoom)
+        {
+            new PreviewDialog(this, report, (int)zoom).ShowModal();
+        }
+
+        /// <summary>
+        /// The vessel entered in the new-vessel dialog becomes the voyage's vessel.
+        /// </summary>
+        private void ApplyNewVessel(VesselDialog dialog)
+        {
+            ViewModel.SetVesselData(dialog.Item);
+            Refresh();
         }
     }
 }

@@ -180,12 +180,25 @@ namespace Jaldevo.Nvm.Windows
             if (this.OkCancelQuestion(string.Format(Resources.Lang_ShareVoyage_PopupText_UnshareAll_Msg, ViewModel.CurrentData.VesselID), this).ok())
             {
                 ViewModel.UnshareAllAsync();
+                IsChanged = true;
             }
         }
 
         private void BtnUnshare_Click(object sender, RoutedEventArgs e)
         {
             ViewModel.UnshareAsync();
+            IsChanged = true;
+        }
+
+        /// <summary>
+        /// Applies a share code received from another user: the voyage shared under that code is
+        /// added to this user's voyages.
+        /// </summary>
+        private async void BtnApply_Click(object sender, RoutedEventArgs e)
+        {
+            ViewModel.TxtCode = teCode.Text;
+            await ViewModel.ExecShareUrlCheckAsync();
+            IsChanged = true;
         }
 
         private void BtnClose_Click(object sender, RoutedEventArgs e)

@@ -834,5 +834,85 @@ namespace Jaldevo.Nvm.Controls.Main
             this.ViewModel.SelectedVoyage = null;
         }
         #endregion Function
+
+        /// <summary>
+        /// The dragged (focused) node moves into the target folder, or into the folder of the
+        /// target voyage. The tree is rebuilt from the view model, so the grid's own move is
+        /// cancelled.
+        /// </summary>
+        private void TlvVoyage_DropRecord(object sender, DropRecordEventArgs e)
+        {
+            e.Effects = DragDropEffects.None;
+            e.Handled = true;
+
+            TreeListNode targetNode = this.tlvVoyage.GetNodeByRowHandle(e.TargetRowHandle);
+            Folder targetFolder = e.TargetRecord as Folder ?? targetNode?.ParentNode?.Content as Folder;
+            TreeListNode focusedNode = this.tlvVoyage.GetNodeByRowHandle(this.tlvVoyage.FocusedRowHandle);
+
+            if (targetFolder == null || focusedNode == null)
+            {
+                return;
+            }
+
+            MoveToFolder(targetFolder, focusedNode);
+        }
+
+        /// <summary>
+        /// Voyages and folders can be dragged; the root folder cannot.
+        /// </summary>
+        private void TlvVoyage_StartRecordDrag(object sender, StartRecordDragEventArgs e)
+        {
+            TreeListNode focusedNode = this.tlvVoyage.GetNodeByRowHandle(this.tlvVoyage.FocusedRowHandle);
+            e.AllowDrag = focusedNode != null && focusedNode.Content != this.ViewModel.RootFolder;
+            e.Handled = true;
+        }
+
+        private void ShowMessageBox(string message)
+        {
+            Jaldevo.App.Dialogs.MessageDialog.Show(message, Window.GetWindow(this), Jaldevo.App.Dialogs.MessageDialogType.Warning);
+        }
+
+        /// <summary>
+        /// Called once by the main window after its view model is set: follows the view model's
+        /// selection and builds the folder tree.
+        /// </summary>
+        public void Initialize()
+        {
+            this.AttachViewModelProperty();
+            this.Refresh();
+        }
+
+        /// <summary>
+        /// Rebuilds the tree from the root folder with the current status filter and sort, keeps
+        /// the root expanded and puts the focus back on the item that had it.
+        /// </summary>
+        public void Refresh()
+        {
+            if (this.ViewModel?.RootFolder == null)
+            {
+                return;
+            }
+
+            this.IsUpdating = true;
+            try
+            {
+                object focusedContent = this.tlvVoyage.FocusedNode?.Content;
+
+                TreeListNode rootNode = this.CreateTreeNode(this.ViewModel.RootFolder);
+                rootNode.IsExpanded = true;
+                this.tlvVoyage.Nodes.Clear();
+                this.tlvVoyage.Nodes.Add(rootNode);
+
+                TreeListNode focusedNode = this.tlvVoyage.GetNodeByContent(focusedContent);
+                if (focusedNode != null)
+                {
+                    this.tlvVoyage.FocusedRowHandle = focusedNode.RowHandle;
+                }
+            }
+            finally
+            {
+                this.IsUpdating = false;
+            }
+        }
     }
 }

@@ -493,5 +493,18 @@ namespace Jaldevo.Nvm.Controls.Main
 
             ViewModel.SelectedVoyage = null;
         }
+
+        private void ShowInformationMessage(string message)
+        {
+            Jaldevo.App.Dialogs.MessageDialog.Show(message, Window.GetWindow(this), Jaldevo.App.Dialogs.MessageDialogType.Information);
+        }
+
+        /// <summary>
+        /// Called once by the main window after its view model is set.
+        /// </summary>
+        public void Initialize()
+        {
+            AttachViewModelProperty();
+        }
     }
 }

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Drawing = System.Drawing;
 using Geo = Jaldevo.Geo.Types;
-using WebMap = Jaldevo.WebMap.Types;
 using Jaldevo.Nvm.Enums;
 using Jaldevo.Geo.Types;
 using Jaldevo.WebMap;
@@ -27,6 +26,8 @@ using DevExpress.Xpf.Map;
 
 namespace Jaldevo.Nvm.Controls.Main
 {
+    // Declared inside the namespace: at file level the Jaldevo.WebMap namespace would hide it.
+    using WebMap = Jaldevo.WebMap.Types;
     public partial class MapControl : UserControl
     {
         /// <summary>
@@ -110,7 +111,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 polyDataList.Labels.ForEach((label) =>
                 {
                     var pointOption = defaultLabelOption.NewPointOption(label.Text);
-                    labelPointTuples.Add((new GeoPoint(label.Longitude, label.Latitude), pointOption));
+                    labelPointTuples.Add((new GeoPoint(label.Latitude, label.Longitude), pointOption));
                 });
 
                 // The returned point ids are dropped, so labels have no links, unlike report
@@ -122,7 +123,7 @@ namespace Jaldevo.Nvm.Controls.Main
         /// <summary>
         /// 항구
         /// </summary>
-        private partial class PortsMapObject
+        internal partial class PortsMapObject
         {
             private static readonly Drawing.Color portPointColor;
             private static readonly Drawing.Color ecaPortPointColor;

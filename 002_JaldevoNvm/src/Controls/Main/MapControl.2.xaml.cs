@@ -39,7 +39,7 @@ namespace Jaldevo.Nvm.Controls.Main
             var voyage = (Voyage)sender;
             var voyageMapObject = GetVoyageMapObject(voyage);
             // This runs for every property change, before any property-name filtering.
-            voyageMapObject.Update();
+            voyageMapObject.Initialize();
 
             if (e.PropertyName == EmbeddedStringTable.Lookup(16523) ||
                 e.PropertyName == EmbeddedStringTable.Lookup(16557))
@@ -79,14 +79,14 @@ namespace Jaldevo.Nvm.Controls.Main
                 return;
             }
 
-            voyageMapObject.UpdateRoute();
+            voyageMapObject.Initialize();
 
             // Both the voyage instance and its vessel id must match the current selection.
             if (voyage == VDC.SelectedVoyage && voyage.VesselId == VDC.SelectedVesselId)
             {
                 if (MDC.IsTrackingMode)
                 {
-                    MoveTo(VDC.SelectedVoyage.CurrentPosition, "", true);
+                    MoveTo(VDC.SelectedVoyage.CurrentPosition);
                 }
                 ManageSelectVoyageRoute();
             }
@@ -160,7 +160,7 @@ namespace Jaldevo.Nvm.Controls.Main
             }
 
             // Only the first voyage flagged ShowAlways is drawn.
-            var voyage = Voyages.FirstOrDefault(x => x.ShowAlways);
+            var voyage = GetVoyageListBySelectedTab().FirstOrDefault(x => x.ShowAlways);
             if (voyage == null)
             {
                 return;
@@ -221,8 +221,8 @@ namespace Jaldevo.Nvm.Controls.Main
 
         private void WebMap_MouseMoved(object sender, GeoPoint e)
         {
-            MousePositionX = e.X;
-            MousePositionY = e.Y;
+            MousePositionLon = e.X;
+            MousePositionLat = e.Y;
         }
 
         private void WebMap_WheelChanged(object sender, int wheelDelta)
@@ -264,27 +264,27 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             // Checks run in a fixed order: vessel symbols, captain reports, ports, then typhoons.
             // The first match wins, and an id matching none does nothing.
-            if (voyageMapObjects.Any(x => x.VesselSymbolId == featureId))
+            if (voyageMapObjects.Any(x => x.VesselMapObject.VesselPointId == featureId))
             {
                 OnVesselClicked(featureId);
                 return;
             }
 
             // SingleOrDefault throws if more than one voyage claims this feature id.
-            var voyage = voyageMapObjects.SingleOrDefault(x => x.ContainsCaptainReport(featureId));
+            var voyage = voyageMapObjects.SingleOrDefault(x => x.HasCaptainReportPointId(featureId));
             if (voyage != null)
             {
                 OnCaptainReportClicked(voyage, featureId);
                 return;
             }
 
-            if (portsMapObject.ContainsPoint(featureId))
+            if (portsMapObject.HasPortPointId(featureId))
             {
                 PMC.OpenPortInfoWindow(portsMapObject, featureId);
                 return;
             }
 
-            var typhoon = typhoonMapObjects.SingleOrDefault(x => x.CurrentPositionPointId == featureId);
+            var typhoon = typhoonMapObjects.SingleOrDefault(x => x.HasPointId(featureId));
             if (typhoon != null)
             {
                 TC.OpenCurrentPositionInfoWindow(typhoon, featureId);
@@ -303,7 +303,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 // even if a call throws.
                 directMoveAllowed = true;
 
-                var voyageMapObject = voyageMapObjects.SingleOrDefault(x => x.VesselSymbolId == pointId);
+                var voyageMapObject = voyageMapObjects.SingleOrDefault(x => x.VesselMapObject.VesselPointId == pointId);
                 // If no map object matches, Voyage is null. The click is then handled as a
                 // selected-voyage click only when nothing is selected.
                 if (voyageMapObject?.Voyage == VDC.SelectedVoyage)
@@ -344,7 +344,7 @@ namespace Jaldevo.Nvm.Controls.Main
             {
                 var pt = CLAMC.GetPt(webMap);
                 var position = CLAMC.GetWindowPosition(this, pt, 6, 6);
-                MReportDialog.ShowDialog(voyageMapObject.Voyage, data, position, true, VDC.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
+                VoyageInfoDialog.ShowInfoDialog(voyageMapObject.Voyage, data, position, true, VDC.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
             }
         }
 

@@ -96,7 +96,7 @@ namespace Jaldevo.Nvm.Controls.Main
                         head,
                         utcOffsetHours);
 
-                    var dialog = Dialogs.BrowserDialog.Open(url, null, false, null);
+                    var dialog = Jaldevo.App.Dialogs.BrowserDialog.Open(url, null, false, null);
 
                     // Fixed 800 by 600 dialog, centred on the window that hosts the map control.
                     dialog.Width = 800;

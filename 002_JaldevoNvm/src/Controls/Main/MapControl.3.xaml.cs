@@ -13,7 +13,6 @@ using Jaldevo.Nvm.Windows.ForecastValue;
 using Jaldevo.Nvm.Windows.Typhoon;
 using Jaldevo.Nvm.Windows.Vessel;
 using Jaldevo.Types;
-using Jaldevo.Utility.Ext;
 using Jaldevo.WebMap;
 using Jaldevo.WebMap.Tiles;
 using System;
@@ -41,25 +40,25 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             // Subscribed once per control. Activation handlers are attached only when parentWindow
             // is set; otherwise the forecast-time popup is never adjusted.
-            Option.MapOption.PropertyChanging += OnMapOptionChanging;
-            Option.MapOption.PropertyChanged += OnMapOptionChanged;
+            App.Option.MapOption.PropertyChanging += OnMapOptionChanging;
+            App.Option.MapOption.PropertyChanged += OnMapOptionChanged;
                         
-            Option.NavigationOption.PropertyChanged += OnNavigationOptionChanged;
-            Option.NetworkOption.PropertyChanged += OnNetworkOptionChanged; //네트워크 연결상태가 바뀔 때마다 맵이 항상 보이도록 한다.
+            App.Option.NavigationOption.PropertyChanged += OnNavigationOptionChanged;
+            App.Option.NetworkOption.PropertyChanged += OnNetworkOptionChanged; //네트워크 연결상태가 바뀔 때마다 맵이 항상 보이도록 한다.
             
             typhoonReloadTimer.Tick += OnTyphoonReloadTimerFired;
             icelineReloadTimer.Tick += OnIcelineReloadTimerFired;
             typhoonPositionCalcTimer.Tick += OnTyphoonPositionCalcTimerFired;
             voyagePositionCalcTimer.Tick += OnVoyagePositionCalcTimerFired;
 
-            viewModel.CurrentSailingVoyageListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
-            viewModel.VoyageDataViewListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
-            viewModel.AnchorZone.CollectionChanged += OnAnchorZoneChanged;
-            viewModel.Typhoons.CollectionChanged += OnTyphoonListChanged;
-            viewModel.IcelineInfoChanged += OnIceLineInfoChanged;
-            viewModel.ForecastResult.PropertyChanged += OnForecastResultPropertyChanged;
+            ViewModel.CurrentSailingVoyageListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
+            ViewModel.VoyageDataViewListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
+            ViewModel.AnchorZone.CollectionChanged += OnAnchorZoneChanged;
+            ViewModel.Typhoons.CollectionChanged += OnTyphoonListChanged;
+            ViewModel.IcelineInfoChanged += OnIceLineInfoChanged;
+            ViewModel.ForecastResult.PropertyChanged += OnForecastResultPropertyChanged;
                         
-            viewModel.PropertyChanged += OnViewModelPropertyChanged;
+            ViewModel.PropertyChanged += OnViewModelPropertyChanged;
 
             if (parentWindow != null)
             {
@@ -76,9 +75,9 @@ namespace Jaldevo.Nvm.Controls.Main
             // The change is cancelled only when all three hold: it is ShowTyphoonTrack, the
             // real-time update timer is running, and no proper vessel has been found for the
             // typhoon. Any other option change passes.
-            if (e.PropertyName != nameof(Option.MapOption.ShowTyphoonTrack)) return;
-            if (!viewModel.IsCurrentSailingUpdateTimerRunning) return;
-            if (viewModel.Typhoon.IsProperVessel != null) return;
+            if (e.PropertyName != nameof(App.Option.MapOption.ShowTyphoonTrack)) return;
+            if (!ViewModel.IsCurrentSailingUpdateTimerRunning) return;
+            if (ViewModel.Typhoon.IsProperVessel != null) return;
 
             e.IsCancel = true;
         }
@@ -90,8 +89,8 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             // Only the move type and track span affect the voyage layer, so other navigation
             // options skip the redraw.
-            if (e.PropertyName != nameof(Option.NavigationOption.MapMoveType) &&
-                e.PropertyName != nameof(Option.NavigationOption.TrackTimeSpan))
+            if (e.PropertyName != nameof(App.Option.NavigationOption.MapMoveType) &&
+                e.PropertyName != nameof(App.Option.NavigationOption.TrackTimeSpan))
                 return;
 
             DrawVoyage();
@@ -100,10 +99,10 @@ namespace Jaldevo.Nvm.Controls.Main
         private void OnNetworkOptionChanged(object sender, PropertyChangedEventArgs e)
         {
             // Only RenderingMode swaps the map plugin; other network options leave it unchanged.
-            if (e.PropertyName != nameof(Option.NetworkOption.RenderingMode))
+            if (e.PropertyName != nameof(App.Option.NetworkOption.RenderingMode))
                 return;
 
-             webMap.DefaultPlugin = Option.NetworkOption.RenderingMode.ToWebMapDefaultPlugin();
+             webMap.DefaultPlugin = App.Option.NetworkOption.RenderingMode.ToWebMapDefaultPlugin();
         }
 
         /// <summary>
@@ -112,7 +111,7 @@ namespace Jaldevo.Nvm.Controls.Main
         private void OnTyphoonListChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             //PropertyChanged 이벤트 받아서 화면 갱신하기
-            foreach (var t in viewModel.Typhoons)
+            foreach (var t in ViewModel.Typhoons)
             {
                 // Removing first keeps a typhoon that is already listed at exactly one handler, so
                 // a list change never makes one typhoon redraw twice.
@@ -130,7 +129,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
         private void OnIceLineInfoChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName != nameof(Option.MapOption.ShowTyphoonTrack)) return;
+            if (e.PropertyName != nameof(App.Option.MapOption.ShowTyphoonTrack)) return;
             DrawIceline();
         }
 
@@ -138,11 +137,11 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             // Only a new position list redraws. The voyage layer is also redrawn, but only during
             // real-time tracking.
-            if (e.PropertyName != nameof(viewModel.ForecastResult.PositionList)) return;
+            if (e.PropertyName != nameof(ViewModel.ForecastResult.PositionList)) return;
 
             DrawForecastResult();
 
-            if (viewModel.IsCurrentSailingUpdateTimerRunning)
+            if (ViewModel.IsCurrentSailingUpdateTimerRunning)
             {
                 DrawVoyage(); //실시간 위치추적시만 화면갱신
             }
@@ -154,30 +153,30 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void OnTyphoonReloadTimerFired(object sender, EventArgs e)
         {
-            viewModel.QueryCurrentlyRunningTyphoon();
+            ViewModel.QueryCurrentlyRunningTyphoon();
         }
 
         private async void OnIcelineReloadTimerFired(object sender, EventArgs e)
         {
-            if (viewModel?.IceLineInfo == null) return;
+            if (ViewModel?.IceLineInfo == null) return;
 
             // Data is reloaded when nothing is loaded yet, or when the loaded year differs from
             // the current UTC year.
-            if (viewModel.IceLineInfo.FeatureList == null || viewModel.IceLineInfo.YYYY != DateTime.UtcNow.ToString("yyyy"))
+            if (ViewModel.IceLineInfo.FeatureList == null || ViewModel.IceLineInfo.YYYY != DateTime.UtcNow.ToString("yyyy"))
             {
-                await viewModel.IceLineInfo.Load();
+                await ViewModel.IceLineInfo.Load();
             }
             // IceLineStep counts days ahead, e.g. step 2 gives 48 hours later.
-            var date = Jaldevo.Utility.Euro.Datetime.AddHours(24 * viewModel.IceLineStep);
+            var date = Jaldevo.Utility.Euro.Datetime.AddHours(24 * ViewModel.IceLineStep);
 
             // Clamp to the loaded weeks so the selected layer always exists: a date before Week01
             // becomes Week01, and one after Week04 becomes Week04.
-            if (date < viewModel.IceLineInfo.Week01)
-                date = viewModel.IceLineInfo.Week01;
-            else if (date > viewModel.IceLineInfo.Week04)
-                date = viewModel.IceLineInfo.Week04;
+            if (date < ViewModel.IceLineInfo.Week01)
+                date = ViewModel.IceLineInfo.Week01;
+            else if (date > ViewModel.IceLineInfo.Week04)
+                date = ViewModel.IceLineInfo.Week04;
 
-            viewModel.SelectedIceLayerDateTime = date;
+            ViewModel.SelectedIceLayerDateTime = date;
         }
 
         /// <summary>
@@ -186,12 +185,12 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void OnTyphoonPositionCalcTimerFired(object sender, EventArgs e)
         {
-            viewModel.CalcTyphoonPosition();
+            ViewModel.CalcTyphoonPosition();
         }
 
         private void OnVoyagePositionCalcTimerFired(object sender, EventArgs e)
         {
-            viewModel.CalcVoyagePosition();
+            ViewModel.CalcVoyagePosition();
         }
         
 
@@ -202,13 +201,13 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void OnVoyageListChanged()
         {
-            List<Voyage> voyageList = viewModel.GetVoyageTrackList();
+            List<Voyage> voyageList = ViewModel.GetVoyageTrackList();
             
             // Symbols are cleared first so vessels that left the list disappear. New symbols are
             // added only for the MC and OC skins, so other skins show none.
             webMap.ClearVesselSymbol();
 
-            if (viewModel.CurrentSkin == MapSkin.MC || viewModel.CurrentSkin == MapSkin.OC )
+            if (ViewModel.CurrentSkin == MapSkin.MC || ViewModel.CurrentSkin == MapSkin.OC )
             {
                 foreach (var d in voyageList)
                 {
@@ -222,12 +221,12 @@ namespace Jaldevo.Nvm.Controls.Main
 
             // The track list and the near-typhoon vessel search are updated before DrawVoyage and
             // DrawTyphoonData, so both draw from current data.
-            viewModel.VoyageTrackList = voyageList;
-            viewModel.IsTickUpdateRequired = true;
+            ViewModel.VoyageTrackList = voyageList;
+            ViewModel.IsTickUpdateRequired = true;
 
-            if (viewModel.Typhoon != null && viewModel.Option.ProximityAlertFilter.IsShowTyphoonNearMyShip)
+            if (ViewModel.Typhoon != null && ViewModel.Option.ProximityAlertFilter.IsShowTyphoonNearMyShip)
             {
-                viewModel.Typhoon.FindProperVesselWhenNearTyphoon();
+                ViewModel.Typhoon.FindProperVesselWhenNearTyphoon();
             }
 
             DrawVoyage();
@@ -246,14 +245,14 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(viewModel.CurrentSkin))
+            if (e.PropertyName == nameof(ViewModel.CurrentSkin))
             {
                 
                 App.Current.ApplySkin(null);
             }
-            else if (e.PropertyName == nameof(viewModel.CenterCoordinate))
+            else if (e.PropertyName == nameof(ViewModel.CenterCoordinate))
             {
-                Voyage voyage = viewModel.CurrentSailingVoyage;
+                Voyage voyage = ViewModel.CurrentSailingVoyage;
                 
                 // Map 화면을 예측 선박 또는 현재 항해중인 선박을 기준으로 화면이 움직이도록 로직 변경 (성능 개선)
                 webMap.IsBusy = true;
@@ -264,7 +263,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
                     if (voyage != null)
                     {
-                        GeoPoint origin = viewModel.VoyageOrigin;
+                        GeoPoint origin = ViewModel.VoyageOrigin;
                         // The base map is re-centred on the origin only when a direct move is not
                         // allowed and an origin exists.
                         if (!directMoveAllowed && origin != null)
@@ -291,7 +290,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 // This runs after IsBusy is cleared, and is skipped if a draw above threw.
                 SmallMap.RecalculateAllLayout();
             }
-            else if (e.PropertyName == nameof(viewModel.CurrentSailingVoyage))
+            else if (e.PropertyName == nameof(ViewModel.CurrentSailingVoyage))
             {
                 if (!MainWindow.IsMustMaintainLayout)
                 {
@@ -299,16 +298,16 @@ namespace Jaldevo.Nvm.Controls.Main
                 }
 
                 // Forecast is drawn here only when no GeoPointResult exists yet.
-                if (viewModel.ForecastResult?.GeoPointResult == null)
+                if (ViewModel.ForecastResult?.GeoPointResult == null)
                 {
                     DrawForecastResult();
                 }
             }
-            else if (e.PropertyName == nameof(viewModel.IsShowLastForecastResultOnly))
+            else if (e.PropertyName == nameof(ViewModel.IsShowLastForecastResultOnly))
             {
                 DrawForecastResult();
             }
-            else if (e.PropertyName == nameof(viewModel.HighlightedForecastResult))
+            else if (e.PropertyName == nameof(ViewModel.HighlightedForecastResult))
             {
                 DrawForecastResult();
             }

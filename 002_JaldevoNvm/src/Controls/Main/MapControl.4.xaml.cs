@@ -17,7 +17,6 @@ using Jaldevo.Nvm.Windows.Vessel;
 using Jaldevo.Reporting;
 using Jaldevo.Reporting.Services;
 using Jaldevo.Types;
-using Jaldevo.Utility;
 using Jaldevo.WebMap;
 using Jaldevo.WebMap.Types;
 using NetDraw = System.Drawing;
@@ -305,7 +304,7 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void LoadPortsMapObject()
         {
-            if (portsMapObject.IsNull())
+            if (portsMapObject == null)
                 portsMapObject = WebMapUtil.GetPorts(webMap);
         }
 

@@ -200,7 +200,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			}
 		}
 
-		private partial class CaptainReportMapObject
+		internal partial class CaptainReportMapObject
 		{
 			private static readonly Color defaultNoonReportPointColor;
 			private static readonly Color defaultAisReportPointColor;

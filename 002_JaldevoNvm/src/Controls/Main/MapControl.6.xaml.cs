@@ -19,7 +19,7 @@ namespace Jaldevo.Nvm.Controls.Main
 {
     public partial class MapControl : UserControl
     {
-        private partial class PortsMapObject
+        internal partial class PortsMapObject
         {
             /// <summary>
             /// Runs once per process, so the skin check in defaultPointOption reflects the skin at
@@ -215,7 +215,7 @@ namespace Jaldevo.Nvm.Controls.Main
             }
         }
 
-        private class RouteLineObject
+        internal class RouteLineObject
         {
             private readonly Color lineColor = ColorUtility.HexToColor("#AA6E0F");
             private readonly Color ecaLineColor = ColorUtility.HexToColor("#38761d");
@@ -311,7 +311,7 @@ namespace Jaldevo.Nvm.Controls.Main
             }
         }
 
-        private class RoutePortObject
+        internal class RoutePortObject
         {
             private static readonly Color defaultRoutePortColor = ColorUtility.HexToColor("#088CC0");
             private static readonly Font defaultFont = new Font(defaultFontFamily, 9.6f, System.Drawing.FontStyle.Bold);
@@ -373,7 +373,7 @@ namespace Jaldevo.Nvm.Controls.Main
             }
         }
 
-        private partial class TyphoonMapObject
+        internal partial class TyphoonMapObject
         {
             private readonly WebMapControl webMapControl;
 

@@ -20,7 +20,7 @@ namespace Jaldevo.Nvm.Controls.Main
 	public partial class MapControl : UserControl
 	{
 		#region Private Members
-        private partial class VesselMapObject
+        internal partial class VesselMapObject
         {
             static VesselMapObject()
             {
@@ -65,13 +65,18 @@ namespace Jaldevo.Nvm.Controls.Main
         /// <summary>
         /// Holds one voyage's map parts and the ids of the layers they draw.
         /// </summary>
-        private class VoyageMapObject
+        internal class VoyageMapObject
         {
             private readonly WebMapControl webMapControl;
 
             public Voyage Voyage { get; private set; }
 
             public List<string> LayerIds { get; private set; } = new List<string>();
+
+            /// <summary>
+            /// Ids of the route layers last drawn for this voyage (filled by VRC.GetLineStrings).
+            /// </summary>
+            public List<string> LineStringIds { get; } = new List<string>();
 
             public VesselMapObject VesselMapObject { get; private set; }
             public RouteLineObject RemainRouteLineObject { get; private set; }
@@ -97,17 +102,17 @@ namespace Jaldevo.Nvm.Controls.Main
                     new RouteLineObject(
                         this.webMapControl,
                         this.Voyage.RemainRoute.Select(w => w.MapPoint).ToList(),
-                        showWayPoints: false,
-                        pathColor: this.Voyage.RouteColor,
-                        pathOpacity: this.Voyage.RouteOpacity);
+                        isRemainRoute: true,
+                        interval: 0,
+                        isRhumbline: false);
 
                 this.PassedRouteLineObject =
                     new RouteLineObject(
                         this.webMapControl,
                         this.Voyage.PassedRoute.Select(w => w.MapPoint).ToList(),
-                        showWayPoints: true,
-                        pathColor: this.Voyage.RouteColor,
-                        pathOpacity: this.Voyage.RouteOpacity);
+                        isRemainRoute: false,
+                        interval: 0,
+                        isRhumbline: false);
 
                 this.VesselMapObject =
                     new VesselMapObject(
@@ -120,7 +125,7 @@ namespace Jaldevo.Nvm.Controls.Main
                         VesselArrow.CastColor(this.Voyage.NameColor),
                         this.Voyage.IsCurrent,
                         this.VesselMapObject?.LayerId,
-                        this.VesselMapObject?.AisFeatureId);
+                        this.VesselMapObject?.VesselPointId);
 
                 this.CaptainReportMapObject =
 					new CaptainReportMapObject(this.webMapControl, this.Voyage.CaptainReports);
@@ -132,18 +137,18 @@ namespace Jaldevo.Nvm.Controls.Main
             public void DrawVoyageRoute()
             {
                 this.RemainRouteLineObject.Draw(
-                    this.Voyage.RouteLineColor,
-                    this.Voyage.RouteLineOpacity);
+                    App.Option.MapOption.LocalEcaSetting.IsVisible,
+                    App.Option.MapOption.ChinaLocalEcaSetting.IsVisible);
                 // Each call appends, so drawing twice records the same ids again. The vessel layer
                 // is never added to this list.
                 this.LayerIds.Add(this.RemainRouteLineObject.LayerId);
 
                 this.PassedRouteLineObject.Draw(
-                    this.Voyage.RouteLineColor,
-                    this.Voyage.RouteLineOpacity);
+                    App.Option.MapOption.LocalEcaSetting.IsVisible,
+                    App.Option.MapOption.ChinaLocalEcaSetting.IsVisible);
                 this.LayerIds.Add(this.PassedRouteLineObject.LayerId);
 
-                this.CaptainReportMapObject.Draw();
+                this.CaptainReportMapObject.DrawCaptainReports();
                 this.LayerIds.AddRange(this.CaptainReportMapObject.LayerIds);
 
                 this.RoutePortObject.Draw();
@@ -155,17 +160,17 @@ namespace Jaldevo.Nvm.Controls.Main
 
             private void RedrawVesselAboveOthers()
             {
-                this.VesselMapObject.Redraw();
+                this.VesselMapObject.RedrawVessel();
             }
 
             public bool HasCaptainReportPointId(string pointId)
             {
-                return this.CaptainReportMapObject.HasCaptainReportPointId(pointId);
+                return this.CaptainReportMapObject.HasPointId(pointId);
             }
 
             public void ModifyVoyageVessel()
             {
-                this.VesselMapObject.Modify();
+                this.VesselMapObject.ModifyVessel();
             }
 
 			private List<WayPoint> BuildWayPoints()

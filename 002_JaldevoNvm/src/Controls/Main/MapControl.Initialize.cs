@@ -3,7 +3,6 @@ using Jaldevo.Geo.Types;
 using Jaldevo.Nvm.ExportReport;
 using Jaldevo.Nvm.ExportReport.Common;
 using Jaldevo.Nvm.ExportReport.Common.Interfaces;
-using Jaldevo.Utility.Ext;
 using Jaldevo.WebMap.Tiles;
 
 

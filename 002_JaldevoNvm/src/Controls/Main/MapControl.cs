@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Drawing = System.Drawing;
 using Geo = Jaldevo.Geo.Types;
-using WebMap = Jaldevo.WebMap.Types;
 using Jaldevo.Nvm.Enums;
 using Jaldevo.Geo.Types;
 using Jaldevo.WebMap;
@@ -29,12 +28,14 @@ using DevExpress.Xpf.Map;
 
 namespace Jaldevo.Nvm.Controls.Main
 {
+   // Declared inside the namespace: at file level the Jaldevo.WebMap namespace would hide it.
+   using WebMap = Jaldevo.WebMap.Types;
    public partial class MapControl : UserControl
    {
       /// <summary>
       /// 보고서
       /// </summary>
-      private partial class CaptainReportMapObject
+      internal partial class CaptainReportMapObject
       {
          /// <summary>
          /// Rebuilds the noon and AIS layers from captainReports. LayerIds is emptied first, so
@@ -55,7 +56,7 @@ namespace Jaldevo.Nvm.Controls.Main
                noonReports.ForEach(report =>
                {
                   var pointOption = defaultNoonReportPointOption.NewPointOption(FormatReportTimestamp(report, "Noon"));
-                  noonReportTuples.Add((new GeoPoint(report.Position.Longitude, report.Position.Latitude), pointOption));
+                  noonReportTuples.Add((new GeoPoint(report.Position.Latitude, report.Position.Longitude), pointOption));
                });
 
                var noonLayerId = webMapControl.CreateLayer(20, 0, true, true, false);
@@ -81,7 +82,7 @@ namespace Jaldevo.Nvm.Controls.Main
                aisReports.ForEach(report =>
                {
                   var pointOption = defaultAisReportPointOption.NewPointOption(FormatReportTimestamp(report, "AIS"));
-                  aisReportTuples.Add((new GeoPoint(report.Position.Longitude, report.Position.Latitude), pointOption));
+                  aisReportTuples.Add((new GeoPoint(report.Position.Latitude, report.Position.Longitude), pointOption));
                });
 
                // Same settings as the noon layer except the last flag.

@@ -14,7 +14,6 @@ using Jaldevo.Enums;
 using Jaldevo.Extensions;
 using Jaldevo.Geo.Statics;
 using Jaldevo.Geo.Types;
-using Jaldevo.Logger;
 using Jaldevo.Main.Controls.MapObject;
 using Jaldevo.Model.Extensions;
 using Jaldevo.Model.ModelBase;
@@ -79,20 +78,20 @@ namespace Jaldevo.Nvm.Controls.Main
 			// Half-transparent arrow (alpha 128 of 255) that contrasts with the skin: white on the
 			// black skin, black otherwise.
 			Color arrowColor = ((!MapControl.IsMapSkinBlack()) ? Color.FromArgb(128, 0, 0, 0) : Color.FromArgb(128, 255, 255, 255));
-			this.aisVesselMapObject = MapObjectCreator.CreateArrowMarker(this.webMap, position, null, null, new int?(angle), vesselName, NvmModel.Extensions.ColorExtension.GetLabelColor(arrowColor), false, null, null);
-			this.aisVesselMapObject.AddToLayer(this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, true, true, false));
-			this.aisVesselMapObject.Draw();
+			this.aisVesselMapObject = new VesselMapObject(this.webMap, position, null, null, new int?(angle), vesselName, NvmModel.Extensions.ColorExtension.GetLabelColor(arrowColor), false, null, null);
+			this.aisVesselMapObject.LayerId = this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, true, true, false);
+			this.aisVesselMapObject.DrawVessel();
 		}
 
 		public void RemoveVesselArrow()
 		{
 			if (this.aisVesselMapObject != null)
 			{
-				this.aisVesselMapObject.Remove();
+				this.aisVesselMapObject.RemoveVessel();
 			}
 			// MarkerImageId is read here, before the field is cleared below, so this order must
 			// stay. With no arrow, a null id is passed.
-			this.webMap.RemoveMapObjects(null, (this.aisVesselMapObject == null) ? null : this.aisVesselMapObject.MarkerImageId, null);
+			this.webMap.RemoveMapObjects(null, (this.aisVesselMapObject == null) ? null : this.aisVesselMapObject.LayerId, null);
 			this.aisVesselMapObject = null;
 		}
 
@@ -220,7 +219,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
 		private static bool IsMapSkinBlack()
 		{
-			return UserSettings.Instance.MapOption.MapSkin == MapSkinType.Black;
+			return UserSettings.Instance.MapOption.SkinType == MapSkinType.Black;
 		}
 
 		private void ManageGraticule()
@@ -236,7 +235,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				return;
 			}
-			this.DrawBorderedCountries();
+			this.DrawCountryNames();
 		}
 
 		private void ManageTheSeas()
@@ -247,7 +246,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				return;
 			}
-			this.DrawSeaName();
+			this.DrawSeaNames();
 		}
 
 		private void DrawLoadLineZone(LoadLineZone loadLineZone)
@@ -281,9 +280,9 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				while (enumerator.MoveNext())
 				{
-					VesselMapObject vesselMapObject = this.ObjectToMapObject(enumerator.Current).VesselMapObject;
-					vesselMapObject.AddToLayer(this.voyageVesselsLayerId);
-					vesselMapObject.Draw();
+					VesselMapObject vesselMapObject = this.GetVoyageMapObject(enumerator.Current).VesselMapObject;
+					vesselMapObject.LayerId = this.voyageVesselsLayerId;
+					vesselMapObject.DrawVessel();
 				}
 			}
 		}

@@ -9,26 +9,11 @@ using System.Windows.Markup;
 
 namespace Jaldevo.Nvm.Controls.Reports
 {
-    public class AisReportControl : UserControl, IComponentConnector
+    public partial class AisReportControl : UserControl, IComponentConnector
     {
         public static readonly DependencyProperty VoyageProperty;
         public static readonly DependencyProperty ReportProperty;
 
-        internal Label lbVesselName;
-        internal Label lbCallSign;
-        internal Label lbMMSI;
-        internal Label lbIMO;
-        internal Label lbFlag;
-        internal Label lbType;
-        internal Label lbDwt;
-        internal Label lbReceived;
-        internal Label lbPosition;
-        internal Label lbSpeed;
-        internal Label lbCaptionEta;
-        internal Label lbDestination;
-        internal Label lbDraft;
-        internal Label lbStatus;
-        private bool _contentLoaded;
 
         static AisReportControl()
         {
@@ -56,70 +41,21 @@ namespace Jaldevo.Nvm.Controls.Reports
             InitializeComponent();
         }
 
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        public void InitializeComponent()
+        /// <summary>
+        /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+        /// form is complete when it has one.
+        /// </summary>
+        public bool FillCaptainReport()
         {
-            if (_contentLoaded) return;
-
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/NvmApp;component/controls/reports/aisreportcontrol.xaml", UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
+            return Report != null;
         }
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
+        /// <summary>
+        /// The kind of report the captain report dialog holding this header form edits.
+        /// </summary>
+        public CaptainReportType GetCaptainReportType()
         {
-            switch (connectionId)
-            {
-                case 1:
-                    lbVesselName = (Label)target;
-                    break;
-                case 2:
-                    lbCallSign = (Label)target;
-                    break;
-                case 3:
-                    lbMMSI = (Label)target;
-                    break;
-                case 4:
-                    lbIMO = (Label)target;
-                    break;
-                case 5:
-                    lbFlag = (Label)target;
-                    break;
-                case 6:
-                    lbType = (Label)target;
-                    break;
-                case 7:
-                    lbDwt = (Label)target;
-                    break;
-                case 8:
-                    lbReceived = (Label)target;
-                    break;
-                case 9:
-                    lbPosition = (Label)target;
-                    break;
-                case 10:
-                    lbSpeed = (Label)target;
-                    break;
-                case 11:
-                    lbCaptionEta = (Label)target;
-                    break;
-                case 12:
-                    lbDestination = (Label)target;
-                    break;
-                case 13:
-                    lbDraft = (Label)target;
-                    break;
-                case 14:
-                    lbStatus = (Label)target;
-                    break;
-                default:
-                    _contentLoaded = true;
-                    break;
-            }
+            return Window.GetWindow(this) is Jaldevo.Nvm.Dialogs.Reports.CaptainReportDialog dialog ? dialog.ReportType : CaptainReportType.All;
         }
     }
 }

@@ -18,16 +18,6 @@ namespace Jaldevo.Nvm.Controls.Reports
         public static readonly DependencyProperty ReportProperty;
         public static readonly DependencyProperty IsReadOnlyProperty;
 
-        internal ArrivalReportControl ucArrivalReport;
-        internal Jaldevo.App.Controls.UtcDateTimeEdit udteArrivalTime;
-        internal Jaldevo.App.Controls.GeneralSpinEdit gseDistanceTotal;
-        internal Jaldevo.App.Controls.GeneralSpinEdit gseDistanceEca;
-        internal Jaldevo.App.Controls.GeneralSpinEdit gseTotalSailedTimeDays;
-        internal Jaldevo.App.Controls.GeneralSpinEdit gseTotalSailedTimeHours;
-        internal Jaldevo.App.Controls.GeneralSpinEdit gseTotalAverageSpeed;
-        internal Jaldevo.App.Controls.GeneralTextEdit gteCargo;
-        internal Jaldevo.App.Controls.UtcDateTimeEdit udteEtd;
-        private bool _contentLoaded;
 
         static ArrivalReportControl()
         {
@@ -74,71 +64,47 @@ namespace Jaldevo.Nvm.Controls.Reports
             }
         }
 
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        public void InitializeComponent()
+        private void UdteEtd_PopupClosed(object sender, ClosePopupEventArgs e)
         {
-            if (_contentLoaded) return;
-
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/NvmApp;component/controls/reports/arrivalreportcontrol.xaml", UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
-        }
-
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        internal Delegate _CreateDelegate(Type delegateType, string handler)
-        {
-            return Delegate.CreateDelegate(delegateType, this, handler);
-        }
-
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
-        {
-            switch (connectionId)
+            if (e.PopupCloseMode == PopupCloseMode.Normal)
             {
-                case 1:
-                    ucArrivalReport = (ArrivalReportControl)target;
-                    ucArrivalReport.KeyDown += new KeyEventHandler(UcArrivalReport_KeyDown);
-                   break;
-                case 2:
-                    udteArrivalTime = (Jaldevo.App.Controls.UtcDateTimeEdit)target;
-                    udteArrivalTime.PopupClosed += new ClosePopupEventHandler(UdteArrivalTime_PopupClosed);
-                    break;
-                case 3:
-                    gseDistanceTotal = (Jaldevo.App.Controls.GeneralSpinEdit)target;
-                    gseDistanceTotal.EditValueChanged += new EditValueChangedEventHandler(GseDistanceTotal_EditValueChanged);
-                    break;
-                case 4:
-                    gseDistanceEca = (Jaldevo.App.Controls.GeneralSpinEdit)target;
-                    gseDistanceEca.EditValueChanged += new EditValueChangedEventHandler(GseDistanceEca_EditValueChanged);
-                    break;
-                case 5:
-                    gseTotalSailedTimeDays = (Jaldevo.App.Controls.GeneralSpinEdit)target;
-                    break;
-                case 6:
-                    gseTotalSailedTimeHours = (Jaldevo.App.Controls.GeneralSpinEdit)target;
-                    break;
-                case 7:
-                    gseTotalAverageSpeed = (Jaldevo.App.Controls.GeneralSpinEdit)target;
-                    break;
-                case 8:
-                    ((ComboBoxEdit)target).PopupClosed += new ClosePopupEventHandler(PortType_PopupClosed);
-                    break;
-                case 9:
-                    gteCargo = (Jaldevo.App.Controls.GeneralTextEdit)target;
-                    break;
-                case 10:
-                    udteEtd = (Jaldevo.App.Controls.UtcDateTimeEdit)target;
-                    udteEtd.PopupClosed += new ClosePopupEventHandler(UdteEtd_PopupClosed);
-                    break;
-                default:
-                    _contentLoaded = true;
-                    break;
+                udteEtd.Value = (DateTime)udteEtd.EditValue;
+                udteEtd.EditValue = udteEtd.Value;
             }
+        }
+
+        /// <summary>
+        /// A new total distance gives a new average speed over the sailed days and hours.
+        /// </summary>
+        private void GseDistanceTotal_EditValueChanged(object sender, EditValueChangedEventArgs e)
+        {
+            double hours = ToDouble(gseTotalSailedTimeDays.EditValue) * 24 + ToDouble(gseTotalSailedTimeHours.EditValue);
+            if (hours > 0)
+                gseTotalAverageSpeed.EditValue = Math.Round(ToDouble(e.NewValue) / hours, 2);
+        }
+
+        /// <summary>
+        /// The ECA distance is a part of the total distance, so it never exceeds it.
+        /// </summary>
+        private void GseDistanceEca_EditValueChanged(object sender, EditValueChangedEventArgs e)
+        {
+            double total = ToDouble(gseDistanceTotal.EditValue);
+            if (ToDouble(e.NewValue) > total)
+                gseDistanceEca.EditValue = total;
+        }
+
+        private static double ToDouble(object value)
+        {
+            return value == null ? 0d : Convert.ToDouble(value);
+        }
+
+        /// <summary>
+        /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+        /// form is complete when it has one.
+        /// </summary>
+        public bool FillCaptainReport()
+        {
+            return Report != null;
         }
     }
 }

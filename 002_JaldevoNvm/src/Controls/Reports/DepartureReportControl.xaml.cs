@@ -74,4 +74,49 @@ public partial class DepartureReportControl : UserControl
     {
         gteCargo.Focus();
     }
+
+    private static void OnReportChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        ((DepartureReportControl)d).DataContext = e.NewValue;
+    }
+
+    private void UdteETA_PopupClosed(object sender, ClosePopupEventArgs e)
+    {
+        if (e.PopupCloseMode == PopupCloseMode.Normal)
+        {
+            udteETA.Value = (System.DateTime)udteETA.EditValue;
+            udteETA.EditValue = udteETA.Value;
+        }
+    }
+
+    /// <summary>
+    /// The ECA distance is a part of the total distance: a smaller total pulls the ECA distance down.
+    /// </summary>
+    private void GseDistanceTotal_EditValueChanged(object sender, EditValueChangedEventArgs e)
+    {
+        double total = ToDouble(e.NewValue);
+        if (ToDouble(gseDistanceEca.EditValue) > total)
+            gseDistanceEca.EditValue = total;
+    }
+
+    private void GseDistanceEca_EditValueChanged(object sender, EditValueChangedEventArgs e)
+    {
+        double total = ToDouble(gseDistanceTotal.EditValue);
+        if (ToDouble(e.NewValue) > total)
+            gseDistanceEca.EditValue = total;
+    }
+
+    private static double ToDouble(object value)
+    {
+        return value == null ? 0d : System.Convert.ToDouble(value);
+    }
+
+    /// <summary>
+    /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+    /// form is complete when it has one.
+    /// </summary>
+    public bool FillCaptainReport()
+    {
+        return Report != null;
+    }
 }

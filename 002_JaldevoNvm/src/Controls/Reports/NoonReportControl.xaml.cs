@@ -34,6 +34,11 @@ public partial class NoonReportControl : UserControl
   {
     InitializeComponent();
   }
+
+  private static void OnReportChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+  {
+    ((NoonReportControl)d).DataContext = e.NewValue;
+  }
     
   private void ReportingTime_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
   {
@@ -68,5 +73,14 @@ public partial class NoonReportControl : UserControl
                   Report.ReportPositionLon = EditPositionViewModel.FindPosition(dialog.Position);
               }
           }
+  }
+
+  /// <summary>
+  /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+  /// form is complete when it has one.
+  /// </summary>
+  public bool FillCaptainReport()
+  {
+    return Report != null;
   }
 }

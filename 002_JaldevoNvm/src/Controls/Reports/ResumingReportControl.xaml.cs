@@ -35,6 +35,11 @@ public partial class ResumingReportControl : UserControl
     InitializeComponent();
   }
 
+  private static void OnReportChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+  {
+    ((ResumingReportControl)d).DataContext = e.NewValue;
+  }
+
   /// <summary>
   /// Seeds the dialog from the departure port and the referenced timezone. Without a report or
   /// port, it starts at 0, 0 with a zero offset.
@@ -63,4 +68,13 @@ public partial class ResumingReportControl : UserControl
                   Report.ReportPositionLon = EditPositionViewModel.FindPosition(dialog.Position);
               }
           }}
+
+  /// <summary>
+  /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+  /// form is complete when it has one.
+  /// </summary>
+  public bool FillCaptainReport()
+  {
+    return Report != null;
+  }
 }

@@ -60,5 +60,14 @@ namespace Jaldevo.Nvm.Controls.Reports
             get => (bool)GetValue( IsReadOnlyProperty );
             set => SetValue( IsReadOnlyProperty, value );
         }
+
+        /// <summary>
+        /// Called by the captain report dialog on OK: the form's values live in its Report, so the
+        /// form is complete when it has one.
+        /// </summary>
+        public bool FillCaptainReport()
+        {
+            return Report != null;
+        }
     }
 }

@@ -148,7 +148,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
         public bool? OpenImportVessel(IEnumerable<VesselData> vessels)
         {
             var folder = GetImportFolder(out var isEmptyFolder);
-            var window = new ImportVesselWindow(new WindowOwner(this.GetWindow(), WindowStartupLocation.CenterOwner), folder, isEmptyFolder, vessels);
+            var window = new ImportVesselWindow(new Jaldevo.App.Windows.WindowPosition(this.GetWindow(), WindowStartupLocation.CenterOwner), folder, isEmptyFolder, vessels);
             return ShowImportWindow(window);
         }
 
@@ -240,7 +240,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
         private void CreateVesselWindow(int? vesselId)
         {
             var vessel = vesselId.HasValue ? viewModel.GetSelectedItem(vesselId.Value) : null;
-            var window = new VesselDialog(new WindowOwner(this.GetWindow()), vessel, false);
+            var window = new VesselDialog(new Jaldevo.App.Windows.WindowPosition(this.GetWindow(), WindowStartupLocation.CenterOwner), vessel, false);
 
             // The callback updates the list when an id was given and adds the vessel when none
             // was.
@@ -248,11 +248,11 @@ namespace Jaldevo.Nvm.Controls.Vessel
             {
                 if (vesselId.HasValue)
                 {
-                    viewModel.UpdateVessel(window.Vessel);
+                    viewModel.UpdateVessel(window.Item);
                 }
                 else
                 {
-                    viewModel.AddVessel(window.Vessel);
+                    viewModel.AddVessel(window.Item);
                 }
             });
         }
@@ -263,7 +263,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
             foreach (var open in Application.Current.Windows)
             {
                 if (open is not VesselDialog window) continue;
-                if (window.Vessel.Id != vesselId) continue;
+                if (window.Item.Id != vesselId) continue;
                 return window;
             }
             return null;
@@ -394,7 +394,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
         private bool? OpenImportVessel(ImportMode importMode)
         {
             var folder = GetImportFolder(out var isEmptyFolder);
-            var window = new ImportVesselWindow(new WindowOwner(this.GetWindow(), WindowStartupLocation.CenterOwner), folder, isEmptyFolder, importMode);
+            var window = new ImportVesselWindow(new Jaldevo.App.Windows.WindowPosition(this.GetWindow(), WindowStartupLocation.CenterOwner), folder, isEmptyFolder, importMode);
             return ShowImportWindow(window);
         }
 
@@ -455,7 +455,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private bool? OpenExportVessel(IEnumerable<int> vesselIds)
         {
-            return new ExportVesselWindow(new WindowOwner(this.GetWindow(), WindowStartupLocation.CenterOwner), vesselIds).ShowDialog();
+            return new ExportVesselWindow(new Jaldevo.App.Windows.WindowPosition(this.GetWindow(), WindowStartupLocation.CenterOwner), vesselIds).ShowDialog();
         }
 
         private void HandleMoveEvent()
@@ -674,7 +674,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void HandleShareEvent()
         {
-            new ShareVesselWindow(new WindowOwner(this.GetWindow(), WindowStartupLocation.CenterOwner)).Show();
+            new VesselShareManagerWindow(new Jaldevo.App.Windows.WindowPosition(this.GetWindow(), WindowStartupLocation.CenterOwner)).Show();
         }
 
         #region Searchs
@@ -774,5 +774,28 @@ namespace Jaldevo.Nvm.Controls.Vessel
         }
 
         #endregion
+
+        private Window GetWindow()
+        {
+            return Window.GetWindow(this);
+        }
+
+        /// <summary>
+        /// Vessel files live on the server (file hub): opening, sending, printing, deleting and
+        /// exporting need a signed-in session.
+        /// </summary>
+        private bool GetFileHubStatus()
+        {
+            return Jaldevo.App.User.CurrentUser.Shared.IsLogin();
+        }
+
+        /// <summary>
+        /// Lists the vessels that could not be deleted, each with its reason, under the message.
+        /// </summary>
+        private void ShowPostBeDeletedMessage(List<(string Name, string Message)> vessels, string message)
+        {
+            var lines = vessels.Select(vessel => vessel.Name + ": " + vessel.Message);
+            MessageBox.Show(GetWindow(), message + Environment.NewLine + string.Join(Environment.NewLine, lines), string.Empty, MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
     }
 }

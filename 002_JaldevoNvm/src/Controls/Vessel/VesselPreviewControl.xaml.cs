@@ -11,14 +11,11 @@ using System.Windows.Markup;
 
 namespace Jaldevo.Nvm.Controls.Vessel
 {
-    public class VesselPreviewControl : UserControl, IComponentConnector
+    public partial class VesselPreviewControl : UserControl, IComponentConnector
     {
         public static readonly DependencyProperty ItemProperty = DependencyProperty.Register(
             "Item", typeof(VesselItem), typeof(VesselPreviewControl), new PropertyMetadata(ItemChanged));
 
-        internal Button btnClose;
-        internal ScrollViewer svDetail;
-        private bool _contentLoaded;
 
         public event EventHandler CloseButtonClick;
 
@@ -69,35 +66,20 @@ namespace Jaldevo.Nvm.Controls.Vessel
             CloseButtonClick?.Invoke(this, e);
         }
 
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        public void InitializeComponent()
+        private void SetViewModel(VesselPreviewVM vm)
         {
-            if (_contentLoaded) return;
-
-            _contentLoaded = true;
-            Uri resourceLocater = new Uri("/NvmApp;component/controls/vessel/vesselpreviewcontrol.xaml", UriKind.Relative);
-            Application.LoadComponent(this, resourceLocater);
+            DataContext = vm;
         }
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerNonUserCode]
-        [GeneratedCode("PresentationBuildTasks", "7.0.4.0")]
-        void IComponentConnector.Connect(int connectionId, object target)
+        /// <summary>
+        /// Re-reads every binding of the view (the combo boxes keep stale texts otherwise).
+        /// </summary>
+        private void RefreshBindings()
         {
-            switch (connectionId)
-            {
-                case 1:
-                    btnClose = (Button)target;
-                    btnClose.Click += new RoutedEventHandler(BtnClose_Click);
-                    break;
-                case 2:
-                    svDetail = (ScrollViewer)target;
-                    break;
-                default:
-                    _contentLoaded = true;
-                    break;
-            }
+            object context = DataContext;
+            DataContext = null;
+            DataContext = context;
         }
+
     }
 }

@@ -112,8 +112,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager {
         
         private void CeDraftUnitType_Initialized(object sender, EventArgs e) {
             ObservableCollection<UnitViewItem> items = new ObservableCollection<UnitViewItem>();
-            items.Add(new UnitViewItem { Name = EmbeddedStringTable.Lookup(30282), UnitType = UnitType.Meter });
-            items.Add(new UnitViewItem { Name = EmbeddedStringTable.Lookup(19701), UnitType = UnitType.Feet });
+            items.Add(new UnitViewItem { Name = EmbeddedStringTable.Lookup(30282), Type = UnitType.Meter });
+            items.Add(new UnitViewItem { Name = EmbeddedStringTable.Lookup(19701), Type = UnitType.Feet });
             ceDraftUnitType.ItemsSource = items;
         }
         
@@ -285,6 +285,28 @@ namespace Jaldevo.Nvm.Controls.VoyageManager {
                 return;
             e.Result = Brushes.Red;
             e.Handled = true;
+        }
+
+        public static readonly DependencyProperty InvalidVesselVisibilityProperty =
+            DependencyProperty.Register(nameof(InvalidVesselVisibility), typeof(Visibility), typeof(SimpleVoyageManagerControl), new PropertyMetadata(Visibility.Collapsed));
+
+        public static readonly DependencyProperty InvalidVoyageVisibilityProperty =
+            DependencyProperty.Register(nameof(InvalidVoyageVisibility), typeof(Visibility), typeof(SimpleVoyageManagerControl), new PropertyMetadata(Visibility.Collapsed));
+
+        /// <summary>
+        /// Shows the warning mark at the vessel data (set by the manager window when it is invalid).
+        /// </summary>
+        public Visibility InvalidVesselVisibility {
+            get => (Visibility)GetValue(InvalidVesselVisibilityProperty);
+            set => SetValue(InvalidVesselVisibilityProperty, value);
+        }
+
+        /// <summary>
+        /// Shows the warning mark at the voyage number (set by the manager window when it is invalid).
+        /// </summary>
+        public Visibility InvalidVoyageVisibility {
+            get => (Visibility)GetValue(InvalidVoyageVisibilityProperty);
+            set => SetValue(InvalidVoyageVisibilityProperty, value);
         }
     }
 }

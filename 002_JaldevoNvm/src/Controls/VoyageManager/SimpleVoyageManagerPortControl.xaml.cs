@@ -332,5 +332,13 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 			if (cbTimeType.IsKeyboardFocusWithin && e.NewValue != null)
 				ViewModel?.ChangeTimeType((TimeUnitType)e.NewValue);
 		}
+
+		/// <summary>
+		/// Port times are shown in the chosen time zone, so the grid is redrawn.
+		/// </summary>
+		private void TzcbTimeZone_TimeZoneChanged(object sender, EventArgs e)
+		{
+			Refresh();
+		}
 	}
 }

@@ -176,7 +176,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             // Edits in the MV column neither notify the host nor move focus.
             if(e.Column != gcMv)
             {
-                valueChangedHandler?.Invoke(this, e);
+                ValueChanged?.Invoke(this, e);
 
                 SetFocus();
             }
@@ -255,7 +255,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                     return;
             }
 
-            mainSyncClickHandler?.Invoke(this, e);
+            MainSyncClick?.Invoke(this, e);
 
             //Focus 설정
             SelectAndFocus(tvVesselMain,

@@ -141,16 +141,16 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         private void BtnSubSync_Click(object sender, RoutedEventArgs e)
         {
-            bool isMainSpeed = this.GetVesselSection().VesselData.GetConditionData(this.GetVesselSection().Condition).IsMainSpeed;
+            bool isMainSpeed = VesselData.VesselData.GetConditionData(VesselData.Condition).IsMainSpeed;
             // Confirmation is asked only when the condition is not already on main speed;
             // declining cancels the sync.
             if (!isMainSpeed && !ShowConfirmMessage(EmbeddedStringTable.Lookup(29761))) return;
 
-            subSyncClickHandler?.Invoke(this, e);
+            SubSyncClick?.Invoke(this, e);
 
             // Read again because the owner's handler may switch the condition between main and sub
             // speed; row 0 is refreshed for main and row 1 for sub.
-            isMainSpeed = this.GetVesselSection().VesselData.GetConditionData(this.GetVesselSection().Condition).IsMainSpeed;
+            isMainSpeed = VesselData.VesselData.GetConditionData(VesselData.Condition).IsMainSpeed;
             TableViewHelper.RefreshCellValue(this, tvVesselSub, isMainSpeed ? 0 : 1, 1);
             CommonHelper.RefreshGrid(gVesselSub);
         }
@@ -161,13 +161,13 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             ObservableCollection<UnitViewItem> draftUnitTypeComboItemSource = new ObservableCollection<UnitViewItem>();
             draftUnitTypeComboItemSource.Add(new UnitViewItem
             {
-                DisplayValue = "N00243",
-                ContentsValue = UnitType.Feet
+                Name = "N00243",
+                Type = UnitType.Feet
             });
             draftUnitTypeComboItemSource.Add(new UnitViewItem
             {
-                DisplayValue = "N00242",
-                ContentsValue = UnitType.Meter
+                Name = "N00242",
+                Type = UnitType.Meter
             });
             draftUnitTypeEdit.ItemsSource = draftUnitTypeComboItemSource;
         }
@@ -242,7 +242,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             // owner has just set it.
             string GetMainSpeedTitle()
             {
-                VesselSpeedItem selectedMainSpeedItem = this.GetVesselSection().VesselSpeed.GetVesselSpeedItem(this.GetVesselSection().Condition);
+                VesselSpeedItem selectedMainSpeedItem = VesselData.VesselSpeed.GetVesselSpeedItem(VesselData.Condition);
                 return selectedMainSpeedItem == null ? null : CommonHelper.ConvertVesselSpeedTitleValue(selectedMainSpeedItem);
             }
 
@@ -375,7 +375,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             VesselBunkerConsumptionItem bunkerItem = gVesselMain.GetRow(e.RowHandle) as VesselBunkerConsumptionItem;
             if (bunkerItem == null) return;
 
-            VesselSection section = this.GetVesselSection();
+            VesselSection section = VesselData;
             if (section == null) return;
 
             if (this.IsForegroundProperty(e))
@@ -386,8 +386,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 bool isEqual = isFocusedCell || this.GetFocusedMainCell() == null;
                 // Cells outside row 1 always count as valid.
                 bool isValidValue = isEqual || e.RowHandle != 1;
-                bool isSyncVisible = this.GetVesselSection().VesselData.GetConditionData(this.GetVesselSection().Condition).IsSyncVisible;
-                bool isLowLight = this.GetVesselSection().VesselData.IsDisabled;
+                bool isSyncVisible = VesselData.VesselData.GetConditionData(VesselData.Condition).IsSyncVisible;
+                bool isLowLight = VesselData.VesselData.IsDisabled;
                 if (isEqual == false)
                 {
                     SetForegroundColor(e, bunkerItem);
@@ -423,7 +423,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 return;
             }
 
-            VesselDataBunkerConsumption bunkerConsumption = ViewHelper.GetViewModel(this).VesselBunkerConsumption.GetBunkerItem(this.GetVesselSection().Condition);
+            VesselDataBunkerConsumption bunkerConsumption = ViewHelper.GetViewModel(this).VesselBunkerConsumption.GetBunkerItem(VesselData.Condition);
             // Row 0 uses sea consumption; every other row uses port mileage.
             VesselDataMainConsumption mainConsumption = e.RowHandle == 0 ? bunkerConsumption.VesselConsumptionSea : bunkerConsumption.VesselConsumptionPortMileage;
 

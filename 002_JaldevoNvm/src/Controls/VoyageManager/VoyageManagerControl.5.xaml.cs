@@ -17,31 +17,31 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         {
             if (e.Column == gcMainType || e.Column == gcSubType)
             {
-                SetCellForeground(e, item.BunkerType == originItem.BunkerType);
+                SetForegroundColor(e, item.BunkerType == originItem.BunkerType);
                 return;
             }
 
             if (e.Column == gcMainIdle)
             {
-                SetCellForeground(e, item.IdleConsumption == originItem.IdleConsumption);
+                SetForegroundColor(e, item.IdleConsumption == originItem.IdleConsumption);
                 return;
             }
 
             if (e.Column == gcMainWork)
             {
-                SetCellForeground(e, item.WorkConsumption == originItem.WorkConsumption);
+                SetForegroundColor(e, item.WorkConsumption == originItem.WorkConsumption);
                 return;
             }
 
             if (e.Column == gcMainBallast)
             {
-                SetCellForeground(e, item.BallastConsumption == originItem.BallastConsumption);
+                SetForegroundColor(e, item.BallastConsumption == originItem.BallastConsumption);
                 return;
             }
 
             if (e.Column == gcMainLaden)
             {
-                SetCellForeground(e, item.LadenConsumption == originItem.LadenConsumption);
+                SetForegroundColor(e, item.LadenConsumption == originItem.LadenConsumption);
                 return;
             }
         }
@@ -82,31 +82,31 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 // The condition is true when the value is positive or the reference expects none.
                 // Example: item idle 0 against reference idle 2.5 gives false (missing); reference
                 // 0 gives true whatever the item holds.
-                SetCellBackground(e, item.IdleConsumption > 0 || ReferenceConsumption.IdleConsumption <= 0);
+                SetBackgroundColor(e, item.IdleConsumption > 0 || ReferenceConsumption.IdleConsumption <= 0);
                 return;
             }
 
             if (e.Column == gcMainWork || e.Column == gcSubWork)
             {
-                SetCellBackground(e, item.WorkConsumption > 0 || ReferenceConsumption.WorkConsumption <= 0);
+                SetBackgroundColor(e, item.WorkConsumption > 0 || ReferenceConsumption.WorkConsumption <= 0);
                 return;
             }
 
             if (e.Column == gcMainBallast)
             {
-                SetCellBackground(e, item.BallastConsumption > 0 || ReferenceConsumption.BallastConsumption <= 0);
+                SetBackgroundColor(e, item.BallastConsumption > 0 || ReferenceConsumption.BallastConsumption <= 0);
                 return;
             }
 
             if (e.Column == gcMainLaden)
             {
-                SetCellBackground(e, item.LadenConsumption > 0 || ReferenceConsumption.LadenConsumption <= 0);
+                SetBackgroundColor(e, item.LadenConsumption > 0 || ReferenceConsumption.LadenConsumption <= 0);
                 return;
             }
 
             if (e.Column == gcSubSea)
             {
-                SetCellBackground(e, item.SeaConsumption > 0 || ReferenceConsumption.SeaConsumption <= 0);
+                SetBackgroundColor(e, item.SeaConsumption > 0 || ReferenceConsumption.SeaConsumption <= 0);
             }
         }
 
@@ -116,8 +116,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             {
                 // The consumption event is raised first; if it throws, the generic value-changed
                 // handler is not called.
-                consumptionChangedHandler?.Invoke(this, new VesselConsumptionChangeEventArgs(GetChangedBunkerType(e), GetChangedConsumption(e)));
-                valueChangedHandler?.Invoke(this, e);
+                ConsumptionChanged?.Invoke(this, new VesselConsumptionChangeEventArgs(GetChangedBunkerType(e), GetChangedConsumption(e)));
+                ValueChanged?.Invoke(this, e);
             }
             catch (Exception ex)
             {
@@ -132,8 +132,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         {
             Key key = e.Key;
             // Section is used without a null check here, unlike the focus handlers.
-            bool isSyncMainConsumption = Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncMainConsumption;
-            bool isSyncSubConsumption = Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncSubConsumption;
+            bool isSyncMainConsumption = VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncMainConsumption;
+            bool isSyncSubConsumption = VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncSubConsumption;
             switch (key)
             {
                 case Key.Back:
@@ -188,8 +188,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         private void TvVesselMain_FocusedRowHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
         {
-            if (Section == null) return;
-            if (!Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncMainConsumption) return;
+            if (VesselData == null) return;
+            if (!VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncMainConsumption) return;
             // With main consumption synced only row 0 may take focus, so any move to another row
             // is pulled back.
             tvVesselMain.FocusedRowHandle = 0;
@@ -199,7 +199,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private void TvVesselSub_CustomCellAppearance(object sender, CustomCellAppearanceEventArgs e)
         {
             VesselBunkerConsumptionItem item = gVesselSub.GetRow(e.RowHandle) as VesselBunkerConsumptionItem;
-            if (item == null || Section == null) return;
+            if (item == null || VesselData == null) return;
             if (IsSyncedRow(e))
             {
                 // The missing-value check is skipped for the focused cell while the grid has
@@ -207,8 +207,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 // ReferenceConsumption to be set.
                 bool isCheckable = (e.CellSelectionState != SelectionState.Focused || e.Handled || !gVesselSub.IsKeyboardFocusWithin) && ReferenceConsumption != null;
                 bool isSecondRow = isCheckable && e.RowHandle == 1;
-                bool isSyncSubConsumption = Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncSubConsumption;
-                bool isFixedConsumption = Section.Vessel.IsFixedConsumption;
+                bool isSyncSubConsumption = VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncSubConsumption;
+                bool isFixedConsumption = VesselData.Vessel.IsFixedConsumption;
 
                 if (isCheckable) SetVesselBunkerConsumptionCellBackground(e, item);
                 if (isSecondRow) SetSecondSubConsumptionCellBackground(e, item);
@@ -223,7 +223,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             // original data.
             if (!ShouldCompareWithOrigin(e)) return;
             if (ViewModel.VesselDataConsumption == null) return;
-            VesselDataBunkerConsumption originVesselConsumption = ViewModel.VesselDataConsumption.GetBunkerConsumption(Section.BunkerType);
+            VesselDataBunkerConsumption originVesselConsumption = ViewModel.VesselDataConsumption.GetBunkerConsumption(VesselData.BunkerType);
             // Row 0 compares against SubConsumption; every other row compares against
             // SecondSubConsumption.
             VesselDataSubConsumption originItem = e.RowHandle == 0
@@ -236,25 +236,25 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         {
             if (e.Column == gcSubType)
             {
-                SetCellForeground(e, item.BunkerType == originItem.BunkerType);
+                SetForegroundColor(e, item.BunkerType == originItem.BunkerType);
                 return;
             }
 
             if (e.Column == gcSubIdle)
             {
-                SetCellForeground(e, item.IdleConsumption == originItem.IdleConsumption);
+                SetForegroundColor(e, item.IdleConsumption == originItem.IdleConsumption);
                 return;
             }
 
             if (e.Column == gcSubWork)
             {
-                SetCellForeground(e, item.WorkConsumption == originItem.WorkConsumption);
+                SetForegroundColor(e, item.WorkConsumption == originItem.WorkConsumption);
                 return;
             }
 
             if (e.Column == gcSubSea)
             {
-                SetCellForeground(e, item.SeaConsumption == originItem.SeaConsumption);
+                SetForegroundColor(e, item.SeaConsumption == originItem.SeaConsumption);
                 return;
             }
         }
@@ -262,8 +262,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private void TvVesselSub_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             Key key = e.Key;
-            bool isSyncMainConsumption = Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncMainConsumption;
-            bool isSyncSubConsumption = Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncSubConsumption;
+            bool isSyncMainConsumption = VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncMainConsumption;
+            bool isSyncSubConsumption = VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncSubConsumption;
 
             switch (key)
             {
@@ -314,8 +314,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         private void TvVesselSub_FocusedRowHandleChanged(object sender, FocusedRowHandleChangedEventArgs e)
         {
-            if (Section == null) return;
-            if (!Section.Vessel.GetConsumptionOption(Section.BunkerType).IsSyncSubConsumption) return;
+            if (VesselData == null) return;
+            if (!VesselData.Vessel.GetConsumptionOption(VesselData.BunkerType).IsSyncSubConsumption) return;
             tvVesselSub.FocusedRowHandle = 0;
             e.Handled = true;
         }

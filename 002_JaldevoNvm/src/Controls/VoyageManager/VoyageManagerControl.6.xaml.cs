@@ -55,7 +55,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             {
                 viewModel.BunkerConsumptionGridOptions = option;
 
-                consumptionViewOptionChangedHandler?.Invoke(sender, e);
+                ConsumptionViewOptionChanged?.Invoke(sender, e);
             }
             else
             {
@@ -64,7 +64,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 if (rbBunkerOptionRob.IsChecked != true)
                     rbBunkerOptionRob.IsChecked = true;
 
-                robViewOptionChangedHandler?.Invoke(sender, e);
+                RobViewOptionChanged?.Invoke(sender, e);
             }
         }
 
@@ -181,36 +181,36 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
             if (e.Column == gcDwt)
             {
-                SetCellAppearance(e, item.Dwt == origin.Dwt);
+                SetForegroundColor(e, item.Dwt == origin.Dwt);
                 return;
             }
 
             if (e.Column == gcDraft)
             {
-                SetCellAppearance(e, item.Draft == origin.Draft);
+                SetForegroundColor(e, item.Draft == origin.Draft);
                 return;
             }
 
             if (e.Column == gcTpc)
             {
-                SetCellAppearance(e, item.Tpc == origin.Tpc);
+                SetForegroundColor(e, item.Tpc == origin.Tpc);
                 return;
             }
 
             if (e.Column == gcType)
             {
-                SetCellAppearance(e, item.Type == origin.Type);
+                SetForegroundColor(e, item.Type == origin.Type);
                 return;
             }
 
             if (e.Column == gcKind)
             {
-                SetCellAppearance(e, item.Kind == origin.Kind);
+                SetForegroundColor(e, item.Kind == origin.Kind);
                 return;
             }
 
             if (e.Column == gcBuilt)
-                SetCellAppearance(e, item.Built == origin.Built);
+                SetForegroundColor(e, item.Built == origin.Built);
         }
 
         private void TvVesselSpeed_CustomCellAppearance(
@@ -234,12 +234,12 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
             if (e.Column == gcSpeedBallast)
             {
-                SetCellAppearance(e, vesselDataSpeed.Ballast == fleetConfigSpeed.Ballast);
+                SetForegroundColor(e, vesselDataSpeed.Ballast == fleetConfigSpeed.Ballast);
                 return;
             }
 
             if (e.Column == gcSpeedLaden)
-                SetCellAppearance(e, vesselDataSpeed.Laden == fleetConfigSpeed.Laden);
+                SetForegroundColor(e, vesselDataSpeed.Laden == fleetConfigSpeed.Laden);
         }
     }
 }

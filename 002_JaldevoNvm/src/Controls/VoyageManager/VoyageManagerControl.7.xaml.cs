@@ -59,7 +59,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             // on it.
             context.KeyArgs.Handled = true;
 
-            FocusCell(tvVesselSpeed, 0, 0);
+            SelectAndFocus(tvVesselSpeed, 0, 0);
 
             return true;
         }
@@ -72,7 +72,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
                 // The ballast column leads back to the vessel info grid, at the visible position
                 // of the type column.
-                FocusCell(tvVesselInfo, 0, gcType.VisibleIndex);
+                SelectAndFocus(tvVesselInfo, 0, gcType.VisibleIndex);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             {
                 context.KeyArgs.Handled = true;
 
-                FocusCell(tvVesselMain, 0, 1);
+                SelectAndFocus(tvVesselMain, 0, 1);
 
                 return true;
             }
@@ -127,11 +127,11 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 // first row. The first row goes back to column 1 of the speed grid.
                 if (tvVesselMain.FocusedRowHandle != 0)
                 {
-                    FocusCell(tvVesselSub, 0, 4);
+                    SelectAndFocus(tvVesselSub, 0, 4);
                 }
                 else
                 {
-                    FocusCell(tvVesselSpeed, 0, 1);
+                    SelectAndFocus(tvVesselSpeed, 0, 1);
                 }
             }
         }
@@ -155,7 +155,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             {
                 // Focus goes to the same row handle in the sub grid, so the two grids' rows line
                 // up.
-                FocusCell(tvVesselSub, tvVesselMain.FocusedRowHandle, 1);
+                SelectAndFocus(tvVesselSub, tvVesselMain.FocusedRowHandle, 1);
             }
 
             return true;
@@ -169,11 +169,11 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
                 if (state.isSyncMainConsumption && tvVesselSub.FocusedRowHandle == 1)
                 {
-                    FocusCell(tvVesselSub, 0, 4);
+                    SelectAndFocus(tvVesselSub, 0, 4);
                 }
                 else
                 {
-                    FocusCell(tvVesselMain, tvVesselSub.FocusedRowHandle, 5);
+                    SelectAndFocus(tvVesselMain, tvVesselSub.FocusedRowHandle, 5);
                 }
             }
         }
@@ -195,7 +195,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             }
             else if (!state.isSyncMainConsumption)
             {
-                FocusCell(tvVesselMain, 1, 1);
+                SelectAndFocus(tvVesselMain, 1, 1);
             }
             else if (state.isSyncSubConsumption)
             {
@@ -203,7 +203,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             }
             else
             {
-                FocusCell(tvVesselSub, 1, 1);
+                SelectAndFocus(tvVesselSub, 1, 1);
             }
 
             return true;

@@ -46,27 +46,22 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// <summary>
         /// Voyage 정보 변경 여부 DependencyProperty
         /// </summary>
-        public static readonly DependencyProperty IsChangingDataProperty = 
-            DependencyProperty.Register(nameof(IsChangingData), typeof(bool), typeof(PlanWindowUc), 
-                new PropertyMetadata(new PropertyChangedCallback(OnIsChangingDataPropertyChanged)));
+        public static readonly DependencyProperty IsChangingDataProperty;
 
         /// <summary>
         /// Speed Consumption 명을 수정 여부 DependencyProperty
         /// </summary>
-        public static readonly DependencyProperty AllowSpeedConsumptionNameEditingProperty =
-            DependencyProperty.Register(nameof(AllowSpeedConsumptionNameEditing), typeof(bool), typeof(VoyageManagerControl));
+        public static readonly DependencyProperty AllowSpeedConsumptionNameEditingProperty;
 
         /// <summary>
         /// ECA 구간 여부 DependencyProperty
         /// </summary>
-        public static readonly DependencyProperty EcaDurationProperty = 
-            DependencyProperty.Register(nameof(EcaDuration), typeof(bool), typeof(VoyageManagerControl));
+        public static readonly DependencyProperty EcaDurationProperty;
 
         /// <summary>
         /// 수정 금지 DependencyProperty
         /// </summary>
-        public static readonly DependencyProperty IsReadOnlyProperty =
-            DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(VoyageManagerControl));
+        public static readonly DependencyProperty IsReadOnlyProperty;
 
         #endregion
 

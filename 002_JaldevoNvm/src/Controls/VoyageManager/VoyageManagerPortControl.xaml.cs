@@ -964,5 +964,43 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             // The last row that has arrived or departed marks the voyage's current progress.
             return portRotations.LastOrDefault(p => p.IsArrived || p.IsDeparted);
         }
+
+        /// <summary>
+        /// True while the port cell editor is open.
+        /// </summary>
+        private bool IsPortEditing => tvPortSection.IsEditing && gPortSection.CurrentColumn == gcPort;
+
+        /// <summary>
+        /// Once the voyage has started, the cells of completed port calls hold calculated values
+        /// and are locked; the port column always stays reachable.
+        /// </summary>
+        private bool IsLockedCell(GridColumn column, int rowHandle)
+        {
+            if (column == gcPort || !IsStarted)
+                return false;
+
+            PortRotation portItem = gPortSection.GetRow(rowHandle) as PortRotation;
+            return portItem != null && portItem.IsCompleted;
+        }
+
+        /// <summary>
+        /// A port change on a locked row is cancelled.
+        /// </summary>
+        private void RaisePortChanging(EditValueChangingEventArgs e)
+        {
+            if (IsLockedCell((GridColumn)gPortSection.CurrentColumn, tvPortSection.FocusedRowHandle))
+                e.IsCancel = true;
+        }
+
+        /// <summary>
+        /// Writes the new port into the focused cell; the leg distances measured from the old
+        /// port's coordinates are cleared so they are recalculated.
+        /// </summary>
+        private void ClearContentCellsCoordinate(object value)
+        {
+            SetCurrentCellValue(value);
+            gPortSection.SetCellValue(tvPortSection.FocusedRowHandle, gcDistance, null);
+            gPortSection.SetCellValue(tvPortSection.FocusedRowHandle, gcEcaDistance, null);
+        }
     }
 }

@@ -13,6 +13,16 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
     /// </summary>
     public class BtnStartMonitoringTooltipConverter : MarkupExtension, IValueConverter
     {
+        /// <summary>
+        /// Like the caption: the parameter holds "monitoring|not monitoring" tooltips.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string[] tips = (parameter as string ?? string.Empty).Split('|');
+            bool isMonitoring = value is bool b && b;
+            return isMonitoring ? tips[0] : tips[tips.Length - 1];
+        }
+
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
 
         public override object ProvideValue(IServiceProvider serviceProvider) => this;

@@ -30,6 +30,18 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
             return result;
         }
 
+        /// <summary>
+        /// Slot 0 is the port rotations, slot 1 the row index: the button shows when a later
+        /// rotation has a port.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            var items = values.Length > 0 ? values[0] as ObservableCollection<PortRotation> : null;
+            if (items == null || values.Length < 2 || !(values[1] is int index))
+                return System.Windows.Visibility.Collapsed;
+            return GetNextPortItem(items, index) != null ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+        }
+
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
             throw new NotImplementedException();

@@ -15,6 +15,17 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
         /// </summary>
         public bool UseFullName { get; set; }
 
+        /// <summary>
+        /// The port rotation type by name, or by its first letter when not UseFullName.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            string name = value?.ToString() ?? string.Empty;
+            if (UseFullName || name.Length == 0)
+                return name;
+            return name.Substring(0, 1);
+        }
+
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
             throw new NotImplementedException();

@@ -20,6 +20,16 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
             return CalendarDateTimeText.GetText(utcTime, offsetSummary);
         }
 
+        /// <summary>
+        /// Slot 0 is the UTC time, slot 1 the port's offset, slot 2 the time zone data.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (values.Length < 3 || !(values[0] is DateTime utcTime) || !(values[1] is TimeSpan offset) || !(values[2] is TimeZoneData timeZoneData))
+                return string.Empty;
+            return Convert(utcTime, offset, timeZoneData);
+        }
+
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
             throw new NotImplementedException();

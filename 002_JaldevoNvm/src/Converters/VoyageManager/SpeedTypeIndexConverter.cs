@@ -13,6 +13,14 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
     public class SpeedTypeIndexConverter : MarkupExtension, IValueConverter
     {
         /// <summary>
+        /// The speed type's underlying value is the index of its row.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value == null ? -1 : System.Convert.ToInt32(value, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// This throws, so bindings that use this converter have to be one-way from source to
         /// target.
         /// </summary>

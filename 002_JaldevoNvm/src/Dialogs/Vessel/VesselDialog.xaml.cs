@@ -252,7 +252,7 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             // Allows at most 10 gear entries.
             if (GearDescList.Count >= 10)
             {
-                this.SendWarningMessage(Strings.VesselDialog_AddVesselGearError);
+                this.ShowWarning(Strings.VesselDialog_AddVesselGearError);
                 return;
             }
 
@@ -283,7 +283,7 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             // A name that is empty or only whitespace is rejected.
             if (string.IsNullOrEmpty(Item.VesselName?.Trim()))
             {
-                this.SendWarningMessage(Strings.VesselDialog_MessageErrorNull);
+                this.ShowWarning(Strings.VesselDialog_MessageErrorNull);
                 gteMv.Focus();
                 return;
             }
@@ -684,6 +684,38 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             consumption.MainSecond.Type = options.MainSecondBunkerType;
             consumption.SubFirst.Type = options.SubFirstBunkerType;
             consumption.SubSecond.Type = options.SubSecondBunkerType;
+        }
+
+        /// <summary>
+        /// A new vessel starts empty; the dialog's fields fill it.
+        /// </summary>
+        private static VesselData CreateNewVessel()
+        {
+            return new VesselData();
+        }
+
+        private void Print(object report, string printerName)
+        {
+            throw new NotImplementedException();
+        }
+
+        private void SendMail(object report, string recipient, string subject, ExportFormat exportFormat, bool attachReport)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Brings the open dialog of a vessel to the front (restored if minimized) instead of
+        /// opening a second one; byPassClose keeps it open even when it was about to close.
+        /// </summary>
+        public bool Activate(bool byPassClose)
+        {
+            if (!byPassClose && !IsVisible)
+                return false;
+
+            if (WindowState == WindowState.Minimized)
+                WindowState = WindowState.Normal;
+            return Activate();
         }
     }
 }

@@ -34,6 +34,16 @@ namespace Jaldevo.Nvm.Windows.Vessel
 
         #region ctors
 
+        /// <summary>
+        /// Shared setup of the public constructors: the XAML (and its view model) first, then the
+        /// position.
+        /// </summary>
+        private ExportVesselWindow(WindowPosition windowPosition)
+        {
+            InitializeComponent();
+            ApplyWindowPosition(windowPosition);
+        }
+
         // 폴더 내보내기용
         public ExportVesselWindow(WindowPosition windowPosition, Folder folder) 
             : this(windowPosition)
@@ -226,7 +236,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
 
         private void ViewModel_VesselDuplicated(object sender, EventArgs e)
         {
-            var duplicatedVesselDialog = new DuplicatedVesselDialog(new WindowPosition(this, WindowStartupLocation.CenterOwner), VMessage.M_20680, ViewModel.DuplicatedVesselCount, ViewModel.CurrentVessel);
+            var duplicatedVesselDialog = new DuplicatedVesselDialog(new WindowPosition(this, WindowStartupLocation.CenterOwner), VMessage.M_20680, ViewModel.DuplicatedVesselCount.ToString(), ViewModel.CurrentVessel?.Name);
 
             bool? dialogResult = duplicatedVesselDialog.ShowDialog();  // null 또는 true or false
 
@@ -241,8 +251,8 @@ namespace Jaldevo.Nvm.Windows.Vessel
 
             // ApplyAll decides whether the chosen Decision is reused for later duplicates instead
             // of asking each time.
-            ViewModel.PermitOverwrite = duplicatedVesselDialog.ApplyAll;
-            ViewModel.CurrentDecision = duplicatedVesselDialog.Decision;
+            ViewModel.PermitOverwrite = duplicatedVesselDialog.UseSameDuplicationHandlingType;
+            ViewModel.CurrentDecision = duplicatedVesselDialog.SelectedType;
         }
 
 

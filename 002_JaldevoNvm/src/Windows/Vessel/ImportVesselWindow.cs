@@ -275,13 +275,13 @@ namespace Jaldevo.Nvm.Windows.Vessel
         {
             // Raised by the view model when duplicates are found. The modal dialog blocks until
             // the user answers.
-            var dialog = new DuplicatedVesselDialog(new WindowPosition(this, WindowStartupLocation.CenterOwner), "Import Vessels - Duplicate Vessels", ViewModel.DuplicatedVesselsCount, ViewModel.CommonRowsCount);
+            var dialog = new DuplicatedVesselDialog(new WindowPosition(this, WindowStartupLocation.CenterOwner), "Import Vessels - Duplicate Vessels", ViewModel.DuplicatedVesselsCount.ToString(), ViewModel.CommonRowsCount.ToString());
 
             bool? isOk = dialog.ShowDialog();
             if (isOk == true)
             {
-                ViewModel.AllowCommonRow = dialog.AllowCommonRows;
-                ViewModel.DuplicationHandlingType = dialog.DuplicationHandlingType;
+                ViewModel.AllowCommonRow = dialog.UseSameDuplicationHandlingType;
+                ViewModel.DuplicationHandlingType = dialog.SelectedType;
             }
             else
             {

@@ -23,6 +23,11 @@ namespace Jaldevo.Nvm.Windows.Vessel
             private set;
         }
 
+        /// <summary>
+        /// The vessel chosen in the list, or null while none was selected.
+        /// </summary>
+        public Jaldevo.Nvm.Types.VesselData SelectedVessel => SelectedVesselId == 0 ? null : (vlcVesselList.DataContext as VesselListVM)?.GetSelectedItem(SelectedVesselId);
+
         public static VesselListWindow Load(WindowPosition windowPosition, string initSearchVesselName)
         {
             VesselListVM vm = VesselListControlVM.Load();
@@ -54,7 +59,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
 
             InitializeComponent();
             
-            vlcVesselList.ViewModel = vm;
+            vlcVesselList.InitializeViewModel(vm);
 
             if (showDialogResultPanal == false)
             {

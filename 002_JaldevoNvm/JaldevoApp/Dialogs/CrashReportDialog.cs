@@ -1,0 +1,56 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Jaldevo.App.Windows;
+
+namespace Jaldevo.App.Dialogs
+{
+	/// <summary>Tells the user about an unexpected error, with its details, and offers to send a report.</summary>
+	public partial class CrashReportDialog : BaseWindow
+	{
+		private readonly TextBlock messageText = new TextBlock { TextWrapping = TextWrapping.Wrap, MaxWidth = 520, Margin = new Thickness(0, 0, 0, 8) };
+		private readonly TextBox detailsBox = new TextBox { IsReadOnly = true, Height = 220, Width = 520, TextWrapping = TextWrapping.NoWrap, HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
+
+		public CrashReportDialog()
+		{
+			Title = "Error";
+			WindowStartupLocation = WindowStartupLocation.CenterScreen;
+			var body = new StackPanel();
+			body.Children.Add(messageText);
+			body.Children.Add(detailsBox);
+			DialogLayout.Build(this, body, () => true, "Send");
+		}
+
+		public Exception Exception { get; private set; }
+
+		/// <summary>Where the report goes.</summary>
+		public string ReportAddress { get; private set; }
+
+		/// <summary>Fills the dialog with the exception, shows it modally, and sends the report when the user agrees.</summary>
+		public void ShowReport(Exception exception, string reportAddress, string message)
+		{
+			Exception = exception;
+			ReportAddress = reportAddress;
+			messageText.Text = message ?? exception?.Message;
+			detailsBox.Text = exception?.ToString();
+			Logger.Error(exception, message);
+			if (ShowModal() == true)
+				SendReport();
+		}
+
+		/// <summary>Sends the report to <see cref="ReportAddress"/>.</summary>
+		public void SendReport()
+		{
+			throw new NotImplementedException();
+		}
+	}
+
+	/// <summary>Shows a report before it is printed.</summary>
+	public partial class PreviewDialog : BaseWindow
+	{
+		public PreviewDialog(Window owner, object report, int zoom)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+
+namespace Jaldevo.Types
+{
+	/// <summary>An ObservableCollection that adds or replaces many items with a single Reset notification.</summary>
+	public partial class WpfObservableRangeCollection<T> : ObservableCollection<T>
+	{
+		public WpfObservableRangeCollection() { }
+
+		public WpfObservableRangeCollection(IEnumerable<T> collection) : base(collection ?? new T[0]) { }
+
+		public void AddRange(IEnumerable<T> items)
+		{
+			if (items == null)
+				return;
+			CheckReentrancy();
+			bool added = false;
+			foreach (var item in items)
+			{
+				Items.Add(item);
+				added = true;
+			}
+			if (added)
+				RaiseReset();
+		}
+
+		public void RemoveRange(IEnumerable<T> items)
+		{
+			if (items == null)
+				return;
+			CheckReentrancy();
+			bool removed = false;
+			foreach (var item in new List<T>(items))
+				removed |= Items.Remove(item);
+			if (removed)
+				RaiseReset();
+		}
+
+		/// <summary>Replaces the whole content with items.</summary>
+		public void ReplaceRange(IEnumerable<T> items)
+		{
+			CheckReentrancy();
+			Items.Clear();
+			if (items != null)
+				foreach (var item in items)
+					Items.Add(item);
+			RaiseReset();
+		}
+
+		private void RaiseReset()
+		{
+			OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
+			OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+		}
+	}
+}

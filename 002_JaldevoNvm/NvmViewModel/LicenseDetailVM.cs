@@ -1,0 +1,49 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using Jaldevo.Nvm.Clients;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Server;
+
+namespace Jaldevo.Nvm.ViewModel
+{
+    /// <summary>
+    /// View model of the licence detail window (created in its XAML): the voyages the account's
+    /// licence covers, each with its arrival and the licence end.
+    /// </summary>
+    public partial class LicenseDetailVM : NvmViewModelBase
+    {
+        private ObservableCollection<VoyageSchedule> schedule = new ObservableCollection<VoyageSchedule>();
+        private License license;
+
+        /// <summary>Licensed voyage schedules, one per voyage; empty without a valid licence.</summary>
+        public ObservableCollection<VoyageSchedule> Schedule
+        {
+            get => schedule;
+            private set => SetProperty(ref schedule, value);
+        }
+
+        /// <summary>The account's licence as the server answered it; null when there is none.</summary>
+        public License License
+        {
+            get => license;
+            private set => SetProperty(ref license, value);
+        }
+
+        /// <summary>Asks the server for the licence and lists the voyages it covers.</summary>
+        public void Initialize()
+        {
+            License = License.Request(NvmServer.Shared);
+            if (License == null || !License.IsValid)
+            {
+                Schedule = new ObservableCollection<VoyageSchedule>();
+                return;
+            }
+            Schedule = new ObservableCollection<VoyageSchedule>(new VoyageClient().GetVoyages().Select(voyage => new VoyageSchedule
+            {
+                VoyageId = voyage.Id,
+                ArrivalTime = voyage.PortRotations.LastOrDefault()?.ArrivalDate ?? voyage.ArriveDate,
+                EndTime = License.ExpiryDate
+            }));
+        }
+    }
+}

@@ -1,0 +1,380 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Threading.Tasks;
+using Jaldevo.App.Windows;
+using Jaldevo.Geo.Types;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.Types.Option;
+using Jaldevo.Nvm.ViewModel.Main;
+using Jaldevo.Server;
+
+namespace Jaldevo.Nvm.ViewModel
+{
+    /// <summary>
+    /// Map side of the main window's view model: options, full-map mode, routes, weather, typhoons, ice, AIS, licence
+    /// and points.
+    /// </summary>
+    public partial class MainVM
+    {
+        private bool showDependantsAlways;
+        private readonly HashSet<string> routeTimeVoyages = new HashSet<string>();
+
+        /// <summary>Voyages were added to (or reloaded into) the lists: the map redraws them.</summary>
+        public event Action VoyagesAdded;
+
+        /// <summary>Voyages were removed from the lists: the map redraws them.</summary>
+        public event Action VoyagesRemoved;
+
+        /// <summary>The main window's state changed (minimized/restored).</summary>
+        public event EventHandler WindowStateChanged;
+
+        #region Options and map mode
+
+        public MapOption MapOption => UserSettings.Instance.MapOption;
+
+        public NavigationOption NavigationOption => UserSettings.Instance.NavigationOption;
+
+        public NetworkOption NetworkOption => UserSettings.Instance.NetworkOption;
+
+        public WeatherOption WeatherOption { get; } = new WeatherOption();
+
+        /// <summary>The map fills the window (raises <see cref="KEY_ShowMyMap"/>).</summary>
+        public bool IsFullMap
+        {
+            get => isFullMap;
+            set => SetProperty(ref isFullMap, value, KEY_ShowMyMap);
+        }
+
+        /// <summary>The map renderer draws with the graphics hardware (not in software).</summary>
+        public bool IsPlatformRobust => NetworkOption.RenderingMode != RenderingMode.Software;
+
+        /// <summary>Routes and tracks of all voyages stay shown, not only the selected one's.</summary>
+        public bool ShowDependantsAlways
+        {
+            get => showDependantsAlways;
+            set => SetProperty(ref showDependantsAlways, value);
+        }
+
+        /// <summary>Keeps the map options and asks the map to draw again.</summary>
+        public void RefreshMap()
+        {
+            UserSettings.Instance.Save();
+            RaisePropertyChanged(nameof(MapOption));
+            VoyagesAdded?.Invoke();
+        }
+
+        public void NotifyWindowStateChanged()
+        {
+            WindowStateChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        #region Routes
+
+        /// <summary>Shows or hides the voyage's route on the map (kept with the voyage).</summary>
+        public void ToggleVoyageRoute(Voyage voyage, bool isVisible)
+        {
+            ChangeRouteVisible(voyage, isVisible);
+        }
+
+        /// <summary>Shows or hides the route of a voyage of the search list, with its times.</summary>
+        public void ShowRouteTime(Voyage voyage, bool isVisible)
+        {
+            if (voyage?.Key == null)
+            {
+                return;
+            }
+            if (isVisible)
+                routeTimeVoyages.Add(voyage.Key);
+            else
+                routeTimeVoyages.Remove(voyage.Key);
+            ChangeRouteVisible(voyage, isVisible);
+        }
+
+        /// <summary>True when the route times of the voyage are shown.</summary>
+        public bool IsRouteTimeShown(Voyage voyage)
+        {
+            return voyage?.Key != null && routeTimeVoyages.Contains(voyage.Key);
+        }
+
+        public void ChangeRouteVisible(Voyage voyage, bool isVisible)
+        {
+            if (voyage == null || voyage.ShowAlways == isVisible)
+            {
+                return;
+            }
+            voyage.ShowAlways = isVisible;
+            if (voyage.Key != null)
+            {
+                Run(() => client.Save(voyage));
+            }
+            VoyagesAdded?.Invoke();
+        }
+
+        #endregion
+
+        #region Weather, typhoons, ice
+
+        public ForecastParam ForecastMapParam { get; } = new ForecastParam();
+
+        public ForecastResult ForecastResult { get; } = new ForecastResult();
+
+        public WeatherMap WeatherMap { get; } = new WeatherMap();
+
+        public VesselRouteMap VesselRouteMap { get; } = new VesselRouteMap();
+
+        public ObservableCollection<Typhoon> TyphoonList { get; } = new ObservableCollection<Typhoon>();
+
+        /// <summary>Intensity classes of the typhoons shown (all when empty).</summary>
+        public ObservableCollection<string> TyphoonSelectedTypes { get; } = new ObservableCollection<string>();
+
+        public IceLineInfo IceLineInfo { get; } = new IceLineInfo();
+
+        /// <summary>
+        /// Asks the server for the weather of the map area in <see cref="ForecastMapParam"/> at the selected forecast
+        /// time; no data from the server leaves the result empty.
+        /// </summary>
+        public async Task ShowWeatherAsync()
+        {
+            if (!WeatherOption.IsEnabled)
+            {
+                return;
+            }
+            ForecastParam area = ForecastMapParam;
+            DateTime time = DateTime.UtcNow.AddHours(WeatherMap.SelectedForecastHour);
+            IsBusy = true;
+            try
+            {
+                List<WeatherPoint> points = await Task.Run(() =>
+                    client.Server.GetWeather(area.BottomLat, area.LeftLon, area.TopLat, area.RightLon, time));
+                ForecastResult.Set(time, points);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
+        }
+
+        #endregion
+
+        #region AIS and tools
+
+        /// <summary>AIS track points shown with the selected voyage.</summary>
+        public List<AisReport> AisHistoryPoints { get; } = new List<AisReport>();
+
+        public ObservableCollection<AnchorZone> AnchorZones { get; } = new ObservableCollection<AnchorZone>();
+
+        public PortAreaVessels PortAreaVessels { get; } = new PortAreaVessels();
+
+        public void ShowAnchorZone(int portId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ShowPortArea(int portId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void SelectPortAreaVessel(int aisVesselId)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void ClearPortArea()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void PrepareVoyageReport(Voyage voyage)
+        {
+            throw new NotImplementedException();
+        }
+
+        #endregion
+
+        #region Licence and points
+
+        /// <summary>The account's licence as the server answers it now; null when it has none.</summary>
+        public License CurrentLicense
+        {
+            get
+            {
+                try
+                {
+                    return client.Server.IsSignedIn ? License.Request(client.Server) : null;
+                }
+                catch (ServerException)
+                {
+                    return null;
+                }
+            }
+        }
+
+        /// <summary>The server's answer to the last point charge.</summary>
+        public PointAnswer LastPointCharge { get; private set; }
+
+        /// <summary>Asks the server to charge the points; the answer (paid or not) is kept in <see cref="LastPointCharge"/>.</summary>
+        public bool ChargeJaldevoPoint(JaldevoCoinInfo pointInfo)
+        {
+            if (pointInfo == null)
+            {
+                return false;
+            }
+            try
+            {
+                LastPointCharge = client.Server.ChargePoints(pointInfo.Point + pointInfo.TrialPoint);
+            }
+            catch (ServerException ex)
+            {
+                LastPointCharge = new PointAnswer { Paid = false, Message = ex.Message };
+            }
+            RaisePropertyChanged(nameof(LastPointCharge));
+            return LastPointCharge.Paid;
+        }
+
+        #endregion
+    }
+}
+
+namespace Jaldevo.Nvm.ViewModel.Main
+{
+    /// <summary>Whether the weather layer can be asked for (F9, weather panel).</summary>
+    public partial class WeatherOption
+    {
+        public bool IsEnabled { get; set; } = true;
+    }
+
+    /// <summary>Weather of the map area at one time, as the server answered it.</summary>
+    public partial class ForecastResult : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public DateTime Time { get; private set; }
+
+        public List<WeatherPoint> WeatherInfos { get; private set; } = new List<WeatherPoint>();
+
+        /// <summary>Forecast positions of the followed voyage; none is computed here.</summary>
+        public List<GeoPoint> PositionList { get; private set; } = new List<GeoPoint>();
+
+        /// <summary>Forecast route points; null until a forecast exists.</summary>
+        public List<GeoPoint> GeoPointResult { get; private set; }
+
+        public void Set(DateTime time, List<WeatherPoint> weatherInfos)
+        {
+            Time = time;
+            WeatherInfos = weatherInfos ?? new List<WeatherPoint>();
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Time)));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(WeatherInfos)));
+        }
+    }
+
+    /// <summary>The forecast time chosen on the weather panel's slider, and its modes.</summary>
+    public partial class WeatherMap
+    {
+        /// <summary>Hours after now of the forecast shown.</summary>
+        public int SelectedForecastHour { get; private set; }
+
+        public bool IsInFutureForecast => SelectedForecastHour > 0;
+
+        /// <summary>A forecast image file is chosen (none is kept here).</summary>
+        public bool HasSelectedTifFile { get; set; }
+
+        public bool IsTyphoonMode { get; set; }
+
+        public void SelectForecastTime(int hours)
+        {
+            SelectedForecastHour = Math.Max(0, hours);
+        }
+    }
+
+    /// <summary>Asks the map to draw the voyage routes again (raised for the map).</summary>
+    public partial class VesselRouteMap
+    {
+        public event EventHandler RouteRefreshRequested;
+
+        public void RefreshRoute()
+        {
+            RouteRefreshRequested?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>Colour of the ice line layer.</summary>
+    public partial class IceLineColor
+    {
+        public System.Drawing.Color LineColor { get; set; } = System.Drawing.Color.FromArgb(255, 0, 160, 255);
+
+        public System.Drawing.Color GetLineColor() => LineColor;
+    }
+
+    /// <summary>Sea ice area and ice line shown on the map (none until the data is loaded).</summary>
+    public partial class IceLineInfo : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public List<List<GeoPoint>> IceArea { get; private set; } = new List<List<GeoPoint>>();
+
+        public List<List<GeoPoint>> IceLine { get; private set; } = new List<List<GeoPoint>>();
+
+        public IceLineColor Color { get; } = new IceLineColor();
+
+        /// <summary>Features of the loaded ice data; null until loaded.</summary>
+        public List<object> FeatureList { get; private set; }
+
+        /// <summary>Year of the loaded data ("yyyy").</summary>
+        public string YYYY { get; private set; }
+
+        /// <summary>First and last of the four weekly ice layers.</summary>
+        public DateTime Week01 { get; private set; }
+
+        public DateTime Week04 { get; private set; }
+
+        /// <summary>
+        /// Loads the ice data of this year: the server has none, so the layers of the four weeks from this week
+        /// are empty.
+        /// </summary>
+        public Task Load()
+        {
+            DateTime today = DateTime.UtcNow.Date;
+            Week01 = today.AddDays(-(int)today.DayOfWeek);
+            Week04 = Week01.AddDays(21);
+            YYYY = today.ToString("yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            FeatureList = new List<object>();
+            Set(new List<List<GeoPoint>>(), new List<List<GeoPoint>>());
+            return Task.CompletedTask;
+        }
+
+        public IceLineColor GetColor() => Color;
+
+        public void Set(List<List<GeoPoint>> iceArea, List<List<GeoPoint>> iceLine)
+        {
+            IceArea = iceArea ?? new List<List<GeoPoint>>();
+            IceLine = iceLine ?? new List<List<GeoPoint>>();
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IceArea)));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IceLine)));
+        }
+    }
+
+    /// <summary>The anchorage area of a port.</summary>
+    public partial class AnchorZone
+    {
+        public int PortId { get; set; }
+
+        public List<GeoPoint> Points { get; set; } = new List<GeoPoint>();
+    }
+
+    /// <summary>AIS vessels in a port area and their list window.</summary>
+    public partial class PortAreaVessels
+    {
+        public List<AisPosition> Vessels { get; } = new List<AisPosition>();
+
+        public void ShowWindow(WindowPosition position, Action<int> selectVessel, Action closed)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jaldevo.Nvm.Clients;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Server;
+using Jaldevo.Types;
+
+namespace Jaldevo.Nvm.ViewModel
+{
+    /// <summary>
+    /// View model of the simple voyage manager window (created in its XAML): the edited voyage,
+    /// its loading and saving state and the voyage options.
+    /// </summary>
+    public partial class SimpleVoyageManagerVM : VoyageManagerViewModel, IDisposable
+    {
+        private Voyage data;
+        private Voyage nextVoyage;
+        private Voyage latestVoyage;
+        private bool isReadOnly;
+        private double windowScale = 1.0;
+        private TimeUnitType timeUnitType;
+        private VoyageMonitoringOption monitoringOption = new VoyageMonitoringOption();
+
+        /// <summary>Raised when the voyage asks the user for its ECA bypass count.</summary>
+        public event EventHandler BypassEca;
+
+        /// <summary>The edited voyage.</summary>
+        public Voyage Data
+        {
+            get => data;
+            private set
+            {
+                if (SetProperty(ref data, value))
+                    RaisePropertyChanged(nameof(Voyage));
+            }
+        }
+
+        /// <summary>The edited voyage, as the controls name it.</summary>
+        public Voyage Voyage => Data;
+
+        /// <summary>The voyage that follows this one; null or Index 0 while not saved.</summary>
+        public Voyage NextVoyage
+        {
+            get => nextVoyage;
+            protected set => SetProperty(ref nextVoyage, value);
+        }
+
+        /// <summary>The latest voyage of the same vessel, checked before monitoring starts.</summary>
+        public Voyage LatestVoyage
+        {
+            get => latestVoyage;
+            protected set => SetProperty(ref latestVoyage, value);
+        }
+
+        public bool IsReadOnly
+        {
+            get => isReadOnly;
+            protected set => SetProperty(ref isReadOnly, value);
+        }
+
+        /// <summary>Whether the user's session is still signed in.</summary>
+        public bool IsSignedIn => NvmServer.Shared.IsSignedIn;
+
+        /// <summary>Zoom of the window content; 1 is 100 %.</summary>
+        public double WindowScale
+        {
+            get => windowScale;
+            set => SetProperty(ref windowScale, value);
+        }
+
+        /// <summary>Time unit the port grid shows.</summary>
+        public TimeUnitType TimeUnitType
+        {
+            get => timeUnitType;
+            private set => SetProperty(ref timeUnitType, value);
+        }
+
+        /// <summary>Start time and interval the AIS monitoring would use.</summary>
+        public VoyageMonitoringOption MonitoringOption
+        {
+            get => monitoringOption;
+            protected set => SetProperty(ref monitoringOption, value);
+        }
+
+        /// <summary>No speed profile of the vessel section is incorrect, and every profile the legs use has speeds.</summary>
+        public bool IsValidVessel
+        {
+            get
+            {
+                VesselSection vessel = Data?.Vessel;
+                if (vessel == null || vessel.HasIncorrectConditions)
+                    return false;
+                return Data.PortRotations
+                    .Where(port => port.SpeedType.HasValue)
+                    .All(port => !VesselSection.IsIncorrectConditions(vessel.VesselSpeed.GetSpeedConditions(port.SpeedType.Value)));
+            }
+        }
+
+        /// <summary>The voyage has at least two ports, each with a port set.</summary>
+        public bool IsValidVoyage => Data != null && Data.PortRotations.Count >= 2 && Data.PortRotations.All(port => port.Port != null);
+
+        public void SetVoyage(Voyage voyage)
+        {
+            Data = voyage;
+        }
+
+        public void Initialize(Voyage voyage)
+        {
+            IsLoading = true;
+            try
+            {
+                Data = voyage;
+                IsReadOnly = voyage.IsLocked || voyage.StateType == VoyageStateType.Closed || voyage.FinalDA == true;
+                List<Voyage> voyages = new VoyageClient().GetVoyages();
+                NextVoyage = voyage.HasNextVoyage() ? voyages.FirstOrDefault(v => v.Id == voyage.NextVoyageId.Value) : null;
+                LatestVoyage = voyages
+                    .Where(v => v.Id != voyage.Id && voyage.VesselId.HasValue && v.VesselId == voyage.VesselId)
+                    .OrderByDescending(v => v.Index)
+                    .FirstOrDefault();
+                VesselData = voyage.VesselId is int vesselId ? VoyageVessels.Get(vesselId) : null;
+                IsModified = false;
+            }
+            finally
+            {
+                IsLoading = false;
+            }
+        }
+
+        public void ChangeTimeType(TimeUnitType timeUnitType)
+        {
+            TimeUnitType = timeUnitType;
+        }
+
+        /// <summary>Appends the default ports of a new voyage.</summary>
+        public void AddDefaultPorts(List<IPort> ports)
+        {
+            foreach (IPort port in ports)
+                Data.PortRotations.Add(new PortRotation { Port = port });
+            IsModified = true;
+        }
+
+        public void OnBypassEcaChanged(int bypassEcaCount)
+        {
+            Data.BypassEcaCount = bypassEcaCount;
+            IsModified = true;
+        }
+
+        public void OnNavigationFormulaChanged(bool isAvailable, int curveStandardId)
+        {
+            Data.IsNavigationFormulaAvailable = isAvailable;
+            Data.DefaultSpeedCurveStandardId = curveStandardId;
+            IsModified = true;
+        }
+
+        public void OnAntiPiracyChanged(bool antiPiracyIsAvailable)
+        {
+            Data.AntiPiracyIsAvailable = antiPiracyIsAvailable;
+            IsModified = true;
+        }
+
+        public void OnEcaOptionChanged(EcaStrategy ecaStrategy, bool useDefaultEcaVessel, bool respectEcaDropInDateTime)
+        {
+            Data.EcaStrategy = ecaStrategy;
+            Data.UseDefaultEcaVessel = useDefaultEcaVessel;
+            Data.RespectEcaDropInDateTime = respectEcaDropInDateTime;
+            IsModified = true;
+        }
+
+        /// <summary>Asks the window for the ECA bypass count.</summary>
+        protected void OnBypassEca()
+        {
+            BypassEca?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Number of stored vessels with this name.</summary>
+        public int GetVesselCount(string vesselName)
+        {
+            return VoyageVessels.CountByName(vesselName);
+        }
+
+        /// <summary>The stored vessel with the id, or null.</summary>
+        public VesselData FindVesselData(int vesselId)
+        {
+            return VoyageVessels.Get(vesselId);
+        }
+
+        /// <summary>Takes a stored vessel (picked from the vessel list) as the voyage's vessel.</summary>
+        public void ApplyVessel(VesselData vessel)
+        {
+            if (vessel == null)
+                return;
+            VoyageVessels.Apply(Data, vessel);
+            VesselData = vessel;
+            IsModified = true;
+        }
+
+        /// <summary>Stores the vessel edited in the vessel dialog and takes it as the voyage's vessel.</summary>
+        public void UpdateVessel(VesselData vessel)
+        {
+            VoyageVessels.Save(vessel);
+            ApplyVessel(vessel);
+        }
+
+        public void UpdateSpeedCurve(AisVessel vessel)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Calculate()
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// Called before a check or save: this view model writes edits into the voyage as they
+        /// are made, so only the bound views are told to read it again.
+        /// </summary>
+        public void ApplyChanges()
+        {
+            RaisePropertyChanged(nameof(Data));
+            RaisePropertyChanged(nameof(Voyage));
+        }
+
+        /// <summary>Stores the voyage on the server.</summary>
+        public void OnSaveClick()
+        {
+            IsSaving = true;
+            try
+            {
+                new VoyageClient().Save(Data);
+                IsModified = false;
+            }
+            finally
+            {
+                IsSaving = false;
+            }
+        }
+
+        /// <summary>Deletes the stored voyage with all its data (captain reports).</summary>
+        public void DeleteAllVesselData()
+        {
+            if (!string.IsNullOrEmpty(Data.Key))
+                new VoyageClient().Delete(Data.Key);
+            IsModified = false;
+        }
+
+        public void ImportVesselHistory(DateTime from, DateTime to)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Bind(VoyageType voyageType)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Voyage CreateVoyage(VoyageType voyageType)
+        {
+            throw new NotImplementedException();
+        }
+
+        /// <summary>Marks the voyage completed now and stores it.</summary>
+        public void CompleteVoyage()
+        {
+            Data.Status = VoyageStatus.Completed;
+            Data.Step = VoyageStep.Completed;
+            Data.CompletedDate = DateTime.Now;
+            OnSaveClick();
+        }
+
+        /// <summary>Starts the AIS monitoring of the voyage with MonitoringOption's interval and stores it.</summary>
+        public void StartMonitoring()
+        {
+            Data.IsMonitoring = true;
+            Data.ReportInterval = Math.Max(1, (int)Math.Round(MonitoringOption.Interval.TotalHours));
+            OnSaveClick();
+        }
+
+        public void Dispose()
+        {
+            VesselData = null;
+            NextVoyage = null;
+            LatestVoyage = null;
+        }
+    }
+
+    /// <summary>When AIS monitoring of a voyage starts and how often it reports.</summary>
+    public partial class VoyageMonitoringOption
+    {
+        public DateTime StartTime { get; set; } = DateTime.Now;
+
+        public TimeSpan Interval { get; set; } = TimeSpan.FromHours(1);
+    }
+}

@@ -1,0 +1,79 @@
+using DevExpress.XtraReports.UI;
+using Jaldevo.Nvm.Types;
+
+namespace Jaldevo.Nvm
+{
+    /// <summary>
+    /// Printed voyage report: the voyage's name as title over one detail row per port rotation.
+    /// </summary>
+    public partial class VoyageReport : XtraReport
+    {
+        public VoyageReport(Voyage voyage)
+        {
+            Voyage = voyage;
+            ReportLayout.Build(this, voyage?.Name, voyage?.PortRotations);
+        }
+
+        public Voyage Voyage { get; }
+    }
+
+    /// <summary>
+    /// Printed report of the voyage manager: the voyage's name as title over its port rotation.
+    /// </summary>
+    public partial class VoyageManagerReport : XtraReport
+    {
+        public VoyageManagerReport(Voyage voyage)
+        {
+            Voyage = voyage;
+            ReportLayout.Build(this, voyage?.Name, voyage?.PortRotations);
+        }
+
+        public Voyage Voyage { get; }
+    }
+
+    /// <summary>
+    /// Printed vessel detail: the vessel's name as title over its data.
+    /// </summary>
+    public partial class VesselDetailReport : XtraReport
+    {
+        public VesselDetailReport(VesselData vessel)
+        {
+            Vessel = vessel;
+            ReportLayout.Build(this, vessel?.VesselName, vessel == null ? null : new[] { vessel });
+        }
+
+        public VesselData Vessel { get; }
+    }
+
+    /// <summary>
+    /// The plain layout of the reports above: margins, a title label and a detail band over the
+    /// data source.
+    /// </summary>
+    internal static partial class ReportLayout
+    {
+        public static void Build(XtraReport report, string title, object dataSource)
+        {
+            var titleLabel = new XRLabel { Name = "titleLabel", Text = title ?? string.Empty };
+            var detailBand = new DetailBand();
+            detailBand.Controls.Add(titleLabel);
+            report.Bands.AddRange(new Band[] { new TopMarginBand(), detailBand, new BottomMarginBand() });
+            report.DataSource = dataSource;
+        }
+    }
+}
+
+namespace Jaldevo.Nvm.Report
+{
+    /// <summary>
+    /// Data of a voyage report: the voyage it prints.
+    /// </summary>
+    public partial class VoyageReportSource
+    {
+        public VoyageReportSource(Voyage voyage)
+        {
+            Voyage = voyage;
+        }
+
+        public Voyage Voyage { get; }
+    }
+}
