@@ -185,9 +185,10 @@ namespace Jaldevo.Nvm.ViewModel
             throw new NotImplementedException();
         }
 
+        /// <summary>Forgets the vessels of the port area shown.</summary>
         public void ClearPortArea()
         {
-            throw new NotImplementedException();
+            PortAreaVessels.Vessels.Clear();
         }
 
         public void PrepareVoyageReport(Voyage voyage)

@@ -153,7 +153,10 @@ namespace Jaldevo.Nvm.ViewModel
         /// <summary>Same collection as <see cref="AnchorZones"/>.</summary>
         public ObservableCollection<AnchorZone> AnchorZone => AnchorZones;
 
-        public TyphoonWatch Typhoon { get; } = new TyphoonWatch();
+        private TyphoonWatch typhoonWatch;
+
+        /// <summary>The near-typhoon search over the tracked voyages and the typhoons shown.</summary>
+        public TyphoonWatch Typhoon => typhoonWatch ?? (typhoonWatch = new TyphoonWatch(() => VoyageTrackList, () => TyphoonList));
 
         public bool IsShowLastForecastResultOnly
         {
@@ -226,12 +229,31 @@ namespace Jaldevo.Nvm.ViewModel.Main
     /// <summary>The search for a tracked vessel near a typhoon.</summary>
     public partial class TyphoonWatch
     {
-        /// <summary>The vessel found near a typhoon; null when none.</summary>
+        /// <summary>Distance (nautical miles) from a typhoon's current position within which a vessel counts as near.</summary>
+        public const double NearDistance = 500;
+
+        private readonly Func<IEnumerable<Voyage>> voyages;
+        private readonly Func<IEnumerable<Typhoon>> typhoons;
+
+        public TyphoonWatch(Func<IEnumerable<Voyage>> voyages, Func<IEnumerable<Typhoon>> typhoons)
+        {
+            this.voyages = voyages;
+            this.typhoons = typhoons;
+        }
+
+        /// <summary>The tracked voyage whose vessel is nearest to a typhoon (within <see cref="NearDistance"/>); null when none.</summary>
         public Voyage IsProperVessel { get; private set; }
 
         public void FindProperVesselWhenNearTyphoon()
         {
-            throw new NotImplementedException();
+            var centres = typhoons().Select(t => t.CurrentPoint).Where(p => p != null).ToList();
+            IsProperVessel = voyages()
+                .Where(v => v.Position != null && centres.Count > 0)
+                .Select(v => new { Voyage = v, Distance = centres.Min(c => GeoHelper.GetRhumbDistance(v.Position, c)) })
+                .Where(x => x.Distance <= NearDistance)
+                .OrderBy(x => x.Distance)
+                .Select(x => x.Voyage)
+                .FirstOrDefault();
         }
     }
 }

@@ -4,7 +4,9 @@ namespace Jaldevo.Nvm
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.Diagnostics;
+	using System.IO;
 	using System.Linq;
+	using System.Threading;
 	using System.Threading.Tasks;
 	using System.Windows;
 	using System.Windows.Controls;
@@ -15,6 +17,7 @@ namespace Jaldevo.Nvm
 	using DevExpress.Xpf.Editors;
 	using Microsoft.Win32;
 	using Jaldevo.App.Dialogs;
+	using Jaldevo.Nvm.Types;
 	using Jaldevo.Nvm.Windows;
 
 	/// <summary>
@@ -25,6 +28,84 @@ namespace Jaldevo.Nvm
 		private readonly string codeBase;
 		private readonly string instanceName;
 		private readonly bool showDebugElements;
+
+		/// <summary>
+		/// The named mutex of this instance (name from BuildInstanceKey), held while the program runs.
+		/// </summary>
+		private Mutex c;
+
+		public App()
+		{
+			this.codeBase = Path.GetDirectoryName(typeof(App).Assembly.Location);
+			this.instanceName = Process.GetCurrentProcess().ProcessName;
+			this.showDebugElements = Debugger.IsAttached;
+		}
+
+		/// <summary>
+		/// Values shared by the windows (e.g. "StartArgs", the start arguments MainWindow handles once).
+		/// </summary>
+		public static Dictionary<string, object> SharedProperties { get; } = new Dictionary<string, object>();
+
+		/// <summary>
+		/// Values about the signed-in user that {JaldevoApp Key} bindings read.
+		/// </summary>
+		public static Dictionary<string, object> UserInformation { get; } = new Dictionary<string, object>();
+
+		/// <summary>
+		/// The texts of the program's language by id.
+		/// </summary>
+		public static AppLanguage Language { get; } = new AppLanguage();
+
+		/// <summary>
+		/// Server functions the windows call directly.
+		/// </summary>
+		public static AppFunctions Func { get; } = new AppFunctions();
+
+		/// <summary>
+		/// The user's option groups.
+		/// </summary>
+		public static OptionManager Option => OptionManager.Shared;
+
+		/// <summary>
+		/// Startup: App's own steps in order, ending with the sign-in window.
+		/// </summary>
+		private void h(object sender, StartupEventArgs e)
+		{
+			this.c = new Mutex(false, this.BuildInstanceKey());
+			this.ApplyStartupArguments(e.Args);
+			this.InitializeLog();
+			this.InitializeLib();
+			this.LoadOptions();
+			this.SubscribeToErrorMessages();
+			this.CloseOtherProcesses();
+			this.ShowSignIn();
+		}
+
+		/// <summary>
+		/// Texts of the program's language: an id's text comes from the application resources, the id
+		/// itself when there is none.
+		/// </summary>
+		public sealed class AppLanguage
+		{
+			public string GetLanguageText(string id)
+			{
+				return Application.Current?.TryFindResource(id) as string ?? id;
+			}
+		}
+
+		/// <summary>
+		/// Server functions the windows call directly.
+		/// </summary>
+		public sealed class AppFunctions
+		{
+			/// <summary>
+			/// The address to send Jaldevo coins to when buying points.
+			/// </summary>
+			public Task<string> GetJaldevoCoinAddressAsync()
+			{
+				throw new NotImplementedException();
+			}
+		}
 
 		/// <summary>
 		/// Сохраняет аргументы запуска и общие значения приложения.

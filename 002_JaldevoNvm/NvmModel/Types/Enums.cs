@@ -333,7 +333,7 @@ namespace Jaldevo.Nvm.Types
 					sb.Append(' ');
 				sb.Append(name[i]);
 			}
-			return sb.ToString();
+			return sb.ToString().Replace("Ro Ro", "Ro-Ro").Replace("Lng ", "LNG ");
 		}
 	}
 }

@@ -21,8 +21,6 @@ using Jaldevo.WebMap;
 using Jaldevo.WebMap.Types;
 using NetDraw = System.Drawing;
 using GeoGeoPoint = Jaldevo.Geo.Types.GeoPoint;
-using GeoIFigureStyle = Jaldevo.Geo.Types.IFigureStyle;
-using GeoIOverlayInfo = Jaldevo.Geo.Types.IOverlayInfo;
 using System.Data.OleDb;
 using System.Windows;
 using System.Windows.Controls;

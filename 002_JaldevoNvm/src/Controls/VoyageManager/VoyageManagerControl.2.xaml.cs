@@ -12,7 +12,6 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using IServiceProvider = Jaldevo.Component.Service.IServiceProvider;
 using Jaldevo.MicrositeEx;
 using Jaldevo.Nvm.ViewModels.Controls.VoyageManager;
 using Jaldevo.Nvm.ViewModels;

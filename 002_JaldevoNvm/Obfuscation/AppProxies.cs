@@ -1,0 +1,192 @@
+// One-call proxies of App.xaml.cs (start-up, log, library, options, sign-in, tooltips, crash report).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using DevExpress.Xpf.Editors;
+using Jaldevo.App.Dialogs;
+using Jaldevo.App.Windows;
+using Jaldevo.Extensions;
+using Jaldevo.Nvm;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.Types.Option;
+using Jaldevo.Nvm.Windows;
+using Microsoft.Win32;
+
+// --- start-up values ---
+internal static partial class LookupSource { public static Dictionary<string, object> gyd() => Jaldevo.Nvm.App.SharedProperties; }
+internal static partial class jp { public static double gyj() => SystemParameters.PrimaryScreenWidth; }
+internal static partial class jq { public static double gyl() => SystemParameters.PrimaryScreenHeight; }
+internal static partial class jr { public static void gyn(object value) => GC.KeepAlive(value); }
+internal static partial class jt { public static ImageSource gyr(Uri uri) => new BitmapImage(uri); }
+
+// --- registry and log ---
+/// <summary>The program's key under HKEY_CURRENT_USER, and its name and version for the log.</summary>
+internal static partial class DefaultValueF
+{
+	public const string SoftwareKey = @"Software\Jaldevo\Nvm";
+
+	public static string gzd() => SoftwareKey;
+
+	public static string Get() => SoftwareKey;
+}
+
+internal static partial class DefaultValueB { public static string gyx() => typeof(Jaldevo.Nvm.App).Assembly.GetName().Name; }
+internal static partial class DefaultValueC { public static string gyz() => typeof(Jaldevo.Nvm.App).Assembly.GetName().Version.ToString(); }
+internal static partial class RegistryHelper { public static RegistryKey hbf(RegistryKey key, string subKey) => key.CreateSubKey(subKey); }
+
+/// <summary>A yes/no value of the key; null when it is missing or no yes/no.</summary>
+internal static partial class lb
+{
+	public static bool? hbh(RegistryKey key, string name) => bool.TryParse(Convert.ToString(key?.GetValue(name), CultureInfo.InvariantCulture), out bool value) ? value : (bool?)null;
+}
+
+internal static partial class le { public static TraceListenerCollection hbn() => Trace.Listeners; }
+/// <summary>A trace listener writing to the program's trace file in the log folder.</summary>
+internal static partial class lf { public static TraceListener hbp(Application app) => new TextWriterTraceListener(Path.Combine(Logger.LogFolder, app.GetType().Assembly.GetName().Name + ".trace.log")); }
+internal static partial class lg { public static void hbr(TraceListenerCollection listeners, TraceListener listener) => listeners.Add(listener); }
+internal static partial class li { public static int hbv() => IntPtr.Size; }
+internal static partial class ArrayJoiner { public static string hbx(string[] parts) => string.Concat(parts); }
+internal static partial class lk { public static void hbz(string message, string category, string source) => Logger.Info(message, category, source); }
+internal static partial class np { public static void hgj(string message, string category, string source) => Logger.Warn(message, category, source); }
+internal static partial class lx { public static void hcz(Exception exception, string category, string source) => Logger.Error(exception, category, source); }
+internal static partial class PathBuilder
+{
+	public static string hdd(string first, string second) => string.Concat(first, second);
+
+	public static string Combine(object first, object second) => string.Concat(first, second);
+}
+
+internal static partial class BoolBoxer
+{
+	public static object hkn(bool value) => value;
+
+	public static object Box(bool value) => value;
+}
+
+internal static partial class pu { public static string hkp(object a, object b, object c, object d) => string.Concat(a, b, c, d); }
+internal static partial class nm { public static string hgd(string separator, IEnumerable<string> values) => string.Join(separator, values); }
+
+// --- library ---
+internal static partial class pz { public static CultureInfo hkz(string name) => CultureInfo.GetCultureInfo(name); }
+internal static partial class ll { public static void hcb(Action action) => Dispatcher.CurrentDispatcher.BeginInvoke(action, DispatcherPriority.ApplicationIdle); }
+internal static partial class qa { public static string hlb() => Logger.LogFolder; }
+internal static partial class qb { public static void hld(string folder) => Directory.CreateDirectory(folder); }
+internal static partial class lm { public static void hcd(bool value) => ServicePointManager.Expect100Continue = value; }
+internal static partial class qc { public static UserSettings hlf() => UserSettings.Instance; }
+internal static partial class qd { public static void hlh() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Translations).TypeHandle); }
+internal static partial class ln { public static Task hcf(Task[] tasks) => Task.WhenAll(tasks); }
+internal static partial class lo { public static void hch(string source, string target, bool overwrite) => File.Copy(source, target, overwrite); }
+
+/// <summary>Loads the native library copied by App.InitializeLib.</summary>
+internal static partial class lp
+{
+	[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+	private static extern IntPtr LoadLibrary(string fileName);
+
+	public static IntPtr hcj(string path) => LoadLibrary(path);
+}
+
+internal static partial class ly { public static void hdb(string path) => File.Delete(path); }
+internal static partial class ma { public static void hdf() => Environment.Exit(0); }
+
+// --- error messages ---
+/// <summary>Error messages the program reports for the user (App shows or logs them).</summary>
+internal sealed partial class ErrorMessageSource
+{
+	public static ErrorMessageSource Shared { get; } = new ErrorMessageSource();
+
+	public event EventHandler<string> ErrorMessage;
+}
+
+internal static partial class lq { public static ErrorMessageSource hcl() => ErrorMessageSource.Shared; }
+internal static partial class lr { public static void hcn(ErrorMessageSource source, EventHandler<string> handler) => source.ErrorMessage += handler; }
+internal static partial class pv { public static Dispatcher hkr(Application app) => app.Dispatcher; }
+internal static partial class pw { public static Thread hkt(Dispatcher dispatcher) => dispatcher.Thread; }
+internal static partial class px { public static Thread hkv() => Thread.CurrentThread; }
+internal static partial class mr { public static string hen(string message, Window owner, MessageDialogType type) => MessageDialog.Show(message, owner, type); }
+
+// --- windows ---
+internal static partial class ls { public static SignInWindow hcp() => new SignInWindow(); }
+internal static partial class nd { public static SignInWindow hfl(bool showAutoSignOut, bool isSignOut) => new SignInWindow(showAutoSignOut, isSignOut); }
+internal static partial class LoadedRegistrar { public static void hcr(FrameworkElement element, RoutedEventHandler handler) => element.Loaded += handler; }
+internal static partial class WindowActivator { public static void hct(Window window) => window.Show(); }
+internal static partial class DialogOwnerSetter { public static void hfn(BaseWindow dialog, Window owner) => dialog.SetOwner(owner); }
+internal static partial class ClosingBinder { public static void hfp(Window window, System.ComponentModel.CancelEventHandler handler) => window.Closing += handler; }
+internal static partial class qg { public static bool? hln(Window window) => window.DialogResult; }
+internal static partial class SingletonHolder0013 { public static bool hlp(BaseWindow window, string message) => window.ShowConfirm(message); }
+internal static partial class DialogResultReader { public static bool? hfr(Window window) => window.ShowDialog(); }
+internal static partial class na { public static MainWindow hff() => Application.Current?.MainWindow as MainWindow; }
+internal static partial class nb { public static bool hfh(Window window) => window.IsVisible; }
+internal static partial class ns { public static bool hgp(Window window) => window.IsLoaded; }
+internal static partial class nh { public static void hft(Window window) => window.Close(); }
+internal static partial class mp { public static Window hej() => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? Application.Current?.MainWindow; }
+internal static partial class qe { public static bool hlj(Window window) => window.IsActive; }
+internal static partial class nn { public static void hgf(Application app) => app.MainWindow?.Activate(); }
+internal static partial class no { public static void hgh(MainWindow window, IEnumerable<string> args) => window.HandleMessage(args); }
+
+/// <summary>Stops another running instance (never this process).</summary>
+internal static partial class lw
+{
+	public static void hcx(Process process)
+	{
+		if (process.Id != Process.GetCurrentProcess().Id)
+			process.Kill();
+	}
+}
+
+// --- crash report ---
+internal static partial class mc { public static void hdj(Exception exception) => Jaldevo.Nvm.App.SendReport(exception); }
+internal static partial class nk { public static CrashReportDialog hfz() => new CrashReportDialog(); }
+internal static partial class nl { public static void hgb(CrashReportDialog dialog, Exception exception, string address, string message) => dialog.ShowReport(exception, address, message); }
+internal static partial class ml { public static IDictionary heb(Exception exception) => exception.Data; }
+internal static partial class mm { public static object hed(IDictionary values, object key) => values[key]; }
+
+// --- options ---
+internal static partial class nu { public static bool hgt(RegistryKey key, string name, bool defaultValue) => key.Get(name, defaultValue); }
+internal static partial class nv { public static bool hgv(RegistryKey key, string subKey) => key.OpenSubKey(subKey) != null; }
+internal static partial class od { public static RegistryKey hhl(RegistryKey key, string subKey) => key.CreateSubKey(subKey); }
+internal static partial class ok { public static void hhz(RegistryKey key, string name, object value) => key.SetValue(name, value); }
+internal static partial class op { public static void hih(RegistryKey key, string name, object value) => key.SetValue(name, value); }
+internal static partial class ol { public static double? hib(RegistryKey key, string name) => double.TryParse(Convert.ToString(key.GetValue(name), CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : (double?)null; }
+internal static partial class oe { public static System.Text.Encoding hhn() => System.Text.Encoding.Unicode; }
+internal static partial class og { public static System.Text.Encoding hhr() => System.Text.Encoding.Unicode; }
+internal static partial class oh { public static byte[] hht(System.Text.Encoding encoding, string text) => encoding.GetBytes(text); }
+internal static partial class oi { public static byte[] hhv(byte[] data, byte[] fallback) => data != null && data.Length != 0 ? data : fallback; }
+internal static partial class oj { public static string hhx(System.Text.Encoding encoding, byte[] data) => encoding.GetString(data); }
+internal static partial class ApplicationContextProvider { public static Application hhb() => Application.Current; }
+internal static partial class nz { public static void hhd(Application app) => app.ApplySkin(null); }
+internal static partial class ApplicationResolver { public static OptionManager hhf(Application app) => Jaldevo.Nvm.App.Option; }
+internal static partial class ob { public static GeneralOptions hhh(OptionManager options) => options.General; }
+internal static partial class oc { public static void hhj(GeneralOptions options) => NvmApp.Current.GeneralOptions = options; }
+
+// --- tooltips and editors ---
+/// <summary>The tooltip App keeps placed at the mouse on an element.</summary>
+internal static partial class os
+{
+	internal static readonly DependencyProperty PlacedToolTipProperty = DependencyProperty.RegisterAttached("PlacedToolTip", typeof(ToolTip), typeof(os));
+
+	public static void hil(FrameworkElement element, ToolTip toolTip) => element.SetValue(PlacedToolTipProperty, toolTip);
+}
+
+internal static partial class ox { public static object hiv(FrameworkElement element) => element.GetValue(os.PlacedToolTipProperty); }
+internal static partial class oq { public static UIElement hij(ToolTip toolTip) => toolTip.PlacementTarget; }
+internal static partial class ot { public static void hin(FrameworkElement element, MouseEventHandler handler) => element.MouseLeave += handler; }
+internal static partial class ou { public static void hip(FrameworkElement element, MouseEventHandler handler) => element.MouseMove += handler; }
+internal static partial class ov { public static void hir(FrameworkElement element, MouseEventHandler handler) => element.MouseMove -= handler; }
+internal static partial class ow { public static void hit(FrameworkElement element, MouseEventHandler handler) => element.MouseLeave -= handler; }
+internal static partial class pf { public static object hjl(RoutedEventArgs e) => e.Source; }
+internal static partial class pg { public static void hjn(TextEdit textEdit, int delay) => ToolTipService.SetInitialShowDelay(textEdit, delay); }
