@@ -129,7 +129,8 @@ internal static partial class ClosingBinder { public static void hfp(Window wind
 internal static partial class qg { public static bool? hln(Window window) => window.DialogResult; }
 internal static partial class SingletonHolder0013 { public static bool hlp(BaseWindow window, string message) => window.ShowConfirm(message); }
 internal static partial class DialogResultReader { public static bool? hfr(Window window) => window.ShowDialog(); }
-internal static partial class na { public static MainWindow hff() => Application.Current?.MainWindow as MainWindow; }
+/// <summary>The program's main window (the application's first window is the sign-in window).</summary>
+internal static partial class na { public static MainWindow hff() => Application.Current?.Windows.OfType<MainWindow>().FirstOrDefault(); }
 internal static partial class nb { public static bool hfh(Window window) => window.IsVisible; }
 internal static partial class ns { public static bool hgp(Window window) => window.IsLoaded; }
 internal static partial class nh { public static void hft(Window window) => window.Close(); }

@@ -47,12 +47,9 @@ namespace Jaldevo.Nvm.Types
 		}
 
 		/// <summary>Opens the option window on the given page; refreshMapAction runs when the user asks to delete the map cache.</summary>
-		public bool? ShowOptionDialog(Window owner, OptionDialogType? type, Action refreshMapAction = null)
+		public bool? ShowOptionDialog(Window owner, OptionDialogType? type, EventHandler refreshMapAction = null)
 		{
-			EventHandler deleteCache = null;
-			if (refreshMapAction != null)
-				deleteCache = (sender, e) => refreshMapAction();
-			return OptionWindow.ShowDialog(owner, type, deleteCache);
+			return OptionWindow.ShowDialog(owner, type, refreshMapAction);
 		}
 	}
 }

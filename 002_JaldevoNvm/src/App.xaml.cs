@@ -89,7 +89,7 @@ namespace Jaldevo.Nvm
 		{
 			public string GetLanguageText(string id)
 			{
-				return Application.Current?.TryFindResource(id) as string ?? id;
+				return id.GetString();
 			}
 		}
 

@@ -4,8 +4,6 @@ using Jaldevo.App.Dialogs;
 using Jaldevo.App.Windows;
 using Jaldevo.Nvm.Controls;
 using Jaldevo.Nvm.Controls.Option;
-using Jaldevo.Nvm.Core.Data;
-using Jaldevo.Nvm.Service.Data;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
 using Jaldevo.Nvm.Windows;

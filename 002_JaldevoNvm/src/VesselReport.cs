@@ -1,6 +1,4 @@
 using DevExpress.XtraReports.UI;
-using Jaldevo.Common;
-using Jaldevo.Core;
 using Jaldevo.Nvm;
 using Jaldevo.Types;
 using Jaldevo.Nvm.Types;

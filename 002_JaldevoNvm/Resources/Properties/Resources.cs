@@ -31,6 +31,14 @@ namespace Jaldevo.Nvm.Properties
 		public static string TimeSpentWaiting => "Time spent waiting";
 		public static string TotalConsumption => "Total consumption";
 		public static string TotalPurchase => "Total purchase";
+		public static string Lang_NVM_NoVessel => "No vessel is selected.";
+		public static string Lang_NVM_Select1Vessel => "Share voyage {0} of vessel {1}?";
+		public static string Lang_ShareLink_Email_Body => "Open the shared voyage with this link:" + System.Environment.NewLine;
+		public static string Lang_ShareLink_Email_Subject => "Shared voyage";
+		public static string Lang_ShareLink_GetLink_Label => "Share link:";
+		public static string Lang_ShareLink_Label => "Share link of voyage {0} (vessel {1})";
+		public static string Lang_ShareLink_NoPermit => "You have no permission to share this voyage.";
+		public static string Lang_ShareVoyage_PopupText_UnshareAll_Msg => "Unshare all voyages of vessel {0}?";
 		public static string _40294View_Warnings => "View Warnings";
 		public static string _50116Please_wait___refreshing_data______ => "Please wait, refreshing data...";
 		public static string _50130Open_Report => "Open Report";

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Bars;
-using Jaldevo.Nvm.Services;
 using Jaldevo.Nvm.Types;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,10 +1,7 @@
-using DevExpress.Mvvm.UI.Interactivity;
 using Jaldevo.App.Controls;
 using Jaldevo.App.Dialogs;
-using Jaldevo.Nvm.Types.Weather;
 using Jaldevo.Nvm.ViewModel;
 using Jaldevo.Nvm.Windows.Vessel;
-using Jaldevo.Nvm.Windows.Weather;
 using System;
 using System.Windows;
 using System.Windows.Controls;

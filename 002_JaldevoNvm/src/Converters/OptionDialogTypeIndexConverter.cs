@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using System.Windows.Markup;
-using Jaldevo.Nvm.Views.Options;
 
 namespace Jaldevo.Nvm.Converters
 {

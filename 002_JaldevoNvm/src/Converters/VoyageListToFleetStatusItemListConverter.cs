@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Data;
 using System.Windows.Markup;
 using Jaldevo.Nvm.Types;
-using Jaldevo.Nvm.Utils;
 using Jaldevo.Types;
 
 namespace Jaldevo.Nvm.Converters

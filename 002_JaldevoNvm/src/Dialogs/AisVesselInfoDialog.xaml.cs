@@ -1,8 +1,5 @@
 using Jaldevo.App.Windows;
-using Jaldevo.Nvm.Converters.Report;
-using Jaldevo.Nvm.Infrastructure.Helper.Converter;
 using Jaldevo.Types;
-using NvmDomain;
 using System;
 using System.Windows;
 using System.Windows.Controls;

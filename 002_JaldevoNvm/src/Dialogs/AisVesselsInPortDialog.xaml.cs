@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using Jaldevo.App.Windows;
-using Jaldevo.Nvm.UI.Interfaces;
 using Jaldevo.Types;
 using System;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using JaldevoCore.Global;
 using Jaldevo.App.Dialogs;
 using Jaldevo.App.Windows;
 using Jaldevo.Nvm.Types;
-using Jaldevo.Nvm.Windows.Voyages;
-using Jaldevo.Nvm.Windows.Voyages.Tabs;
 using System;
 using System.Security;
 using System.Security.Cryptography;

@@ -28,7 +28,7 @@ namespace Jaldevo.Nvm.Dialogs
 
         public static void ShowMessageBox(this UserControl control, Exception exception)
         {
-            control.GetParentWindow().ShowErrorBox(exception);
+            control.ShowErrorBox(exception);
         }
 
         public static void ShowMessageBox(this Window window, string keyMessage, params object[] args)

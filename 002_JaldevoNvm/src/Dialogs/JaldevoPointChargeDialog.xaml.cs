@@ -1,4 +1,3 @@
-using Jaldevo.Nvm.DataProxy;
 using Jaldevo.Nvm.Types;
 using System.Windows;
 

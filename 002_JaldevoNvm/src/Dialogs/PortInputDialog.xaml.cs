@@ -3,7 +3,6 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows;
-using DevExpress.Xpf.Controls;
 using DevExpress.Xpf.Editors;
 using Jaldevo.App;
 using Jaldevo.App.Controls;

@@ -10,8 +10,6 @@ using Microsoft.Win32;
 using Jaldevo.Nvm.Controls.Option;
 using Jaldevo.Nvm.Properties;
 using Jaldevo.Nvm.ViewModels;
-using Jaldevo.Nvm.ViewModels.VesselList;
-using Jaldevo.Nvm.ViewModels.VoyageList;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Types.Option;
 using Jaldevo.Types;

@@ -1,10 +1,8 @@
 using DevExpress.Xpf.Grid;
 using Jaldevo.App.Dialogs;
 using Jaldevo.App.Windows;
-using Jaldevo.Nvm.Dialogs.NvmProfile;
 using Jaldevo.Nvm.Dialogs.Reports;
 using Jaldevo.Nvm.Types;
-using Jaldevo.Nvm.Types.Reports;
 using Jaldevo.Nvm.ViewModel;
 using System;
 using System.Windows;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Jaldevo.Nvm.ViewModel.Common;
 using Jaldevo.Nvm.Types;
 using System.Windows.Automation.Peers;
 

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using Jaldevo.Nvm.ViewModel;
 using Jaldevo.App.Dialogs;
-using Jaldevo.Common;
 using System.IO;
 using Router = Jaldevo.App.App.Router;
 

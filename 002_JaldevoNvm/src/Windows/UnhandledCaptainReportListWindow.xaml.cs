@@ -1,7 +1,4 @@
-using Jaldevo.App.Helpers;
 using Jaldevo.App.Windows;
-using Jaldevo.Dialogs;
-using Jaldevo.Ext;
 using Jaldevo.Nvm.Dialogs.Reports;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;

@@ -3,8 +3,6 @@
 namespace Jaldevo.Nvm.Windows
 {
     using Jaldevo.App.Windows;
-    using Jaldevo.Core.ViewModel;
-    using Jaldevo.Nvm.Core.Common;
     using Jaldevo.Nvm.ViewModel;
     using System;
     using System.Linq;
@@ -34,7 +32,7 @@ namespace Jaldevo.Nvm.Windows
             Position = windowPosition;
             InitializeComponent();
 
-            lblShareContent.Content = string.Format(Resources.Lang_ShareLink_Label, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID);
+            lblShareContent.Content = string.Format(Properties.Resources.Lang_ShareLink_Label, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID);
         }
 
         private void WShareManager_KeyDown(object sender, KeyEventArgs e)
@@ -52,11 +50,11 @@ namespace Jaldevo.Nvm.Windows
             // 선박이 없으면 안내
             if (ViewModel.ParamDictionary.Count <= 0)
             {
-                this.MessageInfo(Resources.Lang_NVM_NoVessel);
+                this.MessageInfo(Properties.Resources.Lang_NVM_NoVessel);
                 return;
             }
 
-            if (!this.AcceptMessageAsync(Resources.Lang_NVM_Select1Vessel, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID))
+            if (!this.AcceptMessageAsync(Properties.Resources.Lang_NVM_Select1Vessel, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID))
             {
                 return;
             }
@@ -67,7 +65,7 @@ namespace Jaldevo.Nvm.Windows
             // count of 3 with ChartID 5 is refused, and 5 with 5 passes.
             if (ViewModel.CurrentData.VesselColCount < ViewModel.CurrentData.ChartID)
             {
-                if (this.MessageInfoAsync(Resources.Lang_ShareLink_NoPermit))
+                if (this.MessageInfoAsync(Properties.Resources.Lang_ShareLink_NoPermit))
                 {
                     // This ends the whole process, not just this dialog.
                     Environment.Exit(0);
@@ -84,7 +82,7 @@ namespace Jaldevo.Nvm.Windows
         private void SetShareTextBox(string shareMessage)
         {
             // The label takes the first line of the result box and the link the second.
-            tbResut.Text = $"{Resources.Lang_ShareLink_GetLink_Label}{Environment.NewLine}{shareMessage}";
+            tbResut.Text = $"{Properties.Resources.Lang_ShareLink_GetLink_Label}{Environment.NewLine}{shareMessage}";
         }
 
         private async void BtnEmailToShare_Click(object sender, RoutedEventArgs e)
@@ -94,11 +92,11 @@ namespace Jaldevo.Nvm.Windows
             // 선박이 없으면 안내
             if (ViewModel.ParamDictionary.Count <= 0)
             {
-                this.MessageInfo(Resources.Lang_NVM_NoVessel);
+                this.MessageInfo(Properties.Resources.Lang_NVM_NoVessel);
                 return;
             }
 
-            if (!this.AcceptMessageAsync(Resources.Lang_NVM_Select1Vessel, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID))
+            if (!this.AcceptMessageAsync(Properties.Resources.Lang_NVM_Select1Vessel, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID))
             {
                 return;
             }
@@ -107,7 +105,7 @@ namespace Jaldevo.Nvm.Windows
             ViewModel.ExecShareUrlCheckAsync();
             if (ViewModel.CurrentData.VesselColCount < ViewModel.CurrentData.ChartID)
             {
-                if (this.MessageInfoAsync(Resources.Lang_ShareLink_NoPermit))
+                if (this.MessageInfoAsync(Properties.Resources.Lang_ShareLink_NoPermit))
                 {
                     Environment.Exit(0);
                 }
@@ -120,7 +118,7 @@ namespace Jaldevo.Nvm.Windows
 
             // The link follows the body text with nothing in between, so any spacing must come
             // from the resource.
-            string emailMessage = Resources.Lang_ShareLink_Email_Body + shareMessage;
+            string emailMessage = Properties.Resources.Lang_ShareLink_Email_Body + shareMessage;
             await SendEmail(emailMessage);
         }
 
@@ -134,7 +132,7 @@ namespace Jaldevo.Nvm.Windows
                 // 실제 처리
                 await Task.Run(() =>
                  {
-                     HubConnectionHelper.SendEmail(string.Empty, Resources.Lang_ShareLink_Email_Subject, message, string.Empty);
+                     HubConnectionHelper.SendEmail(string.Empty, Properties.Resources.Lang_ShareLink_Email_Subject, message, string.Empty);
                  });
             }
             finally
@@ -177,7 +175,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void BtnUnshareAll_Click(object sender, RoutedEventArgs e)
         {
-            if (this.OkCancelQuestion(string.Format(Resources.Lang_ShareVoyage_PopupText_UnshareAll_Msg, ViewModel.CurrentData.VesselID), this).ok())
+            if (this.OkCancelQuestion(string.Format(Properties.Resources.Lang_ShareVoyage_PopupText_UnshareAll_Msg, ViewModel.CurrentData.VesselID), this).ok())
             {
                 ViewModel.UnshareAllAsync();
                 IsChanged = true;

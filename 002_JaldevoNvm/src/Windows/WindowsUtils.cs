@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 
-using JaldevoApp;
 using Jaldevo.Nvm.Windows.Dialog;
 using Jaldevo.Nvm.Windows.Vessel;
 

@@ -108,12 +108,10 @@ namespace DevExpress.Xpf.Core
 		{
 			Name = name;
 			FullName = fullName;
-			Category = category;
 		}
 
 		public string Name { get; }
 		public string FullName { get; }
-		public string Category { get; }
 		public string AssemblyName { get; set; }
 
 		public static void RegisterTheme(Theme theme)
@@ -190,12 +188,6 @@ namespace DevExpress.Xpf.Core
 
 	public partial class StartRecordDragEventArgs : RoutedEventArgs
 	{
-		public StartRecordDragEventArgs(object[] records)
-		{
-			Records = records;
-		}
-
-		public object[] Records { get; }
 		public bool AllowDrag { get; set; } = true;
 	}
 

@@ -245,6 +245,26 @@ namespace DevExpress.Xpf.Editors
 	{
 	}
 
+	/// <summary>The items of a ListBoxEdit; changes between BeginUpdate and EndUpdate are announced once, at the end.</summary>
+	public partial class ListBoxEditItemCollection : ObservableCollection<object>
+	{
+		private int updateLocks;
+
+		public void BeginUpdate() => updateLocks++;
+
+		public void EndUpdate()
+		{
+			if (updateLocks > 0 && --updateLocks == 0)
+				OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction.Reset));
+		}
+
+		protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+		{
+			if (updateLocks == 0)
+				base.OnCollectionChanged(e);
+		}
+	}
+
 	[ContentProperty(nameof(Items))]
 	public partial class ListBoxEdit : BaseEdit
 	{
@@ -252,7 +272,7 @@ namespace DevExpress.Xpf.Editors
 			new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 		public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(ListBoxEdit));
 
-		public ObservableCollection<object> Items { get; } = new ObservableCollection<object>();
+		public ListBoxEditItemCollection Items { get; } = new ListBoxEditItemCollection();
 		public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
 		public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
 

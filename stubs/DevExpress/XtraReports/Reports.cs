@@ -125,7 +125,6 @@ namespace DevExpress.XtraReports.UI
 		public PointFloat LocationFloat { get; set; }
 		public SizeF SizeF { get; set; }
 		public virtual float HeightF { get => SizeF.Height; set => SizeF = new SizeF(SizeF.Width, value); }
-		public float WidthF { get => SizeF.Width; set => SizeF = new SizeF(value, SizeF.Height); }
 		public StylePriority StylePriority { get; } = new StylePriority();
 		public ExpressionBindingCollection ExpressionBindings { get; } = new ExpressionBindingCollection();
 		public XRControlCollection Controls { get; }
@@ -307,7 +306,6 @@ namespace DevExpress.XtraReports.UI
 
 		public BandCollection Bands { get; }
 		public object DataSource { get; set; }
-		public string DataMember { get; set; }
 
 		/// <summary>The index of the data row being printed (-1 when none).</summary>
 		public int CurrentRowIndex { get; protected set; } = -1;
@@ -405,6 +403,5 @@ namespace DevExpress.DataAccess.ObjectBinding
 	{
 		public string Name { get; set; }
 		public object DataSource { get; set; }
-		public string DataMember { get; set; }
 	}
 }

@@ -1,6 +1,5 @@
 using Jaldevo.App.Controls;
 using Jaldevo.App.Data;
-using Jaldevo.Nvm.Extensions;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Types.Search;
 using Jaldevo.Nvm.ViewModel;

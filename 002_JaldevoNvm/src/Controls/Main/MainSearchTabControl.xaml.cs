@@ -6,9 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using NvmCommon;
 using Jaldevo.Nvm.ViewModel;
-using Jaldevo.Nvm.ViewModel.Option;
 using Jaldevo.Types;
 using Jaldevo.Nvm.Types;
 using Jaldevo.App.Controls;
@@ -16,10 +14,8 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
 using Jaldevo.App.Windows;
-using Jaldevo.Windows;
 using Jaldevo.Nvm.Windows;
 using Jaldevo.Nvm.Windows.Vessel;
-using DevExpress.Xpf.Utils;
 using System.Windows.Media.Animation;
 
 namespace Jaldevo.Nvm.Controls.Main

@@ -1,28 +1,19 @@
 using DevExpress.Xpf.Core;
 using System.Collections.Generic;
-using Jaldevo.Map.Library;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Drawing = System.Drawing;
 using Geo = Jaldevo.Geo.Types;
-using Jaldevo.Nvm.Enums;
 using Jaldevo.Geo.Types;
 using Jaldevo.WebMap;
 using Jaldevo.Nvm.Windows.Vessel;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Helpers;
 using Jaldevo.App.Data;
-using Jaldevo.Nvm.Operation;
 using Jaldevo.Types;
-using DevExpress.Mvvm.Native;
-using static Jaldevo.Nvm.Controls.Info.RealTimeAisViewControl;
-using Jaldevo.Nvm.Common;
 using Jaldevo.Nvm.Controls.Option;
 using Jaldevo.Nvm.Windows;
-using Jaldevo.Nvm.Common.Calc;
-using Jaldevo.Nvm.Map;
-using DevExpress.Xpf.Map;
 
 namespace Jaldevo.Nvm.Controls.Main
 {

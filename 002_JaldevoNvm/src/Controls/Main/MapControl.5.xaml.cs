@@ -1,14 +1,6 @@
 using Jaldevo.Geo.Types;
-using Jaldevo.JaldevoApp;
-using Jaldevo.JaldevoCore.Controls;
-using Jaldevo.JaldevoCore.Extensions;
 using Jaldevo.Nvm.Controls.Option;
-using Jaldevo.Nvm.DataProviders;
 using Jaldevo.Nvm.Dialogs.Map;
-using Jaldevo.Nvm.Extensions;
-using Jaldevo.Nvm.Interfaces;
-using Jaldevo.Nvm.Message;
-using Jaldevo.Nvm.NvmCommon;
 using Jaldevo.Nvm.Types;
 using Jaldevo.WebMap.Types;
 using System;

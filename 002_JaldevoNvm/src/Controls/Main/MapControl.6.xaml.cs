@@ -1,7 +1,6 @@
 using Jaldevo.App;
 using Jaldevo.App.Dialogs;
 using Jaldevo.Geo.Types;
-using Jaldevo.Geo.Extensions;
 using Jaldevo.Nvm.Types.Option;
 using Jaldevo.WebMap;
 using Jaldevo.WebMap.Types;

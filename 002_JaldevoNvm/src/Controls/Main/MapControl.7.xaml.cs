@@ -1,9 +1,7 @@
 using Jaldevo.WebMap;
 using Jaldevo.WebMap.Types;
-using Jaldevo.Geo.Helpers;
 using Jaldevo.Geo.Types;
 using Jaldevo.Nvm.Types;
-using Jaldevo.App.GCS.Rendering.Image.Vessel;
 using Jaldevo.Geo;
 using Jaldevo.Types;
 using System;

@@ -4,20 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using Jaldevo.Nvm;
 using Jaldevo.Nvm.Controls.Option;
-using Jaldevo.Nvm.Core;
-using Jaldevo.Nvm.Models;
 using Jaldevo.Nvm.ViewModels;
-using Jaldevo.Nvm.ViewModels.Service.Position;
-using Jaldevo.Nvm.ViewModels.Tenant;
-using Jaldevo.Nvm.ViewModels.User;
-using Jaldevo.Nvm.Windows.Main;
 using Jaldevo.Nvm.Windows.Vessel;
-using Jaldevo.Seal.Document;
-using Jaldevo.Seal.Json;
-using Jaldevo.Web.Map;
-using Jaldevo.Web.Map.Control;
-using Jaldevo.Web.Map.Drawing;
-using Jaldevo.Web.Map.Drawing.Base;
 
 namespace Jaldevo.Nvm.Controls.Main
 {

@@ -1,9 +1,5 @@
 using Jaldevo.App.Data;
 using Jaldevo.Geo.Types;
-using Jaldevo.Nvm.ExportReport;
-using Jaldevo.Nvm.ExportReport.Common;
-using Jaldevo.Nvm.ExportReport.Common.Interfaces;
-using Jaldevo.WebMap.Tiles;
 
 
 namespace Jaldevo.Nvm.Controls.Main

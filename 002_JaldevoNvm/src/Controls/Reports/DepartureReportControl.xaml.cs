@@ -5,8 +5,6 @@ using DevExpress.Xpf.Editors;
 using Microsoft.Win32;
 using Jaldevo.App;
 using Jaldevo.App.Dialogs;
-using Jaldevo.App.Facade;
-using Jaldevo.App.TextStyles;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Windows.Vessel;
 using Jaldevo.Types;

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Jaldevo.App;
 using Jaldevo.App.Dialogs;
-using Jaldevo.App.Facade;
-using Jaldevo.Nvm.Facades.Report;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModels.Report;
 using Jaldevo.Types;

@@ -13,7 +13,6 @@ using DevExpress.Xpf.Grid;
 using Microsoft.Win32;
 using Jaldevo.App.Controls;
 using Jaldevo.App.Data;
-using Jaldevo.App.Extensions;
 using Jaldevo.Nvm.Dialogs.Vessel;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Types.Search;

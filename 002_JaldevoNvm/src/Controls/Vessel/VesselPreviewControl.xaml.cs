@@ -1,4 +1,3 @@
-using DevExpress.Mvvm.UI.Native;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel.Vessel;
 using System;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using Jaldevo.App.Commands;
 using Jaldevo.Nvm.Controls.Option;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.Windows;

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using Jaldevo.App.Controls;
-using Jaldevo.Common;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
 using Jaldevo.Types;

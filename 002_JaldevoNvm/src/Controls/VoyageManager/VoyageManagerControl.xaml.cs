@@ -3,36 +3,15 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
-using DevExpress.Xpf.Core.Internal;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
-using Jaldevo.Common;
-using Jaldevo.Common.Events;
-using Jaldevo.Data;
-using Jaldevo.Model;
-using Jaldevo.Model.Cbm;
-using Jaldevo.Nvm.Models;
-using Jaldevo.Nvm.Models.Enums;
-using Jaldevo.Nvm.Models.Init;
-using Jaldevo.Nvm.Resource;
-using Jaldevo.Nvm.Types.Options;
-using Jaldevo.Model.ShipPerformance;
-using Jaldevo.Model.Tci;
 using Jaldevo.Nvm.Windows;
-using Jaldevo.Nvm.Windows.Mr;
 using Jaldevo.Nvm.Windows.Vessel;
-using Jaldevo.Nvm.Windows.Voyage;
-using Jaldevo.Nvm.Windows.Window;
-using Jaldevo.Nvm.Windows.Window.StringCheck;
 using DevExpress.Xpf.Editors.Settings;
 using Jaldevo.App.Controls;
-using DevExpress.Xpf.LayoutControl;
-using Jaldevo.Nvm.Types.Consts;
-using Jaldevo.Nvm.Interaction;
-using Jaldevo.Nvm.Types.Enums;
 
 namespace Jaldevo.Nvm.Controls.VoyageManager
 {

@@ -3,7 +3,6 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using Jaldevo.Nvm.Types;
 using System.Globalization;
-using Jaldevo.Nvm.ViewModel.VoyageManager;
 
 namespace Jaldevo.Nvm.Converters.VoyageManager
 {

@@ -3,7 +3,6 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using System.Globalization;
 using System.Windows;
-using Jaldevo.Nvm.ViewModel.VoyageManager;
 using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm.Converters.VoyageManager

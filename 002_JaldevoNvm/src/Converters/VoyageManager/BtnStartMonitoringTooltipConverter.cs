@@ -4,7 +4,6 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using System.Globalization;
 using Jaldevo.Nvm.Types;
-using Jaldevo.Nvm.ViewModel.VoyageManager;
 
 namespace Jaldevo.Nvm.Converters.VoyageManager
 {

@@ -4,8 +4,6 @@ using System.Windows.Markup;
 using System.Globalization;
 using Jaldevo.Nvm.Types;
 using DevExpress.Xpf.Grid;
-using DevExpress.Data.Filtering;
-using Jaldevo.Nvm.ViewModel.VoyageManager;
 
 namespace Jaldevo.Nvm.Converters.VoyageManager
 {

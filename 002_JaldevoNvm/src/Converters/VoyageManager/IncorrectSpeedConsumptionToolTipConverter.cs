@@ -1,4 +1,3 @@
-using Jaldevo.Nvm.ContainerCommon;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Types;
 using System;

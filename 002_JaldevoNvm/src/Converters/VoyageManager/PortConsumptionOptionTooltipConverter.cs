@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using Jaldevo.Nvm.ContainerCommon;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Types;
 using System;

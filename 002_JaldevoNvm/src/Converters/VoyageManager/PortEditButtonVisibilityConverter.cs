@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Grid;
-using Jaldevo.Nvm.ContainerCommon;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Types;
 using System;

@@ -1,5 +1,4 @@
 using DevExpress.Mvvm.UI;
-using Jaldevo.Nvm.ContainerCommon;
 using System;
 using System.Globalization;
 using System.Windows.Data;

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Bars;
-using Jaldevo.Nvm.ContainerCommon;
 using Jaldevo.Nvm.Types;
 using System;
 using System.Globalization;

@@ -1,7 +1,6 @@
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core;
-using Jaldevo.Nvm.ContainerCommon;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Types;
 using System;

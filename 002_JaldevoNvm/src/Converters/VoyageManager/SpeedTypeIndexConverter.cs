@@ -1,4 +1,3 @@
-using Jaldevo.Nvm.ContainerCommon;
 using System;
 using System.Globalization;
 using System.Windows.Data;

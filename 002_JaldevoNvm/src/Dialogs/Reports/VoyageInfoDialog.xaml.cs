@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Jaldevo.App.Windows;
-using Jaldevo.Nvm.Converters.Report;
 using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm.Dialogs.Reports

@@ -7,8 +7,6 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
     using Jaldevo.Nvm.Report;
     using Jaldevo.Nvm.Types;
     using Jaldevo.Nvm.Types.Option;
-    using Jaldevo.Services.Email.EmailCenter;
-    using Jaldevo.Services.Email.EmailTemplate;
     using Jaldevo.Types;
     using System;
     using System.Collections.Generic;

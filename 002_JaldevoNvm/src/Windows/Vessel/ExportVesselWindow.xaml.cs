@@ -13,7 +13,6 @@ namespace Jaldevo.Nvm.Windows.Vessel
     using Jaldevo.Nvm.Types;
     using Jaldevo.Nvm.ViewModel.Vessel;
     using Jaldevo.Nvm.Dialogs.Vessel;
-    using Ixnolor.Nvm.UIMessages;
     
     public partial class ExportVesselWindow : BaseWindow
     {

@@ -2,8 +2,6 @@ using Microsoft.Win32;
 using Jaldevo.App.Data;
 using Jaldevo.App.Windows;
 using Jaldevo.Nvm.Dialogs.Vessel;
-using Jaldevo.Nvm.Model;
-using Jaldevo.Nvm.Model.Unit;
 using Jaldevo.Nvm.Resources;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel.Vessel;
@@ -139,7 +137,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
                 }
                 else
                 {
-                    MessageBoxEx.ShowInfoMessage(this, $"{Language.Default.PleaseSelectFolder}");
+                    MessageBoxEx.ShowInfoMessage(this, $"{Properties.Language.Default.PleaseSelectFolder}");
                 }
             }
 

@@ -1,8 +1,6 @@
 using DevExpress.Xpf.Core;
 using Jaldevo.App.Controls;
 using Jaldevo.App.Windows;
-using Jaldevo.Common.Extentions;
-using Jaldevo.Nvm.Model;
 using Jaldevo.Nvm.ViewModel.Vessel;
 using System;
 using System.Threading.Tasks;
