@@ -78,10 +78,11 @@ namespace Jaldevo.Nvm
     /// <summary>Vessel figures of the printed vessel report.</summary>
     public static partial class VesselFunction
     {
-        public static void SetVesselSummary(XRControl summary, VesselData vessel) => throw new NotImplementedException();
+        /// <summary>The summary line: the vessel's name and MMSI.</summary>
+        public static void SetVesselSummary(XRControl summary, VesselData vessel) => summary.Text = vessel.VesselName + " / " + vessel.Mmsi;
 
-        /// <summary>Whether the vessel's deck line is drawn broken over (convex-concave).</summary>
-        public static bool ApplyBreakOver(VesselData vessel) => throw new NotImplementedException();
+        /// <summary>Whether the vessel's deck line is drawn broken over (convex-concave): its forward and after versions differ.</summary>
+        public static bool ApplyBreakOver(VesselData vessel) => vessel.ForwardVessel != null && vessel.AfterVessel != null && vessel.ForwardVessel.VersionString != vessel.AfterVessel.VersionString;
     }
 }
 

@@ -52,6 +52,7 @@ namespace Jaldevo.Nvm.ViewModel
         /// </summary>
         public void InitData(Voyage voyage, int? portIndex)
         {
+            CaptainReportPorts.AssignRotationIds(voyage);
             Voyage = voyage;
             this.portIndex = portIndex;
             FromPort = null;
@@ -69,6 +70,9 @@ namespace Jaldevo.Nvm.ViewModel
         public void LoadData()
         {
             IEnumerable<CaptainReport> reports = Voyage?.CaptainReports ?? Enumerable.Empty<CaptainReport>();
+            // The grid keys its rows by Id: reports made elsewhere without one (e.g. AIS history) get one here.
+            foreach (CaptainReport report in reports.Where(r => r.Id == null).ToList())
+                CaptainReportPorts.AssignId(Voyage, report);
             PortRotation port = GetPort();
             if (port != null)
                 reports = reports.Where(r => r.RotationId == port.RotationId);
@@ -83,6 +87,7 @@ namespace Jaldevo.Nvm.ViewModel
                 return;
             ReplaceInVoyage(Reports[index], report);
             Reports[index] = report;
+            CaptainReportPorts.Apply(report, GetRotation(report));
         }
 
         public void Add(CaptainReport report)
@@ -91,8 +96,10 @@ namespace Jaldevo.Nvm.ViewModel
             PortRotation port = GetPort();
             if (port != null)
                 report.RotationId = port.RotationId;
+            CaptainReportPorts.AssignId(Voyage, report);
             Voyage.CaptainReports.Add(report);
             Reports.Add(report);
+            CaptainReportPorts.Apply(report, GetRotation(report));
         }
 
         public CaptainReport CreateReport(CaptainReportType type)
@@ -143,6 +150,11 @@ namespace Jaldevo.Nvm.ViewModel
         private PortRotation GetPort()
         {
             return portIndex is int index && Voyage != null ? Voyage.GetPortRotation(index, false) : null;
+        }
+
+        private PortRotation GetRotation(CaptainReport report)
+        {
+            return report.RotationId == 0 ? null : Voyage.PortRotations.FirstOrDefault(p => p.RotationId == report.RotationId);
         }
 
         private void ReplaceInVoyage(CaptainReport old, CaptainReport report)

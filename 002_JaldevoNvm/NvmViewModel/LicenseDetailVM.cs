@@ -14,12 +14,20 @@ namespace Jaldevo.Nvm.ViewModel
     {
         private ObservableCollection<VoyageSchedule> schedule = new ObservableCollection<VoyageSchedule>();
         private License license;
+        private ObservableCollection<Voyage> voyages = new ObservableCollection<Voyage>();
 
         /// <summary>Licensed voyage schedules, one per voyage; empty without a valid licence.</summary>
         public ObservableCollection<VoyageSchedule> Schedule
         {
             get => schedule;
             private set => SetProperty(ref schedule, value);
+        }
+
+        /// <summary>The licensed voyages, rows of the licence notice grid (each has its schedule).</summary>
+        public ObservableCollection<Voyage> Voyages
+        {
+            get => voyages;
+            private set => SetProperty(ref voyages, value);
         }
 
         /// <summary>The account's licence as the server answered it; null when there is none.</summary>
@@ -36,9 +44,11 @@ namespace Jaldevo.Nvm.ViewModel
             if (License == null || !License.IsValid)
             {
                 Schedule = new ObservableCollection<VoyageSchedule>();
+                Voyages = new ObservableCollection<Voyage>();
                 return;
             }
-            Schedule = new ObservableCollection<VoyageSchedule>(new VoyageClient().GetVoyages().Select(voyage => new VoyageSchedule
+            Voyages = new ObservableCollection<Voyage>(new VoyageClient().GetVoyages());
+            Schedule = new ObservableCollection<VoyageSchedule>(Voyages.Select(voyage => new VoyageSchedule
             {
                 VoyageId = voyage.Id,
                 ArrivalTime = voyage.PortRotations.LastOrDefault()?.ArrivalDate ?? voyage.ArriveDate,

@@ -170,19 +170,16 @@ namespace Jaldevo.Nvm.ViewModel
 
         public PortAreaVessels PortAreaVessels { get; } = new PortAreaVessels();
 
+        /// <summary>Radius of the anchorage drawn around a port, in nautical miles.</summary>
+        public const double AnchorZoneRadiusNm = 3d;
+
+        /// <summary>Shows the anchorage of the port (of the program's port list) in place of the one shown; an unknown port clears it.</summary>
         public void ShowAnchorZone(int portId)
         {
-            throw new NotImplementedException();
-        }
-
-        public void ShowPortArea(int portId)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void SelectPortAreaVessel(int aisVesselId)
-        {
-            throw new NotImplementedException();
+            AnchorZones.Clear();
+            Jaldevo.Types.Port port = Config.Ports?.FirstOrDefault(p => p.PortId == portId);
+            if (port != null)
+                AnchorZones.Add(Main.AnchorZone.Around(port, AnchorZoneRadiusNm));
         }
 
         /// <summary>Forgets the vessels of the port area shown.</summary>
@@ -191,9 +188,13 @@ namespace Jaldevo.Nvm.ViewModel
             PortAreaVessels.Vessels.Clear();
         }
 
+        /// <summary>Readies the copy of a voyage that the voyage report prints: empty port rotation rows are left out.</summary>
         public void PrepareVoyageReport(Voyage voyage)
         {
-            throw new NotImplementedException();
+            if (voyage == null)
+                throw new ArgumentNullException(nameof(voyage));
+            foreach (PortRotation empty in voyage.PortRotations.Where(p => p.IsEmpty()).ToList())
+                voyage.PortRotations.Remove(empty);
         }
 
         #endregion
@@ -366,16 +367,25 @@ namespace Jaldevo.Nvm.ViewModel.Main
         public int PortId { get; set; }
 
         public List<GeoPoint> Points { get; set; } = new List<GeoPoint>();
+
+        /// <summary>A closed ring of 36 points at <paramref name="radiusNm"/> around the port.</summary>
+        public static AnchorZone Around(Jaldevo.Types.Port port, double radiusNm)
+        {
+            var zone = new AnchorZone { PortId = port.PortId };
+            double latRadius = radiusNm / 60d;
+            double lonRadius = latRadius / Math.Max(Math.Cos(port.Latitude * Math.PI / 180d), 0.01d);
+            for (int i = 0; i <= 36; i++)
+            {
+                double angle = i * 10d * Math.PI / 180d;
+                zone.Points.Add(new GeoPoint(port.Latitude + latRadius * Math.Cos(angle), port.Longitude + lonRadius * Math.Sin(angle)));
+            }
+            return zone;
+        }
     }
 
-    /// <summary>AIS vessels in a port area and their list window.</summary>
+    /// <summary>AIS vessels in the port area shown (listed by AisVesselsInPortDialog).</summary>
     public partial class PortAreaVessels
     {
-        public List<AisPosition> Vessels { get; } = new List<AisPosition>();
-
-        public void ShowWindow(WindowPosition position, Action<int> selectVessel, Action closed)
-        {
-            throw new NotImplementedException();
-        }
+        public List<Jaldevo.Types.AisVessel> Vessels { get; internal set; } = new List<Jaldevo.Types.AisVessel>();
     }
 }

@@ -98,6 +98,10 @@ namespace Jaldevo.Nvm.ViewModel
         public List<Voyage> GetVoyageTrackList()
         {
             IEnumerable<Voyage> source = SelectedTabIndex != 0 ? (IEnumerable<Voyage>)VesselList : VoyageList;
+            if (IsSelectedVoyageOnly && currentVoyage != null)
+            {
+                source = source.Where(v => v.Key == currentVoyage.Key);
+            }
             return source.Where(v => !v.EndDate.HasValue).ToList();
         }
 

@@ -168,6 +168,21 @@ namespace Jaldevo.Nvm.ViewModel
             Run(() => client.Save(stored));
         }
 
+        /// <summary>Extends an ended voyage: it is active again, without end date.</summary>
+        public void ExtendVoyage(Voyage voyage)
+        {
+            if (voyage == null)
+            {
+                return;
+            }
+            Voyage stored = Run(() => client.GetVoyage(voyage.Key)) ?? voyage;
+            stored.Status = VoyageStatus.Active;
+            stored.VoyageStep = VoyageStep.Active;
+            stored.CompletedDate = null;
+            stored.EndDate = null;
+            Run(() => client.Save(stored));
+        }
+
         public void UnshareVoyage(Voyage voyage)
         {
             UnshareVoyages(voyage == null ? new List<Voyage>() : new List<Voyage> { voyage });

@@ -137,6 +137,7 @@ namespace Jaldevo.Nvm.ViewModel
                 {
                     RaisePropertyChanged(nameof(SelectedVoyage));
                     RaisePropertyChanged(KEY_ConstructCaptainReport);
+                    LoadAisHistory(value);
                 }
             }
         }
@@ -196,6 +197,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 serverFolders = client.GetFolders();
                 currentUserVoyages = client.GetVoyages(serverFolders);
+                CompleteReservedVoyages(currentUserVoyages);
                 LastError = null;
             }
             catch (Exception ex) when (ex is ServerException || ex is System.IO.IOException || ex is UnauthorizedAccessException)
@@ -379,6 +381,10 @@ namespace Jaldevo.Nvm.ViewModel
 
         private bool MatchesSearch(Voyage voyage)
         {
+            if (!MatchesVesselAndCommenced(voyage))
+            {
+                return false;
+            }
             var ports = voyage.PortRotations.Where(p => p.Port != null).Select(p => p.Port).ToList();
             if (SearchPort != null && !ports.Any(p => SamePort(p, SearchPort)))
             {

@@ -202,14 +202,30 @@ namespace Jaldevo.Nvm.ViewModel
             ApplyVessel(vessel);
         }
 
+        /// <summary>
+        /// A new voyage takes the AIS vessel's reported speed as the speed of its vessel section's
+        /// profile (for the planned condition) when no speed is entered there yet.
+        /// </summary>
         public void UpdateSpeedCurve(AisVessel vessel)
         {
-            throw new NotImplementedException();
+            if (vessel == null || !(vessel.AISSpeed > 0) || Data.Vessel == null)
+                return;
+            // AIS speed is kept in tenths of a knot.
+            double knots = vessel.AISSpeed.Value / 10.0;
+            VesselSpeedItem speed = Data.Vessel.VesselSpeed.Speed(Data.Vessel.SpeedType);
+            if (Data.Vessel.Condition == VesselCondition.Laden)
+                speed.Laden = speed.Laden ?? knots;
+            else
+                speed.Ballast = speed.Ballast ?? knots;
+            IsModified = true;
         }
 
+        /// <summary>Calculates the voyage's times, consumption and ROBs (VoyageCalculator).</summary>
         public void Calculate()
         {
-            throw new NotImplementedException();
+            VoyageCalculator.Ins.Calculate(Data);
+            IsModified = true;
+            ApplyChanges();
         }
 
         /// <summary>
@@ -245,19 +261,24 @@ namespace Jaldevo.Nvm.ViewModel
             IsModified = false;
         }
 
+        /// <summary>Adds the AIS positions of the vessel between the two times as AIS reports, then stores the voyage.</summary>
         public void ImportVesselHistory(DateTime from, DateTime to)
         {
-            throw new NotImplementedException();
+            VoyageHistory.Import(Data, from, to);
+            OnSaveClick();
         }
 
+        /// <summary>Creates and stores the next voyage of the vessel and links it to this one.</summary>
         public void Bind(VoyageType voyageType)
         {
-            throw new NotImplementedException();
+            NextVoyage = VoyageHistory.CreateAndLinkNextVoyage(Data, voyageType);
+            IsModified = false;
         }
 
+        /// <summary>A new voyage following this one, to be edited and stored in its own window.</summary>
         public Voyage CreateVoyage(VoyageType voyageType)
         {
-            throw new NotImplementedException();
+            return VoyageFactory.CreateNextVoyage(Data, voyageType);
         }
 
         /// <summary>Marks the voyage completed now and stores it.</summary>

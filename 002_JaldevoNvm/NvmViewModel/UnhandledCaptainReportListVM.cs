@@ -22,6 +22,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 if (!SetProperty(ref voyage, value))
                     return;
+                CaptainReportPorts.AssignRotationIds(value);
                 CaptainReports = new ObservableCollection<CaptainReport>(value?.UnhandledCaptainReports ?? Enumerable.Empty<CaptainReport>());
             }
         }
@@ -38,10 +39,15 @@ namespace Jaldevo.Nvm.ViewModel
             set => SetProperty(ref isBusy, value);
         }
 
+        /// <summary>Takes the report off the list: the listed one itself, or the one with its Id (the dialogs work on copies).</summary>
         public void RemoveCaptainReport(CaptainReport captainReport)
         {
-            CaptainReports.Remove(captainReport);
-            Voyage?.UnhandledCaptainReports.Remove(captainReport);
+            CaptainReport listed = CaptainReports.FirstOrDefault(r => ReferenceEquals(r, captainReport))
+                ?? CaptainReports.FirstOrDefault(r => r.Id.HasValue && r.Id == captainReport.Id);
+            if (listed == null)
+                return;
+            CaptainReports.Remove(listed);
+            Voyage?.UnhandledCaptainReports.Remove(listed);
         }
 
         /// <summary>Assigns a received report to a port of the voyage and takes it off this list.</summary>
@@ -51,9 +57,10 @@ namespace Jaldevo.Nvm.ViewModel
             captainReport.RotationId = portRotation.RotationId;
             if (captainReport.Port == null)
                 captainReport.Port = portRotation.Port;
+            RemoveCaptainReport(captainReport);
+            CaptainReportPorts.AssignId(Voyage, captainReport);
             Voyage.CaptainReports.Add(captainReport);
             CaptainReportPorts.Apply(captainReport, portRotation);
-            RemoveCaptainReport(captainReport);
         }
     }
 }

@@ -414,14 +414,29 @@ namespace Jaldevo.Nvm.ViewModel
 
         #region Calculation, captain reports and storage
 
+        /// <summary>Calculates the voyage's times, consumption and ROBs (VoyageCalculator).</summary>
         public void Calculate()
         {
-            throw new NotImplementedException();
+            VoyageCalculator.Ins.Calculate(Voyage);
+            IsCalculationRequired = false;
+            IsModified = true;
+            RefreshSummary();
         }
 
+        /// <summary>
+        /// Calculates again after a rollback: estimated times of the ports the vessel has not
+        /// reached are cleared first, so they follow from the last confirmed times.
+        /// </summary>
         public void RecalculateVoyage()
         {
-            throw new NotImplementedException();
+            foreach (PortRotation port in Voyage.RouteRotations.Skip(1))
+            {
+                if (!port.IsArrived && !port.IsArrivalTimeFixed)
+                    port.ArrivalDate = null;
+                if (!port.IsDeparted && !port.IsDepartureTimeFixed)
+                    port.DepartureDate = null;
+            }
+            Calculate();
         }
 
         /// <summary>Tells the views to read the voyage's figures again.</summary>
@@ -432,9 +447,16 @@ namespace Jaldevo.Nvm.ViewModel
             RaisePropertyChanged(nameof(CurrentPortIndex));
         }
 
+        /// <summary>
+        /// Sets every leg's distance from the ports and routing points; a calculation is due after
+        /// it. A route with ECA distance asks for the bypass type while none is chosen.
+        /// </summary>
         public void GetDistance()
         {
-            throw new NotImplementedException();
+            VoyageCalculator.Ins.CalculateDistances(Voyage);
+            OnVoyageChanged();
+            if (Voyage.UseEca && Voyage.BypassEcaType == BypassEcaType.None && Voyage.RouteRotations.Any(p => p.EcaDistance > 0))
+                OnBypassEca();
         }
 
         /// <summary>
@@ -489,9 +511,32 @@ namespace Jaldevo.Nvm.ViewModel
             OnPortsChanged();
         }
 
+        /// <summary>
+        /// The arrival report of the port at reportIndex, or the departure report of the port
+        /// before it (one index more after an included start port); a new report for the port
+        /// when the voyage has none yet.
+        /// </summary>
         public CaptainReport GetCaptainReport(int reportIndex, CaptainReportType reportType)
         {
-            throw new NotImplementedException();
+            CaptainReportPorts.AssignRotationIds(Voyage);
+            int portIndex = reportIndex;
+            if (reportType == CaptainReportType.Departure)
+            {
+                portIndex = reportIndex - 1;
+                if (Voyage.IsStartPortIncluded && portIndex - 1 == StartPortIndex)
+                    portIndex -= 1;
+            }
+            PortRotation port = Voyage.GetPortRotation(portIndex, false);
+            if (port == null)
+                throw new ArgumentOutOfRangeException(nameof(reportIndex));
+            CaptainReport report = Voyage.CaptainReports.LastOrDefault(r => r.RotationId == port.RotationId
+                && (reportType == CaptainReportType.Arrival ? r is ArrivalReport : r is DepartureReport));
+            if (report != null)
+                return report;
+            if (reportType == CaptainReportType.Arrival)
+                return new ArrivalReport { VoyageId = Voyage.Id, RotationId = port.RotationId, Port = port.Port, ReportPort = port.Port, ArrivalLt = port.ArrivalDate, ArrivalLtOffset = port.Port?.UtcOffset ?? TimeSpan.Zero };
+            PortRotation next = Voyage.GetNextPortRotation(port, false);
+            return new DepartureReport { VoyageId = Voyage.Id, RotationId = port.RotationId, Port = port.Port, ReportPort = port.Port, NextPort = next?.Port, Eta = next?.ArrivalDate, DepartureLt = port.DepartureDate, DepartureLtOffset = port.Port?.UtcOffset ?? TimeSpan.Zero };
         }
 
         /// <summary>
@@ -503,11 +548,13 @@ namespace Jaldevo.Nvm.ViewModel
             IList<CaptainReport> reports = Voyage.CaptainReports;
             int index = report.Id.HasValue ? reports.ToList().FindIndex(r => r.Id == report.Id) : -1;
             report.VoyageId = Voyage.Id;
+            CaptainReportPorts.AssignId(Voyage, report);
             if (index >= 0)
                 reports[index] = report;
             else
                 reports.Add(report);
             CaptainReportPorts.Apply(report, Voyage.PortRotations.FirstOrDefault(p => p.RotationId == report.RotationId));
+            VoyageCalculator.Ins.UpdateAlerts(Voyage);
             OnVoyageChanged();
             RaisePropertyChanged(nameof(Voyage));
         }
@@ -523,9 +570,11 @@ namespace Jaldevo.Nvm.ViewModel
             RaisePropertyChanged(nameof(CurrentVoyage));
         }
 
+        /// <summary>Adds the AIS positions of the vessel between the two times as AIS reports, then stores the voyage.</summary>
         public void ImportHistory(DateTime from, DateTime to)
         {
-            throw new NotImplementedException();
+            VoyageHistory.Import(Voyage, from, to);
+            Save();
         }
 
         /// <summary>Stores the voyage on the server.</summary>
@@ -560,14 +609,17 @@ namespace Jaldevo.Nvm.ViewModel
             Save();
         }
 
+        /// <summary>Creates and stores the next voyage of the vessel, links it to this one and stores this one.</summary>
         public void CreateNextVoyage(VoyageType voyageType)
         {
-            throw new NotImplementedException();
+            NextVoyage = VoyageHistory.CreateAndLinkNextVoyage(Voyage, voyageType);
+            IsModified = false;
         }
 
+        /// <summary>A new voyage following this one, to be edited and stored in its own window.</summary>
         public Voyage CreateNewVoyage(VoyageType voyageType)
         {
-            throw new NotImplementedException();
+            return VoyageFactory.CreateNextVoyage(Voyage, voyageType);
         }
 
         #endregion

@@ -154,26 +154,76 @@ namespace Jaldevo.Nvm.ViewModel
             return Task.CompletedTask;
         }
 
+        /// <summary>The shared voyage chosen on the unshare tab (by voyage).</summary>
+        public VoyageViewData CurrentUnshareVoyage { get; set; }
+
+        /// <summary>The user chosen on the unshare tab (by user).</summary>
+        public UserViewData CurrentUnshareUser { get; set; }
+
+        /// <summary>Users who applied a share code of this user, on the unshare tab (by user).</summary>
+        public ObservableCollection<UserViewData> UnshareUserNames { get; } = new ObservableCollection<UserViewData>();
+
+        /// <summary>Voyages shared with <see cref="CurrentUnshareUser"/>.</summary>
+        public ObservableCollection<VoyageViewData> UserVoyages { get; } = new ObservableCollection<VoyageViewData>();
+
+        /// <summary>Lists the users who received <see cref="CurrentUnshareVoyage"/>.</summary>
         public void SetAssignedUserListGrid()
         {
-            throw new NotImplementedException();
+            UnshareUsers.Clear();
+            if (CurrentUnshareVoyage == null || !voyages.TryGetValue(CurrentUnshareVoyage, out Voyage voyage))
+                return;
+            foreach (string user in Shares().Where(r => r.Keys.Contains(voyage.Key)).SelectMany(r => r.Recipients).Distinct())
+                UnshareUsers.Add(new UserViewData { UserId = user, Name = user });
         }
 
+        /// <summary>Lists the voyages shared with <see cref="CurrentUnshareUser"/>.</summary>
         public void SetAssignedVoByUserGrid()
         {
-            throw new NotImplementedException();
+            UserVoyages.Clear();
+            if (CurrentUnshareUser == null)
+                return;
+            var keys = new HashSet<string>(Shares().Where(r => r.Recipients.Contains(CurrentUnshareUser.UserId)).SelectMany(r => r.Keys));
+            foreach (VoyageViewData row in UnshareVoyages.Where(r => keys.Contains(voyages[r].Key)))
+                UserVoyages.Add(row);
         }
 
-        /// <summary>Ends the sharing of the checked voyages.</summary>
+        /// <summary>
+        /// Ends sharing: the checked voyages of the chosen user for that user; else the chosen voyage for its checked
+        /// users; else the checked voyages altogether.
+        /// </summary>
         public Task UnshareAsync()
         {
-            Unshare(UnshareVoyages.Where(row => row.IsChecked));
+            List<string> users = UnshareUsers.Where(u => u.IsChecked).Select(u => u.UserId).ToList();
+            if (CurrentUnshareUser != null && UserVoyages.Any(r => r.IsChecked))
+                RemoveRecipients(UserVoyages.Where(r => r.IsChecked).ToList(), new[] { CurrentUnshareUser.UserId });
+            else if (users.Count > 0 && CurrentUnshareVoyage != null)
+                RemoveRecipients(new[] { CurrentUnshareVoyage }, users);
+            else
+                Unshare(UnshareVoyages.Where(row => row.IsChecked).ToList());
             return Task.CompletedTask;
+        }
+
+        /// <summary>Adds the voyages shared under <see cref="TxtCode"/> to this user's voyages; answers how many.</summary>
+        public int ApplyCode()
+        {
+            if (string.IsNullOrWhiteSpace(TxtCode))
+                return 0;
+            return NvmServer.Shared.ApplyShare(TxtCode).Count;
+        }
+
+        private List<ShareRecord> Shares() => NvmServer.Shared.GetShares(ServerCollections.Voyages);
+
+        private void RemoveRecipients(IEnumerable<VoyageViewData> rows, IEnumerable<string> users)
+        {
+            List<string> keys = rows.Where(voyages.ContainsKey).Select(row => voyages[row].Key).ToList();
+            if (keys.Count > 0)
+                NvmServer.Shared.RemoveShareRecipients(ServerCollections.Voyages, keys, users);
+            LoadUnshareVoyages();
         }
 
         public Task UnshareAllAsync()
         {
-            Unshare(UnshareVoyages);
+            Unshare(UnshareVoyages.ToList());
             return Task.CompletedTask;
         }
 
@@ -190,6 +240,11 @@ namespace Jaldevo.Nvm.ViewModel
             UnshareVoyages.Clear();
             foreach (Voyage voyage in new VoyageClient().GetVoyages().Where(v => v.Shared))
                 UnshareVoyages.Add(CreateRow(voyage));
+            UnshareUserNames.Clear();
+            foreach (string user in Shares().SelectMany(r => r.Recipients).Distinct())
+                UnshareUserNames.Add(new UserViewData { UserId = user, Name = user });
+            SetAssignedUserListGrid();
+            SetAssignedVoByUserGrid();
         }
 
         private VoyageViewData CreateRow(Voyage voyage)

@@ -31,7 +31,15 @@ internal static partial class LookupSource { public static Dictionary<string, ob
 internal static partial class jp { public static double gyj() => SystemParameters.PrimaryScreenWidth; }
 internal static partial class jq { public static double gyl() => SystemParameters.PrimaryScreenHeight; }
 internal static partial class jr { public static void gyn(object value) => GC.KeepAlive(value); }
-internal static partial class jt { public static ImageSource gyr(Uri uri) => new BitmapImage(uri); }
+/// <summary>The image at uri; a missing image is the blank placeholder.</summary>
+internal static partial class jt
+{
+	public static ImageSource gyr(Uri uri)
+	{
+		try { return new BitmapImage(uri); }
+		catch (Exception ex) when (ex is IOException || ex is UriFormatException || ex is NotSupportedException || ex is InvalidOperationException) { return ImageFactory.Blank; }
+	}
+}
 
 // --- registry and log ---
 /// <summary>The program's key under HKEY_CURRENT_USER, and its name and version for the log.</summary>

@@ -4,14 +4,14 @@ using Jaldevo.Nvm.Types;
 namespace Jaldevo.Nvm
 {
     /// <summary>
-    /// Printed voyage report: the voyage's name as title over one detail row per port rotation.
+    /// Printed voyage report: the voyage's port rotation report, with the actual (reported) and
+    /// the forecast times.
     /// </summary>
-    public partial class VoyageReport : XtraReport
+    public partial class VoyageReport : PortRotationReport
     {
-        public VoyageReport(Voyage voyage)
+        public VoyageReport(Voyage voyage) : base(voyage, true, true)
         {
             Voyage = voyage;
-            ReportLayout.Build(this, voyage?.Name, voyage?.PortRotations);
         }
 
         public Voyage Voyage { get; }
@@ -32,14 +32,24 @@ namespace Jaldevo.Nvm
     }
 
     /// <summary>
-    /// Printed vessel detail: the vessel's name as title over its data.
+    /// Printed vessel detail: the vessel report of the vessel. A vessel without forward or after
+    /// version prints those rows empty (on a copy, the vessel itself is left as it is).
     /// </summary>
-    public partial class VesselDetailReport : XtraReport
+    public partial class VesselDetailReport : VesselReport
     {
-        public VesselDetailReport(VesselData vessel)
+        public VesselDetailReport(VesselData vessel) : base(WithVersions(vessel))
         {
             Vessel = vessel;
-            ReportLayout.Build(this, vessel?.VesselName, vessel == null ? null : new[] { vessel });
+        }
+
+        private static VesselData WithVersions(VesselData vessel)
+        {
+            if (vessel.ForwardVessel != null && vessel.AfterVessel != null)
+                return vessel;
+            var copy = (VesselData)vessel.Clone();
+            copy.ForwardVessel = copy.ForwardVessel ?? new VesselVersionInfo();
+            copy.AfterVessel = copy.AfterVessel ?? new VesselVersionInfo();
+            return copy;
         }
 
         public VesselData Vessel { get; }

@@ -103,7 +103,7 @@ namespace Jaldevo.Nvm
 			/// </summary>
 			public Task<string> GetJaldevoCoinAddressAsync()
 			{
-				throw new NotImplementedException();
+				return Task.Run(() => Jaldevo.Server.NvmServer.Shared.GetCoinAddress());
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace Jaldevo.Nvm
 		/// <summary>
 		/// Запрашивает повторную авторизацию для основного окна.
 		/// </summary>
-		private static void RequestSignIn()
+		internal static void RequestSignIn()
 		{
 			MainWindow mainWindow = na.hff();
 			// Returns with nothing shown when there is no main window or the check on it fails.

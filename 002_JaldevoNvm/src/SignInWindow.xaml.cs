@@ -38,6 +38,12 @@ namespace Jaldevo.Nvm
 
         bool isSigningIn;
 
+        /// <summary>
+        /// Opened over a main window that stays (App.RequestSignIn): a successful sign-in only
+        /// closes this dialog.
+        /// </summary>
+        readonly bool isReSignIn;
+
         #endregion //[Field]
 
         #region [Constructor]
@@ -54,6 +60,7 @@ namespace Jaldevo.Nvm
             // DataContext is created by the XAML, so VM can only be used after
             // InitializeComponent.
             VM.Init(showAutoSignOut, isSignOut);
+            isReSignIn = !isSignOut;
         }
 
         #endregion //[Constructor]
@@ -233,6 +240,12 @@ namespace Jaldevo.Nvm
             finally
             {
                 isSigningIn = false;
+            }
+
+            if (isReSignIn)
+            {
+                DialogResult = true;
+                return;
             }
 
             ShowMainWindow();

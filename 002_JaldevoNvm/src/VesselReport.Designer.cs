@@ -4,6 +4,7 @@ using DevExpress.XtraReports.UI;
 
 public partial class VesselReport
 {
+    private const int GearRowCount = 20;
     private IContainer components;
     private string m_modelFullFileName;
     private TopMarginBand topMarginBand;
@@ -20,8 +21,8 @@ public partial class VesselReport
     private XRLabel lblAfter_Speed;
 
     /// <summary>
-    /// Builds the bands and labels: vessel summary, forward and after vessel, and three rows of
-    /// gear labels (xrBottomPairN, xrPelagicPairN, xrTrapN) that SetGearDescription finds by name.
+    /// Builds the bands and labels: vessel summary, forward and after vessel, and rows of gear
+    /// labels (xrBottomPairN, xrPelagicPairN, xrTrapN) that SetGearDescription finds by name.
     /// </summary>
     private void InitializeComponent()
     {
@@ -39,20 +40,29 @@ public partial class VesselReport
         this.lblAfter_Ver = new XRLabel { Name = nameof(lblAfter_Ver) };
         this.lblAfter_Speed = new XRLabel { Name = nameof(lblAfter_Speed) };
         this.detailBand.Controls.AddRange(new XRControl[] { this.xrVesselSummary, this.lblForward_VesselName, this.lblForward_IMO, this.lblForward_Ver, this.lblForward_Speed, this.lblAfter_VesselName, this.lblAfter_IMO, this.lblAfter_Ver, this.lblAfter_Speed });
-        foreach (string name in new[] { "xrBottomPair1", "xrPelagicPair1", "xrTrap1", "xrBottomPair2", "xrPelagicPair2", "xrTrap2", "xrBottomPair3", "xrPelagicPair3", "xrTrap3" })
+        foreach (string name in new[] { "xrConvexConcaveLine", "xrHatchVertical", "xrHatchHorizontal" })
         {
             this.detailBand.Controls.Add(new XRLabel { Name = name });
+        }
+        // One gear row per '/'-separated segment of the gear description (up to GearRowCount).
+        for (int i = 1; i <= GearRowCount; i++)
+        {
+            this.detailBand.Controls.AddRange(new XRControl[] { new XRLabel { Name = "xrBottomPair" + i }, new XRLabel { Name = "xrPelagicPair" + i }, new XRLabel { Name = "xrTrap" + i } });
         }
         this.Bands.AddRange(new Band[] { this.topMarginBand, this.detailBand, this.bottomMarginBand });
     }
 
+    /// <summary>The convex-concave deck line prints only for a vessel with a break-over.</summary>
     private static void DrawConvexConcaveLine(XtraReport report, object breakOver)
     {
-        throw new NotImplementedException();
+        report.FindControl("xrConvexConcaveLine", true).Visible = breakOver is bool b && b;
     }
 
+    /// <summary>Hatches print vertically or horizontally, as the personal option says.</summary>
     private static void DrawHatchVertical(XtraReport report, object hatchVertical)
     {
-        throw new NotImplementedException();
+        bool vertical = hatchVertical is bool b && b;
+        report.FindControl("xrHatchVertical", true).Visible = vertical;
+        report.FindControl("xrHatchHorizontal", true).Visible = !vertical;
     }
 }

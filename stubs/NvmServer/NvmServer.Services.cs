@@ -83,6 +83,8 @@ namespace Jaldevo.Server
 		public string Collection { get; set; }
 		public string UserId { get; set; }
 		public List<string> Keys { get; set; } = new List<string>();
+		/// <summary>Users who applied the code.</summary>
+		public List<string> Recipients { get; set; } = new List<string>();
 		public DateTime CreatedDate { get; set; }
 	}
 
@@ -124,6 +126,13 @@ namespace Jaldevo.Server
 		{
 			RequireSession();
 			return new PointAnswer { Paid = false, Message = "No points." };
+		}
+
+		/// <summary>The coin address for buying points (from the settings; null when none).</summary>
+		public string GetCoinAddress()
+		{
+			RequireSession();
+			return Settings.CoinAddress;
 		}
 
 		/// <summary>Purchases and charges are never paid here.</summary>
@@ -290,6 +299,57 @@ namespace Jaldevo.Server
 			{
 				return (ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>())
 					.FirstOrDefault(r => string.Equals(r.Code, code?.Trim(), StringComparison.OrdinalIgnoreCase));
+			}
+		}
+
+		/// <summary>
+		/// Copies the documents shared under the code into the signed-in user's collection (not shared, top level)
+		/// and records the user as a recipient; an unknown code or the user's own share copies nothing.
+		/// </summary>
+		public List<ServerDocument> ApplyShare(string code)
+		{
+			lock (sync)
+			{
+				string user = RequireSession().UserId;
+				var shares = ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>();
+				ShareRecord record = shares.FirstOrDefault(r => string.Equals(r.Code, code?.Trim(), StringComparison.OrdinalIgnoreCase));
+				var copies = new List<ServerDocument>();
+				if (record == null || record.UserId == user)
+				{
+					return copies;
+				}
+				string ownerFolder = Path.Combine(DataFolder, "users", SafeName(record.UserId), SafeName(record.Collection));
+				foreach (string key in record.Keys)
+				{
+					ServerDocument doc = ReadJson<ServerDocument>(Path.Combine(ownerFolder, SafeName(key) + ".json"));
+					if (doc != null)
+					{
+						copies.Add(SaveDocument(record.Collection, new ServerDocument { Name = doc.Name, OwnerCode = doc.OwnerCode, CompanyCode = doc.CompanyCode, Body = doc.Body }));
+					}
+				}
+				if (!record.Recipients.Contains(user))
+				{
+					record.Recipients.Add(user);
+				}
+				WriteJson(ShareFile, shares);
+				return copies;
+			}
+		}
+
+		/// <summary>Ends the share of the documents for the users (the user's own share codes that name them).</summary>
+		public void RemoveShareRecipients(string collection, IEnumerable<string> keys, IEnumerable<string> userIds)
+		{
+			lock (sync)
+			{
+				string user = RequireSession().UserId;
+				var keyList = keys.ToList();
+				var users = userIds.ToList();
+				var shares = ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>();
+				foreach (var record in shares.Where(r => r.Collection == collection && r.UserId == user && r.Keys.Any(keyList.Contains)))
+				{
+					record.Recipients.RemoveAll(users.Contains);
+				}
+				WriteJson(ShareFile, shares);
 			}
 		}
 

@@ -46,6 +46,8 @@ namespace Jaldevo.Server
 		public string WeatherDataFile { get; set; }
 		/// <summary>JSON file with notices (list of <see cref="ServerNotice"/>); none means no notices.</summary>
 		public string NoticeFile { get; set; }
+		/// <summary>Coin address that points are bought through; none means no address.</summary>
+		public string CoinAddress { get; set; }
 
 		public static string DefaultDataFolder()
 		{

@@ -48,13 +48,4 @@ namespace Jaldevo.App.Controls
 			return control as Window ?? (control == null ? null : Window.GetWindow(control));
 		}
 	}
-
-	public static partial class ApplicationUtility
-	{
-		/// <summary>Prints the vessel's report.</summary>
-		public static void PrintVessel(Window owner, VesselData vessel)
-		{
-			throw new NotImplementedException();
-		}
-	}
 }

@@ -50,7 +50,15 @@ namespace Jaldevo.App.Dialogs
 	{
 		public PreviewDialog(Window owner, object report, int zoom)
 		{
-			throw new NotImplementedException();
+			Owner = owner;
+			Report = report;
+			Title = "Print Preview";
+			WindowStartupLocation = WindowStartupLocation.CenterOwner;
+			(report as DevExpress.XtraReports.UI.XtraReport)?.CreateDocument();
+			Content = new DevExpress.Xpf.Printing.DocumentPreviewControl { DocumentSource = report, Zoom = zoom };
 		}
+
+		/// <summary>The report shown.</summary>
+		public object Report { get; }
 	}
 }

@@ -20,10 +20,18 @@ namespace Jaldevo.Nvm.Clients
 
 		public NvmServer Server { get; }
 
-		/// <summary>Vessels whose name (or MMSI, IMO, call sign) contains the text, of the categories (all when none).</summary>
+		/// <summary>
+		/// Vessels whose name (or MMSI, IMO, call sign) contains the text, of the categories (all when none), numbered
+		/// from 1 in <see cref="AisVessel.Index"/>.
+		/// </summary>
 		public List<AisVessel> SearchVessels(IEnumerable<string> categories, string text)
 		{
-			return Filter(Server.SearchAisVessels(text), categories).Select(ToAisVessel).ToList();
+			var vessels = Filter(Server.SearchAisVessels(text), categories).Select(ToAisVessel).ToList();
+			for (int i = 0; i < vessels.Count; i++)
+			{
+				vessels[i].Index = i + 1;
+			}
+			return vessels;
 		}
 
 		/// <summary>Names of all vessels of the categories, sorted.</summary>

@@ -60,6 +60,7 @@ namespace Jaldevo.Nvm.Clients
 					continue;
 				}
 				voyage.FolderId = doc.FolderKey != null && folderIds.TryGetValue(doc.FolderKey, out int id) ? id : 0;
+				new CaptainReportClient(Server).TakeReceived(voyage);
 				voyages.Add(voyage);
 			}
 			return voyages;
@@ -68,7 +69,9 @@ namespace Jaldevo.Nvm.Clients
 		/// <summary>The stored voyage, or null.</summary>
 		public Voyage GetVoyage(string key)
 		{
-			return ToVoyage(Server.GetDocument(ServerCollections.Voyages, key));
+			Voyage voyage = ToVoyage(Server.GetDocument(ServerCollections.Voyages, key));
+			new CaptainReportClient(Server).TakeReceived(voyage);
+			return voyage;
 		}
 
 		/// <summary>

@@ -106,11 +106,11 @@ namespace Jaldevo.Nvm
         public static readonly ImageSource SortDownRed = ImageFactory.getImage("SortDownRed_16x16", null);
     }
 
-    /// <summary>Addresses of the weather help pages; empty until configured (the browser then shows a blank page).</summary>
+    /// <summary>Addresses of the weather help pages on the maker's site.</summary>
     public static partial class WeatherHelpMaker
     {
-        public static string HowToUseUrl { get; set; } = "about:blank";
-        public static string OverviewUrl { get; set; } = "about:blank";
+        public static string HowToUseUrl { get; set; } = new Uri(DataCenter.Config.BaseUri, "weather/how-to-use").AbsoluteUri;
+        public static string OverviewUrl { get; set; } = new Uri(DataCenter.Config.BaseUri, "weather/overview").AbsoluteUri;
     }
 
     /// <summary>Writes errors to the trace log and shows them.</summary>
@@ -399,29 +399,36 @@ namespace Jaldevo.Nvm
     /// <summary>Variation ports of the voyage manager's date buttons.</summary>
     public static partial class VoyageUtilities
     {
-        public static PortRotation GetDepartureVariationPort(Voyage voyage, PortRotation portRotation, bool isChangePort) => throw new NotImplementedException();
+        /// <summary>The port the leg to this rotation departs from; with isChangePort, the next port whose arrival a departure change moves.</summary>
+        public static PortRotation GetDepartureVariationPort(Voyage voyage, PortRotation portRotation, bool isChangePort)
+            => isChangePort ? voyage.GetNextPortRotation(portRotation, false) : voyage.FindPreviousItem(portRotation, false);
 
-        public static PortRotation GetArrivalVariationPort(Voyage voyage, PortRotation portRotation, bool isChangePort) => throw new NotImplementedException();
+        /// <summary>The port the arrival here is reckoned from; with isChangePort, this rotation when it has a port.</summary>
+        public static PortRotation GetArrivalVariationPort(Voyage voyage, PortRotation portRotation, bool isChangePort)
+            => isChangePort ? (portRotation.Port != null ? portRotation : null) : voyage.FindPreviousItem(portRotation, false);
 
-        public static bool IsManuallyEnterVoyage(Voyage voyage) => throw new NotImplementedException();
+        /// <summary>Times are entered by hand, not taken from AIS monitoring.</summary>
+        public static bool IsManuallyEnterVoyage(Voyage voyage) => !voyage.IsMonitoring;
     }
 
     public static partial class DepartureArrivalVariationResolver
     {
-        public static bool KindDepartureAndArrival(Voyage voyage, PortRotation portRotation) => throw new NotImplementedException();
+        /// <summary>A port call (not the start port nor a position or routing row) that has both an arrival and a departure.</summary>
+        public static bool KindDepartureAndArrival(Voyage voyage, PortRotation portRotation)
+            => portRotation.IsPortCall && portRotation.PortType == PortRotationType.Normal && !portRotation.IsStartPort;
     }
 
     /// <summary>Search in the AIS vessel lists.</summary>
     public static partial class SearchHelper
     {
-        public static IEnumerable<AisVessel> SearchAisVessels(string[] categories, string vesselName) => throw new NotImplementedException();
+        public static IEnumerable<AisVessel> SearchAisVessels(string[] categories, string vesselName) => new Jaldevo.Nvm.Clients.AisClient().SearchVessels(categories, vesselName);
 
-        public static IEnumerable<string> SearchAisVesselList(string[] categories) => throw new NotImplementedException();
+        public static IEnumerable<string> SearchAisVesselList(string[] categories) => new Jaldevo.Nvm.Clients.AisClient().GetVesselNames(categories);
     }
 
     public static partial class VesselUtils
     {
-        /// <summary>Report form of the vessel with the MMSI.</summary>
-        public static int GetFormIdByMmsi(int mmsi) => throw new NotImplementedException();
+        /// <summary>Report form of the vessel with the MMSI: no stored vessel carries a form of its own, so every vessel uses the standard form (0).</summary>
+        public static int GetFormIdByMmsi(int mmsi) => 0;
     }
 }

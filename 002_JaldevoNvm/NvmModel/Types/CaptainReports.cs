@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Jaldevo.Types;
 
 namespace Jaldevo.Nvm.Types
@@ -74,7 +75,21 @@ namespace Jaldevo.Nvm.Types
 		/// <summary>UTC offset of the reporting time.</summary>
 		public TimeSpan ReportingTimeZone => ReportLtOffset;
 
+		/// <summary>Reporting time in UTC (the local time less its offset).</summary>
+		public DateTime? ReportingDate => ReportLt - ReportLtOffset;
+
+		/// <summary>Icon (an ImageSource) of the report list's warning column; none without warnings. Typed object so the
+		/// model loads without the WPF assemblies.</summary>
+		public object WarningImage
+			=> WarningType == ReportWarningType.None ? null : Jaldevo.Nvm.ImageFactory.getImage("Warning", "16x16");
+
 		public DateTime? GetFirstReceivedTime() => ReceivedAt;
+
+		/// <summary>The next free report Id of the voyage (handled and unhandled reports).</summary>
+		public static int NextId(Voyage voyage)
+		{
+			return voyage.CaptainReports.Concat(voyage.UnhandledCaptainReports).Select(r => r.Id ?? 0).DefaultIfEmpty().Max() + 1;
+		}
 
 		/// <summary>The UTC offset times of the report refer to: the departure port's, else the report port's.</summary>
 		public TimeSpan ReferencedTimezone() => DeparturePort?.UtcOffset ?? Port?.UtcOffset ?? ReportLtOffset;

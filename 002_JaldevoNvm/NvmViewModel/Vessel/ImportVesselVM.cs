@@ -114,8 +114,9 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
         protected CancellationToken CancellationToken => cancellation.Token;
 
         /// <summary>
-        /// The folder as an import tree: its vessel files and its visible subfolders, each of which
-        /// becomes a vessel folder under the selected one.
+        /// The folder as an import tree: its vessel files, the files of its vessels' folders (a subfolder
+        /// holding a vessel file, as the export writes them) and its other visible subfolders, each of
+        /// which becomes a vessel folder under the selected one.
         /// </summary>
         public ImportVesselDirectory ConvertFolderPathToImportDirectory(string folderPath)
         {
@@ -125,7 +126,12 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                 result.Files.Add(file.FullName);
             foreach (DirectoryInfo sub in directory.GetDirectories())
             {
-                if (!sub.Attributes.HasFlag(FileAttributes.Hidden))
+                if (sub.Attributes.HasFlag(FileAttributes.Hidden))
+                    continue;
+                FileInfo vesselFile = sub.GetFiles(VesselFileConstructor.VesselFileName).FirstOrDefault();
+                if (vesselFile != null)
+                    result.Files.Add(vesselFile.FullName);
+                else
                     result.SubDirectories.Add(ConvertFolderPathToImportDirectory(sub.FullName));
             }
             return result;
@@ -216,13 +222,20 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
             CancellationToken token = CancellationToken;
             List<VesselData> existing = await Task.Run(() => store.GetAll().Where(s => s.FolderKey == folderKey).Select(s => s.Vessel).ToList());
             int duplicated = list.Count(v => FindSameName(existing, v) != null);
-            if (duplicated > 0)
-                OnVesselDuplicated(duplicated, 0);
+            // Common rows: vessels named by an earlier vessel of the same import.
+            int common = list.Where((v, i) => FindSameName(list.Take(i), v) != null).Count();
+            if (duplicated > 0 || common > 0)
+                OnVesselDuplicated(duplicated, common);
 
+            var imported = new List<VesselData>();
             foreach (VesselData vessel in list)
             {
                 if (token.IsCancellationRequested)
                     break;
+                // A common row is left out unless it is handled like a duplicate (AllowCommonRow).
+                if (!AllowCommonRow && FindSameName(imported, vessel) != null)
+                    continue;
+                imported.Add(vessel);
                 VesselData old = FindSameName(existing, vessel);
                 bool replace = old != null && (DuplicationHandlingType == DuplicationHandlingType.Replace || DuplicationHandlingType == DuplicationHandlingType.Override);
                 if (old != null && DuplicationHandlingType == DuplicationHandlingType.Skip)
@@ -231,6 +244,8 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                 {
                     vessel.Id = replace ? old.Id : 0;
                     await Task.Run(() => store.Save(vessel, folderKey));
+                    if (AllowCommonRow && !replace)
+                        existing.Add(vessel);
                     if (replace)
                         ReplacedCount++;
                     else
@@ -247,11 +262,6 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
         private static VesselData FindSameName(IEnumerable<VesselData> vessels, VesselData vessel)
         {
             return vessels.FirstOrDefault(v => string.Equals(v.VesselName?.Trim(), vessel.VesselName?.Trim(), StringComparison.OrdinalIgnoreCase));
-        }
-
-        public Task ImportFromFilePaths(IEnumerable<string> filePaths)
-        {
-            throw new NotImplementedException();
         }
 
         /// <summary>Asks the running import to stop after the current vessel.</summary>

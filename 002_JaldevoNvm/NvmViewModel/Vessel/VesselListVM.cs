@@ -270,8 +270,18 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
             return found
                 .Skip((PageNumber - 1) * FetchCount)
                 .Take(FetchCount)
-                .Select(v => new VesselItem { Id = v.Id, Name = v.VesselName, CreatorName = v.CreatorName, rightType = v.RightType })
+                .Select(v => new VesselItem
+                {
+                    Id = v.Id, Name = v.VesselName, CreatorName = v.CreatorName, rightType = OwnRight(v.RightType),
+                    Type = v.Type, Dwt = v.Dwt, Built = v.Built, OwnerName = v.OwnerName, UpdatedDate = v.UpdatedDate,
+                })
                 .ToList();
+        }
+
+        /// <summary>A record without a shared right (None) is the user's own vessel (Owed) in the list.</summary>
+        private static VesselRightType OwnRight(VesselRightType rightType)
+        {
+            return rightType == VesselRightType.None ? VesselRightType.Owed : rightType;
         }
 
         private bool IsMatch(VesselData vessel)

@@ -57,9 +57,15 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
             return GetAll().FirstOrDefault(s => s.Vessel.Id == vesselId)?.Vessel;
         }
 
-        /// <summary>Stores the vessel (new when its Id is 0) and sets the Id the server gave it.</summary>
+        /// <summary>
+        /// Stores the vessel (new when its Id is 0) and sets the Id the server gave it, its update date and,
+        /// for a new record, ExpireRemove (MinValue marks a vessel not stored yet; a stored one never expires here).
+        /// </summary>
         public VesselData Save(VesselData vessel, string folderKey)
         {
+            if (vessel.ExpireRemove == DateTime.MinValue)
+                vessel.ExpireRemove = DateTime.MaxValue;
+            vessel.UpdatedDate = DateTime.Now;
             ServerDocument old = FindDocument(vessel.Id);
             ServerDocument saved = server.SaveDocument(ServerCollections.Vessels, new ServerDocument
             {

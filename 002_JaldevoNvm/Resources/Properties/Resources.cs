@@ -37,6 +37,7 @@ namespace Jaldevo.Nvm.Properties
 		public static string Lang_ShareLink_Email_Subject => "Shared voyage";
 		public static string Lang_ShareLink_GetLink_Label => "Share link:";
 		public static string Lang_ShareLink_Label => "Share link of voyage {0} (vessel {1})";
+		public static string Lang_ShareLink_InvalidCode => "No voyage is shared under this code.";
 		public static string Lang_ShareLink_NoPermit => "You have no permission to share this voyage.";
 		public static string Lang_ShareVoyage_PopupText_UnshareAll_Msg => "Unshare all voyages of vessel {0}?";
 		public static string _40294View_Warnings => "View Warnings";

@@ -109,7 +109,7 @@ namespace Jaldevo.Nvm.Converters
                     // A voyage without an MMSI is looked up as 0.
                     fleetItem.FleetStatusFormId = VesselUtils.GetFormIdByMmsi((int)(voyage.VesselMmsi ?? 0));
                     fleetItem.FleetStatusRotationId = rotation.RotationId;
-                    fleetItem.FleetStatusPortAbbreviation = TypeUtils.GetPort(rotation).ShortName(freeze: true, ignoreOnlyFreeze: true);
+                    fleetItem.FleetStatusPortAbbreviation = TypeUtils.GetPort(rotation)?.ShortName(freeze: true, ignoreOnlyFreeze: true);
                     fleetItem.Status = status;
                     // Adds the offset to the local time. For example, 10:00 with an offset of
                     // +02:00 shows 12:00. A missing time stays null.

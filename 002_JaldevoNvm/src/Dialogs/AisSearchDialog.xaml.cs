@@ -58,6 +58,8 @@ namespace Jaldevo.Nvm.Dialogs
 			// "(UTC-3:30)".
 			lbGMT.SetValue(Label.ContentProperty, $"(UTC{offset.Hours}:{Math.Abs(offset.Minutes)})");
 			SearchResult = new WpfObservableRangeCollection<AisVessel>();
+			// The grid's binding was read when DataContext was set, before the list existed.
+			gcGrid.ItemsSource = SearchResult;
 		}
 
 		private void BaseWindow_ContentRendered(object sender, System.EventArgs e)

@@ -78,14 +78,15 @@ namespace Jaldevo.Nvm.Types
         /// </summary>
         public int UnitCount { get; set; } = 1;
 
-        public string BottomPairName() => throw new NotImplementedException();
+        // The vessel report's gear row: type / weight / quantity, the operator with the quantity, and the position.
+        public string BottomPairName() => GearType ?? string.Empty;
 
-        public string BottomPairCode() => throw new NotImplementedException();
+        public string BottomPairCode() => GearWeight ?? string.Empty;
 
-        public string BottomPairSize() => throw new NotImplementedException();
+        public string BottomPairSize() => GearQuantity ?? string.Empty;
 
-        public string PelagicPairText() => throw new NotImplementedException();
+        public string PelagicPairText() => Operator + GearQuantity;
 
-        public string TrapText() => throw new NotImplementedException();
+        public string TrapText() => GearPosition ?? string.Empty;
     }
 }

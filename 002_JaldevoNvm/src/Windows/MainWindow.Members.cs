@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using Jaldevo.Nvm.Dialogs;
+using Jaldevo.App.User;
 using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm.Windows
@@ -28,6 +29,32 @@ namespace Jaldevo.Nvm.Windows
             bciShowLocalEca.IsChecked = mapOption.LocalEcaSetting.IsVisible;
             bciShowChinaLocalEca.IsChecked = mapOption.ChinaLocalEcaSetting.IsVisible;
             bciFullMap.IsChecked = ViewModel.IsFullMap;
+            bciJaldevoMap.IsChecked = true;
+        }
+
+        /// <summary>
+        /// An ECA layer item shows or hides its area: the setting is replaced, so the map option
+        /// reports the change and the map sets the layer's visibility.
+        /// </summary>
+        private void BciShowEcaLayer_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            var mapOption = App.Option.MapOption;
+            var setting = new Jaldevo.Geo.Types.MapAreaSetting { IsVisible = ((DevExpress.Xpf.Bars.BarCheckItem)sender).IsChecked == true };
+            if (sender == bciShowEca)
+                mapOption.EcaSetting = setting;
+            else if (sender == bciShowLocalEca)
+                mapOption.LocalEcaSetting = setting;
+            else if (sender == bciShowChinaLocalEca)
+                mapOption.ChinaLocalEcaSetting = setting;
+        }
+
+        /// <summary>
+        /// The base map stays shown; the item offers the choice of map tiles.
+        /// </summary>
+        private void BciJaldevoMap_ItemClick(object sender, DevExpress.Xpf.Bars.ItemClickEventArgs e)
+        {
+            bciJaldevoMap.IsChecked = true;
+            ShowMapTypeChangeDialog();
         }
 
         /// <summary>
@@ -71,19 +98,51 @@ namespace Jaldevo.Nvm.Windows
             mcMap.ManageTargetPoint(report.Position, string.Empty, true);
         }
 
-        private void PrintFleetStatusReportClick()
-        {
-            throw new NotImplementedException();
-        }
-
+        /// <summary>
+        /// Only an ended voyage is extended; it becomes active again.
+        /// </summary>
         private void ExtendVoyage(Voyage voyage)
         {
-            throw new NotImplementedException();
+            if (voyage?.EndDate.HasValue != true)
+                return;
+
+            ViewModel.ExtendVoyage(voyage);
+        }
+
+        /// <summary>
+        /// An ended voyage opens no window: the user is told it has ended and may extend it, which
+        /// makes it active again.
+        /// </summary>
+        /// <summary>
+        /// When the server session has ended while the user is still signed in and the window is
+        /// shown, the user signs in again over it (App.RequestSignIn); a failed sign-in closes the
+        /// window as a sign-out, which brings the sign-in window back.
+        /// </summary>
+        private bool RequestSignInIfSessionEnded()
+        {
+            if (ViewModel.IsNisLogin || CurrentUser.Shared.IsLogin() == false || IsVisible == false)
+                return false;
+
+            CloseReason = MainCloseReason.LogOut;
+            App.RequestSignIn();
+            if (IsVisible)
+            {
+                CloseReason = null;
+                return true;
+            }
+
+            AutoRefreshTimer.Shared.SetRefreshHandler(null, TimeSpan.FromSeconds(60));
+            AutoRefreshTimer.Shared.SetLicenseCheckHandler(null, TimeSpan.FromHours(1));
+            return true;
         }
 
         private void ShowEndedVoyage(Voyage voyage)
         {
-            throw new NotImplementedException();
+            if (voyage?.EndDate.HasValue != true)
+                return;
+
+            if (this.YesNoDialog("1858"))
+                ExtendVoyage(voyage);
         }
     }
 }

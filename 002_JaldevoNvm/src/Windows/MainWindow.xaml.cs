@@ -198,7 +198,9 @@ namespace Jaldevo.Nvm.Windows
 
         private void BbiOption_ItemClick(object sender, ItemClickEventArgs e)
         {
-            OptionManager.ShowOptionDialog(this, null, refreshMapAction: mcMap.DeleteCache);
+            // The map follows the option objects it listens to; the layer check items are read again.
+            if (OptionManager.ShowOptionDialog(this, null, refreshMapAction: mcMap.DeleteCache) == true)
+                InitializeRibbon();
         }
 
         private void BciFreeRoute_CheckedChanged(object sender, ItemClickEventArgs e)
@@ -576,7 +578,7 @@ namespace Jaldevo.Nvm.Windows
         {
             // The periodic refresh is skipped while any manager window is open. The public Refresh
             // always refreshes.
-            if (this.IsAnyManagerWindow() == false)
+            if (this.IsAnyManagerWindow() == false && RequestSignInIfSessionEnded() == false)
             {
                 this.ViewModel.Refresh();
             }
@@ -847,6 +849,9 @@ namespace Jaldevo.Nvm.Windows
             SetWindowPosition(this.CreateWindowPosition(this.ToScreenPoint(this, top, mapPoint.Y), WindowPositionType.TopLeftOwner), this.CaptainReportListWindow);
 
             this.CaptainReportListWindow.SetOnSelectedCaptainReportChanged(OnSelectedCaptainReportChanged);
+            // The list edits the voyage's own reports; a changed voyage is stored when the list closes.
+            CaptainReportListWindow listWindow = this.CaptainReportListWindow;
+            listWindow.Closed += (s, e) => { if (listWindow.IsChanged) ViewModel.UpdateVoyage(voyage); };
             this.CaptainReportListWindow.Show();
         }
         #endregion
@@ -1341,7 +1346,8 @@ namespace Jaldevo.Nvm.Windows
             bool? result = oDialog.ShowDialog();
             if (result == true)
             {
-                ViewModel.ChargeJaldevoPoint(oDialog.JaldevoPointInfo);
+                if (!ViewModel.ChargeJaldevoPoint(oDialog.JaldevoPointInfo))
+                    this.ShowWarning(ViewModel.LastPointCharge?.Message);
             }
         }
         #endregion
@@ -1428,9 +1434,9 @@ namespace Jaldevo.Nvm.Windows
 
             // Selecting an entry selects that vessel, and closing the window clears the port area
             // from the map.
-            ViewModel.PortAreaVessels.ShowWindow(oLocation,
-                aisVesselId => ViewModel.SelectPortAreaVessel(aisVesselId),
-                () => ViewModel.ClearPortArea());
+            AisVesselsInPortDialog.ShowVesselsDialog(ViewModel.PortAreaVessels.Vessels, oLocation,
+                aisVesselId => ShowPortAreaVessel(ViewModel.SelectPortAreaVessel((int)aisVesselId)),
+                () => { ViewModel.ClearPortArea(); mcMap.RemoveVesselArrow(); });
         }
         #endregion
 

@@ -40,6 +40,11 @@ namespace Jaldevo.Nvm.Windows
 		private void BwOption_Loaded(object sender, RoutedEventArgs e)
 		{
 			ViewModel.Init(Type);
+			// The status bar's navigation defaults open on their page: formula and anti-piracy, or ECA.
+			if (Type == OptionDialogType.WithMapNavigationOption)
+				tcTabControl.SelectedIndex = tcTabControl.Items.IndexOf(tiNavigation1);
+			else if (Type == OptionDialogType.WithMapNavigationOptionEca)
+				tcTabControl.SelectedIndex = tcTabControl.Items.IndexOf(tiNavigation2);
 		}
 
 		private void NavigationOptionControl_EcaListInfoClick(object sender, EventArgs e)

@@ -50,6 +50,7 @@ namespace Jaldevo.Nvm.Windows
             try
             {
                 ViewModel.Initialize(ViewModel.Data);
+                utcReservedComplete.Value = ViewModel.Data.ReservedCompleteDate;
             }
             finally
             {
@@ -624,7 +625,11 @@ namespace Jaldevo.Nvm.Windows
 
         private void UtcReservedComplete_PopupClosed(object sender, DevExpress.Xpf.Editors.ClosePopupEventArgs e)
         {
-            throw new NotImplementedException();
+            // A closed (not cancelled) popup schedules the automatic completion at the chosen UTC time.
+            if (e.PopupCloseMode != PopupCloseMode.Normal || ViewModel.IsReadOnly)
+                return;
+            ViewModel.Data.ReservedCompleteDate = utcReservedComplete.Value;
+            ViewModel.IsModified = true;
         }
 
         /// <summary>

@@ -57,6 +57,7 @@ namespace Jaldevo.Nvm.Windows
             try
             {
                 ViewModel.Initialize(ViewModel.Voyage);
+                utcReservedComplete.Value = ViewModel.Voyage.ReservedCompleteDate;
             }
             finally
             {
@@ -897,7 +898,11 @@ namespace Jaldevo.Nvm.Windows
 
         private void UtcReservedComplete_PopupClosed(object sender, ClosePopupEventArgs e)
         {
-            throw new NotImplementedException();
+            // A closed (not cancelled) popup schedules the automatic completion at the chosen UTC time.
+            if (e.PopupCloseMode != PopupCloseMode.Normal || ViewModel.IsReadOnly)
+                return;
+            ViewModel.Voyage.ReservedCompleteDate = utcReservedComplete.Value;
+            ViewModel.IsModified = true;
         }
 
         /// <summary>

@@ -31,6 +31,8 @@ namespace Jaldevo.Nvm.Windows
         {
             Position = windowPosition;
             InitializeComponent();
+            ViewModel.CbShareSearchType_EditValueChanged(ceShare.IsChecked);
+            ViewModel.CbUnshareSearchTypeChangedAsync();
 
             lblShareContent.Content = string.Format(Properties.Resources.Lang_ShareLink_Label, ViewModel.CurrentData.ChartID, ViewModel.CurrentData.VesselID);
         }
@@ -195,8 +197,13 @@ namespace Jaldevo.Nvm.Windows
         private async void BtnApply_Click(object sender, RoutedEventArgs e)
         {
             ViewModel.TxtCode = teCode.Text;
-            await ViewModel.ExecShareUrlCheckAsync();
+            if (await Task.Run(() => ViewModel.ApplyCode()) == 0)
+            {
+                this.MessageInfo(Properties.Resources.Lang_ShareLink_InvalidCode);
+                return;
+            }
             IsChanged = true;
+            Close();
         }
 
         private void BtnClose_Click(object sender, RoutedEventArgs e)
@@ -206,6 +213,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void GcUnshareVoyage_CurrentItemChanged(object sender, DevExpress.Xpf.Grid.CurrentItemChangedEventArgs e)
         {
+            ViewModel.CurrentUnshareVoyage = e.NewItem as VoyageViewData;
             ViewModel.SetAssignedUserListGrid();
 
             // Setting the check box raises its Checked handler only when it was unchecked before.
@@ -235,6 +243,7 @@ namespace Jaldevo.Nvm.Windows
 
         private void GcUnshareUserName_CurrentItemChanged(object sender, DevExpress.Xpf.Grid.CurrentItemChangedEventArgs e)
         {
+            ViewModel.CurrentUnshareUser = e.NewItem as UserViewData;
             ViewModel.SetAssignedVoByUserGrid();
 
             // Same rule as the voyage grid: the voyage-list handler runs only if the box was

@@ -241,6 +241,11 @@ namespace Jaldevo.Nvm.Controls.Main
                 
                 App.Current.ApplySkin(null);
             }
+            else if (e.PropertyName == nameof(ViewModel.AisHistoryPoints))
+            {
+                RemoveAisHistory();
+                DrawAisHistory();
+            }
             else if (e.PropertyName == nameof(ViewModel.CenterCoordinate))
             {
                 Voyage voyage = ViewModel.CurrentSailingVoyage;

@@ -163,9 +163,19 @@ namespace Jaldevo.Nvm.Controls.Main
                 DrawWeather();
         }
 
+        /// <summary>
+        /// The anchorages of the view model replace the ones drawn.
+        /// </summary>
         private void DrawAnchorZone()
         {
-            throw new NotImplementedException();
+            RemoveAnchorZone();
+            if (ViewModel.AnchorZones.Count == 0)
+                return;
+
+            var option = Jaldevo.Nvm.Helpers.WebMapHelper.GetPolygonOption(strokeWeight: 0.8);
+            anchorZoneLayerId = webMap.CreateLayer(9, 0, true, true, false);
+            webMap.DrawPolygons(anchorZoneLayerId, ViewModel.AnchorZones
+                .Select(zone => (new Jaldevo.Geo.Polygon(zone.PortId.ToString(), zone.Points), option)).ToList());
         }
 
         private void DrawGrid()
@@ -313,9 +323,16 @@ namespace Jaldevo.Nvm.Controls.Main
             voyageMapObject.LayerIds.Clear();
         }
 
+        /// <summary>
+        /// The report was edited in place: its voyage is saved and the report points redrawn.
+        /// </summary>
         private void OnCaptainReportDialogClosed(CaptainReportDialog dialog)
         {
-            throw new NotImplementedException();
+            if (dialog.IsReadOnly)
+                return;
+
+            ViewModel.UpdateVoyage(dialog.Voyage);
+            DrawCaptainReport();
         }
 
         #endregion
@@ -400,20 +417,36 @@ namespace Jaldevo.Nvm.Controls.Main
             }
         }
 
+        private bool showMySea = true;
+
+        /// <summary>
+        /// Shows or hides the sea-name layers (while weather is fetched they are hidden).
+        /// </summary>
         public bool ShowMySea
         {
-            get => throw new NotImplementedException();
-            set => throw new NotImplementedException();
+            get => showMySea;
+            set
+            {
+                showMySea = value;
+                webMap.SetIsVisibleOptions(seaNameLayerIds, value && ViewModel.MapOption.ShowSeaName);
+            }
         }
 
+        /// <summary>
+        /// Draws the view model's forecast result and places its time popup.
+        /// </summary>
         public void QueryForecast()
         {
-            throw new NotImplementedException();
+            DrawForecastResult();
+            UpdateForecastTimePosition();
         }
 
+        /// <summary>
+        /// Full-map mode needs a started map with a size.
+        /// </summary>
         public Task<bool> CheckFullMapAsync()
         {
-            throw new NotImplementedException();
+            return Task.FromResult(isMapStarted && ActualWidth > 0 && ActualHeight > 0);
         }
 
         #endregion

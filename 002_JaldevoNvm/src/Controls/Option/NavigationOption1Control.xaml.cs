@@ -9,6 +9,7 @@ namespace Jaldevo.Nvm.Controls.Option
         {
             // Loads the XAML layout; named elements are null until this runs.
             InitializeComponent();
+            cbMapMoveType.ItemsSource = System.Enum.GetValues(typeof(Jaldevo.Nvm.Types.MapMoveType));
         }
     }
 }

@@ -12,6 +12,7 @@ namespace Jaldevo.Nvm.Controls.Option
         public NavigationOption2Control()
         {
             InitializeComponent();
+            cbBypassEcaType.ItemsSource = Enum.GetValues(typeof(Jaldevo.Nvm.Types.BypassEcaType));
         }
 
         private void HlEcaListInfo_Click(object sender, RoutedEventArgs e)

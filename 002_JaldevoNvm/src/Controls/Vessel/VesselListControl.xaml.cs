@@ -335,7 +335,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
         {
             var vesselId = SelectedVesselId;
             var vessel = vesselId is null ? null : viewModel.GetSelectedItem(SelectedVesselId.Value);
-            ApplicationUtility.PrintVessel(this.GetWindow(), vessel.ToData());
+            new VesselDetailReport(vessel.ToData()).Print();
         }
 
         private void BtnDelete_ItemClick(object sender, ItemClickEventArgs e)
@@ -604,7 +604,16 @@ namespace Jaldevo.Nvm.Controls.Vessel
             ImportVesselClick?.Invoke(sender, args);
             if (args.Handled) return;
             
-            OpenImportVessel(ImportMode.Vessel);
+            OpenImportVessel(ImportMode.FileSystem);
+        }
+
+        private void BtnImportExcel_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            var args = new ForwardedEventArgs(e);
+            ImportVesselClick?.Invoke(sender, args);
+            if (args.Handled) return;
+
+            OpenImportVessel(ImportMode.Excel);
         }
 
         private void BtnExport_ItemClick(object sender, ItemClickEventArgs e)

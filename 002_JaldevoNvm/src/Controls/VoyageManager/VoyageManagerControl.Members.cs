@@ -188,19 +188,41 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             e.Handled = true;
         }
 
+        /// <summary>
+        /// Compares a main grid cell with the stored vessel's row (row 0 the first main fuel,
+        /// other rows the second).
+        /// </summary>
         private void SetForegroundColor(CustomCellAppearanceEventArgs e, VesselBunkerConsumptionItem item)
         {
-            throw new NotImplementedException();
+            if (ViewModel.VesselDataConsumption == null)
+                return;
+            VesselDataBunkerConsumption origin = ViewModel.VesselDataConsumption.GetBunkerConsumption(VesselData.BunkerType);
+            VesselDataMainConsumption originItem = e.RowHandle == 0 ? origin.MainFirst : origin.MainSecond;
+            if (originItem != null)
+                SetVesselMainBunkerConsumptionCellForeground(e, item, originItem);
         }
 
+        /// <summary>Marks a cell whose value is missing while the stored vessel has one.</summary>
         private void SetBackgroundColor(CustomCellAppearanceEventArgs e, VesselBunkerConsumptionItem item)
         {
-            throw new NotImplementedException();
+            if (ReferenceConsumption != null)
+                SetVesselBunkerConsumptionCellBackground(e, item);
         }
 
+        /// <summary>
+        /// Main grid background: a cell is valid when it has a value or the vessel's consumption
+        /// for the condition has none.
+        /// </summary>
         private void CalculateConsumptionAndSetColors(CustomCellAppearanceEventArgs e, VesselBunkerConsumptionItem item, VesselDataMainConsumption mainConsumption)
         {
-            throw new NotImplementedException();
+            if (e.Column == gcMainBallast)
+                SetBackgroundColor(e, item.BallastConsumption > 0 || mainConsumption.BallastConsumption <= 0);
+            else if (e.Column == gcMainLaden)
+                SetBackgroundColor(e, item.LadenConsumption > 0 || mainConsumption.LadenConsumption <= 0);
+            else if (e.Column == gcMainIdle)
+                SetBackgroundColor(e, item.IdleConsumption > 0 || mainConsumption.IdleConsumption <= 0);
+            else if (e.Column == gcMainWork)
+                SetBackgroundColor(e, item.WorkConsumption > 0 || mainConsumption.WorkConsumption <= 0);
         }
 
         /// <summary>
@@ -212,12 +234,44 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             return IsBackgroundProperty(e);
         }
 
+        /// <summary>The second sub row is checked against the stored vessel's second generator fuel.</summary>
         private void SetSecondSubConsumptionCellBackground(CustomCellAppearanceEventArgs e, VesselBunkerConsumptionItem item)
         {
-            throw new NotImplementedException();
+            if (ViewModel.VesselDataConsumption == null)
+                return;
+            VesselDataSubConsumption origin = ViewModel.VesselDataConsumption.GetBunkerConsumption(VesselData.BunkerType).SubSecond;
+            if (origin == null)
+                return;
+            if (e.Column == gcSubSea)
+                SetBackgroundColor(e, item.SeaConsumption > 0 || origin.SeaConsumption <= 0);
+            else if (e.Column == gcSubIdle)
+                SetBackgroundColor(e, item.IdleConsumption > 0 || origin.IdleConsumption <= 0);
+            else if (e.Column == gcSubWork)
+                SetBackgroundColor(e, item.WorkConsumption > 0 || origin.WorkConsumption <= 0);
         }
 
-        private VesselBunkerConsumptionItem ReferenceConsumption => throw new NotImplementedException();
+        /// <summary>
+        /// The stored vessel's consumption of the section's fuel (first main and sub rows), or
+        /// null while the voyage has no stored vessel.
+        /// </summary>
+        private VesselBunkerConsumptionItem ReferenceConsumption
+        {
+            get
+            {
+                if (ViewModel.VesselDataConsumption == null || VesselData == null)
+                    return null;
+                VesselDataBunkerConsumption origin = ViewModel.VesselDataConsumption.GetBunkerConsumption(VesselData.BunkerType);
+                return new VesselBunkerConsumptionItem
+                {
+                    BunkerType = VesselData.BunkerType,
+                    BallastConsumption = origin.MainFirst.BallastConsumption,
+                    LadenConsumption = origin.MainFirst.LadenConsumption,
+                    IdleConsumption = origin.MainFirst.IdleConsumption,
+                    WorkConsumption = origin.MainFirst.WorkConsumption,
+                    SeaConsumption = origin.SubFirst.SeaConsumption,
+                };
+            }
+        }
 
         #endregion
 
@@ -235,9 +289,13 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             return GetConsumptionItem(ref state);
         }
 
+        /// <summary>Releases the fixed (speed-independent) consumption of the voyage's vessel.</summary>
         private void ClearFixPortConsumption()
         {
-            throw new NotImplementedException();
+            if (VesselData == null || !VesselData.Vessel.IsFixedConsumption)
+                return;
+            VesselData.Vessel.IsFixedConsumption = false;
+            ViewModel.IsModified = true;
         }
 
         private void OnErrorOccured(Exception ex)

@@ -92,6 +92,41 @@ namespace Jaldevo.Nvm.Dialogs.Reports
                 ReportType = CaptainReportType.Event;
                 tbRemark.Text = "ETD";
             }
+
+            ShowReportControl();
+        }
+
+        /// <summary>
+        /// Gives the report to the control of its kind and shows that control only. The AIS control keeps
+        /// its own report unless the report is an AIS one, since OK asks it first.
+        /// </summary>
+        private void ShowReportControl()
+        {
+            ctrlAisReport.Voyage = Voyage;
+            if (CaptainReport is AisReport aisReport)
+                ctrlAisReport.Report = aisReport;
+            ctrlNoonReport.Report = CaptainReport as NoonReport;
+            ctrlArrivalReport.Report = CaptainReport as ArrivalReport;
+            ctrlDepartureReport.Report = CaptainReport as DepartureReport;
+            ctrlStoppageReport.Report = CaptainReport as StoppageReport;
+            ctrlResumingReport.Report = CaptainReport as ResumingReport;
+
+            ctrlAisReport.Visibility = CaptainReport is AisReport ? Visibility.Visible : Visibility.Collapsed;
+            ctrlNoonReport.Visibility = ctrlNoonReport.Report != null ? Visibility.Visible : Visibility.Collapsed;
+            ctrlArrivalReport.Visibility = ctrlArrivalReport.Report != null ? Visibility.Visible : Visibility.Collapsed;
+            ctrlDepartureReport.Visibility = ctrlDepartureReport.Report != null ? Visibility.Visible : Visibility.Collapsed;
+            ctrlStoppageReport.Visibility = ctrlStoppageReport.Report != null ? Visibility.Visible : Visibility.Collapsed;
+            ctrlResumingReport.Visibility = ctrlResumingReport.Report != null ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>The report controls follow the dialog's IsReadOnly (also when set after opening).</summary>
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property != IsReadOnlyProperty || ctrlNoonReport == null)
+                return;
+            ctrlNoonReport.IsReadOnly = ctrlArrivalReport.IsReadOnly = ctrlDepartureReport.IsReadOnly = IsReadOnly;
+            ctrlStoppageReport.IsReadOnly = ctrlResumingReport.IsReadOnly = IsReadOnly;
         }
 
         private void BtnCancel_Click(object sender, RoutedEventArgs e)

@@ -692,14 +692,28 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             return new VesselData();
         }
 
+        /// <summary>Prints the report on the printer (null: the default one).</summary>
         private void Print(object report, string printerName)
         {
-            throw new NotImplementedException();
+            ((DevExpress.XtraReports.UI.XtraReport)report).Print(printerName);
         }
 
+        /// <summary>
+        /// Mails the report through the server, as a PDF attachment when attachReport is set; the subject
+        /// defaults to the vessel's name.
+        /// </summary>
         private void SendMail(object report, string recipient, string subject, ExportFormat exportFormat, bool attachReport)
         {
-            throw new NotImplementedException();
+            string path = null;
+            if (attachReport)
+            {
+                string name = string.IsNullOrWhiteSpace(Item.VesselName) ? "vessel" : string.Concat(Item.VesselName.Trim().Split(System.IO.Path.GetInvalidFileNameChars()));
+                path = System.IO.Path.Combine(FileRepo.GetTempDirectory(true), name + "." + exportFormat.ToString().ToLowerInvariant());
+                ((DevExpress.XtraReports.UI.XtraReport)report).ExportToPdf(path);
+            }
+
+            if (!EmailHelper.SendEmail(recipient ?? string.Empty, subject ?? Item.VesselName, string.Empty, path))
+                this.ShowWarning("The e-mail could not be sent.");
         }
 
         /// <summary>

@@ -40,6 +40,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
         private ExportVesselWindow(WindowPosition windowPosition)
         {
             InitializeComponent();
+            ViewModel.VesselDuplicated += ViewModel_VesselDuplicated;
             ApplyWindowPosition(windowPosition);
         }
 

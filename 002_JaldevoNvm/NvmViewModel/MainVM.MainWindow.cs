@@ -1,0 +1,56 @@
+using System;
+using Jaldevo.Nvm.Types;
+
+namespace Jaldevo.Nvm.ViewModel
+{
+    /// <summary>Vessel and commencement criteria of the search tab; the "Selected Voyage Only" map switch.</summary>
+    public partial class MainVM
+    {
+        private string searchVesselName;
+        private DateTime? searchCommenced;
+        private bool isSelectedVoyageOnly;
+
+        /// <summary>The map tracks only the current voyage (when there is one); a change redraws the vessels.</summary>
+        public bool IsSelectedVoyageOnly
+        {
+            get => isSelectedVoyageOnly;
+            set
+            {
+                if (SetProperty(ref isSelectedVoyageOnly, value))
+                {
+                    CurrentSailingVoyageListChanged?.Invoke();
+                }
+            }
+        }
+
+        /// <summary>Part of the vessel name (case ignored).</summary>
+        public string SearchVesselName
+        {
+            get => searchVesselName;
+            set => SetProperty(ref searchVesselName, value);
+        }
+
+        /// <summary>Voyages commenced on or after this time (UTC).</summary>
+        public DateTime? SearchCommenced
+        {
+            get => searchCommenced;
+            set => SetProperty(ref searchCommenced, value);
+        }
+
+        private bool MatchesVesselAndCommenced(Voyage voyage)
+        {
+            if (!string.IsNullOrWhiteSpace(SearchVesselName)
+                && (voyage.VesselName ?? string.Empty).IndexOf(SearchVesselName.Trim(), StringComparison.OrdinalIgnoreCase) < 0)
+            {
+                return false;
+            }
+            return !SearchCommenced.HasValue || GetCommenced(voyage) >= SearchCommenced.Value;
+        }
+
+        /// <summary>The departure from the start port, else the creation of the voyage.</summary>
+        private static DateTime GetCommenced(Voyage voyage)
+        {
+            return voyage.StartPortRotation?.DepartureDate ?? voyage.CreatedDate;
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Linq;
+using Jaldevo.Nvm.Clients;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Types;
+using Jaldevo.Nvm.ViewModel;
+using Jaldevo.Server;
+using JaldevoCore.Global;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Nvm.Tests
+{
+    /// <summary>
+    /// Captain reports as their windows use them: the report list of a voyage or port (add, edit, delete, warnings,
+    /// stored with the voyage), received reports taken from the server and assigned to a port call, and the
+    /// captain reporter link.
+    /// </summary>
+    public class CaptainReportTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "nvm-test-" + Guid.NewGuid().ToString("N"));
+
+        public CaptainReportTests()
+        {
+            Directory.CreateDirectory(dataFolder);
+            var settings = new ServerSettings
+            {
+                Account = new ServerAccount { UserId = "captain", Password = "s3cret", UserName = "Captain", UserCode = "U7", CompanyCode = "C7", CompanyName = "Fleet" },
+            };
+            File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), JsonConvert.SerializeObject(settings));
+            NvmServer.Shared = new NvmServer(dataFolder);
+            NvmServer.Shared.SignIn("captain", "s3cret");
+        }
+
+        public void Dispose()
+        {
+            NvmServer.Shared.SignOut();
+            Directory.Delete(dataFolder, true);
+        }
+
+        private static Voyage TwoPortVoyage()
+        {
+            var voyage = new Voyage { Name = "Busan - Long Beach" };
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Busan" } });
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Long Beach" } });
+            return voyage;
+        }
+
+        /// <summary>Ports get their RotationIds (1, 2) when the list opens; the noon report is of the second port.</summary>
+        [Fact]
+        public void ReportList_AddEditDeleteOfAPort_AreStoredWithTheVoyage()
+        {
+            Voyage voyage = TwoPortVoyage();
+            voyage.CaptainReports.Add(new NoonReport { Id = 1, RotationId = 2 });
+            var list = new CaptainReportListVM();
+            list.InitData(voyage, 0);
+            list.LoadData();
+            Assert.Equal("Busan", list.FromPort);
+            Assert.Equal("Long Beach", list.ToPort);
+            Assert.Empty(list.Reports);
+
+            var departure = (DepartureReport)list.CreateReport(CaptainReportType.Departure);
+            departure.DepartureLt = new DateTime(2026, 12, 1, 8, 0, 0);
+            list.Add(departure);
+            Assert.Equal(2, departure.Id);
+            Assert.Equal(1, departure.RotationId);
+            Assert.True(voyage.PortRotations[0].IsDeparted);
+            Assert.Equal(departure.DepartureLt, voyage.PortRotations[0].DepartureDate);
+
+            var noon = (NoonReport)list.CreateReport(CaptainReportType.Noon);
+            list.Add(noon);
+            var edited = (NoonReport)noon.Clone();
+            edited.Speed = 13.5;
+            list.Refresh(edited);
+            Assert.Same(edited, voyage.CaptainReports.Single(r => r.Id == noon.Id));
+            list.DeleteCaptainReport(edited);
+            Assert.Equal(2, voyage.CaptainReports.Count);
+
+            Voyage stored = new VoyageClient().GetVoyage(new VoyageClient().Save(voyage).Key);
+            Assert.IsType<NoonReport>(stored.CaptainReports[0]);
+            Assert.IsType<DepartureReport>(stored.CaptainReports[1]);
+        }
+
+        [Fact]
+        public void ReportWarnings_AreListedUntilAccepted()
+        {
+            var report = new NoonReport { Id = 1, WarningType = ReportWarningType.Speed | ReportWarningType.Time };
+            Assert.NotNull(ReportWarning.TypeNames[(int)ReportWarningType.Speed]);
+            var voyage = TwoPortVoyage();
+            voyage.CaptainReports.Add(report);
+            var list = new CaptainReportListVM();
+            list.InitData(voyage);
+            list.LoadData();
+            list.UpdateReportWarning(report);
+            Assert.Equal(ReportWarningType.None, list.Reports[0].WarningType);
+        }
+
+        [Fact]
+        public void ReceivedReports_AreTakenFromTheServer_AndAppliedToAPortCall()
+        {
+            var client = new VoyageClient();
+            Voyage voyage = client.Save(TwoPortVoyage());
+            var arrival = new ArrivalReport { ArrivalLt = new DateTime(2026, 12, 12, 6, 0, 0) };
+            NvmServer.Shared.SaveDocument(ServerCollections.CaptainReports, new ServerDocument { Name = "Arrival", ParentKey = voyage.Key, Body = ServerJson.Serialize(arrival) });
+            NvmServer.Shared.SaveDocument(ServerCollections.CaptainReports, new ServerDocument { Name = "Unknown", ParentKey = voyage.Key, Body = "{}" });
+
+            Voyage loaded = client.GetVoyage(voyage.Key);
+            CaptainReport received = Assert.IsType<ArrivalReport>(Assert.Single(loaded.UnhandledCaptainReports));
+            Assert.Single(NvmServer.Shared.GetDocuments(ServerCollections.CaptainReports, voyage.Key));
+            Assert.Single(client.GetVoyage(voyage.Key).UnhandledCaptainReports);
+
+            var unhandled = new UnhandledCaptainReportListVM { Voyage = loaded };
+            unhandled.ApplyCaptainReport((CaptainReport)received.Clone(), loaded.PortRotations[1]);
+            Assert.Empty(unhandled.CaptainReports);
+            Assert.Empty(loaded.UnhandledCaptainReports);
+            Assert.Equal(2, Assert.Single(loaded.CaptainReports).RotationId);
+            Assert.True(loaded.PortRotations[1].IsArrived);
+            Assert.Equal(arrival.ArrivalLt, loaded.PortRotations[1].ArrivalDate);
+        }
+
+        [Fact]
+        public void CaptainReporterLink_NamesTheVoyageAndVessel()
+        {
+            var voyage = new Voyage { Key = "v1", VesselName = "OCEAN STAR", VesselMmsi = 440123000, ReportInterval = 24 };
+            Assert.Equal("voyage=v1&vessel=OCEAN STAR&mmsi=440123000&interval=24", Security.GetReporterParameterString(voyage));
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using Jaldevo.Nvm.Clients;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.ViewModel;
+using Jaldevo.Server;
+using Xunit;
+
+namespace Nvm.Tests
+{
+    /// <summary>Options (the option window's view model) and the voyage report's data.</summary>
+    public class OptionsReportsTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "nvm-test-" + Guid.NewGuid().ToString("N"));
+
+        public OptionsReportsTests()
+        {
+            Directory.CreateDirectory(dataFolder);
+            File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), "{}");
+            NvmServer.Shared = new NvmServer(dataFolder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void OptionWindow_OkKeepsTheEditedOptions_CancelChangesNothing()
+        {
+            string path = Path.Combine(dataFolder, "UserSettings.xml");
+            var settings = UserSettings.Load(path);
+            var general = settings.General;
+
+            var cancelled = new OptionVM(settings);
+            cancelled.General.DefaultScale = 9;
+            Assert.Equal(4, settings.General.DefaultScale);
+            Assert.False(File.Exists(path));
+
+            var vm = new OptionVM(settings);
+            vm.Init(OptionDialogType.WithMapNavigationOptionEca);
+            vm.General.DefaultScale = 11;
+            vm.MapOption.EcaSetting.IsVisible = false;
+            vm.NavigationOption.TrackTimeSpan = TimeSpan.FromHours(6);
+            vm.OnOK();
+
+            Assert.Same(general, settings.General);
+            Assert.Equal(11, general.DefaultScale);
+            var reread = UserSettings.Load(path);
+            Assert.Equal(11, reread.General.DefaultScale);
+            Assert.False(reread.MapOption.EcaSetting.IsVisible);
+            Assert.Equal(TimeSpan.FromHours(6), reread.NavigationOption.TrackTimeSpan);
+        }
+
+        [Fact]
+        public void VoyageReport_PrintsTheCopyWithoutEmptyRows()
+        {
+            var voyage = new Voyage { Name = "Busan - Long Beach" };
+            voyage.PortRotations.Add(new PortRotation { ArrivalDate = new DateTime(2026, 1, 2) });
+            voyage.PortRotations.Add(new PortRotation());
+            voyage.PortRotations.Add(new PortRotation { DepartureDate = new DateTime(2026, 1, 9) });
+
+            new MainVM(new VoyageClient()).PrepareVoyageReport(voyage);
+
+            Assert.Equal(2, voyage.PortRotations.Count);
+            Assert.DoesNotContain(voyage.PortRotations, p => p.IsEmpty());
+            Assert.Throws<ArgumentNullException>(() => new MainVM(new VoyageClient()).PrepareVoyageReport(null));
+        }
+    }
+}

@@ -1,0 +1,162 @@
+using System;
+using System.IO;
+using System.Linq;
+using Jaldevo.Nvm.Clients;
+using Jaldevo.Nvm.Types;
+using Jaldevo.Nvm.ViewModel;
+using Jaldevo.Server;
+using Jaldevo.Types;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Nvm.Tests
+{
+    /// <summary>
+    /// The voyage managers' data side: port rotation, distance and calculation (ETA/ETD, consumption,
+    /// ROB), the next voyage and the AIS history import.
+    /// </summary>
+    public class VoyageManagerTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "nvm-voyage-" + Guid.NewGuid().ToString("N"));
+
+        public VoyageManagerTests()
+        {
+            Directory.CreateDirectory(dataFolder);
+            var settings = new ServerSettings { Account = new ServerAccount { UserId = "captain", Password = "s3cret", UserName = "Captain" }, AisDataFile = "ais.json" };
+            File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), JsonConvert.SerializeObject(settings));
+            File.WriteAllText(Path.Combine(dataFolder, "ais.json"), "[" +
+                "{\"Mmsi\":440123000,\"Name\":\"SHIP\",\"Lat\":9.0,\"Lon\":120.0,\"Speed\":12.0,\"Time\":\"2026-01-01T06:00:00Z\"}," +
+                "{\"Mmsi\":440123000,\"Name\":\"SHIP\",\"Lat\":8.0,\"Lon\":120.0,\"Speed\":12.0,\"Time\":\"2026-01-01T12:00:00Z\"}," +
+                "{\"Mmsi\":440123000,\"Name\":\"SHIP\",\"Lat\":7.0,\"Lon\":120.0,\"Speed\":12.0,\"Time\":\"2026-01-03T12:00:00Z\"}]");
+            NvmServer.Shared = new NvmServer(dataFolder);
+            Assert.True(NvmServer.Shared.SignIn("captain", "s3cret").Succeeded);
+        }
+
+        public void Dispose()
+        {
+            NvmServer.Shared.SignOut();
+            Directory.Delete(dataFolder, true);
+        }
+
+        /// <summary>A voyage from A (10N 120E, UTC+9) to B (0N 120E, UTC+8), leaving A at 2026-01-01 00:00 local.</summary>
+        private static Voyage NewVoyage()
+        {
+            var voyage = new Voyage { Name = "A - B", Type = VoyageType.Normal };
+            voyage.SetAisVessel(new AisVessel { Mmsi = 440123000, VesselName = "SHIP" });
+            VesselSection vessel = voyage.Vessel;
+            vessel.SpeedType = SpeedType.Eco;
+            vessel.VesselSpeed.Speed(SpeedType.Eco).Ballast = 12.5;
+            VesselDataBunkerConsumption consumption = vessel.Consumption.GetSpeedConsumption(SpeedType.Eco);
+            consumption.MainFirst = new VesselDataMainConsumption { Type = BunkerType.HFO, Ballast = 30, Idle = 5 };
+            consumption.SubFirst = new VesselDataSubConsumption { Type = BunkerType.MGO, Sea = 2, Idle = 1 };
+            voyage.PortRotations.Add(new PortRotation { RotationId = 1, IsStartPort = true, DepartureDate = new DateTime(2026, 1, 1),
+                Port = new Port { Name = "A", Latitude = 10, Longitude = 120, UtcOffset = TimeSpan.FromHours(9) } });
+            return voyage;
+        }
+
+        [Fact]
+        public void PortRotation_GetDistanceAndCalculate_GiveEtaEtdConsumptionAndRob()
+        {
+            var vm = new VoyageManagerVM();
+            vm.Initialize(NewVoyage());
+            vm.SetDefaultPorts(new System.Collections.Generic.List<IPort> { new Port { Name = "B", Latitude = 0, Longitude = 120, UtcOffset = TimeSpan.FromHours(8) } });
+            vm.AppendPort();
+            vm.RemovePort();
+            vm.SelectedPortIndex = 0;
+            vm.RemovePort();
+            Assert.Equal(2, vm.Voyage.PortRotations.Count);
+            vm.UpdateRob(0, false, BunkerType.HFO, 500);
+            vm.UpdateRob(0, false, BunkerType.MGO, 50);
+            PortRotation b = vm.Voyage.PortRotations[1];
+            b.PortDays = 2;
+            b.Bunker.SupplyQuantities[BunkerType.HFO] = 100;
+
+            vm.GetDistance();
+            Assert.Equal(600.4, b.Distance, 1);
+            Assert.True(vm.IsCalculationRequired);
+
+            vm.Calculate();
+            Assert.False(vm.IsCalculationRequired);
+            double seaDays = 600.4 / (12.5 * 24);
+            Assert.Equal(seaDays, b.SeaDays.Value, 6);
+            // 00:00 at UTC+9 is 15:00 UTC the day before; the arrival is shown at B's UTC+8.
+            DateTime eta = new DateTime(2025, 12, 31, 15, 0, 0).AddDays(seaDays).AddHours(8);
+            Assert.True(Math.Abs((b.ArrivalDate.Value - eta).TotalMinutes) < 0.1);
+            Assert.Equal(eta.AddDays(2), b.DepartureDate.Value, TimeSpan.FromSeconds(1));
+            Assert.Equal(500 - 30 * seaDays, b.Bunker.ArrivalEstimatedRob[BunkerType.HFO], 6);
+            Assert.Equal(50 - 2 * seaDays, b.Bunker.ArrivalEstimatedRob[BunkerType.MGO], 6);
+            Assert.Equal(500 - 30 * seaDays - 5 * 2 + 100, b.Bunker.DepartureEstimatedRob[BunkerType.HFO], 6);
+            Assert.Equal(30 * seaDays + 10, b.ConsumedBunkers[BunkerType.HFO], 6);
+            Assert.False(vm.Voyage.AlertType.HasFlag(VoyageAlertType.BunkerShortage));
+        }
+
+        [Fact]
+        public void Calculate_KeepsActualTimesAndEnteredRobs_RecalculateAfterRollbackFollowsTheLastConfirmedTime()
+        {
+            var vm = new VoyageManagerVM();
+            Voyage voyage = NewVoyage();
+            voyage.PortRotations.Add(new PortRotation { RotationId = 2, Port = new Port { Name = "B", Latitude = 0, Longitude = 120, UtcOffset = TimeSpan.FromHours(8) } });
+            voyage.PortRotations.Add(new PortRotation { RotationId = 3, Port = new Port { Name = "C", Latitude = -5, Longitude = 120, UtcOffset = TimeSpan.FromHours(8) } });
+            vm.Initialize(voyage);
+            PortRotation b = voyage.PortRotations[1], c = voyage.PortRotations[2];
+            b.IsArrived = true;
+            b.ArrivalDate = new DateTime(2026, 1, 5, 12, 0, 0);
+            vm.UpdateRob(1, true, BunkerType.HFO, 300);
+
+            vm.Calculate();
+            Assert.Equal(new DateTime(2026, 1, 5, 12, 0, 0), b.ArrivalDate);
+            Assert.Equal(b.ArrivalDate, b.DepartureDate);
+            Assert.Equal(300 - 30 * c.SeaDays.Value, c.Bunker.ArrivalEstimatedRob[BunkerType.HFO], 6);
+            // No ROB was entered at A, so the estimate at B is below zero.
+            Assert.True(voyage.AlertType.HasFlag(VoyageAlertType.BunkerShortage));
+
+            b.IsArrived = false;
+            vm.RecalculateVoyage();
+            Assert.True(b.ArrivalDate < new DateTime(2026, 1, 5));
+            Assert.True(c.ArrivalDate > b.DepartureDate);
+        }
+
+        [Fact]
+        public void NextVoyage_IsStoredAndLinked_ImportHistoryAddsAisPositionsOnce()
+        {
+            var vm = new VoyageManagerVM();
+            Voyage voyage = NewVoyage();
+            voyage.PortRotations.Add(new PortRotation { RotationId = 2, ArrivalDate = new DateTime(2026, 1, 3), DepartureDate = new DateTime(2026, 1, 4),
+                Port = new Port { Name = "B", Latitude = 0, Longitude = 120, UtcOffset = TimeSpan.FromHours(8) } });
+            new VoyageClient().Save(voyage);
+            vm.Initialize(voyage);
+
+            vm.ImportHistory(new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2026, 1, 2, 0, 0, 0, DateTimeKind.Utc));
+            Assert.Equal(2, voyage.CaptainReports.OfType<AisReport>().Count());
+            vm.ImportHistory(new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2026, 1, 4, 0, 0, 0, DateTimeKind.Utc));
+            Assert.Equal(3, new VoyageClient().GetVoyage(voyage.Key).CaptainReports.OfType<AisReport>().Count());
+            Assert.False(vm.IsModified);
+
+            vm.CreateNextVoyage(VoyageType.Ballast);
+            Voyage next = vm.NextVoyage;
+            Assert.True(next.Id > 0);
+            Assert.Equal(next.Id, new VoyageClient().GetVoyage(voyage.Key).NextVoyageId);
+            Assert.Equal(VoyageType.Ballast, next.Type);
+            Assert.Equal("B", next.PortRotations.Single().Port.Name);
+            Assert.Equal(new DateTime(2026, 1, 4), next.PortRotations[0].DepartureDate);
+        }
+
+        [Fact]
+        public void ScheduledCompletion_CompletesTheVoyageWhenItsTimeHasPassed()
+        {
+            var client = new VoyageClient();
+            Voyage due = NewVoyage(), later = NewVoyage();
+            due.ReservedCompleteDate = DateTime.UtcNow.AddHours(-1);
+            later.ReservedCompleteDate = DateTime.UtcNow.AddDays(1);
+            client.Save(due);
+            client.Save(later);
+
+            new MainVM(client).Refresh();
+            Voyage stored = client.GetVoyage(due.Key);
+            Assert.Equal(VoyageStatus.Completed, stored.Status);
+            Assert.NotNull(stored.EndDate);
+            Assert.Null(stored.ReservedCompleteDate);
+            Assert.Null(client.GetVoyage(later.Key).EndDate);
+        }
+    }
+}
