@@ -1,5 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Jaldevo.Geo.Types;
 using Jaldevo.Nvm.Types;
+using Jaldevo.Server;
+using Jaldevo.Types;
 
 namespace Jaldevo.Nvm.ViewModel
 {
@@ -35,6 +41,43 @@ namespace Jaldevo.Nvm.ViewModel
         {
             get => searchCommenced;
             set => SetProperty(ref searchCommenced, value);
+        }
+
+        /// <summary>
+        /// The running typhoons from the server, each with its track oldest first; the last list stays when the
+        /// server cannot be read.
+        /// </summary>
+        private void LoadTyphoonsFromServer()
+        {
+            List<ServerTyphoonPoint> points;
+            try
+            {
+                points = client.Server.GetTyphoons();
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException || ex is ServerException)
+            {
+                LastError = ex.Message;
+                return;
+            }
+            GlobalVariables.TyphoonDataListFromServer = new TyphoonDataList
+            {
+                Typhoons = points.GroupBy(p => p.Id).Select(g => new Typhoon
+                {
+                    Id = g.Key,
+                    TyphoonPoints = g.OrderBy(p => p.Time).Select(p => new TyphoonPoint
+                    {
+                        Name = p.Name,
+                        Level = p.Level,
+                        Latitude = p.Lat,
+                        Longitude = p.Lon,
+                        MetocDateTime = p.Time,
+                        IsForecast = p.IsForecast,
+                        IsHistory = !p.IsForecast,
+                        MoveSpeed = p.MoveSpeed,
+                        WindSpeed = p.WindSpeed,
+                    }).ToList(),
+                }).ToList(),
+            };
         }
 
         private bool MatchesVesselAndCommenced(Voyage voyage)

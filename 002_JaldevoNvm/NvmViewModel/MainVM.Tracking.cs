@@ -192,6 +192,7 @@ namespace Jaldevo.Nvm.ViewModel
         /// <summary>Takes the typhoons last received (of the selected classes) into <see cref="TyphoonList"/>.</summary>
         public void QueryCurrentlyRunningTyphoon()
         {
+            LoadTyphoonsFromServer();
             var typhoons = GlobalVariables.TyphoonDataListFromServer?.GetTyphoons(TyphoonSelectedTypes)?.ToList() ?? new List<Typhoon>();
             TyphoonList.Clear();
             foreach (Typhoon typhoon in typhoons)

@@ -561,11 +561,14 @@ namespace Jaldevo.Nvm.ViewModel
 
         /// <summary>
         /// Shows the reports again after a report window changed them (the windows edit the
-        /// voyage's own report lists).
+        /// voyage's own report lists); the voyage is recalculated unless the user declined it.
         /// </summary>
         public void ReloadCaptainReports()
         {
+            VoyageCalculator.Ins.UpdateAlerts(Voyage);
             OnVoyageChanged();
+            if (NvmContext.Current.Settings.Recalculation)
+                RecalculateVoyage();
             RaisePropertyChanged(nameof(Voyage));
             RaisePropertyChanged(nameof(CurrentVoyage));
         }

@@ -81,9 +81,10 @@ namespace Jaldevo.Nvm.Report
 			return int.TryParse(digits.ToString(), out int value) ? value : 0;
 		}
 
+		/// <summary>The data a cell shows, kept in its Tag (a port, a bunker, the rotations of a voyage).</summary>
 		public static object GetCellData(XRControl cell)
 		{
-			throw new NotImplementedException();
+			return cell?.Tag;
 		}
 
 		/// <summary>Date and time texts are centred; other texts keep their alignment.</summary>

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Jaldevo.App.Data;
 using Jaldevo.App.User;
+using Jaldevo.Nvm;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
@@ -29,6 +30,8 @@ namespace Nvm.Tests
                 Account = new ServerAccount { UserId = "captain", Password = "s3cret", UserName = "Captain", UserCode = "U7", CompanyCode = "C7", CompanyName = "Fleet" },
                 UpdateFolder = "update",
                 UpdateVersion = "2.0.0.0",
+                NoticeFile = "notices.json",
+                TyphoonDataFile = "typhoons.json",
             };
             File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), JsonConvert.SerializeObject(settings));
             NvmServer.Shared = new NvmServer(dataFolder);
@@ -113,7 +116,7 @@ namespace Nvm.Tests
         }
 
         [Fact]
-        public void Search_ByVesselPortsAndCommenced_BackShowsAllAgain()
+        public void Search_ByVesselPortsAndCommenced_SortAndBack()
         {
             var main = SignedInMain();
             var busan = new Port { PortId = 1, Name = "Busan", UnLocode = "KRPUS" };
@@ -141,6 +144,15 @@ namespace Nvm.Tests
             main.GetVoyageList();
             Assert.Equal("West", main.VoyageList.Single().Name);
             Assert.True(main.IsSearched);
+
+            main.SearchVesselName = null;
+            main.SearchDischarging = null;
+            main.SearchCommenced = null;
+            main.GetVoyageList();
+            Assert.Equal(new[] { "East", "Other", "West" }, main.VoyageList.Select(v => v.Name));
+            main.ChangeSortOrder();
+            main.Search();
+            Assert.Equal(new[] { "West", "Other", "East" }, main.VoyageList.Select(v => v.Name));
 
             main.ResetSelectedVoyage();
             Assert.False(main.IsSearched);
@@ -185,6 +197,49 @@ namespace Nvm.Tests
             Assert.Throws<FileNotFoundException>(() => current.StartUpdater(info, false));
 
             Assert.Null(new UpdateClient(NvmServer.Shared, "JaldevoNvm", programFolder, new Version(2, 0, 0, 0)).Check());
+        }
+
+        [Fact]
+        public void Notices_AfterStartAreReceivedFromTheServer()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(dataFolder, "notices.json"), "[{\"Id\":\"" + id + "\",\"Title\":\"Maintenance\",\"Message\":\"Tonight\",\"Date\":\"2026-12-18T00:00:00Z\"}]");
+            var received = new System.Threading.ManualResetEventSlim();
+            EventHandler onReceived = (s, e) => received.Set();
+            NoticeManager.Shared.NoticeReceived += onReceived;
+            try
+            {
+                NoticeManager.Shared.Initialize();
+                NoticeManager.Shared.RequestNotices();
+                Assert.True(received.Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(NoticeManager.Shared.HasNotices());
+            }
+            finally
+            {
+                NoticeManager.Shared.NoticeReceived -= onReceived;
+            }
+        }
+
+        [Fact]
+        public void Typhoons_FromTheServerWithTracksOldestFirst_FilteredByLevel()
+        {
+            var main = SignedInMain();
+            File.WriteAllText(Path.Combine(dataFolder, "typhoons.json"), JsonConvert.SerializeObject(new[]
+            {
+                new ServerTyphoonPoint { Id = "T1", Name = "MAON", Level = "TS", Lat = 21, Lon = 131, Time = new DateTime(2026, 9, 2, 0, 0, 0, DateTimeKind.Utc), IsForecast = true },
+                new ServerTyphoonPoint { Id = "T1", Name = "MAON", Level = "TY", Lat = 20, Lon = 132, Time = new DateTime(2026, 9, 1, 0, 0, 0, DateTimeKind.Utc) },
+                new ServerTyphoonPoint { Id = "T2", Name = "LEKIMA", Level = "TD", Lat = 10, Lon = 140, Time = new DateTime(2026, 9, 1, 0, 0, 0, DateTimeKind.Utc) },
+            }));
+
+            main.QueryCurrentlyRunningTyphoon();
+            Assert.Equal(2, main.TyphoonList.Count);
+            var maon = main.TyphoonList.Single(t => t.Id == "T1");
+            Assert.Equal(0, maon.CurrentIndex);
+            Assert.Equal(20d, maon.CurrentPoint.Latitude);
+
+            main.TyphoonSelectedTypes.Add("TY");
+            main.QueryCurrentlyRunningTyphoon();
+            Assert.Equal("T1", main.TyphoonList.Single().Id);
         }
 
         [Fact]

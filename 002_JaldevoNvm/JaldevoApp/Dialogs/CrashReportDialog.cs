@@ -38,10 +38,18 @@ namespace Jaldevo.App.Dialogs
 				SendReport();
 		}
 
-		/// <summary>Sends the report to <see cref="ReportAddress"/>.</summary>
+		/// <summary>Sends the report (address, message and details) through the server; a failed send is only logged.</summary>
 		public void SendReport()
 		{
-			throw new NotImplementedException();
+			string report = string.Join(Environment.NewLine, ReportAddress, messageText.Text, detailsBox.Text);
+			try
+			{
+				Jaldevo.Server.NvmServer.Shared.SendCrashReport(report);
+			}
+			catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException || ex is Jaldevo.Server.ServerException)
+			{
+				Logger.Error(ex, "Crash report not sent");
+			}
 		}
 	}
 

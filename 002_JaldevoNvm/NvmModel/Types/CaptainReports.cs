@@ -35,6 +35,8 @@ namespace Jaldevo.Nvm.Types
 			{
 				Latitude = value?.Latitude ?? 0;
 				Longitude = value?.Longitude ?? 0;
+				// Every view of the position (ReportPosition, Position, LatLng) shows the new one.
+				OnPropertyChanged(string.Empty);
 			}
 		}
 		public double ReportPositionLon { get => Longitude; set => Longitude = value; }
@@ -46,6 +48,8 @@ namespace Jaldevo.Nvm.Types
 			{
 				Latitude = value?.Latitude ?? 0;
 				Longitude = value?.Longitude ?? 0;
+				// Every view of the position (ReportPosition, Position, LatLng) shows the new one.
+				OnPropertyChanged(string.Empty);
 			}
 		}
 		public bool IsCompleted { get; set; }
@@ -105,6 +109,7 @@ namespace Jaldevo.Nvm.Types
 		public virtual object Clone()
 		{
 			var copy = (CaptainReport)MemberwiseClone();
+			copy.ClearPropertyChanged();
 			copy.FuelInfos = new BunkerQuantities(FuelInfos);
 			return copy;
 		}
