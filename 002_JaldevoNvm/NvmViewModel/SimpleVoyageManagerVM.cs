@@ -39,6 +39,8 @@ namespace Jaldevo.Nvm.ViewModel
         /// <summary>The edited voyage, as the controls name it.</summary>
         public Voyage Voyage => Data;
 
+        protected override VesselSection EditedVesselSection => Data?.Vessel;
+
         /// <summary>The voyage that follows this one; null or Index 0 while not saved.</summary>
         public Voyage NextVoyage
         {

@@ -44,6 +44,8 @@ namespace Jaldevo.Nvm.ViewModel
         /// <summary>The edited voyage, as the port control names it.</summary>
         public Voyage CurrentVoyage => Voyage;
 
+        protected override VesselSection EditedVesselSection => Voyage?.Vessel;
+
         /// <summary>The voyage that follows this one; null or Id 0 while not saved.</summary>
         public Voyage NextVoyage
         {

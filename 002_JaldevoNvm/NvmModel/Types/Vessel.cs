@@ -65,7 +65,7 @@ namespace Jaldevo.Nvm.Types
 		public string CreatorName { get; set; }
 		public VesselRightType RightType { get; set; }
 		public string Desc { get; set; }
-		/// <summary>Cargo gear lines, "count:weight:qty:desc:" each.</summary>
+		/// <summary>Cargo gear lines, "[type][weight][D][qty][desc]" each, then a "/" line.</summary>
 		public string EquipmentDesc { get; set; }
 		public string GearDescription { get => EquipmentDesc; set => EquipmentDesc = value; }
 		public DateTime ExpireRemove { get; set; }

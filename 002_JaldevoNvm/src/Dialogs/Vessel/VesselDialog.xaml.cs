@@ -303,8 +303,8 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
 
 
         /// <summary>
-        /// Writes each gear entry as "count:weight:qty:desc:" and joins them with no separator. For
-        /// example, 2, 30, 1, "X" gives "2:30:1:X:". An empty list gives an empty string.
+        /// Writes each gear entry as "[type][weight][D][qty][desc]" (the form VesselGearDesc reads) on its own
+        /// line, each followed by a "/" line: the dialog reads the lines back, the report the '/' segments.
         /// </summary>
         private void SetGearDesc()
         {
@@ -314,7 +314,7 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
                 while (items.MoveNext())
                 {
                     var item = items.Current;
-                    Item.EquipmentDesc = $"{Item.EquipmentDesc}{item.UnitCount}:{item.UnitWeight}:{item.UnitQty}:{item.UnitDesc}:";
+                    Item.EquipmentDesc = $"{Item.EquipmentDesc}[{item.UnitType}][{item.UnitWeight}][D][{item.UnitQty}][{item.UnitDesc}]\r\n/\r\n";
                 }
             }
         }
