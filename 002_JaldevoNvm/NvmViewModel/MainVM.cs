@@ -138,6 +138,11 @@ namespace Jaldevo.Nvm.ViewModel
                     RaisePropertyChanged(nameof(SelectedVoyage));
                     RaisePropertyChanged(KEY_ConstructCaptainReport);
                     LoadAisHistory(value);
+                    if (IsSelectedVoyageOnly)
+                    {
+                        // The map shows only the selected voyage, so it redraws for the new one.
+                        CurrentSailingVoyageListChanged?.Invoke();
+                    }
                 }
             }
         }

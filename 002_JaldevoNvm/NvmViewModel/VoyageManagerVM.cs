@@ -391,6 +391,7 @@ namespace Jaldevo.Nvm.ViewModel
             VoyageVessels.Apply(Voyage, vessel);
             VesselData = vessel;
             OnVoyageChanged();
+            RefreshVesselGrids();
         }
 
         /// <summary>Stores the vessel edited in the vessel dialog and takes it as the voyage's vessel.</summary>
@@ -525,7 +526,8 @@ namespace Jaldevo.Nvm.ViewModel
             if (reportType == CaptainReportType.Departure)
             {
                 portIndex = reportIndex - 1;
-                if (Voyage.IsStartPortIncluded && portIndex - 1 == StartPortIndex)
+                // The window adds the extra index only for the selected start port itself.
+                if (Voyage.IsStartPortIncluded && portIndex - 1 == StartPortIndex && SelectedPortIndex == StartPortIndex)
                     portIndex -= 1;
             }
             PortRotation port = Voyage.GetPortRotation(portIndex, false);

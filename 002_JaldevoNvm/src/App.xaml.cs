@@ -42,7 +42,7 @@ namespace Jaldevo.Nvm
 		}
 
 		/// <summary>
-		/// Values shared by the windows (e.g. "StartArgs", the start arguments MainWindow handles once).
+		/// Values shared by the windows (e.g. the start arguments MainWindow handles once).
 		/// </summary>
 		public static Dictionary<string, object> SharedProperties { get; } = new Dictionary<string, object>();
 

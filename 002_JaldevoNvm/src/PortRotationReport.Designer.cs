@@ -19,6 +19,13 @@ public partial class PortRotationReport : XtraReport
         this.includeActualFlag = includeActual;
         this.includeForecastFlag = includeForecast;
         reportDataSource.DataSource = voyage;
+        // The cell formatters read these parameters: the user's units and display choices, and the port the voyage is at.
+        ApplyPersonalOptions(OptionManager.Instance.Personal);
+        countParameter.Value = GetVoyagePortIndex();
+        foreach (XRTableCell cell in new[] { arrivalCell1, arrivalCell2, arrivalCell3, arrivalCell4, arrivalCell5, arrivalCell6 })
+            cell.BeforePrint += FormatArrivalCell;
+        foreach (XRTableCell cell in new[] { departureCell1, departureCell2, departureCell3, departureCell4, departureCell5, departureCell6, departureCell7, departureCell8, departureCell9, departureCell10 })
+            cell.BeforePrint += FormatDepartureCell;
     }
 
     /// <summary>

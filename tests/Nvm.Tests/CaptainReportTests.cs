@@ -82,6 +82,24 @@ namespace Nvm.Tests
             Assert.IsType<DepartureReport>(stored.CaptainReports[1]);
         }
 
+        /// <summary>
+        /// The manager's departure cell passes the port index plus one, one more for the included start port: the
+        /// selected start port and the port after it share index 2, the selection tells them apart.
+        /// </summary>
+        [Fact]
+        public void ManagerDepartureCell_OpensTheSelectedPortsReport()
+        {
+            Voyage voyage = TwoPortVoyage();
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Panama" } });
+            voyage.IsStartPortIncluded = true;
+            var vm = new VoyageManagerVM();
+            vm.Initialize(voyage);
+            vm.SelectedPortIndex = 0;
+            Assert.Equal("Busan", vm.GetCaptainReport(2, CaptainReportType.Departure).Port.Name);
+            vm.SelectedPortIndex = 1;
+            Assert.Equal("Long Beach", vm.GetCaptainReport(2, CaptainReportType.Departure).Port.Name);
+        }
+
         [Fact]
         public void ReportWarnings_AreListedUntilAccepted()
         {

@@ -176,6 +176,7 @@ namespace Nvm.Tests
             Assert.Equal(1, redraws);
             Assert.Equal("West", main.GetVoyageTrackList().Single().Name);
             main.CurrentVoyage = null;
+            Assert.Equal(2, redraws);
             Assert.Equal(2, main.GetVoyageTrackList().Count);
         }
 

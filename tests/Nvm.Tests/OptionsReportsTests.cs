@@ -34,7 +34,7 @@ namespace Nvm.Tests
 
             var cancelled = new OptionVM(settings);
             cancelled.General.DefaultScale = 9;
-            Assert.Equal(4, settings.General.DefaultScale);
+            Assert.Equal(14, settings.General.DefaultScale);
             Assert.False(File.Exists(path));
 
             var vm = new OptionVM(settings);

@@ -74,6 +74,8 @@ namespace Nvm.Tests
             list.UpdateFetchCount(3);
             list.UpdatePageInfo(2);
             Assert.Equal(4, list.TotalCount);
+            list.UpdatePageInfo(5);
+            Assert.Equal(2, list.PageNumber);
             int riverId = list.Vessels.Single(v => v.Name == "River").Id;
             list.InitPageInfo();
 
@@ -110,8 +112,11 @@ namespace Nvm.Tests
             var after = Stored(list);
             Assert.Equal(before.Select(Body), after.Select(Body));
 
-            // A second export into the same folder meets the duplicates: skipped when so decided.
-            export.VesselDuplicated += (s, e) => export.CurrentDecision = DuplicationHandlingType.Skip;
+            // Importing or exporting again meets the duplicates: the dialog's Skip button answers Override.
+            import.VesselDuplicated += (s, e) => import.DuplicationHandlingType = DuplicationHandlingType.Override;
+            await import.ImportVessel(import.ConvertFolderPathToImportDirectory(exportFolder));
+            Assert.Equal(0, import.NewCount + import.ReplacedCount);
+            export.VesselDuplicated += (s, e) => export.CurrentDecision = DuplicationHandlingType.Override;
             await export.ExportVesselsFromIds(after.Select(v => v.Id), "Export");
             Assert.Equal(2, export.SkippedVesselCount);
         }

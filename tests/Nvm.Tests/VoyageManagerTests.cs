@@ -180,5 +180,30 @@ namespace Nvm.Tests
             vm.SelectedItem = vm.Options[(int)SpeedType.None + 1];
             Assert.Equal(SpeedType.None, vm.SpeedConsumptionOption);
         }
+
+        [Fact]
+        public void ConsumptionGrid_EditIsWrittenToTheVoyage_SyncedSecondRowTakesTheFirst()
+        {
+            var vm = new VoyageManagerVM();
+            vm.Initialize(NewVoyage());
+            vm.Voyage.Vessel.BunkerType = BunkerType.HFO;
+            vm.Voyage.Vessel.Consumption.GetConsumptionOption(BunkerType.HFO).IsSyncMainConsumption = true;
+            VesselDataBunkerConsumption consumption = vm.Voyage.Vessel.Consumption.GetSpeedConsumption(SpeedType.Eco);
+
+            var main = vm.MainConsumptions;
+            Assert.Equal(30, main[0].BallastConsumption);
+            main[0].LadenConsumption = 28;
+            main[1].LadenConsumption = 99;
+            vm.ChangeConsumption(VesselConsumptionAreaType.MainConsumption, VesselConsumptionItemType.ME_Laden);
+            Assert.Equal(28, consumption.MainFirst.Laden);
+            Assert.Equal(28, consumption.MainSecond.Laden);
+            Assert.True(vm.IsModified);
+
+            var sub = vm.SubConsumptions;
+            sub[1].SeaConsumption = 0.5;
+            vm.ChangeConsumption(VesselConsumptionAreaType.SubConsumption, VesselConsumptionItemType.DG_Sea);
+            Assert.Equal(2, consumption.SubFirst.Sea);
+            Assert.Equal(0.5, consumption.SubSecond.Sea);
+        }
     }
 }

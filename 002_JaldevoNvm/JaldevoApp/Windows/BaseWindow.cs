@@ -150,6 +150,25 @@ namespace Jaldevo.App.Windows
 			}
 		}
 
+		/// <summary>The result of a modal window; setting it on a window shown without ShowDialog just closes it.</summary>
+		public new bool? DialogResult
+		{
+			get => base.DialogResult;
+			set
+			{
+				try
+				{
+					base.DialogResult = value;
+				}
+				catch (InvalidOperationException)
+				{
+					// A window already closed (no source left) is left alone.
+					if (PresentationSource.FromVisual(this) != null)
+						Close();
+				}
+			}
+		}
+
 		#endregion
 
 		#region Position and size

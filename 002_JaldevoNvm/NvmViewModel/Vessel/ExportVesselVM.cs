@@ -205,7 +205,8 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                         if (File.Exists(Path.Combine(folder, VesselFileConstructor.VesselFileName)))
                         {
                             DuplicationHandlingType decision = DecideDuplicate(vessel);
-                            if (decision == DuplicationHandlingType.Skip)
+                            // The duplicate dialog's Skip button answers Override.
+                            if (decision == DuplicationHandlingType.Skip || decision == DuplicationHandlingType.Override)
                             {
                                 SkippedVesselCount++;
                                 continue;

@@ -237,9 +237,12 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                     continue;
                 imported.Add(vessel);
                 VesselData old = FindSameName(existing, vessel);
-                bool replace = old != null && (DuplicationHandlingType == DuplicationHandlingType.Replace || DuplicationHandlingType == DuplicationHandlingType.Override);
-                if (old != null && DuplicationHandlingType == DuplicationHandlingType.Skip)
+                bool replace = old != null && DuplicationHandlingType == DuplicationHandlingType.Replace;
+                // The duplicate dialog's Skip button answers Override.
+                if (old != null && (DuplicationHandlingType == DuplicationHandlingType.Skip || DuplicationHandlingType == DuplicationHandlingType.Override))
                     continue;
+                if (old != null && DuplicationHandlingType == DuplicationHandlingType.Rename)
+                    vessel.VesselName = GetFreeName(existing.Concat(imported), vessel.VesselName);
                 try
                 {
                     vessel.Id = replace ? old.Id : 0;
@@ -256,6 +259,17 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                     FailedCount++;
                     ResultMessage.Add(vessel.VesselName + ": " + ex.Message);
                 }
+            }
+        }
+
+        /// <summary>"name (2)", "name (3)"... whichever no vessel has yet.</summary>
+        private static string GetFreeName(IEnumerable<VesselData> vessels, string name)
+        {
+            for (int i = 2; ; i++)
+            {
+                string candidate = name?.Trim() + " (" + i + ")";
+                if (FindSameName(vessels, new VesselData { VesselName = candidate }) == null)
+                    return candidate;
             }
         }
 

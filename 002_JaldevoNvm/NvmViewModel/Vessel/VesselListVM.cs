@@ -151,9 +151,11 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
             PageNumber = 1;
         }
 
+        /// <summary>Shows the page, kept within the pages of the last search.</summary>
         public void UpdatePageInfo(int pageNumber)
         {
-            PageNumber = Math.Max(1, pageNumber);
+            int lastPage = Math.Max(1, (TotalCount + FetchCount - 1) / FetchCount);
+            PageNumber = Math.Max(1, Math.Min(pageNumber, lastPage));
             Search();
         }
 

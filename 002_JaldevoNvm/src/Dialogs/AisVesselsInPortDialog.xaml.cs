@@ -34,6 +34,8 @@ namespace Jaldevo.Nvm.Dialogs
                 dialog = new AisVesselsInPortDialog();
             }
 
+            // As with the vessel info panel: the owner's closing really closes this shared window.
+            dialog.SetOwner(windowPosition.Owner);
             dialog.gcGrid.ItemsSource = aisVessels;
 
             //ダイアログ表示位置指定

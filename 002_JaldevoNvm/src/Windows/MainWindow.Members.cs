@@ -30,6 +30,12 @@ namespace Jaldevo.Nvm.Windows
             bciShowChinaLocalEca.IsChecked = mapOption.ChinaLocalEcaSetting.IsVisible;
             bciFullMap.IsChecked = ViewModel.IsFullMap;
             bciJaldevoMap.IsChecked = true;
+
+            // The status bar shows the map's mouse position.
+            var coordinate = new System.Windows.Data.MultiBinding { Converter = new Jaldevo.Nvm.Converters.MapMousePositionStringConverter() };
+            coordinate.Bindings.Add(new System.Windows.Data.Binding(nameof(mcMap.MousePositionLon)) { Source = mcMap });
+            coordinate.Bindings.Add(new System.Windows.Data.Binding(nameof(mcMap.MousePositionLat)) { Source = mcMap });
+            System.Windows.Data.BindingOperations.SetBinding(bsiCoordinate, DevExpress.Xpf.Bars.BarItem.ContentProperty, coordinate);
         }
 
         /// <summary>
@@ -110,10 +116,6 @@ namespace Jaldevo.Nvm.Windows
         }
 
         /// <summary>
-        /// An ended voyage opens no window: the user is told it has ended and may extend it, which
-        /// makes it active again.
-        /// </summary>
-        /// <summary>
         /// When the server session has ended while the user is still signed in and the window is
         /// shown, the user signs in again over it (App.RequestSignIn); a failed sign-in closes the
         /// window as a sign-out, which brings the sign-in window back.
@@ -136,6 +138,10 @@ namespace Jaldevo.Nvm.Windows
             return true;
         }
 
+        /// <summary>
+        /// An ended voyage opens no window: the user is told it has ended and may extend it, which
+        /// makes it active again.
+        /// </summary>
         private void ShowEndedVoyage(Voyage voyage)
         {
             if (voyage?.EndDate.HasValue != true)

@@ -507,6 +507,8 @@ namespace Jaldevo.Nvm.Windows
         private void BwMain_ContentRendered(object sender, EventArgs e)
         {
             ((INotifyPropertyChanged)ViewModel).PropertyChanged += OnViewModelPropertyChanged;
+            // The weather panel's typhoon switch asks for the routes to be drawn again.
+            ViewModel.VesselRouteMap.RouteRefreshRequested += (s, args) => mcMap.Refresh();
 
             mftcFolderTab.Initialize();
             mstcSearchTab.Initialize();
@@ -695,8 +697,8 @@ namespace Jaldevo.Nvm.Windows
             object value;
             // StartArgs is read and then set to null, so start arguments are handled only once
             // even if this method runs again.
-            App.SharedProperties.TryGetValue("StartArgs", out value);
-            App.SharedProperties["StartArgs"] = null;
+            App.SharedProperties.TryGetValue(EmbeddedStringTable.Lookup(28657), out value);
+            App.SharedProperties[EmbeddedStringTable.Lookup(28657)] = null;
 
             string[] args = value as string[];
             if (args == null || args.Length == 0)

@@ -45,6 +45,9 @@ namespace Jaldevo.Nvm.Windows
 				tcTabControl.SelectedIndex = tcTabControl.Items.IndexOf(tiNavigation1);
 			else if (Type == OptionDialogType.WithMapNavigationOptionEca)
 				tcTabControl.SelectedIndex = tcTabControl.Items.IndexOf(tiNavigation2);
+			// The sign-in window's "Network settings" link opens on the network page.
+			else if (Type == OptionDialogType.ApplicationDialog)
+				tcTabControl.SelectedIndex = tcTabControl.Items.IndexOf(tiNetwork);
 		}
 
 		private void NavigationOptionControl_EcaListInfoClick(object sender, EventArgs e)

@@ -172,7 +172,11 @@ namespace Jaldevo.Nvm.Windows
        
         private void VmpcSimplePortRotation_ReportListClick(object sender, EventArgs e)
         {            
-            new UnhandledCaptainReportListWindow(ViewModel.Data, GetPosition(WindowStartupLocation.CenterOwner)).ShowDialog();
+            UnhandledCaptainReportListWindow window = new UnhandledCaptainReportListWindow(ViewModel.Data, GetPosition(WindowStartupLocation.CenterOwner));
+            window.ShowDialog();
+            // Applied or deleted reports are stored with the voyage's next save.
+            if (window.IsChanged)
+                ViewModel.IsModified = true;
         }
         
         private void BsiNavigationFormula_ItemClick(object sender, ItemClickEventArgs e)

@@ -141,8 +141,8 @@ namespace Jaldevo.Nvm.Windows
             }
             if(captainReport is ArrivalReport)
             {
-                // An arrival needs the item before the target to have departed.
-                if (!ViewModel.Voyage.FindPreviousItem(targetPortRotationIndex, false).IsDeparted)
+                // An arrival needs the item before the target to have departed (the first port has none).
+                if (ViewModel.Voyage.FindPreviousItem(targetPortRotationIndex, false)?.IsDeparted != true)
                 {
                     ShowMessage("rr.NVM0634");
                     return false;
@@ -187,7 +187,7 @@ namespace Jaldevo.Nvm.Windows
                 // 새 입항 리포트를 추가한다.
                 collection.Add(captainReport);
             }
-            else if (captainReport is DepartureReport)
+            else if (captainReport is DepartureReport && index + 1 < tempVoyage.PortRotationList.Count)
             {
                 // A departure report is stored on the item after the target call, not on the call
                 // itself. Any existing departure report there is removed even when the new one is

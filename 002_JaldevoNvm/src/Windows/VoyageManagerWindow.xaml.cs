@@ -419,6 +419,11 @@ namespace Jaldevo.Nvm.Windows
             Refresh();
         }
 
+        private void VmcVessel_ConsumptionChanged(object sender, Controls.VoyageManager.VesselConsumptionChangeEventArgs e)
+        {
+            ViewModel.ChangeConsumption(e.Area, e.Item);
+        }
+
         private void VmcVessel_FocusChanged(object sender, KeyEventArgs e)
         {
             vmpcPort.SetFocus();

@@ -72,6 +72,8 @@ namespace Jaldevo.Nvm.Windows
                     // This ends the whole process, not just this dialog.
                     Environment.Exit(0);
                 }
+                // Without the permit no link is made, however the message was closed.
+                return;
             }
 
             // The code goes into the code query parameter of the link shown in the result box.
@@ -111,6 +113,8 @@ namespace Jaldevo.Nvm.Windows
                 {
                     Environment.Exit(0);
                 }
+                // Without the permit no link is made, however the message was closed.
+                return;
             }
 
             string code = ViewModel.GetNewCode();
@@ -279,6 +283,8 @@ namespace Jaldevo.Nvm.Windows
 
         private void cbUnshareSearchType_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
+            // The first item lists by voyage, the second by user.
+            ViewModel.RbUnshareVoyage = !(sender is DevExpress.Xpf.Editors.ComboBoxEdit cb && cb.ItemsSource is System.Collections.IList types && types.IndexOf(cb.EditValue) == 1);
             if (ViewModel.RbUnshareVoyage)
             {
                 ViewModel.CbUnshareSearchTypeChangedAsync();

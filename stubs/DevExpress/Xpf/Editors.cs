@@ -306,6 +306,10 @@ namespace DevExpress.Xpf.Editors.Settings
 	{
 	}
 
+	public partial class CheckEditSettings : BaseEditSettings
+	{
+	}
+
 	public partial class ButtonEditSettings : TextEditSettings
 	{
 		public ButtonInfoCollection Buttons { get; } = new ButtonInfoCollection();

@@ -68,7 +68,7 @@ namespace Jaldevo.Nvm.Types.Option
 	/// <summary>Application-wide display settings.</summary>
 	public partial class GeneralOptions : NotifyModel
 	{
-		private int defaultScale = 4;
+		private int defaultScale = 14;
 		private GlobalSettingType namingOption;
 		private int portNameDisplayStyle;
 

@@ -205,7 +205,7 @@ namespace Jaldevo.Nvm.Controls.Main
             {
                 // Only voyages of the selected status are shown, so a folder can have no voyage
                 // nodes at all.
-                var voyages = ((List<Voyage>)subVoyageListObject).Where(m => m.VoyageType == this.ViewModel.SelectedVoyageType);
+                var voyages = ((List<Voyage>)subVoyageListObject).Where(m => this.ViewModel.SelectedVoyageStatus is not VoyageStatus status || m.Status == status);
 
                 if (this.ViewModel.TreeSortType == MainSortType.Name)
                 {
@@ -248,12 +248,12 @@ namespace Jaldevo.Nvm.Controls.Main
                 // A rename expands the parent's node; a DisplayName change expands the folder's
                 // own node. Any other change scrolls the focused row into view.
                 this.tlvVoyage.ExpandNode(
-                    this.tlvVoyage.FindNodeByFieldValue("Content", folder.Parent.Key).RowHandle);
+                    this.tlvVoyage.FindNodeByFieldValue("Content", folder.Parent).RowHandle);
             }
             else if (e.PropertyName == "DisplayName")
             {
                 this.tlvVoyage.ExpandNode(
-                    this.tlvVoyage.FindNodeByFieldValue("Content", folder.Key).RowHandle);
+                    this.tlvVoyage.FindNodeByFieldValue("Content", folder).RowHandle);
             }
             else
             {
@@ -489,8 +489,8 @@ namespace Jaldevo.Nvm.Controls.Main
         private void BbiNewFolder_ItemClick(object sender, ItemClickEventArgs e)
         {
             var selectedNode = this.tlvVoyage.FocusedNode ?? this.tlvVoyage.GetNodeByRowHandle(0);
-            // The focused node must hold a Folder; this cast throws on a voyage node.
-            var parentFolder = (Folder)selectedNode.Content;
+            // On a voyage node the new folder goes into the voyage's folder.
+            var parentFolder = selectedNode.Content as Folder ?? (Folder)selectedNode.ParentNode.Content;
 
             var folderName = GeneralTextInputDialog.GetInput(Translation.Translate("새 폴더 생성"), Translation.Translate("폴더 이름 입력"), string.Empty, Window.GetWindow(this));
 
@@ -689,11 +689,20 @@ namespace Jaldevo.Nvm.Controls.Main
                 return;
             }
 
-            // Only checking a status acts; unchecking does nothing.
-            if (value.IsChecked == true)
+            // The checked item picks the status shown and unchecks the others; with none checked
+            // every voyage shows.
+            foreach (BarCheckItem item in new[] { this.bcOnGoing, this.bcStandby, this.bcCompleted })
             {
-                this.ViewModel.VoyageTypeChanged(true, false);
+                if (item != value)
+                {
+                    item.IsChecked = false;
+                }
             }
+
+            this.ViewModel.SelectedVoyageStatus = value.IsChecked != true ? (VoyageStatus?)null
+                : value == this.bcOnGoing ? VoyageStatus.Active
+                : value == this.bcStandby ? VoyageStatus.Planning : VoyageStatus.Completed;
+            this.ViewModel.VoyageTypeChanged(true, false);
         }
 
         /// <summary>

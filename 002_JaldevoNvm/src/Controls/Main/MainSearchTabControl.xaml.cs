@@ -59,6 +59,9 @@ namespace Jaldevo.Nvm.Controls.Main
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // The result panel starts slid away, so the search options show first.
+            if (!ViewModel.IsSearchResultVisible)
+                panSearchResult.Margin = new Thickness(panSearchOption.ActualWidth, 0, 0, 0);
         }
 
         /// <summary>

@@ -51,11 +51,14 @@ namespace Jaldevo.Nvm.Controls.Reports
         }
 
         /// <summary>
-        /// The kind of report the captain report dialog holding this header form edits.
+        /// The kind of report the captain report dialog holding this header form edits. An AIS report
+        /// (always read-only) has no form to fill: Event fills none, so OK closes the dialog.
         /// </summary>
         public CaptainReportType GetCaptainReportType()
         {
-            return Window.GetWindow(this) is Jaldevo.Nvm.Dialogs.Reports.CaptainReportDialog dialog ? dialog.ReportType : CaptainReportType.All;
+            if (Window.GetWindow(this) is Jaldevo.Nvm.Dialogs.Reports.CaptainReportDialog dialog)
+                return dialog.CaptainReport is AisReport ? CaptainReportType.Event : dialog.ReportType;
+            return CaptainReportType.All;
         }
     }
 }

@@ -49,6 +49,9 @@ public partial class NoonReportControl : UserControl
   /// </summary>
   private void PositionButton_Click(object sender, RoutedEventArgs e)
   {
+      // A read-only report keeps its position.
+      if (IsReadOnly)
+          return;
       var report = Report;
       var latitude = report?.DeparturePort?.Lat ?? 0;
       var longitude = Report?.DeparturePort?.Lon ?? 0;

@@ -44,6 +44,9 @@ public partial class ResumingReportControl : UserControl
   /// </summary>
   private void PositionButton_Click(object sender, RoutedEventArgs e)
   {
+      // A read-only report keeps its position.
+      if (IsReadOnly)
+          return;
       var report = Report;
       var latitude = report?.DeparturePort?.Lat ?? 0;
       var longitude = Report?.DeparturePort?.Lon ?? 0;

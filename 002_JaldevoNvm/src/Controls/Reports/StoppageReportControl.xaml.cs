@@ -22,6 +22,9 @@ namespace Jaldevo.Nvm.Controls.Reports
 
         private void PositionButton_Click( object sender, RoutedEventArgs e )
         {
+            // A read-only report keeps its position.
+            if (IsReadOnly)
+                return;
             // With no report or no port, the dialog opens at 0,0 with a zero time offset.
             var position = Report?.Port?.Latitude ?? 0;
             var longitude = Report?.Port?.Longitude ?? 0;

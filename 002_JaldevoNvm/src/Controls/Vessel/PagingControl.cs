@@ -18,6 +18,18 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         public event EventHandler PageNumberChanged;
 
+        /// <summary>Previous and next page buttons around the page number.</summary>
+        public PagingControl()
+        {
+            var previous = new Button { Content = "<" };
+            previous.Click += (s, e) => SetCurrentValue(PageNumberProperty, Math.Max(1, PageNumber - 1));
+            var page = new TextBlock { Margin = new Thickness(6, 0, 6, 0), VerticalAlignment = VerticalAlignment.Center };
+            page.SetBinding(TextBlock.TextProperty, new System.Windows.Data.Binding(nameof(PageNumber)) { Source = this });
+            var next = new Button { Content = ">" };
+            next.Click += (s, e) => SetCurrentValue(PageNumberProperty, PageNumber + 1);
+            Content = new StackPanel { Orientation = Orientation.Horizontal, Children = { previous, page, next } };
+        }
+
         public event EventHandler FetchCountChanged;
 
         public int PageNumber

@@ -54,7 +54,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
         /// The resource lookup and color conversion run once per instance, before the constructor
         /// body. This brush paints the right-type cell of Member and Template rows.
         /// </summary>
-        private readonly SolidColorBrush SharedVesselTypeBrush = string.Equals((string)Application.Current.TryFindResource(""), "") ? new SolidColorBrush() : new SolidColorBrush((Color)ColorConverter.ConvertFromString(""));
+        private readonly SolidColorBrush SharedVesselTypeBrush = string.IsNullOrEmpty(Application.Current.TryFindResource("") as string) ? new SolidColorBrush() : new SolidColorBrush((Color)ColorConverter.ConvertFromString(""));
 
         #region Prpoerties
 
@@ -316,6 +316,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void HandleSendEvent()
         {
+            if (CheckItemSelected() is false) return;
             var vesselId = SelectedVesselId;
             var vessel = vesselId is null ? null : viewModel.GetSelectedItem(SelectedVesselId.Value);
             VesselImportExport.SendVessel(this.GetWindow(), vessel.ToData(), vessel.name + @".ves", null, default(DevExpress.XtraPrinting.ExportFormat), true);
@@ -333,6 +334,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void HandlePrintEvent()
         {
+            if (CheckItemSelected() is false) return;
             var vesselId = SelectedVesselId;
             var vessel = vesselId is null ? null : viewModel.GetSelectedItem(SelectedVesselId.Value);
             new VesselDetailReport(vessel.ToData()).Print();

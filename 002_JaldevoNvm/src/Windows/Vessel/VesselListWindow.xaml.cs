@@ -61,7 +61,8 @@ namespace Jaldevo.Nvm.Windows.Vessel
             
             vlcVesselList.InitializeViewModel(vm);
 
-            if (showDialogResultPanal == false)
+            // Picking a vessel (the managers): OK/Cancel shown, a double-click or Enter selects.
+            if (showDialogResultPanal)
             {
                 Title = obf.ObfMessage.WVesselList_txtTitle;
                 vlcVesselList.OpenVesselClick += VlcVesselList_OpenVesselClick;
