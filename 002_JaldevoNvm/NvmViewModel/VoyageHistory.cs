@@ -25,6 +25,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 voyage.CaptainReports.Add(new AisReport
                 {
+                    Id = CaptainReport.NextId(voyage),
                     VoyageId = voyage.Id,
                     ReceivedAt = position.ReceivedAt,
                     ReportLt = position.ReceivedAt,
