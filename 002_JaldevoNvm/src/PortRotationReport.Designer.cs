@@ -492,6 +492,8 @@ public partial class PortRotationReport : XtraReport
         this.Parameters.AddRange(new Parameter[] { this.TimeUnitParameter, this.RobTypeParameter, this.StatusLineParameter, this.dateFormatParameter, this.timeFormatParameter, this.speedUnitParameter, this.distanceUnitParameter, this.ratioFormatParameter, this.fuelUnitParameter, this.dieselUnitParameter, this.countParameter });
         this.DataSource = this.reportDataSource;
         this.ParametersRequestSubmit += this.RequestParameters;
+        // ToggleRobBand shows or hides the departure band by the ROB type setting.
+        this.departureDetailReport.BeforePrint += this.ToggleRobBand;
     }
 
     /// <summary>
