@@ -222,12 +222,17 @@ namespace Jaldevo.Nvm.ViewModel
             IsModified = true;
         }
 
-        /// <summary>Calculates the voyage's times, consumption and ROBs (VoyageCalculator).</summary>
+        /// <summary>
+        /// Calculates the voyage's times, consumption and ROBs (VoyageCalculator), which also sets the
+        /// missing leg distances. A route with ECA distance asks for the bypass count while none is set.
+        /// </summary>
         public void Calculate()
         {
             VoyageCalculator.Ins.Calculate(Data);
             IsModified = true;
             ApplyChanges();
+            if (Data.EcaStrategy != EcaStrategy.None && Data.BypassEcaCount == 0 && Data.RouteRotations.Any(p => p.EcaDistance > 0))
+                OnBypassEca();
         }
 
         /// <summary>

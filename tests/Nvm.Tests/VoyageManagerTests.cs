@@ -91,6 +91,26 @@ namespace Nvm.Tests
         }
 
         [Fact]
+        public void SimpleCalculate_RouteThroughEca_AsksForTheBypassCountUntilOneIsSet()
+        {
+            var vm = new SimpleVoyageManagerVM();
+            Voyage voyage = NewVoyage();
+            ((Port)voyage.PortRotations[0].Port).IsEca = true;
+            voyage.PortRotations.Add(new PortRotation { RotationId = 2, Port = new Port { Name = "B", Latitude = 0, Longitude = 120, IsEca = true } });
+            voyage.EcaStrategy = EcaStrategy.ShortestDistance;
+            vm.Initialize(voyage);
+            int asked = 0;
+            vm.BypassEca += (s, e) => asked++;
+
+            vm.Calculate();
+            Assert.Equal(1, asked);
+            vm.OnBypassEcaChanged(2);
+            vm.Calculate();
+            Assert.Equal(1, asked);
+            Assert.Equal(2, voyage.BypassEcaCount);
+        }
+
+        [Fact]
         public void Calculate_KeepsActualTimesAndEnteredRobs_RecalculateAfterRollbackFollowsTheLastConfirmedTime()
         {
             var vm = new VoyageManagerVM();
