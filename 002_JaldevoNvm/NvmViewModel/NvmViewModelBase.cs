@@ -1,28 +1,18 @@
-using System.Collections.Generic;
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm.ViewModel
 {
     /// <summary>
-    /// Base of the view models bound by the windows: keeps values and raises PropertyChanged.
+    /// Base of the view models bound by the windows: keeps values and raises PropertyChanged (through the
+    /// models' NotifyModel).
     /// </summary>
-    public abstract partial class NvmViewModelBase : INotifyPropertyChanged
+    public abstract partial class NvmViewModelBase : NotifyModel
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-
         protected bool SetProperty<T>(ref T field, T value, [CallerMemberName] string propertyName = null)
-        {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-                return false;
-            field = value;
-            RaisePropertyChanged(propertyName);
-            return true;
-        }
+            => Set(ref field, value, propertyName);
 
         protected void RaisePropertyChanged([CallerMemberName] string propertyName = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-        }
+            => OnPropertyChanged(propertyName);
     }
 }

@@ -152,9 +152,10 @@ namespace DevExpress.Xpf.Core
 		Append
 	}
 
-	public partial class DragRecordOverEventArgs : RoutedEventArgs
+	/// <summary>Where a dragged record is over or dropped: the position, the target record and its row.</summary>
+	public abstract partial class RecordDropTargetEventArgs : RoutedEventArgs
 	{
-		public DragRecordOverEventArgs(DropPosition dropPosition, object targetRecord, int targetRowHandle)
+		protected RecordDropTargetEventArgs(DropPosition dropPosition, object targetRecord, int targetRowHandle)
 		{
 			DropPosition = dropPosition;
 			TargetRecord = targetRecord;
@@ -167,21 +168,22 @@ namespace DevExpress.Xpf.Core
 		public DragDropEffects Effects { get; set; } = DragDropEffects.Move;
 	}
 
+	public partial class DragRecordOverEventArgs : RecordDropTargetEventArgs
+	{
+		public DragRecordOverEventArgs(DropPosition dropPosition, object targetRecord, int targetRowHandle)
+			: base(dropPosition, targetRecord, targetRowHandle)
+		{
+		}
+	}
+
 	public delegate void DragRecordOverEventHandler(object sender, DragRecordOverEventArgs e);
 
-	public partial class DropRecordEventArgs : RoutedEventArgs
+	public partial class DropRecordEventArgs : RecordDropTargetEventArgs
 	{
 		public DropRecordEventArgs(DropPosition dropPosition, object targetRecord, int targetRowHandle)
+			: base(dropPosition, targetRecord, targetRowHandle)
 		{
-			DropPosition = dropPosition;
-			TargetRecord = targetRecord;
-			TargetRowHandle = targetRowHandle;
 		}
-
-		public DropPosition DropPosition { get; }
-		public object TargetRecord { get; }
-		public int TargetRowHandle { get; }
-		public DragDropEffects Effects { get; set; } = DragDropEffects.Move;
 	}
 
 	public delegate void DropRecordEventHandler(object sender, DropRecordEventArgs e);
