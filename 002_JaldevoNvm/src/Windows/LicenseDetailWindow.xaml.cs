@@ -137,6 +137,11 @@ namespace Jaldevo.Nvm.Windows
             PurchaseHelper.OpenPurchasePage();
         }
 
+        private void BtnBuyCoin_Click(object sender, RoutedEventArgs e)
+        {
+            WindowsUtils.ShowBuyJaldevoCoinAsync();
+        }
+
 
         #endregion
     }
