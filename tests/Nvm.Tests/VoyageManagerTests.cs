@@ -150,6 +150,11 @@ namespace Nvm.Tests
             Assert.Equal(2, voyage.CaptainReports.OfType<AisReport>().Count());
             vm.ImportHistory(new DateTime(2026, 1, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2026, 1, 4, 0, 0, 0, DateTimeKind.Utc));
             Assert.Equal(3, new VoyageClient().GetVoyage(voyage.Key).CaptainReports.OfType<AisReport>().Count());
+            // The vessel's speeds and consumption are stored with the voyage; an empty cell stays empty.
+            VesselSection stored = new VoyageClient().GetVoyage(voyage.Key).Vessel;
+            Assert.Equal(12.5, stored.VesselSpeed.Speed(SpeedType.Eco).Ballast);
+            Assert.Equal(30, stored.Consumption.GetSpeedConsumption(SpeedType.Eco).MainFirst.Ballast);
+            Assert.Null(stored.Consumption.GetSpeedConsumption(SpeedType.Eco).MainFirst.Laden);
             Assert.False(vm.IsModified);
 
             vm.CreateNextVoyage(VoyageType.Ballast);

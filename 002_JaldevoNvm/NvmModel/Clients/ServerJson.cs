@@ -7,8 +7,8 @@ namespace Jaldevo.Nvm.Clients
 {
 	/// <summary>
 	/// JSON form of the program's models as the server keeps them: only properties that can be read and written
-	/// (aliases and computed views are left out), interface-typed values with their type name restricted to the
-	/// program's own assemblies.
+	/// (computed views are left out) and members marked [JsonProperty], interface-typed values with their type
+	/// name restricted to the program's own assemblies.
 	/// </summary>
 	public static partial class ServerJson
 	{
@@ -45,7 +45,7 @@ namespace Jaldevo.Nvm.Clients
 			{
 				JsonProperty property = base.CreateProperty(member, memberSerialization);
 				var info = member as PropertyInfo;
-				if (info == null || info.GetSetMethod() == null || info.GetGetMethod() == null || info.GetIndexParameters().Length > 0)
+				if (!member.IsDefined(typeof(JsonPropertyAttribute), true) && (info == null || info.GetSetMethod() == null || info.GetGetMethod() == null || info.GetIndexParameters().Length > 0))
 				{
 					property.Ignored = true;
 				}

@@ -185,10 +185,10 @@ namespace Jaldevo.Nvm.Types
 		public double? Laden { get; set; }
 		public double? Idle { get; set; }
 		public double? Work { get; set; }
-		public double BallastConsumption { get => Ballast ?? 0; set => Ballast = value; }
-		public double LadenConsumption { get => Laden ?? 0; set => Laden = value; }
-		public double IdleConsumption { get => Idle ?? 0; set => Idle = value; }
-		public double WorkConsumption { get => Work ?? 0; set => Work = value; }
+		[Newtonsoft.Json.JsonIgnore] public double BallastConsumption { get => Ballast ?? 0; set => Ballast = value; }
+		[Newtonsoft.Json.JsonIgnore] public double LadenConsumption { get => Laden ?? 0; set => Laden = value; }
+		[Newtonsoft.Json.JsonIgnore] public double IdleConsumption { get => Idle ?? 0; set => Idle = value; }
+		[Newtonsoft.Json.JsonIgnore] public double WorkConsumption { get => Work ?? 0; set => Work = value; }
 
 		public bool IsEmpty => !(Ballast > 0) && !(Laden > 0) && !(Idle > 0) && !(Work > 0);
 
@@ -203,9 +203,9 @@ namespace Jaldevo.Nvm.Types
 		public double? Sea { get; set; }
 		public double? Idle { get; set; }
 		public double? Work { get; set; }
-		public double SeaConsumption { get => Sea ?? 0; set => Sea = value; }
-		public double IdleConsumption { get => Idle ?? 0; set => Idle = value; }
-		public double WorkConsumption { get => Work ?? 0; set => Work = value; }
+		[Newtonsoft.Json.JsonIgnore] public double SeaConsumption { get => Sea ?? 0; set => Sea = value; }
+		[Newtonsoft.Json.JsonIgnore] public double IdleConsumption { get => Idle ?? 0; set => Idle = value; }
+		[Newtonsoft.Json.JsonIgnore] public double WorkConsumption { get => Work ?? 0; set => Work = value; }
 
 		public bool IsEmpty => !(Sea > 0) && !(Idle > 0) && !(Work > 0);
 
