@@ -55,37 +55,37 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
         public string VesselName
         {
             get => vesselName;
-            set => SetProperty(ref vesselName, value);
+            set { if (SetProperty(ref vesselName, value)) Load(false); }
         }
 
         public string Flag
         {
             get => flag;
-            set => SetProperty(ref flag, value);
+            set { if (SetProperty(ref flag, value)) Load(false); }
         }
 
         public double? MinDwt
         {
             get => minDwt;
-            set => SetProperty(ref minDwt, value);
+            set { if (SetProperty(ref minDwt, value)) Load(false); }
         }
 
         public double? MaxDwt
         {
             get => maxDwt;
-            set => SetProperty(ref maxDwt, value);
+            set { if (SetProperty(ref maxDwt, value)) Load(false); }
         }
 
         public int? MinBuild
         {
             get => minBuild;
-            set => SetProperty(ref minBuild, value);
+            set { if (SetProperty(ref minBuild, value)) Load(false); }
         }
 
         public int? MaxBuild
         {
             get => maxBuild;
-            set => SetProperty(ref maxBuild, value);
+            set { if (SetProperty(ref maxBuild, value)) Load(false); }
         }
 
         /// <summary>1-based number of the shown page.</summary>
@@ -156,6 +156,9 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
         {
             int lastPage = Math.Max(1, (TotalCount + FetchCount - 1) / FetchCount);
             PageNumber = Math.Max(1, Math.Min(pageNumber, lastPage));
+            // A page past either end is clamped: the page selector is told even when the shown page stays.
+            if (PageNumber != pageNumber)
+                RaisePropertyChanged(nameof(PageNumber));
             Search();
         }
 

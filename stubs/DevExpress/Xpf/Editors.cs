@@ -69,6 +69,8 @@ namespace DevExpress.Xpf.Editors
 
 		public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
 		public bool IsReadOnly { get => (bool)GetValue(IsReadOnlyProperty); set => SetValue(IsReadOnlyProperty, value); }
+		/// <summary>Type of the values the editor gives (the stand-in keeps it only).</summary>
+		public Type EditValueType { get; set; }
 
 		public event EditValueChangedEventHandler EditValueChanged;
 		public event EditValueChangingEventHandler EditValueChanging;

@@ -492,6 +492,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void BtnClear_Click(object sender, RoutedEventArgs e)
         {
+            teVesselName.EditValue = teFlag.EditValue = seMinDwt.EditValue = seMaxDwt.EditValue = seMinBuilt.EditValue = seMaxBuilt.EditValue = null;
             viewModel.ResetSearch();
         }
 
