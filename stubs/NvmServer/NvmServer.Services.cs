@@ -281,6 +281,25 @@ namespace Jaldevo.Server
 			}
 		}
 
+		/// <summary>Ends the share links of the codes; a document stays shared while another link names it.</summary>
+		public void UnshareCodes(string collection, IEnumerable<string> codes)
+		{
+			lock (sync)
+			{
+				string user = RequireSession().UserId;
+				var codeList = codes.ToList();
+				var shares = ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>();
+				var ended = shares.Where(r => r.Collection == collection && r.UserId == user && codeList.Contains(r.Code)).ToList();
+				shares.RemoveAll(ended.Contains);
+				var linked = shares.Where(r => r.Collection == collection).SelectMany(r => r.Keys);
+				foreach (string key in ended.SelectMany(r => r.Keys).Except(linked))
+				{
+					SetShared(collection, key, false);
+				}
+				WriteJson(ShareFile, shares);
+			}
+		}
+
 		/// <summary>The user's share codes of a collection.</summary>
 		public List<ShareRecord> GetShares(string collection)
 		{

@@ -68,14 +68,16 @@ namespace Nvm.Tests
             list.AddVessel(NewVessel("River", 3000, 1990));
 
             list.MinDwt = 60000;
-            list.Load(false);
             Assert.Equal(new[] { "Ocean 2", "Ocean 3" }, list.Vessels.Select(v => v.Name));
             list.ResetSearch();
             list.UpdateFetchCount(3);
             list.UpdatePageInfo(2);
             Assert.Equal(4, list.TotalCount);
+            bool told = false;
+            list.PropertyChanged += (s, e) => told |= e.PropertyName == nameof(VesselListVM.PageNumber);
             list.UpdatePageInfo(5);
             Assert.Equal(2, list.PageNumber);
+            Assert.True(told);
             int riverId = list.Vessels.Single(v => v.Name == "River").Id;
             list.InitPageInfo();
 
@@ -111,6 +113,9 @@ namespace Nvm.Tests
             Assert.Equal(2, import.NewCount);
             var after = Stored(list);
             Assert.Equal(before.Select(Body), after.Select(Body));
+            Assert.Equal(12.5, after[0].Speed(SpeedType.Eco).Ballast);
+            Assert.Equal(28.4, after[0].GetBunkerConsumption(SpeedType.Eco).MainFirst.Laden);
+            Assert.Null(after[0].GetBunkerConsumption(SpeedType.Eco).MainFirst.Ballast);
 
             // Importing or exporting again meets the duplicates: the dialog's Skip button answers Override.
             import.VesselDuplicated += (s, e) => import.DuplicationHandlingType = DuplicationHandlingType.Override;
@@ -137,7 +142,8 @@ namespace Nvm.Tests
             File.WriteAllText(bad, "not a workbook");
 
             var import = new ImportVesselVM { SelectedFolder = list.RootFolder, FailedFolderPath = Path.Combine(dataFolder, "failed") };
-            import.VesselDuplicated += (s, e) => import.DuplicationHandlingType = DuplicationHandlingType.Replace;
+            var handling = DuplicationHandlingType.Replace;
+            import.VesselDuplicated += (s, e) => import.DuplicationHandlingType = handling;
             await import.ImportFromFilePaths(new[] { book, bad });
 
             Assert.Equal(1, import.DuplicatedVesselsCount);
@@ -151,10 +157,15 @@ namespace Nvm.Tests
             Assert.Equal(35000, stored[0].Dwt);
             Assert.Equal(2012, stored[1].Built);
             Assert.Equal("KR", stored[1].Flag);
+
+            // Rename: one entry per imported vessel; the repeated row is still left out after its first is renamed.
+            handling = DuplicationHandlingType.Rename;
+            await import.ImportFromFilePaths(new[] { book });
+            Assert.Equal(new[] { "Pacific Star (2)", "Busan Bay (2)" }, import.ResultMessage);
         }
 
         [Fact]
-        public void Share_GetsALink_ThenUnshareAllEndsIt()
+        public void Share_GetsLinks_UnshareEndsTheCheckedOneOnly_UnshareAllEndsThem()
         {
             var list = VesselListVM.Create();
             list.Search();
@@ -162,13 +173,18 @@ namespace Nvm.Tests
 
             var share = new VesselShareManagerVM();
             string code = share.GetToken();
+            string other = share.GetToken();
             Assert.False(string.IsNullOrEmpty(code));
             share.RefreshShareItems();
-            Assert.Single(share.ShareItems);
+            share.ShareItems.Single(item => item.Code == code).IsChecked = true;
+            share.Unshare();
+            Assert.Equal(other, share.ShareItems.Single().Code);
+            Assert.True(NvmServer.Shared.GetDocuments(ServerCollections.Vessels).Single().Shared);
 
             share.UnshareAll();
             Assert.Empty(share.ShareItems);
-            Assert.Null(NvmServer.Shared.GetShare(code));
+            Assert.Null(NvmServer.Shared.GetShare(other));
+            Assert.False(NvmServer.Shared.GetDocuments(ServerCollections.Vessels).Single().Shared);
         }
 
         /// <summary>A one-sheet .xlsx with inline strings: the header row, then the rows.</summary>

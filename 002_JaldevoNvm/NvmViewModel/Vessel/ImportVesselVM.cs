@@ -95,7 +95,7 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
             protected set => SetProperty(ref failedCount, value);
         }
 
-        /// <summary>One message per vessel that could not be imported.</summary>
+        /// <summary>One entry per processed vessel: its name, or why it could not be imported.</summary>
         public ObservableCollection<string> ResultMessage { get; } = new ObservableCollection<string>();
 
         public bool IsImporting
@@ -235,7 +235,8 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                 // A common row is left out unless it is handled like a duplicate (AllowCommonRow).
                 if (!AllowCommonRow && FindSameName(imported, vessel) != null)
                     continue;
-                imported.Add(vessel);
+                // A copy keeps the name as given, so that a rename below does not hide the later common rows.
+                imported.Add(vessel.ToData());
                 VesselData old = FindSameName(existing, vessel);
                 bool replace = old != null && DuplicationHandlingType == DuplicationHandlingType.Replace;
                 // The duplicate dialog's Skip button answers Override.
@@ -253,6 +254,7 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
                         ReplacedCount++;
                     else
                         NewCount++;
+                    ResultMessage.Add(vessel.VesselName);
                 }
                 catch (Exception ex)
                 {

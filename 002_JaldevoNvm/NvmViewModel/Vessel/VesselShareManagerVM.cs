@@ -70,9 +70,9 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
 
         private void Unshare(IEnumerable<VesselShareItem> items)
         {
-            List<string> keys = items.SelectMany(item => item.Keys).Distinct().ToList();
-            if (keys.Count > 0)
-                NvmServer.Shared.Unshare(ServerCollections.Vessels, keys);
+            List<string> codes = items.Select(item => item.Code).ToList();
+            if (codes.Count > 0)
+                NvmServer.Shared.UnshareCodes(ServerCollections.Vessels, codes);
             RefreshShareItems();
         }
 
@@ -91,15 +91,11 @@ namespace Jaldevo.Nvm.ViewModel.Vessel
         public VesselShareItem(ShareRecord record)
         {
             Code = record.Code;
-            Keys = record.Keys.ToList();
             CreatedDate = record.CreatedDate;
         }
 
         /// <summary>The share code of the link.</summary>
         public string Code { get; }
-
-        /// <summary>Keys of the shared vessels.</summary>
-        public IReadOnlyList<string> Keys { get; }
 
         public DateTime CreatedDate { get; }
 
