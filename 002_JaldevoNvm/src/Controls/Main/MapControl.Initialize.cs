@@ -1,3 +1,4 @@
+using System;
 using Jaldevo.App.Data;
 using Jaldevo.Geo.Types;
 
@@ -65,6 +66,10 @@ namespace Jaldevo.Nvm.Controls.Main
         /// </summary>
         private void StartTimer()
         {
+            typhoonPositionCalcTimer.Interval = TimeSpan.FromMinutes(10);
+            typhoonReloadTimer.Interval = TimeSpan.FromHours(2);
+            voyagePositionCalcTimer.Interval = TimeSpan.FromMinutes(10);
+            icelineReloadTimer.Interval = TimeSpan.FromHours(2);
             typhoonPositionCalcTimer.Start();
             typhoonReloadTimer.Start();
             voyagePositionCalcTimer.Start();
