@@ -44,6 +44,8 @@ namespace Jaldevo.Nvm.Controls.Main
 
             ViewModel.CurrentSailingVoyageListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
             ViewModel.VoyageDataViewListChanged += OnVoyageListChanged;//위치추적 선박리스트가 변할때마다 맵이 항상 보이도록 한다.
+            ViewModel.VoyagesAdded += OnVoyageListChanged;
+            ViewModel.VoyagesRemoved += OnVoyageListChanged;
             ViewModel.AnchorZone.CollectionChanged += OnAnchorZoneChanged;
             ViewModel.Typhoons.CollectionChanged += OnTyphoonListChanged;
             ViewModel.IcelineInfoChanged += OnIceLineInfoChanged;

@@ -59,6 +59,8 @@ namespace Jaldevo.Nvm.Controls.Main
 
             ViewModel.CurrentSailingVoyageListChanged -= OnVoyageListChanged;
             ViewModel.VoyageDataViewListChanged -= OnVoyageListChanged;
+            ViewModel.VoyagesAdded -= OnVoyageListChanged;
+            ViewModel.VoyagesRemoved -= OnVoyageListChanged;
             ViewModel.AnchorZone.CollectionChanged -= OnAnchorZoneChanged;
             ViewModel.Typhoons.CollectionChanged -= OnTyphoonListChanged;
             ViewModel.IcelineInfoChanged -= OnIceLineInfoChanged;
