@@ -51,6 +51,18 @@ namespace Jaldevo.WebMap
     {
         private int nextId;
 
+        /// <summary>The map is ready once the control is first loaded: then it raises MapInitialized, as the real control does.</summary>
+        public WebMapControl()
+        {
+            Loaded += OnFirstLoaded;
+        }
+
+        private void OnFirstLoaded(object sender, RoutedEventArgs e)
+        {
+            Loaded -= OnFirstLoaded;
+            MapInitialized?.Invoke(this, EventArgs.Empty);
+        }
+
         public const int MinZoomLevel = (int)MapZoomLevel.Min;
         public const int MaxZoomLevel = (int)MapZoomLevel.Max;
 
