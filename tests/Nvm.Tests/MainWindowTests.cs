@@ -196,6 +196,16 @@ namespace Nvm.Tests
                 current.BuildArguments(info, true));
             Assert.Equal("\"C:\\Program Files\\Nvm\\\\\"", UpdateClient.Quote("C:\\Program Files\\Nvm\\"));
             Assert.Throws<FileNotFoundException>(() => current.StartUpdater(info, false));
+            // The updater closes every program of the program folder, so it runs from a copy outside it.
+            string updater = Path.Combine(Directory.CreateDirectory(programFolder).FullName, UpdateClient.UpdaterFileName);
+            File.WriteAllText(updater, "#!/bin/sh\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + updater + "\"").WaitForExit();
+            using (var started = current.StartUpdater(info, false))
+            {
+                Assert.NotEqual(programFolder, Path.GetDirectoryName(started.StartInfo.FileName));
+                started.WaitForExit();
+                Directory.Delete(Path.GetDirectoryName(started.StartInfo.FileName), true);
+            }
 
             Assert.Null(new UpdateClient(NvmServer.Shared, "JaldevoNvm", programFolder, new Version(2, 0, 0, 0)).Check());
         }

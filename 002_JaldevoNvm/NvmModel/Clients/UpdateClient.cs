@@ -8,7 +8,7 @@ using Jaldevo.Server;
 namespace Jaldevo.Nvm.Clients
 {
 	/// <summary>
-	/// Asks the server for a newer build and starts the updater program (JaldevoUpdater.exe beside the program):
+	/// Asks the server for a newer build and starts the updater program (JaldevoUpdater.exe, built beside the program):
 	/// <c>JaldevoUpdater.exe &lt;ApplicationName&gt; &lt;ApplicationFolder&gt; &lt;UpdateFolder&gt; &lt;BuildInfoPath&gt; [/silent]</c>.
 	/// </summary>
 	public partial class UpdateClient
@@ -63,14 +63,20 @@ namespace Jaldevo.Nvm.Clients
 			return args.ToString();
 		}
 
-		/// <summary>Starts the updater for the build; the program is to close afterwards so that its files can be replaced.</summary>
+		/// <summary>
+		/// Starts the updater for the build from a copy outside the application folder (the updater closes every program
+		/// of that folder, so it must not be one of them); the program is to close afterwards so that its files can be replaced.
+		/// </summary>
 		public Process StartUpdater(UpdateInfo info, bool silent)
 		{
 			if (!File.Exists(UpdaterPath))
 			{
 				throw new FileNotFoundException("The updater was not found.", UpdaterPath);
 			}
-			return Process.Start(new ProcessStartInfo(UpdaterPath, BuildArguments(info, silent))
+			string copyFolder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			string copy = Path.Combine(Directory.CreateDirectory(copyFolder).FullName, UpdaterFileName);
+			File.Copy(UpdaterPath, copy);
+			return Process.Start(new ProcessStartInfo(copy, BuildArguments(info, silent))
 			{
 				UseShellExecute = false,
 				WorkingDirectory = ApplicationFolder,
