@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Jaldevo.App.User;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
@@ -152,8 +153,8 @@ namespace Jaldevo.Nvm.ViewModel
         }
 
         /// <summary>
-        /// Signs in with <see cref="UserID"/> and <see cref="Password"/>. On success the current user is set and the
-        /// choices are remembered; on failure <see cref="ErrorMessage"/> tells why.
+        /// Signs in with <see cref="UserID"/> and <see cref="Password"/>. On success the server's port list is loaded, the
+        /// current user is set and the choices are remembered; on failure <see cref="ErrorMessage"/> tells why.
         /// </summary>
         public bool SignIn()
         {
@@ -169,6 +170,19 @@ namespace Jaldevo.Nvm.ViewModel
                 }
 
                 ServerSession session = result.Session;
+                // The port list that the map, the port search, the anchor zones and the voyage managers read.
+                Config.Ports = NvmServer.Shared.GetPorts().Select(p => new Jaldevo.Types.Port
+                {
+                    PortId = p.PortId,
+                    Name = p.Name,
+                    UnLocode = p.UnLocode,
+                    Latitude = p.Lat,
+                    Longitude = p.Lon,
+                    UtcOffset = TimeSpan.FromHours(p.UtcOffset),
+                    EsspECA = TimeSpan.FromHours(p.UtcOffset),
+                    ZoomLevel = p.ZoomLevel,
+                    IsLocalEca = p.IsLocalEca,
+                }).ToList();
                 CurrentUser.Shared.SignIn(session.UserId, session.UserCode, session.UserName, session.CompanyCode, session.CompanyName,
                     UserSettings.Instance.Personal);
                 UserID = session.UserId;

@@ -32,6 +32,7 @@ namespace Nvm.Tests
                 UpdateVersion = "2.0.0.0",
                 NoticeFile = "notices.json",
                 TyphoonDataFile = "typhoons.json",
+                PortDataFile = "ports.json",
             };
             File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), JsonConvert.SerializeObject(settings));
             NvmServer.Shared = new NvmServer(dataFolder);
@@ -256,9 +257,9 @@ namespace Nvm.Tests
         [Fact]
         public void AnchorZone_RingAroundTheChosenPort_UnknownPortClears()
         {
-            var main = SignedInMain();
             var saved = Config.Ports;
-            Config.Ports = new List<Port> { new Port { PortId = 7, Name = "Busan", Latitude = 35d, Longitude = 129d } };
+            File.WriteAllText(Path.Combine(dataFolder, "ports.json"), "[{\"PortId\":7,\"Name\":\"Busan\",\"Lat\":35,\"Lon\":129}]");
+            var main = SignedInMain();
             try
             {
                 main.ShowAnchorZone(7);
