@@ -32,6 +32,7 @@ namespace Nvm.Tests
                 UpdateVersion = "2.0.0.0",
                 NoticeFile = "notices.json",
                 TyphoonDataFile = "typhoons.json",
+                PortDataFile = "ports.json",
             };
             File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), JsonConvert.SerializeObject(settings));
             NvmServer.Shared = new NvmServer(dataFolder);
@@ -196,6 +197,16 @@ namespace Nvm.Tests
                 current.BuildArguments(info, true));
             Assert.Equal("\"C:\\Program Files\\Nvm\\\\\"", UpdateClient.Quote("C:\\Program Files\\Nvm\\"));
             Assert.Throws<FileNotFoundException>(() => current.StartUpdater(info, false));
+            // The updater closes every program of the program folder, so it runs from a copy outside it.
+            string updater = Path.Combine(Directory.CreateDirectory(programFolder).FullName, UpdateClient.UpdaterFileName);
+            File.WriteAllText(updater, "#!/bin/sh\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + updater + "\"").WaitForExit();
+            using (var started = current.StartUpdater(info, false))
+            {
+                Assert.NotEqual(programFolder, Path.GetDirectoryName(started.StartInfo.FileName));
+                started.WaitForExit();
+                Directory.Delete(Path.GetDirectoryName(started.StartInfo.FileName), true);
+            }
 
             Assert.Null(new UpdateClient(NvmServer.Shared, "JaldevoNvm", programFolder, new Version(2, 0, 0, 0)).Check());
         }
@@ -246,9 +257,9 @@ namespace Nvm.Tests
         [Fact]
         public void AnchorZone_RingAroundTheChosenPort_UnknownPortClears()
         {
-            var main = SignedInMain();
             var saved = Config.Ports;
-            Config.Ports = new List<Port> { new Port { PortId = 7, Name = "Busan", Latitude = 35d, Longitude = 129d } };
+            File.WriteAllText(Path.Combine(dataFolder, "ports.json"), "[{\"PortId\":7,\"Name\":\"Busan\",\"Lat\":35,\"Lon\":129}]");
+            var main = SignedInMain();
             try
             {
                 main.ShowAnchorZone(7);
