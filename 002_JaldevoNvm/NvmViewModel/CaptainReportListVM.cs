@@ -90,9 +90,11 @@ namespace Jaldevo.Nvm.ViewModel
             CaptainReportPorts.Apply(report, GetRotation(report));
         }
 
+        /// <summary>Adds a report made by hand. It counts as received at its own time (UTC), which the map shows beside it.</summary>
         public void Add(CaptainReport report)
         {
             report.VoyageId = Voyage.Id;
+            report.ReceivedAt = report.ReceivedAt ?? report.ReportingDate;
             PortRotation port = GetPort();
             if (port != null)
                 report.RotationId = port.RotationId;

@@ -67,6 +67,8 @@ namespace Nvm.Tests
             Assert.Equal(1, departure.RotationId);
             Assert.True(voyage.PortRotations[0].IsDeparted);
             Assert.Equal(departure.DepartureLt, voyage.PortRotations[0].DepartureDate);
+            // A report made by hand is received at its own time, which the map labels it with.
+            Assert.Equal(departure.DepartureLt, departure.GetFirstReceivedTime() + departure.GetTimeDiff());
 
             var noon = (NoonReport)list.CreateReport(CaptainReportType.Noon);
             list.Add(noon);
