@@ -127,6 +127,11 @@ namespace Jaldevo.Nvm.Types
 		public DateTime? ArrivalLt { get => ReportLt; set => ReportLt = value; }
 		public TimeSpan ArrivalLtOffset { get => ReportLtOffset; set => ReportLtOffset = value; }
 		public DateTime? Eta { get; set; }
+		public DateTime? Etd { get; set; }
+		/// <summary>Total distance of the leg, and the part of it inside ECAs.</summary>
+		public double DistanceTotal { get; set; }
+		public double DistanceEca { get; set; }
+		public string Cargo { get; set; }
 		public IPort LastPort { get; set; }
 		public IPort NextPort { get; set; }
 		public IPort ReportPort { get; set; }
@@ -145,6 +150,10 @@ namespace Jaldevo.Nvm.Types
 		public DateTime? Atb { get; set; }
 		/// <summary>The report was made at the end of the anchoring period (EAP) instead of at departure.</summary>
 		public bool IsEapReport { get; set; }
+		/// <summary>Total distance of the leg, and the part of it inside ECAs.</summary>
+		public double DistanceTotal { get; set; }
+		public double DistanceEca { get; set; }
+		public string Cargo { get; set; }
 		public IPort LastPort { get; set; }
 		public IPort NextPort { get; set; }
 		public IPort ReportPort { get; set; }
@@ -161,13 +170,16 @@ namespace Jaldevo.Nvm.Types
 		public TimeSpan TimeOffset { get => ReportLtOffset; set => ReportLtOffset = value; }
 		/// <summary>Stoppage position as picked (with its UTC offset).</summary>
 		public GeoPosition LatLng { get => ReportPosition; set => ReportPosition = value; }
-
+		public string Reason { get; set; }
+		/// <summary>Expected time the voyage goes on.</summary>
+		public DateTime? Eta { get; set; }
 	}
 
 	public partial class ResumingReport : CaptainReport
 	{
 		public DateTime? ResumingLt { get => ReportLt; set => ReportLt = value; }
 		public TimeSpan ResumingLtOffset { get => ReportLtOffset; set => ReportLtOffset = value; }
+		public DateTime? Eta { get; set; }
 	}
 
 	public partial class AisReport : CaptainReport

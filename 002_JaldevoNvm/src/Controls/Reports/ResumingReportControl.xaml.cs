@@ -71,11 +71,11 @@ public partial class ResumingReportControl : UserControl
           }}
 
   /// <summary>
-  /// Called by the captain report dialog on OK: the form's values live in its Report, so the
-  /// form is complete when it has one.
+  /// Called by the captain report dialog on OK: the form's editors are bound to its Report, and the
+  /// form is complete when the report has its time.
   /// </summary>
   public bool FillCaptainReport()
   {
-    return Report != null;
+    return Report?.ResumingLt != null;
   }
 }
