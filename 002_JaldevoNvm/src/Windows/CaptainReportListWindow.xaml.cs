@@ -238,7 +238,11 @@ namespace Jaldevo.Nvm.Windows
                     ErrorToolTip.ShowInfo(this, Properties.Resources._50116Please_wait___refreshing_data______);
                 }
                 else
+                {
                     ViewModel.UpdateReportWarning(report);
+                    // The owner stores the list when it changed, so the accepted warning is saved too.
+                    IsChanged = true;
+                }
             }
             else
             {
