@@ -220,12 +220,14 @@ namespace Jaldevo.Nvm.ViewModel
             FillLists();
             RaisePropertyChanged(nameof(CurrentUserVoyages));
 
-            // The selection is kept by key; the captain report list is rebuilt only when the reports changed.
+            // The selection is kept by key; the captain report list is rebuilt only when the reports changed, received
+            // ones too, so that it never stores its older copy over them.
             Voyage reselected = previous?.Key == null ? null : currentUserVoyages.FirstOrDefault(v => v.Key == previous.Key);
             currentVoyage = reselected;
             RaisePropertyChanged(nameof(CurrentVoyage));
             RaisePropertyChanged(nameof(SelectedVoyage));
-            if (previous != null && (reselected == null || reselected.CaptainReports.Count != previous.CaptainReports.Count))
+            if (previous != null && (reselected == null || reselected.CaptainReports.Count != previous.CaptainReports.Count
+                || reselected.UnhandledCaptainReports.Count != previous.UnhandledCaptainReports.Count))
             {
                 RaisePropertyChanged(KEY_ConstructCaptainReport);
             }

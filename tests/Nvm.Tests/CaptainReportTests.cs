@@ -139,6 +139,32 @@ namespace Nvm.Tests
             Assert.Equal(arrival.ArrivalLt, loaded.PortRotations[1].ArrivalDate);
         }
 
+        /// <summary>
+        /// The main window stores the open list's changes before a refresh; a refresh that takes received reports
+        /// rebuilds the list on the reloaded voyage, so the list never stores its older copy over them.
+        /// </summary>
+        [Fact]
+        public void MainRefresh_KeepsTheListsReport_AndRebuildsTheListOnReceivedReports()
+        {
+            var main = new MainVM(new VoyageClient());
+            string key = new VoyageClient().Save(TwoPortVoyage()).Key;
+            main.Refresh();
+            main.CurrentVoyage = main.CurrentUserVoyages.Single();
+            var list = new CaptainReportListVM();
+            list.InitData(main.CurrentVoyage);
+            list.Add(new NoonReport { NoonLt = new DateTime(2026, 12, 2, 12, 0, 0) });
+            int rebuilt = 0;
+            main.PropertyChanged += (s, e) => rebuilt += e.PropertyName == MainVM.KEY_ConstructCaptainReport ? 1 : 0;
+            main.UpdateVoyage(list.Voyage);
+            Assert.Equal(0, rebuilt);
+
+            NvmServer.Shared.SaveDocument(ServerCollections.CaptainReports, new ServerDocument { Name = "Noon", ParentKey = key, Body = "{}" });
+            main.Refresh();
+            Assert.Equal(1, rebuilt);
+            Assert.Single(main.CurrentVoyage.CaptainReports);
+            Assert.Single(main.CurrentVoyage.UnhandledCaptainReports);
+        }
+
         [Fact]
         public void CaptainReporterLink_NamesTheVoyageAndVessel()
         {

@@ -145,6 +145,11 @@ namespace Jaldevo.Nvm.Windows
                     OpenCaptainReportListWindow(ViewModel.CurrentVoyage);
                 }
             }
+            else if (e.PropertyName == nameof(MainVM.IsLoading) && ViewModel.IsLoading)
+            {
+                // A refresh reloads the voyages: the open captain report list's changes are stored first.
+                SaveCaptainReportList(CaptainReportListWindow);
+            }
         }
 
         private void SaveWindowPosition()
@@ -853,8 +858,18 @@ namespace Jaldevo.Nvm.Windows
             this.CaptainReportListWindow.SetOnSelectedCaptainReportChanged(OnSelectedCaptainReportChanged);
             // The list edits the voyage's own reports; a changed voyage is stored when the list closes.
             CaptainReportListWindow listWindow = this.CaptainReportListWindow;
-            listWindow.Closed += (s, e) => { if (listWindow.IsChanged) ViewModel.UpdateVoyage(voyage); };
+            listWindow.Closed += (s, e) => SaveCaptainReportList(listWindow);
             this.CaptainReportListWindow.Show();
+        }
+
+        /// <summary>Stores the voyage whose reports the list changed (the store reloads the voyages as well).</summary>
+        private void SaveCaptainReportList(CaptainReportListWindow listWindow)
+        {
+            if (listWindow?.IsChanged != true)
+                return;
+            // Cleared first: the reload may reopen the list, closing this one.
+            listWindow.IsChanged = false;
+            ViewModel.UpdateVoyage(((CaptainReportListVM)listWindow.DataContext).Voyage);
         }
         #endregion
 
