@@ -130,6 +130,10 @@ namespace Nvm.Tests
             Assert.Single(NvmServer.Shared.GetDocuments(ServerCollections.CaptainReports, voyage.Key));
             Assert.Single(client.GetVoyage(voyage.Key).UnhandledCaptainReports);
 
+            // The Apply preview adds the report to a copy of the voyage, never to the voyage itself.
+            ((Voyage)loaded.Clone()).PortRotations[1].CaptainReports.Add(received);
+            Assert.Empty(loaded.PortRotations[1].CaptainReports);
+
             var unhandled = new UnhandledCaptainReportListVM { Voyage = loaded };
             unhandled.ApplyCaptainReport((CaptainReport)received.Clone(), loaded.PortRotations[1]);
             Assert.Empty(unhandled.CaptainReports);

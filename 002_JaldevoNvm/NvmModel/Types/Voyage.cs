@@ -313,11 +313,12 @@ namespace Jaldevo.Nvm.Types
 			return rotation != null && PortRotations.Contains(rotation) && (rotation.ArrivalDate.HasValue || rotation.DepartureDate.HasValue);
 		}
 
-		/// <summary>Shallow copy: the copy shares the rotations and reports.</summary>
+		/// <summary>Copy with its own rotations (and their reports); it shares the voyage's report lists.</summary>
 		public object Clone()
 		{
 			var copy = (Voyage)MemberwiseClone();
 			copy.ClearPropertyChanged();
+			copy.portRotations = new ObservableCollection<PortRotation>(PortRotations.Select(p => (PortRotation)p.Clone()));
 			return copy;
 		}
 
