@@ -42,14 +42,14 @@ namespace Jaldevo.Nvm.Dialogs
         {
             // The reporter parameter string is URL-encoded so its reserved characters survive
             // inside the link.
-            return "S_CREW_010"
+            return "S_CREW_010".GetString()
                 + System.Net.WebUtility.UrlEncode(Security.GetReporterParameterString(voyage));
         }
 
         private void BtnSendMail_Click(object sender, RoutedEventArgs e)
         {
             Util.OpenEmailClient("",
-                "S_CAPTAIN_REPORTER_TO_MAIL_001",
+                "S_CAPTAIN_REPORTER_TO_MAIL_001".GetString(),
                 tbLink.Text,
                 "");
             Close();
@@ -78,7 +78,7 @@ namespace Jaldevo.Nvm.Dialogs
 
         private void Run_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.StartSimpleUri(tbLink.Text);
+            Process.StartSimpleUri(MakeCaptainReporterLink());
         }
 
         private void BaseWindow_Loaded(object sender, RoutedEventArgs e)
