@@ -67,6 +67,8 @@ namespace Nvm.Tests
             Assert.Equal(1, departure.RotationId);
             Assert.True(voyage.PortRotations[0].IsDeparted);
             Assert.Equal(departure.DepartureLt, voyage.PortRotations[0].DepartureDate);
+            // A report made by hand is received at its own time, which the map labels it with.
+            Assert.Equal(departure.DepartureLt, departure.GetFirstReceivedTime() + departure.GetTimeDiff());
 
             var noon = (NoonReport)list.CreateReport(CaptainReportType.Noon);
             list.Add(noon);
@@ -128,6 +130,10 @@ namespace Nvm.Tests
             Assert.Single(NvmServer.Shared.GetDocuments(ServerCollections.CaptainReports, voyage.Key));
             Assert.Single(client.GetVoyage(voyage.Key).UnhandledCaptainReports);
 
+            // The Apply preview adds the report to a copy of the voyage, never to the voyage itself.
+            ((Voyage)loaded.Clone()).PortRotations[1].CaptainReports.Add(received);
+            Assert.Empty(loaded.PortRotations[1].CaptainReports);
+
             var unhandled = new UnhandledCaptainReportListVM { Voyage = loaded };
             unhandled.ApplyCaptainReport((CaptainReport)received.Clone(), loaded.PortRotations[1]);
             Assert.Empty(unhandled.CaptainReports);
@@ -135,6 +141,32 @@ namespace Nvm.Tests
             Assert.Equal(2, Assert.Single(loaded.CaptainReports).RotationId);
             Assert.True(loaded.PortRotations[1].IsArrived);
             Assert.Equal(arrival.ArrivalLt, loaded.PortRotations[1].ArrivalDate);
+        }
+
+        /// <summary>
+        /// The main window stores the open list's changes before a refresh; a refresh that takes received reports
+        /// rebuilds the list on the reloaded voyage, so the list never stores its older copy over them.
+        /// </summary>
+        [Fact]
+        public void MainRefresh_KeepsTheListsReport_AndRebuildsTheListOnReceivedReports()
+        {
+            var main = new MainVM(new VoyageClient());
+            string key = new VoyageClient().Save(TwoPortVoyage()).Key;
+            main.Refresh();
+            main.CurrentVoyage = main.CurrentUserVoyages.Single();
+            var list = new CaptainReportListVM();
+            list.InitData(main.CurrentVoyage);
+            list.Add(new NoonReport { NoonLt = new DateTime(2026, 12, 2, 12, 0, 0) });
+            int rebuilt = 0;
+            main.PropertyChanged += (s, e) => rebuilt += e.PropertyName == MainVM.KEY_ConstructCaptainReport ? 1 : 0;
+            main.UpdateVoyage(list.Voyage);
+            Assert.Equal(0, rebuilt);
+
+            NvmServer.Shared.SaveDocument(ServerCollections.CaptainReports, new ServerDocument { Name = "Noon", ParentKey = key, Body = "{}" });
+            main.Refresh();
+            Assert.Equal(1, rebuilt);
+            Assert.Single(main.CurrentVoyage.CaptainReports);
+            Assert.Single(main.CurrentVoyage.UnhandledCaptainReports);
         }
 
         [Fact]
