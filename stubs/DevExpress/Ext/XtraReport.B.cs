@@ -28,9 +28,7 @@ namespace DevExpress.XtraReports.UI
 	{
 		public ExportOptions ExportOptions { get; } = new ExportOptions();
 
-		/// <summary>Builds the report document; the stand-in has no printing engine and builds no pages.</summary>
-		public void CreateDocument()
-		{
-		}
+		/// <summary>Builds the report document: its bands row by row over the data source, raising BeforePrint; the stand-in draws no pages.</summary>
+		public void CreateDocument() => PrintControl(null);
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for DevExpress reports (DevExpress.XtraReports.UI, .Parameters) and the object data source
 // (DevExpress.DataAccess.ObjectBinding), written from the program's report layouts and calls.
 // The report is a plain tree of bands and controls that keep their values; FindControl searches
-// that tree. There is no printing, preview or expression engine, so BeforePrint is never raised here.
+// that tree. CreateDocument walks the bands row by row over the data source: it sets the properties
+// bound to a field ([Field] or [Field.Member]) and raises BeforePrint. Nothing is drawn, printed or
+// previewed, and no other expression is evaluated.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +11,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using DevExpress.DataAccess.ObjectBinding;
 using DevExpress.Utils;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.Parameters;
@@ -150,6 +153,26 @@ namespace DevExpress.XtraReports.UI
 
 		/// <summary>Child elements searched by FindControl.</summary>
 		internal virtual IEnumerable<XRControl> Children => Controls;
+
+		/// <summary>Sets the properties bound to a field of the row, raises BeforePrint and, unless cancelled or hidden, prints the children.</summary>
+		internal void PrintControl(object row)
+		{
+			foreach (ExpressionBinding binding in ExpressionBindings.Where(b => b.EventName == "BeforePrint"))
+			{
+				object value = XtraReportBase.GetField(row, binding.Expression.Trim('[', ']'));
+				GetType().GetProperty(binding.PropertyName)?.SetValue(this, binding.PropertyName == "Text" ? Convert.ToString(value) : value);
+			}
+			var e = new CancelEventArgs();
+			BeforePrint?.Invoke(this, e);
+			if (!e.Cancel && Visible)
+				PrintChildren(row);
+		}
+
+		internal virtual void PrintChildren(object row)
+		{
+			foreach (XRControl child in Children)
+				child.PrintControl(row);
+		}
 
 		/// <summary>Finds a control by name among this element's descendants.</summary>
 		public XRControl FindControl(string name, bool ignoreCase)
@@ -307,24 +330,66 @@ namespace DevExpress.XtraReports.UI
 		public BandCollection Bands { get; }
 		public object DataSource { get; set; }
 
+		/// <summary>The field of each row of the data source whose list this report walks (none: the rows themselves).</summary>
+		public string DataMember { get; set; }
+
 		/// <summary>The index of the data row being printed (-1 when none).</summary>
 		public int CurrentRowIndex { get; protected set; } = -1;
 
 		internal override IEnumerable<XRControl> Children => Bands.Cast<XRControl>().Concat(Controls);
 
+		/// <summary>The rows walked: the data source's list (an object as one row), or the lists its rows hold under DataMember; one empty row without data source.</summary>
+		internal IList Rows
+		{
+			get
+			{
+				if (DataSource == null)
+					return new object[] { null };
+				IEnumerable<object> rows = ListOf(DataSource);
+				return (string.IsNullOrEmpty(DataMember) ? rows : rows.SelectMany(row => ListOf(GetField(row, DataMember)))).ToList();
+			}
+		}
+
+		private static IEnumerable<object> ListOf(object source)
+		{
+			if (source is ObjectDataSource objectSource)
+				return ListOf(objectSource.DataSource);
+			source = (source as IListSource)?.GetList() ?? source;
+			return source is IEnumerable items && !(source is string) ? items.Cast<object>() : source == null ? new object[0] : new[] { source };
+		}
+
+		/// <summary>The value at a field path (Port.Name) of the row; null where a part is missing.</summary>
+		internal static object GetField(object row, string path)
+		{
+			foreach (string name in path.Split('.'))
+				row = row == null ? null : TypeDescriptor.GetProperties(row)[name]?.GetValue(row);
+			return row;
+		}
+
+		/// <summary>Prints the bands for each row: the detail band and detail reports every row, the other bands with the first.</summary>
+		internal override void PrintChildren(object row)
+		{
+			IList rows = Rows;
+			for (CurrentRowIndex = 0; CurrentRowIndex < rows.Count; CurrentRowIndex++)
+			{
+				foreach (Band band in Bands)
+				{
+					if (CurrentRowIndex == 0 || band is DetailBand || band is DetailReportBand)
+						band.PrintControl(rows[CurrentRowIndex]);
+				}
+			}
+			CurrentRowIndex = -1;
+		}
+
 		/// <summary>The data row at CurrentRowIndex, or null.</summary>
 		public object GetCurrentRow()
 		{
-			IList rows = DataSource as IList ?? (DataSource as IListSource)?.GetList() ?? (DataSource as IEnumerable)?.Cast<object>().ToList();
-			return rows != null && CurrentRowIndex >= 0 && CurrentRowIndex < rows.Count ? rows[CurrentRowIndex] : null;
+			IList rows = Rows;
+			return CurrentRowIndex >= 0 && CurrentRowIndex < rows.Count ? rows[CurrentRowIndex] : null;
 		}
 
 		/// <summary>A field of the current data row, or null.</summary>
-		public object GetCurrentColumnValue(string columnName)
-		{
-			object row = GetCurrentRow();
-			return row == null ? null : TypeDescriptor.GetProperties(row)[columnName]?.GetValue(row);
-		}
+		public object GetCurrentColumnValue(string columnName) => GetField(GetCurrentRow(), columnName);
 
 		public T GetCurrentColumnValue<T>(string columnName) => GetCurrentColumnValue(columnName) is T value ? value : default(T);
 	}
