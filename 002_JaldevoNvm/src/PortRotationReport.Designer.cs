@@ -476,6 +476,24 @@ public partial class PortRotationReport : XtraReport
         this.bunkerDetailRow4.Cells.Add(this.bunkerDetailCell23);
         this.bunkerDetailRow4.Cells.Add(this.additionalCell);
 
+        // Cells print fields of the voyage (detail band) or of its port rotation in the row (detail reports); the
+        // captions stay empty. The arrival and departure formatters write their text from the Tag.
+        Bind("Text", new XRControl[] { this.titleLabel, this.headerCell6, this.headerCell7, this.headerCell8, this.headerCell9, this.headerCell10 },
+            "[Name]", "[VesselName]", "[VoyageNumber]", "[Type]", "[Status]", "[CreatedDate]");
+        Bind("Text", new XRControl[] { this.voyageCell1, this.voyageCell2, this.voyageCell3, this.voyageCell4, this.voyageCell5, this.voyageCell6, this.voyageCell7, this.voyageCell8 },
+            "[PortType]", "[Distance]", "[EcaDistance]", "[Speed]", "[SpeedType]", "[SeaDays]", "[PortDays]", "[DelayDays]");
+        Bind("Tag", new XRControl[] { this.arrivalCell1 }, "[Port]");
+        Bind("Text", new XRControl[] { this.arrivalCell2, this.arrivalCell3, this.arrivalCell4, this.arrivalCell5, this.arrivalCell6 },
+            "[ArrivalDate]", "[DepartureDate]", "[Port.UnLocode]", "[Port.Latitude]", "[Port.Longitude]");
+        Bind("Tag", new XRControl[] { this.departureCell1, this.departureCell2, this.departureCell3, this.departureCell4, this.departureCell5, this.departureCell6, this.departureCell7, this.departureCell8, this.departureCell9, this.departureCell10 },
+            "[Bunker]");
+        // Bunker figures of the port call, each the total over its bunker types.
+        Bind("Text", new XRControl[] { this.bunkerDetailCell1, this.bunkerDetailCell2, this.bunkerDetailCell3, this.bunkerDetailCell4, this.bunkerDetailCell5, this.bunkerDetailCell6, this.bunkerDetailCell7, this.bunkerDetailCell8, this.bunkerDetailCell9, this.bunkerDetailCell10, this.bunkerDetailCell11, this.bunkerDetailCell12, this.bunkerDetailCell13, this.bunkerDetailCell14, this.bunkerDetailCell15, this.bunkerDetailCell16, this.bunkerDetailCell17, this.bunkerDetailCell18, this.bunkerDetailCell19, this.bunkerDetailCell20, this.bunkerDetailCell21, this.bunkerDetailCell22, this.bunkerDetailCell23, this.additionalCell },
+            "[Bunker.ArrivalRob.Total]", "[Bunker.ArrivalActualRob.Total]", "[Bunker.ArrivalEstimatedRob.Total]", "[Bunker.DepartureRob.Total]", "[Bunker.DepartureActualRob.Total]", "[Bunker.DepartureEstimatedRob.Total]",
+            "[Bunker.ArrivalTotalConsumptions.Total]", "[Bunker.ArrivalLadenConsumptions.Total]", "[Bunker.ArrivalBallastConsumptions.Total]", "[Bunker.DepartureTotalConsumptions.Total]", "[Bunker.DepartureLadenConsumptions.Total]", "[Bunker.DepartureBallastConsumptions.Total]",
+            "[Bunker.ArrivalTotalRobs.Total]", "[Bunker.ArrivalLadenRobs.Total]", "[Bunker.ArrivalBallastRobs.Total]", "[Bunker.DepartureTotalRobs.Total]", "[Bunker.DepartureLadenRobs.Total]",
+            "[Bunker.DepartureBallastRobs.Total]", "[Bunker.SupplyQuantities.Total]", "[Bunker.DeliveryQuantities.Total]", "[Bunker.ArrivalDifferenceRob.Total]", "[Bunker.DepartureDifferenceRob.Total]", "[PurchaseBunkers.Total]", "[ConsumedBunkers.Total]");
+
         this.detailBand.Controls.AddRange(new XRControl[] { this.titleLabel, this.pageInfo, this.headerTable, this.portTable, this.label1, this.label2, this.label3, this.label4, this.label5, this.label6, this.label7, this.bunkerTable, this.label8, this.label9, this.label10, this.label11, this.summaryTable, this.label12, this.label13, this.label14, this.label15, this.label16, this.label17, this.label18, this.label19, this.footerTable, this.remarksTable, this.groupPageInfo });
         this.voyageDetailBand.Controls.AddRange(new XRControl[] { this.voyageTable });
         this.arrivalDetailBand.Controls.AddRange(new XRControl[] { this.arrivalTable });
@@ -491,9 +509,23 @@ public partial class PortRotationReport : XtraReport
         this.Bands.AddRange(new Band[] { this.topMarginBand, this.detailBand, this.voyageDetailReport, this.arrivalDetailReport, this.departureDetailReport, this.bunkerDetailReport, this.bottomMarginBand });
         this.Parameters.AddRange(new Parameter[] { this.TimeUnitParameter, this.RobTypeParameter, this.StatusLineParameter, this.dateFormatParameter, this.timeFormatParameter, this.speedUnitParameter, this.distanceUnitParameter, this.ratioFormatParameter, this.fuelUnitParameter, this.dieselUnitParameter, this.countParameter });
         this.DataSource = this.reportDataSource;
+        foreach (DetailReportBand detailReport in new[] { this.voyageDetailReport, this.arrivalDetailReport, this.departureDetailReport, this.bunkerDetailReport })
+        {
+            detailReport.DataSource = this.reportDataSource;
+            detailReport.DataMember = "PortRotations";
+        }
         this.ParametersRequestSubmit += this.RequestParameters;
         // ToggleRobBand shows or hides the departure band by the ROB type setting.
         this.departureDetailReport.BeforePrint += this.ToggleRobBand;
+    }
+
+    /// <summary>
+    /// Binds each control's property to the expression at its position (one expression: to that one), set before it prints.
+    /// </summary>
+    private static void Bind(string propertyName, XRControl[] controls, params string[] expressions)
+    {
+        for (int i = 0; i < controls.Length; i++)
+            controls[i].ExpressionBindings.Add(new ExpressionBinding("BeforePrint", propertyName, expressions.Length == 1 ? expressions[0] : expressions[i]));
     }
 
     /// <summary>
