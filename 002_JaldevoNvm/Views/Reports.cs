@@ -1,4 +1,3 @@
-using DevExpress.XtraReports.UI;
 using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm
@@ -18,14 +17,14 @@ namespace Jaldevo.Nvm
     }
 
     /// <summary>
-    /// Printed report of the voyage manager: the voyage's name as title over its port rotation.
+    /// Printed report of the voyage manager: the port rotation report of the voyage being edited, with the
+    /// actual and the forecast times.
     /// </summary>
-    public partial class VoyageManagerReport : XtraReport
+    public partial class VoyageManagerReport : PortRotationReport
     {
-        public VoyageManagerReport(Voyage voyage)
+        public VoyageManagerReport(Voyage voyage) : base(voyage, true, true)
         {
             Voyage = voyage;
-            ReportLayout.Build(this, voyage?.Name, voyage?.PortRotations);
         }
 
         public Voyage Voyage { get; }
@@ -53,22 +52,6 @@ namespace Jaldevo.Nvm
         }
 
         public VesselData Vessel { get; }
-    }
-
-    /// <summary>
-    /// The plain layout of the reports above: margins, a title label and a detail band over the
-    /// data source.
-    /// </summary>
-    internal static partial class ReportLayout
-    {
-        public static void Build(XtraReport report, string title, object dataSource)
-        {
-            var titleLabel = new XRLabel { Name = "titleLabel", Text = title ?? string.Empty };
-            var detailBand = new DetailBand();
-            detailBand.Controls.Add(titleLabel);
-            report.Bands.AddRange(new Band[] { new TopMarginBand(), detailBand, new BottomMarginBand() });
-            report.DataSource = dataSource;
-        }
     }
 }
 

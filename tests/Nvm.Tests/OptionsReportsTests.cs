@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraReports.UI;
+using Jaldevo.Nvm;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
 using Jaldevo.Server;
+using Jaldevo.Types;
 using Xunit;
 
 namespace Nvm.Tests
@@ -56,15 +62,37 @@ namespace Nvm.Tests
         public void VoyageReport_PrintsTheCopyWithoutEmptyRows()
         {
             var voyage = new Voyage { Name = "Busan - Long Beach" };
-            voyage.PortRotations.Add(new PortRotation { ArrivalDate = new DateTime(2026, 1, 2) });
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Busan" }, ArrivalDate = new DateTime(2026, 1, 2) });
             voyage.PortRotations.Add(new PortRotation());
-            voyage.PortRotations.Add(new PortRotation { DepartureDate = new DateTime(2026, 1, 9) });
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Tokyo" }, Distance = 640 });
+            voyage.PortRotations.Add(new PortRotation { Port = new Port { Name = "Long Beach" }, DepartureDate = new DateTime(2026, 1, 9) });
 
             new MainVM(new VoyageClient()).PrepareVoyageReport(voyage);
 
-            Assert.Equal(2, voyage.PortRotations.Count);
+            Assert.Equal(3, voyage.PortRotations.Count);
             Assert.DoesNotContain(voyage.PortRotations, p => p.IsEmpty());
             Assert.Throws<ArgumentNullException>(() => new MainVM(new VoyageClient()).PrepareVoyageReport(null));
+
+            // What the voyage report and the voyage manager's report print, as each control leaves BeforePrint (after the
+            // report's own formatters): the port cell's text and borders close the last port with a date.
+            foreach (XtraReport report in new XtraReport[] { new VoyageReport(voyage), new VoyageManagerReport(voyage) })
+            {
+                var printed = new List<string>();
+                foreach (XRControl element in Elements(report))
+                    element.BeforePrint += (sender, e) => printed.Add(element.Tag is IPort ? element.Text + ": " + element.Borders : element.Text);
+                report.CreateDocument();
+                Assert.Contains(voyage.Name, printed);
+                Assert.Contains("640", printed);
+                Assert.Equal(new[] { "Busan: Left", "Tokyo: Left", "Long Beach: " + (BorderSide.Left | BorderSide.Right | BorderSide.Bottom) }, printed.Where(text => text.Contains(": ")));
+            }
+        }
+
+        /// <summary>A report's elements: itself, its bands, their controls, table rows and cells.</summary>
+        private static IEnumerable<XRControl> Elements(XRControl element)
+        {
+            IEnumerable<XRControl> children = element is XtraReportBase report ? report.Bands.Cast<XRControl>()
+                : element is XRTable table ? table.Rows.Cast<XRControl>() : element is XRTableRow row ? row.Cells.Cast<XRControl>() : element.Controls;
+            return new[] { element }.Concat(children.SelectMany(Elements));
         }
     }
 }
