@@ -356,10 +356,11 @@ namespace Jaldevo.App.Windows
 			ShowInfo(message);
 		}
 
-		/// <summary>Shows the information; true when the user acknowledged it with OK.</summary>
+		/// <summary>Shows the information; true once it is closed, since its only answer is OK.</summary>
 		public bool MessageInfoAsync(string message)
 		{
-			return MessageDialog.Show(message, this, MessageDialogType.Information) == MessageDialog.OK;
+			MessageDialog.Show(message, this, MessageDialogType.Information);
+			return true;
 		}
 
 		/// <summary>Asks to accept the formatted message; true for Yes.</summary>

@@ -10,6 +10,6 @@ namespace Jaldevo.Nvm.Types
     Excel,
     FileSystem,
     InMemory,
-    Vessel,
+    Vessel = FileSystem,
   }
 }

@@ -72,8 +72,6 @@ namespace Jaldevo.Nvm.Windows
                     // This ends the whole process, not just this dialog.
                     Environment.Exit(0);
                 }
-                // Without the permit no link is made, however the message was closed.
-                return;
             }
 
             // The code goes into the code query parameter of the link shown in the result box.
@@ -113,8 +111,6 @@ namespace Jaldevo.Nvm.Windows
                 {
                     Environment.Exit(0);
                 }
-                // Without the permit no link is made, however the message was closed.
-                return;
             }
 
             string code = ViewModel.GetNewCode();

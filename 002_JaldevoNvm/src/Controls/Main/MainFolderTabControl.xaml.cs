@@ -489,8 +489,8 @@ namespace Jaldevo.Nvm.Controls.Main
         private void BbiNewFolder_ItemClick(object sender, ItemClickEventArgs e)
         {
             var selectedNode = this.tlvVoyage.FocusedNode ?? this.tlvVoyage.GetNodeByRowHandle(0);
-            // On a voyage node the new folder goes into the voyage's folder.
-            var parentFolder = selectedNode.Content as Folder ?? (Folder)selectedNode.ParentNode.Content;
+            // The focused node must hold a Folder; this cast throws on a voyage node.
+            var parentFolder = (Folder)selectedNode.Content;
 
             var folderName = GeneralTextInputDialog.GetInput(Translation.Translate("새 폴더 생성"), Translation.Translate("폴더 이름 입력"), string.Empty, Window.GetWindow(this));
 
@@ -689,20 +689,13 @@ namespace Jaldevo.Nvm.Controls.Main
                 return;
             }
 
-            // The checked item picks the status shown and unchecks the others; with none checked
-            // every voyage shows.
-            foreach (BarCheckItem item in new[] { this.bcOnGoing, this.bcStandby, this.bcCompleted })
+            // Only checking a status acts; unchecking does nothing.
+            if (value.IsChecked == true)
             {
-                if (item != value)
-                {
-                    item.IsChecked = false;
-                }
+                this.ViewModel.SelectedVoyageStatus = value == this.bcOnGoing ? VoyageStatus.Active
+                    : value == this.bcStandby ? VoyageStatus.Planning : VoyageStatus.Completed;
+                this.ViewModel.VoyageTypeChanged(true, false);
             }
-
-            this.ViewModel.SelectedVoyageStatus = value.IsChecked != true ? (VoyageStatus?)null
-                : value == this.bcOnGoing ? VoyageStatus.Active
-                : value == this.bcStandby ? VoyageStatus.Planning : VoyageStatus.Completed;
-            this.ViewModel.VoyageTypeChanged(true, false);
         }
 
         /// <summary>

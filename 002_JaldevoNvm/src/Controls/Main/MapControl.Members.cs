@@ -508,6 +508,11 @@ namespace Jaldevo.Nvm.Controls.Main
             /// The symbol template follows the icon: ship or anchor.
             /// </summary>
             private string WebMapSymbolTemplateCode => iconType.ToString();
+
+            /// <summary>
+            /// The layer of a marker image drawn with the vessel; DrawVessel draws none, so it stays null.
+            /// </summary>
+            public string MarkerImageId { get; set; }
         }
     }
 }

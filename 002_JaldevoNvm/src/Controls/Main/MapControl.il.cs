@@ -42,7 +42,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			}
 			// MarkerImageId is read here, before the field is cleared below, so this order must
 			// stay. With no arrow, a null id is passed.
-			this.webMap.RemoveMapObjects(null, (this.aisVesselMapObject == null) ? null : this.aisVesselMapObject.LayerId, null);
+			this.webMap.RemoveMapObjects(null, (this.aisVesselMapObject == null) ? null : this.aisVesselMapObject.MarkerImageId, null);
 			this.aisVesselMapObject = null;
 		}
 

@@ -606,7 +606,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
             ImportVesselClick?.Invoke(sender, args);
             if (args.Handled) return;
             
-            OpenImportVessel(ImportMode.FileSystem);
+            OpenImportVessel(ImportMode.Vessel);
         }
 
         private void BtnImportExcel_ItemClick(object sender, ItemClickEventArgs e)
