@@ -20,7 +20,6 @@ namespace Jaldevo.Nvm.ViewModel
     public partial class MainVM
     {
         private bool showDependantsAlways;
-        private readonly HashSet<string> routeTimeVoyages = new HashSet<string>();
 
         /// <summary>Voyages were added to (or reloaded into) the lists: the map redraws them.</summary>
         public event Action VoyagesAdded;
@@ -88,17 +87,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 return;
             }
-            if (isVisible)
-                routeTimeVoyages.Add(voyage.Key);
-            else
-                routeTimeVoyages.Remove(voyage.Key);
             ChangeRouteVisible(voyage, isVisible);
-        }
-
-        /// <summary>True when the route times of the voyage are shown.</summary>
-        public bool IsRouteTimeShown(Voyage voyage)
-        {
-            return voyage?.Key != null && routeTimeVoyages.Contains(voyage.Key);
         }
 
         public void ChangeRouteVisible(Voyage voyage, bool isVisible)

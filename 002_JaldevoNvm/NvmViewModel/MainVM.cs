@@ -45,7 +45,6 @@ namespace Jaldevo.Nvm.ViewModel
         private bool isSearched;
         private bool isSearchResultVisible;
         private int selectedTabIndex;
-        private VoyageType selectedVoyageType = VoyageType.Normal;
         private MainSortType treeSortType = MainSortType.Name;
         private OrderDirection treeOrderDirection = OrderDirection.Ascending;
         private ELookType lookType = ELookType.VoyageList;
@@ -165,13 +164,6 @@ namespace Jaldevo.Nvm.ViewModel
         {
             get => selectedTabIndex;
             set => SetProperty(ref selectedTabIndex, value);
-        }
-
-        /// <summary>Type of the voyages the folder tree shows.</summary>
-        public VoyageType SelectedVoyageType
-        {
-            get => selectedVoyageType;
-            set => SetProperty(ref selectedVoyageType, value);
         }
 
         public MainSortType TreeSortType

@@ -112,12 +112,12 @@ internal static partial class ly { public static void hdb(string path) => File.D
 internal static partial class ma { public static void hdf() => Environment.Exit(0); }
 
 // --- error messages ---
-/// <summary>Error messages the program reports for the user (App shows or logs them).</summary>
+/// <summary>Error messages the program reports for the user (App shows or logs them); no part of this build reports one.</summary>
 internal sealed partial class ErrorMessageSource
 {
 	public static ErrorMessageSource Shared { get; } = new ErrorMessageSource();
 
-	public event EventHandler<string> ErrorMessage;
+	public event EventHandler<string> ErrorMessage { add { } remove { } }
 }
 
 internal static partial class lq { public static ErrorMessageSource hcl() => ErrorMessageSource.Shared; }

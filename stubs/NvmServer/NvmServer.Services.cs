@@ -28,9 +28,6 @@ namespace Jaldevo.Server
 	public partial class PointAnswer
 	{
 		public bool Paid { get; set; }
-		public int Points { get; set; }
-		public int TrialPoints { get; set; }
-		public DateTime? TrialExpiry { get; set; }
 		public string Message { get; set; }
 	}
 
@@ -120,12 +117,6 @@ namespace Jaldevo.Server
 		{
 			RequireSession();
 			return new LicenseAnswer { Granted = false, RemainingTime = TimeSpan.Zero, Message = "No licence." };
-		}
-
-		public PointAnswer GetPoints()
-		{
-			RequireSession();
-			return new PointAnswer { Paid = false, Message = "No points." };
 		}
 
 		/// <summary>The coin address for buying points (from the settings; null when none).</summary>
@@ -289,16 +280,6 @@ namespace Jaldevo.Server
 				string user = RequireSession().UserId;
 				return (ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>())
 					.Where(r => r.Collection == collection && r.UserId == user).ToList();
-			}
-		}
-
-		/// <summary>The share of a code, or null for an unknown code.</summary>
-		public ShareRecord GetShare(string code)
-		{
-			lock (sync)
-			{
-				return (ReadJson<List<ShareRecord>>(ShareFile) ?? new List<ShareRecord>())
-					.FirstOrDefault(r => string.Equals(r.Code, code?.Trim(), StringComparison.OrdinalIgnoreCase));
 			}
 		}
 

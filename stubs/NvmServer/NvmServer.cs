@@ -12,7 +12,6 @@ namespace Jaldevo.Server
 	/// </summary>
 	public partial class ServerSession
 	{
-		public string Token { get; set; }
 		public string UserId { get; set; }
 		public string UserName { get; set; }
 		public string UserCode { get; set; }
@@ -20,7 +19,6 @@ namespace Jaldevo.Server
 		public string CompanyName { get; set; }
 		public string Email { get; set; }
 		public bool IsManager { get; set; }
-		public DateTime SignedInAt { get; set; }
 	}
 
 	public enum SignInError
@@ -124,7 +122,6 @@ namespace Jaldevo.Server
 			{
 				Session = new ServerSession
 				{
-					Token = Guid.NewGuid().ToString("N"),
 					UserId = account.UserId,
 					UserName = account.UserName,
 					UserCode = account.UserCode ?? account.UserId,
@@ -132,7 +129,6 @@ namespace Jaldevo.Server
 					CompanyName = account.CompanyName,
 					Email = account.Email,
 					IsManager = account.IsManager,
-					SignedInAt = DateTime.UtcNow,
 				};
 				return new SignInResult { Session = Session };
 			}

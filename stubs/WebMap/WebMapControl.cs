@@ -1,5 +1,5 @@
-// Stands in for the web map renderer: keeps the layers and objects the program adds and removes, its view
-// state and options, and raises its events when asked (Raise* methods). It draws nothing.
+// Stands in for the web map renderer: keeps the layers and objects the program adds and removes and its view
+// state. It draws nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,34 +66,10 @@ namespace Jaldevo.WebMap
         /// <summary>Layers by id.</summary>
         public Dictionary<string, MapLayer> Layers { get; } = new Dictionary<string, MapLayer>();
 
-        /// <summary>Vessel symbols by vessel id.</summary>
-        public Dictionary<object, MapObject> VesselSymbols { get; } = new Dictionary<object, MapObject>();
-
         public bool IsBusy { get; set; }
         public string DefaultPlugin { get; set; }
-        public MapSkin BaseTile { get; private set; }
         public int ZoomLevel { get; private set; } = 3;
         public GeoPoint Center { get; private set; } = new GeoPoint(0, 0);
-        public bool IsDragable { get; private set; } = true;
-        public bool IsCountryVisible { get; private set; } = true;
-        public bool IsFreeRouteRouteVisible { get; private set; } = true;
-        public bool IsRadarVisible { get; private set; } = true;
-        public bool IsGraticuleVisible { get; private set; }
-        public bool IsRoutePluginOn { get; private set; }
-        public object FreeRouteType { get; private set; }
-        public List<GeoPoint> FreeRouteCollection { get; } = new List<GeoPoint>();
-        public object WeatherObjects { get; private set; }
-
-        #region Events
-
-        public void RaiseMapInitialized() => MapInitialized?.Invoke(this, EventArgs.Empty);
-        public void RaiseMouseMoved(GeoPoint point) => MouseMoved?.Invoke(this, point);
-        public void RaiseWheelChanged(int delta) => WheelChanged?.Invoke(this, delta);
-        public void RaiseFeatureClicked(string featureId) => FeatureClicked?.Invoke(this, featureId);
-        public void RaiseFreeRoutePaused() => FreeRoutePaused?.Invoke(this, EventArgs.Empty);
-        public void RaiseFreeRouteDistanceChanged(int distance) => FreeRouteDistanceChanged?.Invoke(this, distance);
-
-        #endregion
 
         #region Layers
 
@@ -212,10 +188,9 @@ namespace Jaldevo.WebMap
         /// <summary>Adds the ECA pieces of a route to its layer.</summary>
         public void SetRoutesEcaOption(string layerId, List<(List<GeoLine>, LineOption)> routes) => AddAll(layerId, routes);
 
-        public void SetVesselSymbol(object vesselId, GeoPoint position, PointOption option, string label, object labelColor)
-            => VesselSymbols[vesselId] = new MapObject { Id = NewId("V"), Geometry = position, Option = (option, label, labelColor) };
-
-        public void ClearVesselSymbol() => VesselSymbols.Clear();
+        /// <summary>Only the renderer draws vessel symbols, as it does weather, the base tile, the map switches and the free route: nothing is kept.</summary>
+        public void SetVesselSymbol(object vesselId, GeoPoint position, PointOption option, string label, object labelColor) { }
+        public void ClearVesselSymbol() { }
 
         /// <summary>Adds a layer keyed layerKey holding the ice (or other overlay) data in the given colour; returns its id.</summary>
         public string ViewIceDataMapObjects(object data, DrawingColor? color, string layerKey, int zIndex)
@@ -225,7 +200,7 @@ namespace Jaldevo.WebMap
             return layer.Id;
         }
 
-        public void ViewWeatherObjects(object weatherInfos) => WeatherObjects = weatherInfos;
+        public void ViewWeatherObjects(object weatherInfos) { }
 
         #endregion
 
@@ -255,21 +230,21 @@ namespace Jaldevo.WebMap
 
         public GeoPoint GetRightBottomLocation() => Offset(ActualWidth / 2, ActualHeight / 2);
 
-        public void SetBaseTile(MapSkin skin) => BaseTile = skin;
-        public void SetDragable(bool isDragable) => IsDragable = isDragable;
-        public void ShowCountry(bool isVisible) => IsCountryVisible = isVisible;
-        public void ShowFreeRouteRoute(bool isVisible) => IsFreeRouteRouteVisible = isVisible;
-        public void SetRadarVisibility(bool isVisible) => IsRadarVisible = isVisible;
-        public void SetGraticuleVisibility(bool isVisible) => IsGraticuleVisible = isVisible;
+        public void SetBaseTile(MapSkin skin) { }
+        public void SetDragable(bool isDragable) { }
+        public void ShowCountry(bool isVisible) { }
+        public void ShowFreeRouteRoute(bool isVisible) { }
+        public void SetRadarVisibility(bool isVisible) { }
+        public void SetGraticuleVisibility(bool isVisible) { }
 
         /// <summary>Shows every vessel symbol again (nothing is drawn here).</summary>
         public void ShowVessel()
         {
         }
 
-        public void BroadcastRoutePlugin(bool isOn) => IsRoutePluginOn = isOn;
-        public void DrawFreeRoute(object routeType) => FreeRouteType = routeType;
-        public void ClearFreeRouteCollection() => FreeRouteCollection.Clear();
+        public void BroadcastRoutePlugin(bool isOn) { }
+        public void DrawFreeRoute(object routeType) { }
+        public void ClearFreeRouteCollection() { }
 
         /// <summary>Nothing is cached by this stand-in.</summary>
         public void ClearCache()

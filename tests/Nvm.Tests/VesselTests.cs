@@ -168,7 +168,6 @@ namespace Nvm.Tests
 
             share.UnshareAll();
             Assert.Empty(share.ShareItems);
-            Assert.Null(NvmServer.Shared.GetShare(code));
         }
 
         /// <summary>A one-sheet .xlsx with inline strings: the header row, then the rows.</summary>

@@ -184,7 +184,6 @@ namespace Nvm.Tests
         {
             var section = new VesselSection();
             section.VesselSpeed.Speed(SpeedType.Eco).Ballast = 11.5;
-            section.Consumption.SetFFConsumptionOption(SpeedType.Eco, SpeedType.Full);
             section.Consumption.GetSpeedConsumption(SpeedType.Full).MainFirst.Laden = 30;
             var vm = new SpeedConsumptionOptionVM();
             vm.Reset(SpeedType.Eco, section);
@@ -192,7 +191,7 @@ namespace Nvm.Tests
             // The window focuses row (int)type + 1, so every speed type, None included, has its row.
             SpeedConsumptionOptionViewData eco = vm.Options[(int)SpeedType.Eco + 1];
             Assert.Equal(Enum.GetValues(typeof(SpeedType)).Length + 1, vm.Options.Count);
-            Assert.Equal(SpeedType.Full, eco.UsedFFOption);
+            Assert.Equal(SpeedType.Eco, eco.UsedFFOption);
             Assert.Equal(11.5, eco.SpeedBallast);
             Assert.Equal(30, vm.MainConsumptions[(int)SpeedType.Full].ConsumptionLaden);
             vm.SelectedItem = vm.Options[0];

@@ -67,8 +67,6 @@ namespace Jaldevo.App.Dialogs
 			}
 		}
 
-		public string Url => url;
-
 		/// <summary>Builds a dialog for the page; the caller shows it.</summary>
 		public static BrowserDialog Open(string url, string postData, bool useSystemBrowser, string headers)
 		{

@@ -63,7 +63,7 @@ namespace Jaldevo.App.Dialogs
 		public Coordinate Coordinate { get; private set; }
 
 		/// <summary>The entered position with the time offset the dialog was opened with (after OK).</summary>
-		public GeoPosition Position { get; private set; }
+		public new GeoPosition Position { get; private set; }
 
 		/// <summary>Same as <see cref="Position"/>.</summary>
 		public GeoPosition LatLng => Position;

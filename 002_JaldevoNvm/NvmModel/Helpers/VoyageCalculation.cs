@@ -99,12 +99,6 @@ namespace Jaldevo.Nvm
             voyage.AlertType = alerts;
         }
 
-        /// <summary>Distance (NM) of the leg from one port to the next through the routing points of the first.</summary>
-        public double GetLegDistance(Voyage voyage, PortRotation from, PortRotation to)
-        {
-            return GetLegPoints(from, to).Zip(GetLegPoints(from, to).Skip(1), (a, b) => GetDistance(voyage, a, b)).Sum();
-        }
-
         /// <summary>Great-circle distance (NM) along the earth's surface.</summary>
         public static double GetGreatCircleDistance(GeoPoint from, GeoPoint to)
         {

@@ -105,8 +105,6 @@ namespace Jaldevo.Nvm.Types
 	/// <summary>A row of the speed-consumption option list.</summary>
 	public partial class SpeedConsumptionOptionViewData : NotifyModel
 	{
-		private bool isApply;
-
 		public SpeedType SpeedType { get; set; }
 		public string Name { get; set; }
 		/// <summary>Speed profile whose consumption this option uses.</summary>
@@ -121,12 +119,6 @@ namespace Jaldevo.Nvm.Types
 		public double? ConsumptionIdle { get; set; }
 		public double? ConsumptionWork { get; set; }
 		public BunkerType? BunkerType { get; set; }
-
-		public bool IsApply
-		{
-			get => isApply;
-			set => Set(ref isApply, value);
-		}
 	}
 
 	public partial class VesselConsumption
@@ -141,8 +133,6 @@ namespace Jaldevo.Nvm.Types
 				return null;
 			return ffOptions.TryGetValue(speedType.Value, out var used) ? used : speedType;
 		}
-
-		public void SetFFConsumptionOption(SpeedType speedType, SpeedType usedSpeedType) => ffOptions[speedType] = usedSpeedType;
 	}
 
 	/// <summary>Filter of the rotations a report lists: rotations with a port and an arrival or departure.</summary>
@@ -153,13 +143,9 @@ namespace Jaldevo.Nvm.Types
 		public bool Matches(PortRotation rotation) => rotation != null && rotation.Port != null && VesselItemManager.IsItemDateSet(rotation);
 	}
 
-	/// <summary>Sea, ECA and port time of a voyage section, in days.</summary>
+	/// <summary>Sea, ECA and port time of a voyage section (the voyage manager's EcaDuration); no member of it is read.</summary>
 	public partial class PortDuration
 	{
-		public double SeaDays { get; set; }
-		public double EcaDays { get; set; }
-		public double PortDays { get; set; }
-		public double TotalDays => SeaDays + EcaDays + PortDays;
 	}
 
 	/// <summary>Settings of the running application context.</summary>
@@ -320,7 +306,6 @@ namespace Jaldevo.Nvm.Types.Search
 
 		public string Name { get; set; } = string.Empty;
 		public string Type { get; set; }
-		public bool IncludeShared { get; set; } = true;
 	}
 
 	/// <summary>An event forwarded from a child control, carrying the original arguments.</summary>

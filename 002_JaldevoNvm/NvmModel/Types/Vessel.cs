@@ -308,8 +308,6 @@ namespace Jaldevo.Nvm.Types
 			return Speed(mainSpeedTypes.TryGetValue(condition, out var speedType) ? speedType : SpeedType.None);
 		}
 
-		public void SetMainSpeedType(VesselCondition condition, SpeedType speedType) => mainSpeedTypes[condition] = speedType;
-
 		/// <summary>Loading condition description per speed profile ("B" ballast, "L" laden, "BL" both).</summary>
 		public Dictionary<SpeedType, string> Conditions { get; } = new Dictionary<SpeedType, string>();
 

@@ -140,10 +140,6 @@ namespace Jaldevo.Nvm.Types
 		/// <summary>Colours as ARGB integers.</summary>
 		public int TrackColor { get; set; }
 		public int NameColor { get; set; }
-		public int RouteColor { get; set; }
-		public int RouteLineColor { get; set; }
-		public double RouteOpacity { get; set; } = 1.0;
-		public double RouteLineOpacity { get; set; } = 1.0;
 
 		public VoyageAlertType VoyageAlertType
 		{

@@ -27,29 +27,6 @@ namespace Jaldevo.Types
 				RaiseReset();
 		}
 
-		public void RemoveRange(IEnumerable<T> items)
-		{
-			if (items == null)
-				return;
-			CheckReentrancy();
-			bool removed = false;
-			foreach (var item in new List<T>(items))
-				removed |= Items.Remove(item);
-			if (removed)
-				RaiseReset();
-		}
-
-		/// <summary>Replaces the whole content with items.</summary>
-		public void ReplaceRange(IEnumerable<T> items)
-		{
-			CheckReentrancy();
-			Items.Clear();
-			if (items != null)
-				foreach (var item in items)
-					Items.Add(item);
-			RaiseReset();
-		}
-
 		private void RaiseReset()
 		{
 			OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));

@@ -23,10 +23,6 @@ namespace Jaldevo.WebMap.Types
             TitleBackgroundColor = titleColor;
             TitleFont = titleFont;
             IsTitleVisible = !titleHide;
-            TitleShowOnFocus = titleShowOnFocus;
-            Rotate = rotate;
-            HideOnLowerLevel = hideOnLowerLevel;
-            HideOnUnFocusLevel = hideOnUnFocusLevel;
         }
 
         public PointOption(double size, Color? iconColor, Color? titleColor, IconType iconType, string title, TitleAlignment titleAlign,
@@ -40,9 +36,6 @@ namespace Jaldevo.WebMap.Types
             TitleAlignment = titleAlign;
             TitleFont = titleFont;
             IsTitleVisible = showTitle;
-            DetachTitleFromPoint = detachTitleFromPoint;
-            ZIndex = zIndex;
-            AnchorPointAtGeoLocation = anchorPointAtGeoLocation;
         }
 
         public string Address { get; set; }
@@ -57,16 +50,9 @@ namespace Jaldevo.WebMap.Types
         public Color? TitleBackgroundColor { get; set; }
         public Font TitleFont { get; set; }
         public bool IsTitleVisible { get; set; } = true;
-        public bool TitleShowOnFocus { get; set; }
         public bool IsVisible { get; set; } = true;
         public bool IsClickable { get; set; }
         public bool IsFaded { get; set; }
-        public double Rotate { get; set; }
-        public bool HideOnLowerLevel { get; set; }
-        public bool HideOnUnFocusLevel { get; set; }
-        public bool DetachTitleFromPoint { get; set; }
-        public int ZIndex { get; set; }
-        public bool AnchorPointAtGeoLocation { get; set; }
         public string WebMapSymbolTemplateCode { get; set; }
 
         /// <summary>A copy of this option with another title.</summary>

@@ -22,7 +22,7 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
 
             if (!IsReadOnly)
                 return;
-            foreach (BaseEdit editor in LogicalChildren(dpnlMain).OfType<BaseEdit>())
+            foreach (BaseEdit editor in LogicalDescendants(dpnlMain).OfType<BaseEdit>())
                 editor.IsReadOnly = true;
             tvVesselSpeed.AllowEditing = tvVesselMain.AllowEditing = tvVesselSub.AllowEditing = gvGrid.AllowEditing = false;
             btnAdd.IsEnabled = btnDelete.IsEnabled = false;
@@ -37,14 +37,14 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             gVesselSub.ItemsSource = new[] { consumption.SubFirst, consumption.SubSecond };
         }
 
-        private static System.Collections.Generic.IEnumerable<object> LogicalChildren(DependencyObject parent)
+        private static System.Collections.Generic.IEnumerable<object> LogicalDescendants(DependencyObject parent)
         {
             foreach (object child in LogicalTreeHelper.GetChildren(parent))
             {
                 yield return child;
                 if (child is DependencyObject element)
                 {
-                    foreach (object descendant in LogicalChildren(element))
+                    foreach (object descendant in LogicalDescendants(element))
                         yield return descendant;
                 }
             }
