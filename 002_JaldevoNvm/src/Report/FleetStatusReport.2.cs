@@ -10,52 +10,6 @@ namespace Jaldevo.Nvm.Report
     public partial class FleetStatusReport : XtraReport
     {
         /// <summary>
-        /// Every control, band and parameter of the report has a field here. BuildReportLayout
-        /// creates each one, sets its properties and attaches it to a parent band, row or
-        /// collection. Only what is attached there ever prints or shows up in the parameters panel.
-        /// </summary>
-        /// <summary>
-        /// summaryLabel1 and summaryLabel2 carry fixed caption text. summaryLabel3 and
-        /// summaryLabel4 get their content from expression bindings. All four sit in detailBand
-        /// with the title and headerTable.
-        /// </summary>
-        /// <summary>
-        /// The seven Parameter fields are added to the report in one Parameters.AddRange call near
-        /// the end of BuildReportLayout. The order of that call is the order the parameters panel
-        /// shows them and the index order FleetStatusReportxx walks.
-        /// </summary>
-        /// <summary>
-        /// detailBand2 is a DetailReportBand, a nested report with its own detail band and group
-        /// header. It is not a DetailBand like detailBand. The three DetailReportBand fields print
-        /// in the order of their Level values (0, 2 and 1), not in declaration order.
-        /// </summary>
-        /// <summary>
-        /// groupHeader2 heads vesselTable, groupHeader3 heads detailTable and groupHeader1 heads
-        /// footerTable. Each header table has the same width as the data table under it.
-        /// </summary>
-        /// <summary>
-        /// detailLabel prints in reportFooter together with logoPictureBox, not in any detail band.
-        /// </summary>
-        /// <summary>
-        /// groupTable3 and groupTable1 are built cell for cell alike: three rows of 3, 7 and 13
-        /// cells, the same weights, the same spans. A change to one heading layout usually has to
-        /// be repeated in the other.
-        /// </summary>
-        /// <summary>
-        /// optionsParameter and countParameter are the only parameters with AllowNull set. An
-        /// expression or handler that reads them has to cope with a null value.
-        /// </summary>
-        /// <summary>
-        /// Despite its name, footerTable is the data table of thirdDetailBand. It prints once per
-        /// record of thirdDetailReport, not in a report or page footer. Its 13 cells mirror
-        /// detailTable column for column.
-        /// </summary>
-        /// <summary>
-        /// groupHeader1 belongs to thirdDetailReport, even though the number in its name is lower
-        /// than that of groupHeader2 and groupHeader3.
-        /// </summary>
-
-        /// <summary>
         /// All layout is built in code, and the constructor does nothing else. Parameter values and
         /// data sources have to be set by the caller after construction. The report-level
         /// BeforePrint handler then sees them.

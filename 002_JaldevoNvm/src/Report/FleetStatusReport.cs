@@ -28,9 +28,19 @@ namespace Jaldevo.Nvm.Report
         private Parameter mapTypeParameter;
 
         private IContainer components;
+        /// <summary>
+        /// Every control, band and parameter of the report has a field here. BuildReportLayout
+        /// creates each one, sets its properties and attaches it to a parent band, row or
+        /// collection. Only what is attached there ever prints or shows up in the parameters panel.
+        /// </summary>
         private TopMarginBand topMarginBand;
         private BottomMarginBand bottomMarginBand;
         private DetailBand detailBand;
+        /// <summary>
+        /// The seven Parameter fields are added to the report in one Parameters.AddRange call near
+        /// the end of BuildReportLayout. The order of that call is the order the parameters panel
+        /// shows them and the index order FleetStatusReportxx walks.
+        /// </summary>
         private Parameter personalOptionParameter;
         private Parameter mapOptionParameter;
         private Parameter consumptionOptionParameter;
@@ -52,10 +62,20 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell headerRow2Cell3;
         private XRTableCell headerRow2Cell4;
         private XRTableCell headerRow2Cell5;
+        /// <summary>
+        /// summaryLabel1 and summaryLabel2 carry fixed caption text. summaryLabel3 and
+        /// summaryLabel4 get their content from expression bindings. All four sit in detailBand
+        /// with the title and headerTable.
+        /// </summary>
         private XRLabel summaryLabel1;
         private XRLabel summaryLabel2;
         private XRLabel summaryLabel3;
         private XRLabel summaryLabel4;
+        /// <summary>
+        /// detailBand2 is a DetailReportBand, a nested report with its own detail band and group
+        /// header. It is not a DetailBand like detailBand. The three DetailReportBand fields print
+        /// in the order of their Level values (0, 2 and 1), not in declaration order.
+        /// </summary>
         private DetailReportBand detailBand2;
         private DetailBand vesselDetailBand;
         private XRTable vesselTable;
@@ -72,6 +92,10 @@ namespace Jaldevo.Nvm.Report
         private XRPictureBox logoPictureBox;
         private DetailReportBand secondDetailReport;
         private DetailBand secondDetailBand;
+        /// <summary>
+        /// optionsParameter and countParameter are the only parameters with AllowNull set. An
+        /// expression or handler that reads them has to cope with a null value.
+        /// </summary>
         private Parameter optionsParameter;
         private Parameter countParameter;
         private XRTable detailTable;
@@ -84,6 +108,9 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell detailCell6;
         private XRTableCell detailCell7;
         private XRTableCell detailCell8;
+        /// <summary>
+        /// detailLabel prints in reportFooter together with logoPictureBox, not in any detail band.
+        /// </summary>
         private XRLabel detailLabel;
         private XRTableCell detailCell9;
         private XRTableCell detailCell10;
@@ -92,6 +119,11 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell detailCell13;
         private DetailReportBand thirdDetailReport;
         private DetailBand thirdDetailBand;
+        /// <summary>
+        /// Despite its name, footerTable is the data table of thirdDetailBand. It prints once per
+        /// record of thirdDetailReport, not in a report or page footer. Its 13 cells mirror
+        /// detailTable column for column.
+        /// </summary>
         private XRTable footerTable;
         private XRTableRow footerRow;
         private XRTableCell footerCell1;
@@ -108,6 +140,10 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell footerCell12;
         private XRTableCell footerCell13;
         private XRPageInfo footerPageInfo;
+        /// <summary>
+        /// groupHeader1 belongs to thirdDetailReport, even though the number in its name is lower
+        /// than that of groupHeader2 and groupHeader3.
+        /// </summary>
         private GroupHeaderBand groupHeader1;
         private XRLabel groupLabel1;
         private XRTable groupTable1;
@@ -137,6 +173,10 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell groupRow1CCell11;
         private XRTableCell groupRow1CCell12;
         private XRTableCell groupRow1CCell13;
+        /// <summary>
+        /// groupHeader2 heads vesselTable, groupHeader3 heads detailTable and groupHeader1 heads
+        /// footerTable. Each header table has the same width as the data table under it.
+        /// </summary>
         private GroupHeaderBand groupHeader2;
         private XRLabel groupLabel2;
         private XRTable groupTable2;
@@ -155,6 +195,11 @@ namespace Jaldevo.Nvm.Report
         private XRTableCell groupRow2BCell6;
         private XRTableCell groupRow2BCell7;
         private XRTableCell groupRow2BCell8;
+        /// <summary>
+        /// groupTable3 and groupTable1 are built cell for cell alike: three rows of 3, 7 and 13
+        /// cells, the same weights, the same spans. A change to one heading layout usually has to
+        /// be repeated in the other.
+        /// </summary>
         private GroupHeaderBand groupHeader3;
         private XRLabel groupLabel3;
         private XRTable groupTable3;
