@@ -3,13 +3,9 @@ namespace DevExpress.XtraReports.UI
 {
 	public partial class XtraReport
 	{
-		/// <summary>Printer of the last Print call (null: the default printer).</summary>
-		public string PrinterName { get; set; }
-
 		/// <summary>Sends the report to the printer; the stand-in only builds the document.</summary>
 		public void Print(string printerName = null)
 		{
-			PrinterName = printerName;
 			CreateDocument();
 		}
 
