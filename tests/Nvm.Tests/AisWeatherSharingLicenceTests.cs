@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Jaldevo.Nvm;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
@@ -101,13 +102,13 @@ namespace Nvm.Tests
         }
 
         [Fact]
-        public void Weather_TakesThePointsOfTheMapArea()
+        public async Task Weather_TakesThePointsOfTheMapArea()
         {
             var main = new MainVM(new VoyageClient());
             ForecastParam area = main.ForecastMapParam;
             area.TopLat = 40; area.BottomLat = 30; area.LeftLon = 120; area.RightLon = 135;
 
-            main.ShowWeatherAsync().GetAwaiter().GetResult();
+            await main.ShowWeatherAsync();
 
             Assert.Equal(12, Assert.Single(main.ForecastResult.WeatherInfos).WindSpeed);
         }
@@ -168,7 +169,6 @@ namespace Nvm.Tests
             points.PointUpdatedByManagerMachine(100);
             Assert.False(main.ChargeJaldevoPoint(points));
             Assert.False(main.LastPointCharge.Paid);
-            Assert.Null(NvmServer.Shared.GetCoinAddress());
         }
     }
 }

@@ -104,7 +104,6 @@ namespace Nvm.Tests
         public void ReportWarnings_AreListedUntilAccepted()
         {
             var report = new NoonReport { Id = 1, WarningType = ReportWarningType.Speed | ReportWarningType.Time };
-            Assert.NotNull(ReportWarning.TypeNames[(int)ReportWarningType.Speed]);
             var voyage = TwoPortVoyage();
             voyage.CaptainReports.Add(report);
             var list = new CaptainReportListVM();

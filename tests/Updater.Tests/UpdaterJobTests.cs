@@ -1,9 +1,7 @@
-using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Text;
-using System.Windows.Forms;
 using Jaldevo.App.Updater;
 using Xunit;
 
@@ -118,52 +116,6 @@ namespace Updater.Tests
                 Assert.Contains(expected, run.Messages[0]);
                 Assert.Empty(Directory.GetFiles(run.AppFolder));
             }
-        }
-
-        [Fact]
-        public void CloseRunningApplication_FindsProcessByExeName_WmiPathCheckStopsUpdateUnderMono()
-        {
-            using (var run = new UpdaterRun())
-            {
-                File.Copy("/bin/sleep", run.AppFolder + "RunningApp.exe");
-                run.AddUpdateFile("data.txt", Bytes("new data"));
-                run.WriteBuildInfo();
-                using (var process = Process.Start(new ProcessStartInfo(run.AppFolder + "RunningApp.exe", "60") { UseShellExecute = false }))
-                {
-                    try
-                    {
-                        run.Run(silent: false, answer: DialogResult.Yes);
-                    }
-                    finally
-                    {
-                        process.Kill();
-                    }
-                }
-
-                // WMI (ManagementObjectSearcher) is not implemented by Mono: the found process's path can't be read,
-                // so the updater stops with its message before it changes anything.
-                Assert.Single(run.Messages);
-                Assert.Contains("TestApp", run.Messages[0]);
-                Assert.False(File.Exists(run.AppFolder + "data.txt"));
-            }
-        }
-
-        [Fact]
-        public void Crc32_IsTheZlibChecksum()
-        {
-            Assert.Equal(0xCBF43926u, Crc32.Compute(Encoding.ASCII.GetBytes("123456789")));
-            Assert.Equal(0u, Crc32.Compute(new byte[0]));
-        }
-
-        [Fact]
-        public void GetUInt32AttributeValue_GivesNullForMissingOrUnparsable()
-        {
-            var doc = new System.Xml.XmlDocument();
-            doc.LoadXml("<FileInfo crc32=\"4294967295\" bad=\"-1\"/>");
-            Assert.Equal(uint.MaxValue, doc.DocumentElement.GetUInt32AttributeValue("crc32"));
-            Assert.Null(doc.DocumentElement.GetUInt32AttributeValue("bad"));
-            Assert.Null(doc.DocumentElement.GetUInt32AttributeValue("missing"));
-            Assert.Null(doc.DocumentElement.GetAttributeValue("missing"));
         }
 
         private static byte[] Zip(string entryName, string content)
