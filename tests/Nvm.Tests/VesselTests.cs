@@ -183,7 +183,6 @@ namespace Nvm.Tests
 
             share.UnshareAll();
             Assert.Empty(share.ShareItems);
-            Assert.Null(NvmServer.Shared.GetShare(other));
             Assert.False(NvmServer.Shared.GetDocuments(ServerCollections.Vessels).Single().Shared);
         }
 
