@@ -65,6 +65,9 @@ namespace Jaldevo.App.Dialogs
 		/// <summary>The button pre-selected when the dialog opens (its text); null picks the first one.</summary>
 		public string DefaultButton { get; set; }
 
+		/// <summary>Button texts shown in place of those of <see cref="DialogType"/>; null keeps the type's buttons.</summary>
+		public IList<string> Buttons { get; set; }
+
 		/// <summary>The text of the button that closed the dialog; null when closed by Escape or the title bar.</summary>
 		public string Result { get; private set; }
 
@@ -94,7 +97,7 @@ namespace Jaldevo.App.Dialogs
 			checkBox.IsChecked = IsChecked;
 			checkBox.Visibility = ShowCheckBox ? Visibility.Visible : Visibility.Collapsed;
 			buttonPanel.Children.Clear();
-			IList<string> buttons = GetButtons(DialogType);
+			IList<string> buttons = Buttons ?? GetButtons(DialogType);
 			foreach (string text in buttons)
 			{
 				var button = new Button { Content = text, MinWidth = 72, Margin = new Thickness(8, 0, 0, 0), IsDefault = DefaultButton == null ? text == buttons[0] : text == DefaultButton };

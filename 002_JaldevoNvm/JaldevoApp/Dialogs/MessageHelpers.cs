@@ -32,10 +32,10 @@ namespace Jaldevo.App.Dialogs
 			return MessageDialog.Confirm(Format(message, args), owner);
 		}
 
-		/// <summary>Asks with Yes, No and Cancel under <paramref name="caption"/>; returns the button text, or null when dismissed.</summary>
-		public static string ShowMessageSelection(Window owner, string message, string caption)
+		/// <summary>Asks with the buttons <paramref name="buttons"/> names (several joined by "_"); returns the text of the one clicked, or null when dismissed.</summary>
+		public static string ShowMessageSelection(Window owner, string message, string buttons)
 		{
-			return new MessageDialog { Caption = caption, Message = message, DialogType = MessageDialogType.Answer }.ShowModal(owner);
+			return new MessageDialog { Message = message, DialogType = MessageDialogType.Answer, Buttons = buttons.Split('_') }.ShowModal(owner);
 		}
 
 		/// <summary>Logs the exception and tells the user that <paramref name="operation"/> failed.</summary>
