@@ -253,6 +253,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 new VoyageClient().Save(Data);
                 IsModified = false;
+                IsSaved = true;
             }
             finally
             {
@@ -280,6 +281,7 @@ namespace Jaldevo.Nvm.ViewModel
         {
             NextVoyage = VoyageHistory.CreateAndLinkNextVoyage(Data, voyageType);
             IsModified = false;
+            IsSaved = true;
         }
 
         /// <summary>A new voyage following this one, to be edited and stored in its own window.</summary>
@@ -294,6 +296,7 @@ namespace Jaldevo.Nvm.ViewModel
             Data.Status = VoyageStatus.Completed;
             Data.Step = VoyageStep.Completed;
             Data.CompletedDate = DateTime.Now;
+            Data.EndDate = DateTime.UtcNow;
             OnSaveClick();
         }
 
@@ -301,6 +304,7 @@ namespace Jaldevo.Nvm.ViewModel
         public void StartMonitoring()
         {
             Data.IsMonitoring = true;
+            Data.Step = VoyageStep.Active;
             Data.ReportInterval = Math.Max(1, (int)Math.Round(MonitoringOption.Interval.TotalHours));
             OnSaveClick();
         }

@@ -37,8 +37,18 @@ namespace Jaldevo.Nvm.ViewModel
             set
             {
                 if (SetProperty(ref voyage, value))
+                {
                     RaisePropertyChanged(nameof(CurrentVoyage));
+                    RaisePropertyChanged(nameof(VoyageColor));
+                }
             }
+        }
+
+        /// <summary>The voyage's colour (TrackColor, 0xRRGGBB) as the colour editor edits it.</summary>
+        public System.Windows.Media.Color VoyageColor
+        {
+            get { int color = Voyage?.TrackColor ?? 0; return System.Windows.Media.Color.FromRgb((byte)(color >> 16), (byte)(color >> 8), (byte)color); }
+            set => Voyage.TrackColor = value.R << 16 | value.G << 8 | value.B;
         }
 
         /// <summary>The edited voyage, as the port control names it.</summary>
@@ -319,6 +329,10 @@ namespace Jaldevo.Nvm.ViewModel
         public void SetRoutingPoints(int portIndex, IEnumerable<IPort> routingPoints)
         {
             Voyage.PortRotations[portIndex].RoutingPoints = routingPoints.ToList();
+            // Calculate measures the leg to the next port again.
+            PortRotation next = Voyage.GetNextPortRotation(Voyage.PortRotations[portIndex], false);
+            if (next != null)
+                next.Distance = 0;
             OnVoyageChanged();
         }
 
@@ -338,6 +352,7 @@ namespace Jaldevo.Nvm.ViewModel
         {
             Voyage.UseNavigationFormula = useNavigationFormula;
             Voyage.NavigationFormula = navigationFormula;
+            VoyageCalculator.Ins.CalculateDistances(Voyage);
             OnVoyageChanged();
         }
 
@@ -469,7 +484,7 @@ namespace Jaldevo.Nvm.ViewModel
         public void SetStartPort(IPort port, DateTime portTime)
         {
             PortRotation start = Voyage.StartPortRotation;
-            if (start == null)
+            if (start?.IsStartPort != true)
             {
                 int index = Math.Max(0, Math.Min(StartPortIndex, Voyage.PortRotations.Count));
                 start = CreatePortRotation(null);
@@ -592,6 +607,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 new VoyageClient().Save(Voyage);
                 IsModified = false;
+                IsSaved = true;
             }
             finally
             {
@@ -613,6 +629,7 @@ namespace Jaldevo.Nvm.ViewModel
             Voyage.Status = VoyageStatus.Completed;
             Voyage.Step = VoyageStep.Completed;
             Voyage.CompletedDate = DateTime.Now;
+            Voyage.EndDate = DateTime.UtcNow;
             Save();
         }
 
@@ -621,6 +638,7 @@ namespace Jaldevo.Nvm.ViewModel
         {
             NextVoyage = VoyageHistory.CreateAndLinkNextVoyage(Voyage, voyageType);
             IsModified = false;
+            IsSaved = true;
         }
 
         /// <summary>A new voyage following this one, to be edited and stored in its own window.</summary>
@@ -653,6 +671,10 @@ namespace Jaldevo.Nvm.ViewModel
 
         private void OnPortsChanged()
         {
+            // StartPortIndex follows the start row when rows before it are added, removed or moved.
+            int startIndex = Voyage.PortRotations.ToList().FindIndex(p => p.IsStartPort);
+            if (startIndex >= 0)
+                Voyage.StartPortIndex = startIndex;
             OnVoyageChanged();
             RaisePropertyChanged(nameof(CurrentPortIndex));
         }

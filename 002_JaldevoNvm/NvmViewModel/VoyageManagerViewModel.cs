@@ -50,6 +50,9 @@ namespace Jaldevo.Nvm.ViewModel
             protected set => SetProperty(ref isLoading, value);
         }
 
+        /// <summary>True once the voyage was stored while the window was open; the window then closes with DialogResult true.</summary>
+        public bool IsSaved { get; protected set; }
+
         /// <summary>True while the voyage is being stored (shows the splash).</summary>
         public bool IsSaving
         {

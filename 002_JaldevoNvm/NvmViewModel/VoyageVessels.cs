@@ -34,7 +34,7 @@ namespace Jaldevo.Nvm.ViewModel
             new VesselStore().Save(vessel, null);
         }
 
-        /// <summary>Makes the vessel the voyage's vessel: its id, name and particulars.</summary>
+        /// <summary>Makes the vessel the voyage's vessel: its id, name, particulars, speeds and consumption.</summary>
         public static void Apply(Voyage voyage, VesselData vessel)
         {
             voyage.VesselId = vessel.Id;
@@ -52,6 +52,17 @@ namespace Jaldevo.Nvm.ViewModel
             section.Built = vessel.Built;
             section.Imo = vessel.Imo;
             section.Flag = vessel.Flag;
+            foreach (SpeedType speedType in Enum.GetValues(typeof(SpeedType)))
+            {
+                VesselSpeedItem speed = section.VesselSpeed.Speed(speedType);
+                speed.Ballast = vessel.Speed(speedType).Ballast;
+                speed.Laden = vessel.Speed(speedType).Laden;
+                VesselDataBunkerConsumption from = vessel.GetBunkerConsumption(speedType).Clone(), to = section.Consumption.GetSpeedConsumption(speedType);
+                to.MainFirst = from.MainFirst;
+                to.MainSecond = from.MainSecond;
+                to.SubFirst = from.SubFirst;
+                to.SubSecond = from.SubSecond;
+            }
         }
     }
 }

@@ -64,6 +64,10 @@ namespace Nvm.Tests
             vm.RemovePort();
             vm.SelectedPortIndex = 0;
             vm.RemovePort();
+            vm.InsertPort();
+            Assert.Equal(1, vm.StartPortIndex);
+            vm.RemovePort();
+            Assert.Equal(0, vm.StartPortIndex);
             Assert.Equal(2, vm.Voyage.PortRotations.Count);
             vm.UpdateRob(0, false, BunkerType.HFO, 500);
             vm.UpdateRob(0, false, BunkerType.MGO, 50);
@@ -88,6 +92,57 @@ namespace Nvm.Tests
             Assert.Equal(500 - 30 * seaDays - 5 * 2 + 100, b.Bunker.DepartureEstimatedRob[BunkerType.HFO], 6);
             Assert.Equal(30 * seaDays + 10, b.ConsumedBunkers[BunkerType.HFO], 6);
             Assert.False(vm.Voyage.AlertType.HasFlag(VoyageAlertType.BunkerShortage));
+
+            // A routing point and then the great circle change the measured leg.
+            vm.SetRoutingPoints(0, new[] { new Port { Latitude = 40, Longitude = 160 } });
+            vm.Calculate();
+            Assert.Equal(6052.9, b.Distance, 1);
+            vm.SetNavigationFormula(true, NavigationFormula.GreatCircle);
+            vm.Calculate();
+            Assert.Equal(6032.6, b.Distance, 1);
+        }
+
+        [Fact]
+        public void StartPosition_IsAddedBeforeThePorts_RollbackRestoresThem()
+        {
+            var vm = new VoyageManagerVM();
+            vm.Initialize(new Voyage { Name = "B - C", Type = VoyageType.Normal });
+            vm.SetDefaultPorts(new System.Collections.Generic.List<IPort> { new Port { Name = "B" }, new Port { Name = "C", Latitude = -5 } });
+            vm.SetStartPort(new Port { Name = "Position", Latitude = 10 }, new DateTime(2026, 1, 1));
+            Assert.Equal(new[] { "Position", "B", "C" }, vm.Voyage.PortRotations.Select(p => p.Port.Name));
+            vm.RollbackStartPosition();
+            Assert.Equal(new[] { "B", "C" }, vm.Voyage.PortRotations.Select(p => p.Port.Name));
+        }
+
+        [Fact]
+        public void PickedVessel_BringsItsSpeedsAndConsumptionToTheVoyage()
+        {
+            var vm = new VoyageManagerVM();
+            vm.Initialize(NewVoyage());
+            var vessel = new VesselData { Id = 7, VesselName = "OTHER" };
+            vessel.Speed(SpeedType.Eco).Ballast = 14;
+            vessel.GetBunkerConsumption(SpeedType.Eco).MainFirst.Ballast = 25;
+            vm.SetVessel(vessel);
+            Assert.Equal(14, vm.Voyage.Vessel.VesselSpeed.Speed(SpeedType.Eco).Ballast);
+            Assert.Equal(25, vm.Voyage.Vessel.Consumption.GetSpeedConsumption(SpeedType.Eco).MainFirst.Ballast);
+        }
+
+        [Fact]
+        public void StartMonitoring_ListsTheVoyageAsActive_CompleteVoyageEndsIt()
+        {
+            var client = new VoyageClient();
+            Voyage voyage = NewVoyage();
+            client.Save(voyage);
+            var vm = new SimpleVoyageManagerVM();
+            vm.Initialize(voyage);
+
+            vm.StartMonitoring();
+            Assert.True(vm.IsSaved);
+            var main = new MainVM(client);
+            main.RefreshVoyages(VoyageStep.Active);
+            Assert.Contains(main.VoyageList, v => v.Key == voyage.Key);
+            vm.CompleteVoyage();
+            Assert.NotNull(client.GetVoyage(voyage.Key).EndDate);
         }
 
         [Fact]

@@ -423,6 +423,8 @@ namespace Jaldevo.Nvm.Windows
             // Messasge_CreateNextVoyage_SaveChanges.
             if (string.Equals(ConfirmSaveOnClosing(), StringResources.Messasge_CreateNextVoyage_SaveChanges))
                 e.Cancel = true;
+            else if (ViewModel.IsSaved)
+                DialogResult = true;
         }
 
         private void RibbonControl_RibbonPopupMenuShowing(object sender, DevExpress.Xpf.Ribbon.RibbonPopupMenuShowingEventArgs e)

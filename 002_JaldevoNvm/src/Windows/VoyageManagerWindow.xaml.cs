@@ -688,6 +688,8 @@ namespace Jaldevo.Nvm.Windows
             // the skip answer from AskSaveChanges, lets the window close.
             if (SaveBeforeClosing() == EmbeddedStringTable.Lookup(20673))
                 e.Cancel = true;
+            else if (ViewModel.IsSaved)
+                DialogResult = true;
         }
 
         private void CommitSheetEditor()
@@ -893,6 +895,7 @@ namespace Jaldevo.Nvm.Windows
                 return;
 
             ViewModel.Voyage.IsMonitoring = true;
+            ViewModel.Voyage.Step = VoyageStep.Active;
             if (ViewModel.IsCalculationRequired)
                 ViewModel.Calculate();
             ViewModel.Save();
