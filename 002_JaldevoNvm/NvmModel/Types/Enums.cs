@@ -8,8 +8,9 @@ namespace Jaldevo.Nvm.Types
 		Normal,
 		Ballast,
 		Simple,
-		Standard,
-		Generic,
+		/// <summary>The template dialog's names: Standard is Normal, Generic is Simple.</summary>
+		Standard = Normal,
+		Generic = Simple,
 		ActualVoyage,
 		PreVoyage,
 		Report,
