@@ -168,6 +168,19 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             return $"Do you want to delete {portItem.Port.Name}?";
         }
 
+        /// <summary>
+        /// Hooks the cell's port button, whose picked port or coordinate goes to the focused cell.
+        /// The button is a type of this assembly, so the cell template can't name its handler.
+        /// </summary>
+        private void PortEdit_Loaded(object sender, RoutedEventArgs e)
+        {
+            foreach (PortEditButton button in ((PortEdit)sender).Buttons.OfType<PortEditButton>())
+            {
+                button.PortSelected -= PortEditButton_PortChanged;
+                button.PortSelected += PortEditButton_PortChanged;
+            }
+        }
+
         private void PortEditButton_PortChanged(object sender, EditValueChangedEventArgs e)
         {
             // Builds changing arguments from the button's change so the same cancel check applies
