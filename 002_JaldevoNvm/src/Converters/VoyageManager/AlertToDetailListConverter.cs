@@ -3,6 +3,8 @@ using System.Windows.Data;
 using System.Windows.Markup;
 using Jaldevo.Nvm.Types;
 using System.Globalization;
+using System.Linq;
+using DevExpress.Xpf.Editors;
 
 namespace Jaldevo.Nvm.Converters.VoyageManager
 {
@@ -13,19 +15,15 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
     public class AlertToDetailListConverter : MarkupExtension, IValueConverter
     {
         /// <summary>
-        /// A flags alert value becomes the list of the alerts it holds (None left out).
+        /// A voyage's alert flags become the alert list's items: one item a line of the voyage
+        /// alert tooltip, its text as Content (what a double-click shows).
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!(value is Enum alert))
-                return Array.Empty<object>();
-            var list = new System.Collections.Generic.List<object>();
-            foreach (Enum item in Enum.GetValues(alert.GetType()))
-            {
-                if (System.Convert.ToInt64(item) != 0 && alert.HasFlag(item))
-                    list.Add(item);
-            }
-            return list;
+            var voyage = new Voyage { VoyageAlertType = value is VoyageAlertType alert ? alert : VoyageAlertType.None };
+            var text = (string)new VoyageAlertTooltipConverter().Convert(voyage, targetType, parameter, culture);
+            return text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(line => new ListBoxEditItem { Content = line }).ToList();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
