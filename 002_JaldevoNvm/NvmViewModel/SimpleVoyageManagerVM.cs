@@ -78,6 +78,29 @@ namespace Jaldevo.Nvm.ViewModel
             private set => SetProperty(ref timeUnitType, value);
         }
 
+        /// <summary>
+        /// The speed the voyage is planned at (the port control's initial speed editor): the vessel
+        /// section's speed of the profile it sails at, for its loading condition.
+        /// </summary>
+        public double? InitialSpeed
+        {
+            get
+            {
+                VesselSpeedItem speed = Data?.Vessel?.VesselSpeed.Speed(Data.Vessel.SpeedType);
+                return Data?.Vessel?.Condition == VesselCondition.Laden ? speed?.Laden : speed?.Ballast;
+            }
+            set
+            {
+                VesselSpeedItem speed = Data.Vessel.VesselSpeed.Speed(Data.Vessel.SpeedType);
+                if (Data.Vessel.Condition == VesselCondition.Laden)
+                    speed.Laden = value;
+                else
+                    speed.Ballast = value;
+                IsModified = true;
+                RaisePropertyChanged(nameof(InitialSpeed));
+            }
+        }
+
         /// <summary>Start time and interval the AIS monitoring would use.</summary>
         public VoyageMonitoringOption MonitoringOption
         {
@@ -213,13 +236,7 @@ namespace Jaldevo.Nvm.ViewModel
             if (vessel == null || !(vessel.AISSpeed > 0) || Data.Vessel == null)
                 return;
             // AIS speed is kept in tenths of a knot.
-            double knots = vessel.AISSpeed.Value / 10.0;
-            VesselSpeedItem speed = Data.Vessel.VesselSpeed.Speed(Data.Vessel.SpeedType);
-            if (Data.Vessel.Condition == VesselCondition.Laden)
-                speed.Laden = speed.Laden ?? knots;
-            else
-                speed.Ballast = speed.Ballast ?? knots;
-            IsModified = true;
+            InitialSpeed = InitialSpeed ?? vessel.AISSpeed.Value / 10.0;
         }
 
         /// <summary>
@@ -243,6 +260,7 @@ namespace Jaldevo.Nvm.ViewModel
         {
             RaisePropertyChanged(nameof(Data));
             RaisePropertyChanged(nameof(Voyage));
+            RaisePropertyChanged(nameof(InitialSpeed));
         }
 
         /// <summary>Stores the voyage on the server.</summary>

@@ -91,7 +91,7 @@ namespace Nvm.Tests
         }
 
         [Fact]
-        public void SimpleCalculate_RouteThroughEca_AsksForTheBypassCountUntilOneIsSet()
+        public void SimpleCalculate_SailsAtTheInitialSpeed_RouteThroughEcaAsksForTheBypassCountUntilOneIsSet()
         {
             var vm = new SimpleVoyageManagerVM();
             Voyage voyage = NewVoyage();
@@ -102,8 +102,12 @@ namespace Nvm.Tests
             int asked = 0;
             vm.BypassEca += (s, e) => asked++;
 
+            // The initial speed editor edits the section's speed for its condition, which the calculation sails at.
+            Assert.Equal(12.5, vm.InitialSpeed);
+            vm.InitialSpeed = 10;
             vm.Calculate();
             Assert.Equal(1, asked);
+            Assert.Equal(voyage.PortRotations[1].Distance / (10 * 24), voyage.PortRotations[1].SeaDays.Value, 6);
             vm.OnBypassEcaChanged(2);
             vm.Calculate();
             Assert.Equal(1, asked);
