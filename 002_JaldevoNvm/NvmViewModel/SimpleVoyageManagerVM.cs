@@ -218,6 +218,7 @@ namespace Jaldevo.Nvm.ViewModel
             VoyageVessels.Apply(Data, vessel);
             VesselData = vessel;
             IsModified = true;
+            RaisePropertyChanged(nameof(InitialSpeed));
         }
 
         /// <summary>Stores the vessel edited in the vessel dialog and takes it as the voyage's vessel.</summary>
