@@ -48,7 +48,7 @@ namespace Jaldevo.Nvm.ViewModel
         private VoyageType selectedVoyageType = VoyageType.Normal;
         private MainSortType treeSortType = MainSortType.Name;
         private OrderDirection treeOrderDirection = OrderDirection.Ascending;
-        private ELookType lookType = ELookType.VoyageList;
+        private ELookType lookType = ELookType.Fleet;
         private Port searchPort;
         private Port searchLoading;
         private Port searchDischarging;
@@ -309,6 +309,7 @@ namespace Jaldevo.Nvm.ViewModel
 
         #region Search
 
+        /// <summary>The search tab's look: in Fleet (the start) the picked result becomes the current voyage.</summary>
         public ELookType LookType
         {
             get => lookType;
@@ -355,12 +356,7 @@ namespace Jaldevo.Nvm.ViewModel
             {
                 Refresh();
             }
-            IEnumerable<Voyage> result = currentUserVoyages.Where(MatchesSearch);
-            if (LookType == ELookType.Fleet)
-            {
-                result = LatestPerVessel(result);
-            }
-            ReplaceItems(VoyageList, Sort(result));
+            ReplaceItems(VoyageList, Sort(currentUserVoyages.Where(MatchesSearch)));
             IsSearched = true;
             IsSearchResultVisible = true;
         }

@@ -133,6 +133,8 @@ namespace Nvm.Tests
             Make("West", "OCEAN STAR", longBeach, busan, new DateTime(2026, 6, 1, 0, 0, 0, DateTimeKind.Utc));
             Make("Other", "SEA BIRD", busan, longBeach, new DateTime(2026, 6, 1, 0, 0, 0, DateTimeKind.Utc));
 
+            // The search tab hands a picked result on (to Manager, Complete, Extend) in the Fleet look only.
+            Assert.Equal(ELookType.Fleet, main.LookType);
             main.SearchVesselName = "ocean";
             main.SearchLoading = new Port { UnLocode = "krpus" };
             main.GetVoyageList();
