@@ -62,6 +62,17 @@ namespace Jaldevo.App.Controls
 		/// <summary>Raised when the edited port changes (NewValue is the port, or null when cleared).</summary>
 		public event EditValueChangedEventHandler PortChanged;
 
+		/// <summary>The button finds a port of the port list, as the port cells' button does.</summary>
+		public PortEdit()
+		{
+			DefaultButtonClick += (s, e) =>
+			{
+				var dialog = new Jaldevo.App.Dialogs.FindPortDialog { Owner = Window.GetWindow(this) };
+				if (dialog.ShowDialog() == true)
+					EditValue = dialog.Port;
+			};
+		}
+
 		/// <summary>The edited port, or null when the value is not a port.</summary>
 		public IPort Port
 		{
