@@ -68,6 +68,9 @@ namespace Jaldevo.App.Dialogs
 		/// <summary>The text of the button that closed the dialog; null when closed by Escape or the title bar.</summary>
 		public string Result { get; private set; }
 
+		/// <summary>The buttons shown in place of those of <see cref="DialogType"/> (the answers of a choice); null keeps those.</summary>
+		public IList<string> Buttons { get; set; }
+
 		/// <summary>The buttons this dialog type shows.</summary>
 		public static IList<string> GetButtons(MessageDialogType type)
 		{
@@ -94,7 +97,7 @@ namespace Jaldevo.App.Dialogs
 			checkBox.IsChecked = IsChecked;
 			checkBox.Visibility = ShowCheckBox ? Visibility.Visible : Visibility.Collapsed;
 			buttonPanel.Children.Clear();
-			IList<string> buttons = GetButtons(DialogType);
+			IList<string> buttons = Buttons ?? GetButtons(DialogType);
 			foreach (string text in buttons)
 			{
 				var button = new Button { Content = text, MinWidth = 72, Margin = new Thickness(8, 0, 0, 0), IsDefault = DefaultButton == null ? text == buttons[0] : text == DefaultButton };
@@ -159,10 +162,16 @@ namespace Jaldevo.App.Dialogs
 
 	public static partial class MessageDialogExtensions
 	{
-		/// <summary>Shows <paramref name="message"/> under this caption; returns the button text or null.</summary>
+		/// <summary>
+		/// Shows <paramref name="message"/> under this caption; returns the button text or null. A message of answers
+		/// separated by '|' (a choice) gives the buttons in place of the text.
+		/// </summary>
 		public static string ShowMessage(this string caption, Window owner, MessageDialogType type, string message)
 		{
-			return new MessageDialog { Caption = caption, Message = message, DialogType = type }.ShowModal(owner);
+			string[] answers = (message ?? string.Empty).Split('|');
+			return answers.Length > 1
+				? new MessageDialog { Caption = caption, DialogType = type, Buttons = answers }.ShowModal(owner)
+				: new MessageDialog { Caption = caption, Message = message, DialogType = type }.ShowModal(owner);
 		}
 	}
 }
