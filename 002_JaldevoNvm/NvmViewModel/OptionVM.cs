@@ -80,10 +80,18 @@ namespace Jaldevo.Nvm.ViewModel
             settings.Save();
         }
 
-        /// <summary>Tests the connection to the server; throws when the request fails.</summary>
+        /// <summary>Tests the connection to the server; <see cref="Gfx.NO_ERROR_FOR_CONNECTION"/> holds the result the window shows.</summary>
         public void OnTest()
         {
-            NvmServer.Shared.GetNotices();
+            try
+            {
+                NvmServer.Shared.GetNotices();
+                Gfx.NO_ERROR_FOR_CONNECTION = nameof(Gfx.NO_ERROR_FOR_CONNECTION);
+            }
+            catch (System.Exception ex)
+            {
+                Gfx.NO_ERROR_FOR_CONNECTION = ex.Message;
+            }
         }
 
         /// <summary>Copies the stored (serialized) properties of one option group onto another.</summary>

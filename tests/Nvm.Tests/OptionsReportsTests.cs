@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Jaldevo.Nvm;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
@@ -23,6 +24,22 @@ namespace Nvm.Tests
         public void Dispose()
         {
             Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void OptionWindow_TestGivesTheServerFailureAsItsMessage()
+        {
+            File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), "{\"NoticeFile\":\"notices.json\"}");
+            File.WriteAllText(Path.Combine(dataFolder, "notices.json"), "not json");
+            NvmServer.Shared = new NvmServer(dataFolder);
+            var vm = new OptionVM(UserSettings.Load(Path.Combine(dataFolder, "UserSettings.xml")));
+
+            vm.OnTest();
+            Assert.Contains("notices.json", Gfx.NO_ERROR_FOR_CONNECTION);
+
+            File.WriteAllText(Path.Combine(dataFolder, "notices.json"), "[]");
+            vm.OnTest();
+            Assert.Equal(nameof(Gfx.NO_ERROR_FOR_CONNECTION), Gfx.NO_ERROR_FOR_CONNECTION);
         }
 
         [Fact]

@@ -134,8 +134,11 @@ namespace Jaldevo.Nvm
 
     public static partial class Gfx
     {
-        /// <summary>Resource key of the message that the connection test found no error.</summary>
-        public const string NO_ERROR_FOR_CONNECTION = "NO_ERROR_FOR_CONNECTION";
+        /// <summary>
+        /// The message of the last connection test (OptionVM.OnTest), which the option window shows: the resource key
+        /// of the message that it found no error, else the failure's text.
+        /// </summary>
+        public static string NO_ERROR_FOR_CONNECTION { get; set; } = nameof(NO_ERROR_FOR_CONNECTION);
 
         /// <summary>Shows the text of messageKey over owner.</summary>
         public static MessageBoxResult MessageBox(Window owner, string messageKey)
