@@ -7,7 +7,7 @@ namespace Jaldevo.App.App
 	public static partial class Setting
 	{
 		/// <summary>Base address of the ECA list pages.</summary>
-		public static string EcaListInfoUrl { get; set; } = string.Empty;
+		public static string EcaListInfoUrl { get; set; } = Jaldevo.Nvm.DataCenter.Config.BaseUri.AbsoluteUri;
 
 		/// <summary>True opens the ECA list in the system's web browser instead of a dialog.</summary>
 		public static bool EcaListInfoUseWebBrowser { get; set; }

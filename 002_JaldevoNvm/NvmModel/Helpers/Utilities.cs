@@ -40,8 +40,8 @@ namespace Jaldevo.Nvm.Utilities
 
     public static partial class WebUtility
     {
-        /// <summary>Address of the port information page; empty until configured.</summary>
-        public static string PortInformationUrl { get; set; } = string.Empty;
+        /// <summary>Address of the port information page.</summary>
+        public static string PortInformationUrl { get; set; } = new Uri(DataCenter.Config.BaseUri, "port/information").AbsoluteUri;
 
         /// <summary>The port information page for the given query argument.</summary>
         public static string GetPortInformationUrl(string argument)
