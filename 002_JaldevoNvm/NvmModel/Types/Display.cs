@@ -102,7 +102,9 @@ namespace Jaldevo.Types
 	public enum InlBndr
 	{
 		General,
-		Internal
+		Internal,
+		/// <summary>Neither boundary is drawn.</summary>
+		None
 	}
 }
 
