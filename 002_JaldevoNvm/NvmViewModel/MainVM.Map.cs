@@ -288,9 +288,15 @@ namespace Jaldevo.Nvm.ViewModel.Main
 
         public bool IsTyphoonMode { get; set; }
 
+        /// <summary>Raised when another forecast hour is chosen (the main window then shows that time's weather).</summary>
+        public event EventHandler ForecastTimeSelected;
+
         public void SelectForecastTime(int hours)
         {
+            if (SelectedForecastHour == Math.Max(0, hours))
+                return;
             SelectedForecastHour = Math.Max(0, hours);
+            ForecastTimeSelected?.Invoke(this, EventArgs.Empty);
         }
     }
 

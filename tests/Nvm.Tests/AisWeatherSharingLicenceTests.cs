@@ -26,7 +26,7 @@ namespace Nvm.Tests
             Directory.CreateDirectory(dataFolder);
             var ais = new[]
             {
-                new AisPosition { Mmsi = 440100001, Name = "STELLA MARIS", VesselType = "Cargo", Lat = 35.05, Lon = 129.05, Heading = 90, Time = new DateTime(2026, 12, 18, 0, 0, 0, DateTimeKind.Utc) },
+                new AisPosition { Mmsi = 440100001, Name = "STELLA MARIS", VesselType = "Cargo", Flag = "KR", Lat = 35.05, Lon = 129.05, Heading = 90, Time = new DateTime(2026, 12, 18, 0, 0, 0, DateTimeKind.Utc) },
                 new AisPosition { Mmsi = 440100002, Name = "OCEAN STAR", VesselType = "Tanker", Lat = 35.10, Lon = 128.95, Time = new DateTime(2026, 12, 18, 0, 0, 0, DateTimeKind.Utc) },
                 new AisPosition { Mmsi = 440100003, Name = "FAR AWAY", VesselType = "Cargo", Lat = 10.0, Lon = 100.0, Time = new DateTime(2026, 12, 18, 0, 0, 0, DateTimeKind.Utc) },
             };
@@ -34,6 +34,7 @@ namespace Nvm.Tests
             var weather = new[]
             {
                 new WeatherPoint { Time = DateTime.UtcNow, Lat = 35, Lon = 129, WindSpeed = 12, WaveHeight = 2 },
+                new WeatherPoint { Time = DateTime.UtcNow.AddHours(24), Lat = 35, Lon = 129, WindSpeed = 20, WaveHeight = 3 },
                 new WeatherPoint { Time = DateTime.UtcNow, Lat = -20, Lon = 60, WindSpeed = 30, WaveHeight = 6 },
             };
             File.WriteAllText(Path.Combine(dataFolder, "weather.json"), JsonConvert.SerializeObject(weather));
@@ -64,7 +65,9 @@ namespace Nvm.Tests
         [Fact]
         public void AisSearch_FindsByNameAndCategory_SuggestsNames()
         {
-            Assert.Equal(new[] { "STELLA MARIS" }, SearchHelper.SearchAisVessels(new[] { "Cargo" }, "mar").Select(v => v.VesselName));
+            var found = Assert.Single(SearchHelper.SearchAisVessels(new[] { "Cargo" }, "mar"));
+            Assert.Equal("STELLA MARIS", found.VesselName);
+            Assert.Equal("KR", found.FlagName);
             Assert.Empty(SearchHelper.SearchAisVessels(new[] { "Tanker" }, "stella"));
             Assert.Equal(new[] { "FAR AWAY", "STELLA MARIS" }, SearchHelper.SearchAisVesselList(new[] { "Cargo" }));
         }
@@ -110,6 +113,15 @@ namespace Nvm.Tests
             main.ShowWeatherAsync().GetAwaiter().GetResult();
 
             Assert.Equal(12, Assert.Single(main.ForecastResult.WeatherInfos).WindSpeed);
+
+            // The forecast slider's hour is announced (the main window shows that time's weather).
+            int selected = 0;
+            main.WeatherMap.ForecastTimeSelected += (s, e) => selected++;
+            main.WeatherMap.SelectForecastTime(24);
+            main.WeatherMap.SelectForecastTime(24);
+            Assert.Equal(1, selected);
+            main.ShowWeatherAsync().GetAwaiter().GetResult();
+            Assert.Equal(20, Assert.Single(main.ForecastResult.WeatherInfos).WindSpeed);
         }
 
         [Fact]

@@ -19,7 +19,7 @@ namespace Jaldevo.Types
 		public string VslName { get => VesselName ?? string.Empty; set => VesselName = value; }
 		public string CallSign { get; set; }
 		public string Flag { get; set; }
-		public string FlagName { get; set; }
+		public string FlagName { get => Flag; set => Flag = value; }
 		public string VesselType { get; set; }
 		public string TypeOfShip { get => VesselType; set => VesselType = value; }
 		public int? DWT { get; set; }

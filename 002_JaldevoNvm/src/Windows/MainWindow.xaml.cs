@@ -509,6 +509,8 @@ namespace Jaldevo.Nvm.Windows
             ((INotifyPropertyChanged)ViewModel).PropertyChanged += OnViewModelPropertyChanged;
             // The weather panel's typhoon switch asks for the routes to be drawn again.
             ViewModel.VesselRouteMap.RouteRefreshRequested += (s, args) => mcMap.Refresh();
+            // The weather panel's forecast slider shows the weather of the hour it picks.
+            ViewModel.WeatherMap.ForecastTimeSelected += (s, args) => ShowWeather();
 
             mftcFolderTab.Initialize();
             mstcSearchTab.Initialize();
