@@ -32,6 +32,22 @@ namespace Nvm.Tests
         }
 
         [Fact]
+        public void OptionWindow_TestGivesTheServerFailureAsItsMessage()
+        {
+            File.WriteAllText(Path.Combine(dataFolder, ServerSettings.FileName), "{\"NoticeFile\":\"notices.json\"}");
+            File.WriteAllText(Path.Combine(dataFolder, "notices.json"), "not json");
+            NvmServer.Shared = new NvmServer(dataFolder);
+            var vm = new OptionVM(UserSettings.Load(Path.Combine(dataFolder, "UserSettings.xml")));
+
+            vm.OnTest();
+            Assert.Contains("notices.json", Gfx.NO_ERROR_FOR_CONNECTION);
+
+            File.WriteAllText(Path.Combine(dataFolder, "notices.json"), "[]");
+            vm.OnTest();
+            Assert.Equal(nameof(Gfx.NO_ERROR_FOR_CONNECTION), Gfx.NO_ERROR_FOR_CONNECTION);
+        }
+
+        [Fact]
         public void OptionWindow_OkKeepsTheEditedOptions_CancelChangesNothing()
         {
             string path = Path.Combine(dataFolder, "UserSettings.xml");

@@ -162,10 +162,16 @@ namespace Jaldevo.App.Dialogs
 
 	public static partial class MessageDialogExtensions
 	{
-		/// <summary>Shows <paramref name="message"/> under this caption; returns the button text or null.</summary>
+		/// <summary>
+		/// Shows <paramref name="message"/> under this caption; returns the button text or null. A message of answers
+		/// separated by '|' (a choice) gives the buttons in place of the text.
+		/// </summary>
 		public static string ShowMessage(this string caption, Window owner, MessageDialogType type, string message)
 		{
-			return new MessageDialog { Caption = caption, Message = message, DialogType = type }.ShowModal(owner);
+			string[] answers = (message ?? string.Empty).Split('|');
+			return answers.Length > 1
+				? new MessageDialog { Caption = caption, DialogType = type, Buttons = answers }.ShowModal(owner)
+				: new MessageDialog { Caption = caption, Message = message, DialogType = type }.ShowModal(owner);
 		}
 	}
 }
