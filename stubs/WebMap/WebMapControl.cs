@@ -1,5 +1,5 @@
 // Stands in for the web map renderer: keeps the layers and objects the program adds and removes and its view
-// state. It draws nothing.
+// state, and raises MapInitialized once loaded. It draws nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -121,7 +121,7 @@ namespace Nvm.Tests
             main.WeatherMap.SelectForecastTime(24);
             main.WeatherMap.SelectForecastTime(24);
             Assert.Equal(1, selected);
-            main.ShowWeatherAsync().GetAwaiter().GetResult();
+            await main.ShowWeatherAsync();
             Assert.Equal(20, Assert.Single(main.ForecastResult.WeatherInfos).WindSpeed);
         }
 
