@@ -17,17 +17,13 @@ namespace Jaldevo.Nvm
     }
 
     /// <summary>
-    /// Printed report of the voyage manager: the port rotation report of the voyage being edited, with the
-    /// actual and the forecast times.
+    /// Printed report of the voyage manager: the voyage report of the voyage being edited.
     /// </summary>
-    public partial class VoyageManagerReport : PortRotationReport
+    public partial class VoyageManagerReport : VoyageReport
     {
-        public VoyageManagerReport(Voyage voyage) : base(voyage, true, true)
+        public VoyageManagerReport(Voyage voyage) : base(voyage)
         {
-            Voyage = voyage;
         }
-
-        public Voyage Voyage { get; }
     }
 
     /// <summary>
