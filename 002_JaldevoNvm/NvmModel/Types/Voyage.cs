@@ -321,9 +321,7 @@ namespace Jaldevo.Nvm.Types
 		/// <summary>Copy with its own rotations, reports and vessel.</summary>
 		public object DeepClone()
 		{
-			var copy = (Voyage)MemberwiseClone();
-			copy.ClearPropertyChanged();
-			copy.portRotations = new ObservableCollection<PortRotation>(PortRotations.Select(p => (PortRotation)p.Clone()));
+			var copy = (Voyage)Clone();
 			copy.captainReports = new ObservableCollection<CaptainReport>(CaptainReports.Select(r => (CaptainReport)r.Clone()));
 			copy.UnhandledCaptainReports = new ObservableCollection<CaptainReport>(UnhandledCaptainReports.Select(r => (CaptainReport)r.Clone()));
 			copy.YRCReports = YRCReports.Select(r => new YRCReport { YRCST = r.YRCST, YRCDATE = r.YRCDATE }).ToList();
