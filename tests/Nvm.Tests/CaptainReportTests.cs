@@ -143,8 +143,9 @@ namespace Nvm.Tests
         }
 
         /// <summary>
-        /// The main window stores the open list's changes before a refresh; a refresh that takes received reports
-        /// rebuilds the list on the reloaded voyage, so the list never stores its older copy over them.
+        /// The main window stores the open list's changes when a refresh starts (once: the store's own refresh
+        /// raises no second start); the refresh takes the received reports after that and rebuilds the list on
+        /// the reloaded voyage, so the list never stores its older copy over them.
         /// </summary>
         [Fact]
         public void MainRefresh_KeepsTheListsReport_AndRebuildsTheListOnReceivedReports()
@@ -156,13 +157,17 @@ namespace Nvm.Tests
             var list = new CaptainReportListVM();
             list.InitData(main.CurrentVoyage);
             list.Add(new NoonReport { NoonLt = new DateTime(2026, 12, 2, 12, 0, 0) });
-            int rebuilt = 0;
-            main.PropertyChanged += (s, e) => rebuilt += e.PropertyName == MainVM.KEY_ConstructCaptainReport ? 1 : 0;
-            main.UpdateVoyage(list.Voyage);
-            Assert.Equal(0, rebuilt);
+            int rebuilt = 0, started = 0;
+            main.PropertyChanged += (s, e) =>
+            {
+                rebuilt += e.PropertyName == MainVM.KEY_ConstructCaptainReport ? 1 : 0;
+                if (e.PropertyName == nameof(MainVM.IsLoading) && main.IsLoading && started++ == 0)
+                    main.UpdateVoyage(list.Voyage);
+            };
 
             NvmServer.Shared.SaveDocument(ServerCollections.CaptainReports, new ServerDocument { Name = "Noon", ParentKey = key, Body = "{}" });
             main.Refresh();
+            Assert.Equal(1, started);
             Assert.Equal(1, rebuilt);
             Assert.Single(main.CurrentVoyage.CaptainReports);
             Assert.Single(main.CurrentVoyage.UnhandledCaptainReports);
