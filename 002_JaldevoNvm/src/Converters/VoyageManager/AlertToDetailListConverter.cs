@@ -15,13 +15,13 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
     public class AlertToDetailListConverter : MarkupExtension, IValueConverter
     {
         /// <summary>
-        /// A voyage's alert flags become the alert list's items: one item a line of the voyage
-        /// alert tooltip, its text as Content (what a double-click shows).
+        /// A voyage's alerts become the alert list's items: one item a line of the voyage alert
+        /// tooltip (the domestic wording for a domestic voyage), its text as Content (what a
+        /// double-click shows).
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var voyage = new Voyage { VoyageAlertType = value is VoyageAlertType alert ? alert : VoyageAlertType.None };
-            var text = (string)new VoyageAlertTooltipConverter().Convert(voyage, targetType, parameter, culture);
+            var text = (string)new VoyageAlertTooltipConverter().Convert(value, targetType, parameter, culture);
             return text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(line => new ListBoxEditItem { Content = line }).ToList();
         }
