@@ -67,11 +67,6 @@ namespace Jaldevo.Server
 		public double Lat { get; set; }
 		public double Lon { get; set; }
 		public double WindSpeed { get; set; }
-		public double WindDirection { get; set; }
-		public double WaveHeight { get; set; }
-		public double WaveDirection { get; set; }
-		public double CurrentSpeed { get; set; }
-		public double CurrentDirection { get; set; }
 	}
 
 	public partial class ShareRecord

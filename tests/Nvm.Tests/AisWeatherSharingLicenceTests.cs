@@ -34,9 +34,9 @@ namespace Nvm.Tests
             File.WriteAllText(Path.Combine(dataFolder, "ais.json"), JsonConvert.SerializeObject(ais));
             var weather = new[]
             {
-                new WeatherPoint { Time = DateTime.UtcNow, Lat = 35, Lon = 129, WindSpeed = 12, WaveHeight = 2 },
-                new WeatherPoint { Time = DateTime.UtcNow.AddHours(24), Lat = 35, Lon = 129, WindSpeed = 20, WaveHeight = 3 },
-                new WeatherPoint { Time = DateTime.UtcNow, Lat = -20, Lon = 60, WindSpeed = 30, WaveHeight = 6 },
+                new WeatherPoint { Time = DateTime.UtcNow, Lat = 35, Lon = 129, WindSpeed = 12 },
+                new WeatherPoint { Time = DateTime.UtcNow.AddHours(24), Lat = 35, Lon = 129, WindSpeed = 20 },
+                new WeatherPoint { Time = DateTime.UtcNow, Lat = -20, Lon = 60, WindSpeed = 30 },
             };
             File.WriteAllText(Path.Combine(dataFolder, "weather.json"), JsonConvert.SerializeObject(weather));
             UseAccount("captain", "U7");

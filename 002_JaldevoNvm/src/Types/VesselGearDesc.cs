@@ -73,11 +73,6 @@ namespace Jaldevo.Nvm.Types
             set => GearPosition = value;
         }
 
-        /// <summary>
-        /// Number of gear units of this kind; one unless set.
-        /// </summary>
-        public int UnitCount { get; set; } = 1;
-
         // The vessel report's gear row: type / weight / quantity, the operator with the quantity, and the position.
         public string BottomPairName() => GearType ?? string.Empty;
 

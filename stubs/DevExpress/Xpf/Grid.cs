@@ -441,14 +441,6 @@ namespace DevExpress.Xpf.Grid
 				FieldAccessor.Set(row, column.FieldName, value);
 		}
 
-		internal string GetDisplayText(int rowHandle, ColumnBase column)
-		{
-			object value = GetCellValue(rowHandle, column);
-			var args = new CustomColumnDisplayTextEventArgs(column, rowHandle, value, value?.ToString());
-			CustomColumnDisplayText?.Invoke(this, args);
-			return args.DisplayText;
-		}
-
 		/// <summary>Writes each column's field name, visible index, visibility and width, one per line.</summary>
 		public void SaveLayoutToStream(Stream stream)
 		{
