@@ -123,16 +123,8 @@ namespace Jaldevo.Nvm.Types
 
 	public partial class VesselConsumption
 	{
-		[Newtonsoft.Json.JsonProperty]
-		private readonly Dictionary<SpeedType, SpeedType> ffOptions = new Dictionary<SpeedType, SpeedType>();
-
-		/// <summary>The speed profile whose consumption a profile uses (itself unless set otherwise).</summary>
-		public SpeedType? GetFFConsumptionOption(SpeedType? speedType)
-		{
-			if (!speedType.HasValue)
-				return null;
-			return ffOptions.TryGetValue(speedType.Value, out var used) ? used : speedType;
-		}
+		/// <summary>The speed profile whose consumption a profile uses: nothing sets another, so itself.</summary>
+		public SpeedType? GetFFConsumptionOption(SpeedType? speedType) => speedType;
 	}
 
 	/// <summary>Filter of the rotations a report lists: rotations with a port and an arrival or departure.</summary>

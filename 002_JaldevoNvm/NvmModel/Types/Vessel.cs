@@ -299,13 +299,10 @@ namespace Jaldevo.Nvm.Types
 		[Newtonsoft.Json.JsonProperty]
 		private readonly Dictionary<SpeedType, VesselSpeedItem> speeds = new Dictionary<SpeedType, VesselSpeedItem>();
 
-		[Newtonsoft.Json.JsonProperty]
-		private readonly Dictionary<VesselCondition, SpeedType> mainSpeedTypes = new Dictionary<VesselCondition, SpeedType>();
-
-		/// <summary>The speed profile used as main speed for a loading condition (SpeedType.None unless set).</summary>
+		/// <summary>The speed profile used as main speed for a loading condition: nothing sets one, so SpeedType.None.</summary>
 		public VesselSpeedItem GetVesselSpeedItem(VesselCondition condition)
 		{
-			return Speed(mainSpeedTypes.TryGetValue(condition, out var speedType) ? speedType : SpeedType.None);
+			return Speed(SpeedType.None);
 		}
 
 		/// <summary>Loading condition description per speed profile ("B" ballast, "L" laden, "BL" both).</summary>

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace Jaldevo.Types
 {
-	/// <summary>An ObservableCollection that adds or replaces many items with a single Reset notification.</summary>
+	/// <summary>An ObservableCollection that adds many items with a single Reset notification.</summary>
 	public partial class WpfObservableRangeCollection<T> : ObservableCollection<T>
 	{
 		public WpfObservableRangeCollection() { }
