@@ -209,7 +209,7 @@ namespace Jaldevo.Nvm.Types
 		{
 			public static partial class eca
 			{
-				public const string ecaList = "eca/list";
+				public const string ecaList = "eca";
 			}
 		}
 	}
