@@ -32,7 +32,10 @@ namespace Jaldevo.Nvm.ViewModel
             private set
             {
                 if (SetProperty(ref data, value))
+                {
                     RaisePropertyChanged(nameof(Voyage));
+                    RaisePropertyChanged(nameof(VoyageColor));
+                }
             }
         }
 
@@ -40,6 +43,8 @@ namespace Jaldevo.Nvm.ViewModel
         public Voyage Voyage => Data;
 
         protected override VesselSection EditedVesselSection => Data?.Vessel;
+
+        protected override Voyage EditedVoyage => Data;
 
         /// <summary>The voyage that follows this one; null or Index 0 while not saved.</summary>
         public Voyage NextVoyage

@@ -44,17 +44,12 @@ namespace Jaldevo.Nvm.ViewModel
             }
         }
 
-        /// <summary>The voyage's colour (TrackColor, 0xRRGGBB) as the colour editor edits it.</summary>
-        public System.Windows.Media.Color VoyageColor
-        {
-            get { int color = Voyage?.TrackColor ?? 0; return System.Windows.Media.Color.FromRgb((byte)(color >> 16), (byte)(color >> 8), (byte)color); }
-            set => Voyage.TrackColor = value.R << 16 | value.G << 8 | value.B;
-        }
-
         /// <summary>The edited voyage, as the port control names it.</summary>
         public Voyage CurrentVoyage => Voyage;
 
         protected override VesselSection EditedVesselSection => Voyage?.Vessel;
+
+        protected override Voyage EditedVoyage => Voyage;
 
         /// <summary>The voyage that follows this one; null or Id 0 while not saved.</summary>
         public Voyage NextVoyage

@@ -53,6 +53,16 @@ namespace Jaldevo.Nvm.ViewModel
         /// <summary>True once the voyage was stored while the window was open; the window then closes with DialogResult true.</summary>
         public bool IsSaved { get; protected set; }
 
+        /// <summary>The edited voyage (null while none).</summary>
+        protected abstract Voyage EditedVoyage { get; }
+
+        /// <summary>The voyage's colour (TrackColor, 0xRRGGBB) as the colour editor edits it.</summary>
+        public System.Windows.Media.Color VoyageColor
+        {
+            get { int color = EditedVoyage?.TrackColor ?? 0; return System.Windows.Media.Color.FromRgb((byte)(color >> 16), (byte)(color >> 8), (byte)color); }
+            set => EditedVoyage.TrackColor = value.R << 16 | value.G << 8 | value.B;
+        }
+
         /// <summary>True while the voyage is being stored (shows the splash).</summary>
         public bool IsSaving
         {
