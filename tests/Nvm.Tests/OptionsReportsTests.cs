@@ -72,6 +72,19 @@ namespace Nvm.Tests
             Assert.Equal(11, reread.General.DefaultScale);
             Assert.False(reread.MapOption.EcaSetting.IsVisible);
             Assert.Equal(TimeSpan.FromHours(6), reread.NavigationOption.TrackTimeSpan);
+
+            // OK with the maritime Wi-Fi box edits the map data file beside the program, whatever the current
+            // folder; the next opening reads the box from it.
+            try
+            {
+                Assert.Equal(0, XFile.modifyXmlTagValue(Cons._F4_MapDataFile, "<source>", "<source check=\"True\">"));
+                vm.Init(OptionDialogType.WithMapNavigationOptionEca);
+                Assert.True(vm.SetForMaritimeWifi);
+            }
+            finally
+            {
+                XFile.modifyXmlTagValue(Cons._F4_MapDataFile, "<source>", "<source check=\"False\">");
+            }
         }
 
         [Fact]

@@ -187,11 +187,11 @@ namespace Jaldevo.Nvm.Types
 		public const string WebBrowserConstructFailMessage = "The web browser could not be started.";
 	}
 
-	/// <summary>Files of the map data.</summary>
+	/// <summary>Files of the map data, in the program's folder.</summary>
 	public static partial class Cons
 	{
-		public const string _F3_MapDataFile = @"MapData\MapData_F3.xml";
-		public const string _F4_MapDataFile = @"MapData\MapData_F4.xml";
+		public static readonly string _F3_MapDataFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"MapData\MapData_F3.xml");
+		public static readonly string _F4_MapDataFile = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"MapData\MapData_F4.xml");
 	}
 
 	/// <summary>Addresses of the server's web API (relative paths).</summary>
