@@ -64,7 +64,7 @@ namespace DevExpress.Xpf.Editors
 	public partial class BaseEdit : Control
 	{
 		public static readonly DependencyProperty EditValueProperty = DependencyProperty.Register(nameof(EditValue), typeof(object), typeof(BaseEdit),
-			new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).OnEditValueChanged(e.OldValue, e.NewValue), CoerceEditValue));
+			new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((BaseEdit)d).ShowEditValue(e.OldValue, e.NewValue), CoerceEditValue));
 		public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(nameof(IsReadOnly), typeof(bool), typeof(BaseEdit), new PropertyMetadata(false));
 
 		public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
@@ -79,6 +79,23 @@ namespace DevExpress.Xpf.Editors
 		protected virtual void OnEditValueChanged(object oldValue, object newValue)
 		{
 			EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(oldValue, newValue));
+		}
+
+		/// <summary>True while a new EditValue is shown: text set then is its display, not typed text.</summary>
+		protected bool IsShowingEditValue { get; private set; }
+
+		private void ShowEditValue(object oldValue, object newValue)
+		{
+			bool wasShowing = IsShowingEditValue;
+			IsShowingEditValue = true;
+			try
+			{
+				OnEditValueChanged(oldValue, newValue);
+			}
+			finally
+			{
+				IsShowingEditValue = wasShowing;
+			}
 		}
 
 		// An EditValueChanging handler may cancel the change; the old value then stays.
@@ -103,7 +120,7 @@ namespace DevExpress.Xpf.Editors
 		public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
 		public TextWrapping TextWrapping { get => (TextWrapping)GetValue(TextWrappingProperty); set => SetValue(TextWrappingProperty, value); }
 
-		// Text shows EditValue; typed text becomes the new EditValue.
+		// Text shows EditValue (an editor may show it in its own format); typed text becomes the new EditValue.
 		protected override void OnEditValueChanged(object oldValue, object newValue)
 		{
 			Text = newValue?.ToString() ?? string.Empty;
@@ -112,7 +129,7 @@ namespace DevExpress.Xpf.Editors
 
 		private void OnTextChanged(string text)
 		{
-			if ((EditValue?.ToString() ?? string.Empty) != (text ?? string.Empty))
+			if (!IsShowingEditValue && (EditValue?.ToString() ?? string.Empty) != (text ?? string.Empty))
 				EditValue = text;
 		}
 	}
@@ -158,6 +175,18 @@ namespace DevExpress.Xpf.Editors
 		public ButtonInfoCollection Buttons { get; } = new ButtonInfoCollection();
 
 		public event RoutedEventHandler DefaultButtonClick;
+
+		// The buttons are logical children of the editor: they take its DataContext and names.
+		public ButtonEdit()
+		{
+			Buttons.CollectionChanged += (s, e) =>
+			{
+				foreach (ButtonInfo button in e.OldItems ?? new ButtonInfo[0])
+					RemoveLogicalChild(button);
+				foreach (ButtonInfo button in e.NewItems ?? new ButtonInfo[0])
+					AddLogicalChild(button);
+			};
+		}
 	}
 
 	public partial class PopupBaseEdit : ButtonEdit

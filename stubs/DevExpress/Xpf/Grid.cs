@@ -348,12 +348,19 @@ namespace DevExpress.Xpf.Grid
 			CurrentItemChanged?.Invoke(this, new CurrentItemChangedEventArgs(this, oldValue, newValue));
 		}
 
+		// The view is a logical child of the control: it takes the control's DataContext and names.
 		private void OnViewChanged(DataViewBase oldView, DataViewBase newView)
 		{
 			if (oldView != null)
+			{
 				oldView.DataControl = null;
+				RemoveLogicalChild(oldView);
+			}
 			if (newView != null)
+			{
 				newView.DataControl = this;
+				AddLogicalChild(newView);
+			}
 		}
 	}
 
