@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Jaldevo.App.Dialogs;
 using Jaldevo.Nvm.Clients;
 using Jaldevo.Nvm.Types;
 using Jaldevo.Nvm.ViewModel;
@@ -100,6 +101,21 @@ namespace Nvm.Tests
             vm.SetNavigationFormula(true, NavigationFormula.GreatCircle);
             vm.Calculate();
             Assert.Equal(6032.6, b.Distance, 1);
+        }
+
+        /// <summary>The port cell's Coordinate item puts a position in place of a port: the leg is measured to it and the voyage keeps it.</summary>
+        [Fact]
+        public void CoordinateInThePortCell_IsMeasuredTo_AndStoredWithTheVoyage()
+        {
+            Voyage voyage = NewVoyage();
+            voyage.PortRotations.Add(new PortRotation { RotationId = 2, Port = new Coordinate(5, 120) });
+            var vm = new VoyageManagerVM();
+            vm.Initialize(voyage);
+            vm.GetDistance();
+            Assert.Equal(300.2, voyage.PortRotations[1].Distance, 1);
+
+            var stored = Assert.IsType<Coordinate>(new VoyageClient().GetVoyage(new VoyageClient().Save(voyage).Key).PortRotations[1].Port);
+            Assert.Equal(new[] { 5.0, 120.0 }, new[] { stored.Latitude, stored.Longitude });
         }
 
         [Fact]

@@ -3,11 +3,16 @@ using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using Jaldevo.App.Windows;
+using Jaldevo.Types;
+using Newtonsoft.Json;
 
 namespace Jaldevo.App.Dialogs
 {
-	/// <summary>A point on the globe in decimal degrees (north and east positive).</summary>
-	public partial class Coordinate
+	/// <summary>
+	/// A point on the globe in decimal degrees (north and east positive). A port cell holds it in place of
+	/// a port: its name is the position, and its times are UTC.
+	/// </summary>
+	public partial class Coordinate : IPort
 	{
 		public Coordinate(double latitude, double longitude)
 		{
@@ -15,9 +20,22 @@ namespace Jaldevo.App.Dialogs
 			Longitude = longitude;
 		}
 
+		[JsonProperty]
 		public double Latitude { get; }
 
+		[JsonProperty]
 		public double Longitude { get; }
+
+		public string Name => ToString();
+		public string Port2 => null;
+		public string UnLocode => null;
+		public TimeSpan UtcOffset => TimeSpan.Zero;
+		public TimeSpan EsspECA => TimeSpan.Zero;
+
+		public string GetName(bool withUnLocode, bool withPort2) => Name;
+		public string GetArrivalText(bool includeActual, bool includeForecast) => Name;
+		public string ShortName(bool freeze = false, bool ignoreOnlyFreeze = false) => Name;
+		public string ToPortNamePortCode(bool withPort2, bool codeFirst) => Name;
 
 		public override string ToString()
 		{
