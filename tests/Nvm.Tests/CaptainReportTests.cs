@@ -52,7 +52,7 @@ namespace Nvm.Tests
         public void ReportList_AddEditDeleteOfAPort_AreStoredWithTheVoyage()
         {
             Voyage voyage = TwoPortVoyage();
-            voyage.CaptainReports.Add(new NoonReport { Id = 1, RotationId = 2 });
+            voyage.CaptainReports.Add(new NoonReport { Id = 1, RotationId = 2, Eta = new DateTime(2026, 12, 20) });
             var list = new CaptainReportListVM();
             list.InitData(voyage, 0);
             list.LoadData();
@@ -80,7 +80,7 @@ namespace Nvm.Tests
             Assert.Equal(2, voyage.CaptainReports.Count);
 
             Voyage stored = new VoyageClient().GetVoyage(new VoyageClient().Save(voyage).Key);
-            Assert.IsType<NoonReport>(stored.CaptainReports[0]);
+            Assert.Equal(new DateTime(2026, 12, 20), Assert.IsType<NoonReport>(stored.CaptainReports[0]).Eta);
             Assert.IsType<DepartureReport>(stored.CaptainReports[1]);
         }
 

@@ -119,6 +119,8 @@ namespace Jaldevo.Nvm.Types
 	{
 		public DateTime? NoonLt { get => ReportLt; set => ReportLt = value; }
 		public TimeSpan NoonLtOffset { get => ReportLtOffset; set => ReportLtOffset = value; }
+		/// <summary>Expected arrival at the next port.</summary>
+		public DateTime? Eta { get; set; }
 	}
 
 	public partial class ArrivalReport : CaptainReport
