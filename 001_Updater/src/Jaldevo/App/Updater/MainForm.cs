@@ -398,10 +398,14 @@ namespace Jaldevo.App.Updater
 
         internal static string GetProcessPath(Process processes)
         {
-            var firstProcessManagementObject = new ManagementObjectSearcher("SELECT ProcessId, ExecutablePath FROM Win32_Process").Get().OfType<ManagementObject>().FirstOrDefault(mo => Convert.ToString(mo["ProcessId"]) == processes.Id.ToString());
-            if (firstProcessManagementObject == null)
-                return null;
-            return Convert.ToString(firstProcessManagementObject["ExecutablePath"]);
+            using (var searcher = new ManagementObjectSearcher("SELECT ProcessId, ExecutablePath FROM Win32_Process"))
+            using (var results = searcher.Get())
+            {
+                var firstProcessManagementObject = results.OfType<ManagementObject>().FirstOrDefault(mo => Convert.ToString(mo["ProcessId"]) == processes.Id.ToString());
+                if (firstProcessManagementObject == null)
+                    return null;
+                return Convert.ToString(firstProcessManagementObject["ExecutablePath"]);
+            }
         }
 
         internal static void VerifyInstallPaths()
