@@ -265,7 +265,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
         private void TlcVoyage_SelectionChanged(object sender, TreeListSelectionChangedEventArgs e)
         {
-            if (isSelectedVoyageChanging || ViewModel.LookType != ELookType.Fleet)
+            if (isSelectedVoyageChanging)
                 return;
 
             isSelectedVoyageChanging = true;
