@@ -166,6 +166,10 @@ namespace Jaldevo.Nvm.Controls.Main
 
         #region Anchor
 
+        private Window anchorWindow;
+        private EventHandler anchorContentRenderedHandler;
+        private SizeChangedEventHandler anchorSizeChangedHandler;
+
         private Point GetVisualPoint(double relativeX, double relativeY)
         {
             // PresentationSource.FromVisual returns null when the control is not connected to a
@@ -184,11 +188,19 @@ namespace Jaldevo.Nvm.Controls.Main
                 return;
             }
 
-            window.ContentRendered += delegate
+            if (anchorWindow != null)
+            {
+                anchorWindow.ContentRendered -= anchorContentRenderedHandler;
+            }
+            this.SizeChanged -= anchorSizeChangedHandler;
+            anchorWindow = window;
+
+            anchorContentRenderedHandler = delegate
             {
                 UpdateAnchors();
             };
-            this.SizeChanged += delegate (object sender2, SizeChangedEventArgs e2)
+            window.ContentRendered += anchorContentRenderedHandler;
+            anchorSizeChangedHandler = delegate (object sender2, SizeChangedEventArgs e2)
             {
                 UpdateAnchors();
 
@@ -205,6 +217,7 @@ namespace Jaldevo.Nvm.Controls.Main
                     }
                 }
             };
+            this.SizeChanged += anchorSizeChangedHandler;
         }
 
         #endregion
