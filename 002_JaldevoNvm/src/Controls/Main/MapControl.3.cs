@@ -67,7 +67,7 @@ namespace Jaldevo.Nvm.Controls.Main
                     var isCurrent = point.MetocDateTime == DateTime.MaxValue;
                     // Local offset from UTC in hours, passed to the page. For example, UTC+9 gives
                     // 9 and UTC+5:30 gives 5.5.
-                    var utcOffset = DateTime.Now - DateTime.UtcNow;
+                    var utcOffset = DateTimeOffset.Now.Offset;
                     var utcOffsetHours = utcOffset.TotalHours;
                     var corvertMetocDatetime = (isCurrent ? DateTime.UtcNow : point.MetocDateTime).ToLocal();
                     // The current position has no forecast time, so its heading is left empty.
@@ -193,7 +193,7 @@ namespace Jaldevo.Nvm.Controls.Main
             {
                 // Suffix with the UTC offset. TotalHours carries the sign and Minutes is made
                 // positive. For example, UTC-3:30 gives -3.5 and 30.
-                var diff = DateTime.Now - DateTime.UtcNow;
+                var diff = DateTimeOffset.Now.Offset;
                 var timeSpan = string.Format(EmbeddedStringTable.Lookup(17789), diff.TotalHours, Math.Abs(diff.Minutes));
 
                 if (isCurrent)
