@@ -173,6 +173,7 @@ namespace Jaldevo.Nvm.Controls.Main
             WebMapUtil.SafeClearPgnMapObject(ecaMapObject);
             WebMapUtil.SafeClearPgnMapObject(localEcaMapObject);
             WebMapUtil.SafeClearPgnMapObject(chinaLocalEcaMapObject);
+            WebMapUtil.SafeClearPgnMapObject(ecaInUsaMapObject);
             WebMapUtil.SafeClearPgnMapObject(jwlMapObject);
             WebMapUtil.SafeClearPgnMapObject(jwlSafeMapObject);
             WebMapUtil.SafeClearPgnMapObject(inlInUsaMapObject);
