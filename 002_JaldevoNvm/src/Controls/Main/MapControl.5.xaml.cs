@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -98,7 +99,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				string[] array2 = array[m].Split(',');
 				int zoomLevel = int.Parse(array2[3]);
-				var position = new GeoPoint(double.Parse(array2[1]), double.Parse(array2[0]));
+				var position = new GeoPoint(double.Parse(array2[1], CultureInfo.InvariantCulture), double.Parse(array2[0], CultureInfo.InvariantCulture));
 				var pointOption = new PointOption(0d, null, null, IconType.Triangle, array2[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
 
 				if (dictionary.TryGetValue(zoomLevel, out var val))
@@ -135,7 +136,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				string[] array2 = array[l].Split(',');
 				int zoomLevel = int.Parse(array2[3]);
-				var position = new GeoPoint(double.Parse(array2[1]), double.Parse(array2[0]));
+				var position = new GeoPoint(double.Parse(array2[1], CultureInfo.InvariantCulture), double.Parse(array2[0], CultureInfo.InvariantCulture));
 				var pointOption = new PointOption(0d, null, null, IconType.Triangle, array2[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
 
 				if (dictionary.TryGetValue(zoomLevel, out var val))
