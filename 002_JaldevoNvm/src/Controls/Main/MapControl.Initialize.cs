@@ -15,7 +15,7 @@ namespace Jaldevo.Nvm.Controls.Main
             MapSkin skin = App.Option.MapOption.MapSkin;
 
             // For any skin but MOFS, the load-line layers are hidden, the loader is stopped and
-            // the zone is removed. The early return means SetBaseTile runs only for MOFS.
+            // the zone is removed. The base tile is still set before the early return.
             if (skin != MapSkin.MOFS)
             {
                 foreach (var v in loadLineZoneLayerIds)
@@ -32,6 +32,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 loadLineZoneLoader.LStopForExportSkin = true;
                 RemoveCargoLoadLineZone();
 
+                webMap.SetBaseTile(skin);
                 return;
             }
 
