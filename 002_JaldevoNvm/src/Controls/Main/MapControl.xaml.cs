@@ -25,7 +25,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
         public static readonly DependencyProperty MousePositionLonProperty = DependencyProperty.Register("MousePositionLon", typeof(double), typeof(MapControl), new PropertyMetadata());
         public static readonly DependencyProperty MousePositionLatProperty = DependencyProperty.Register("MousePositionLat", typeof(double), typeof(MapControl), new PropertyMetadata());
-        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(IEventControl), new PropertyMetadata());
+        public static readonly DependencyProperty IsLoadingProperty = DependencyProperty.Register("IsLoading", typeof(bool), typeof(MapControl), new PropertyMetadata());
 
         #endregion
 
