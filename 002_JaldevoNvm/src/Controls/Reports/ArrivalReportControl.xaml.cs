@@ -21,7 +21,7 @@ namespace Jaldevo.Nvm.Controls.Reports
 
         static ArrivalReportControl()
         {
-            ReportProperty = DependencyProperty.Register("Report", typeof(ArrivalReport), typeof(ArrivalReportControl), new PropertyMetadata(new ArrivalReport()));
+            ReportProperty = DependencyProperty.Register("Report", typeof(ArrivalReport), typeof(ArrivalReportControl), new PropertyMetadata(null));
             IsReadOnlyProperty = DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(ArrivalReportControl));
         }
 
@@ -39,6 +39,7 @@ namespace Jaldevo.Nvm.Controls.Reports
 
         public ArrivalReportControl()
         {
+            SetCurrentValue(ReportProperty, new ArrivalReport());
             DataContext = this;
             InitializeComponent();
         }
