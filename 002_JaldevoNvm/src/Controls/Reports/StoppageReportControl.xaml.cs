@@ -36,7 +36,7 @@ namespace Jaldevo.Nvm.Controls.Reports
             };
             // ShowDialog returns a nullable bool; only an explicit true applies the pick, so
             // cancelling or closing leaves the report as it was.
-            if (coordinateDialog.ShowDialog( ) == true)
+            if (coordinateDialog.ShowDialog( ) == true && Report != null)
             {
                 // LatLng and Position are both taken from the same dialog value so the two stay in
                 // step.
