@@ -44,6 +44,14 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 		{
 			DrawStepStatusLine();
 
+			if (e.OldItemsSource is ObservableCollection<PortRotation> oldPortRotations)
+			{
+				oldPortRotations.CollectionChanged -= OnCollectionChanged;
+
+				foreach (PortRotation item in oldPortRotations)
+					item.PropertyChanged -= OnItemPropertyChanged;
+			}
+
 			if (e.NewItemsSource is ObservableCollection<PortRotation> portRotations_ci)
 			{
 				// Removing the handler first means repeated calls never attach it twice.
@@ -56,32 +64,32 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 					item.PropertyChanged += OnItemPropertyChanged;
 				}
 			}
+		}
 
-			void OnCollectionChanged(object s, NotifyCollectionChangedEventArgs a)
+		private void OnCollectionChanged(object s, NotifyCollectionChangedEventArgs a)
+		{
+			DrawStepStatusLine();
+
+			// Every item is re-subscribed on any collection change, so newly added rows also
+			// trigger redraws.
+			if (s is ObservableCollection<PortRotation> prs)
 			{
-				DrawStepStatusLine();
-
-				// Every item is re-subscribed on any collection change, so newly added rows also
-				// trigger redraws.
-				if (e.NewItemsSource is ObservableCollection<PortRotation> prs)
+				foreach (PortRotation portRotation in prs)
 				{
-					foreach (PortRotation portRotation in prs)
-					{
-						portRotation.PropertyChanged -= OnItemPropertyChanged;
-						portRotation.PropertyChanged += OnItemPropertyChanged;
-					}
+					portRotation.PropertyChanged -= OnItemPropertyChanged;
+					portRotation.PropertyChanged += OnItemPropertyChanged;
 				}
-
-				if (!IsLoaded)
-					gPortSection.UpdateLayout();
 			}
 
-			void OnItemPropertyChanged(object s, PropertyChangedEventArgs args)
-			{
-				// Only these two properties can move or change the status mark.
-				if (args.PropertyName == "WatchedPropertyA" || args.PropertyName == "WatchedPropertyB")
-					DrawStepStatusLine();
-			}
+			if (!IsLoaded)
+				gPortSection.UpdateLayout();
+		}
+
+		private void OnItemPropertyChanged(object s, PropertyChangedEventArgs args)
+		{
+			// Only these two properties can move or change the status mark.
+			if (args.PropertyName == "WatchedPropertyA" || args.PropertyName == "WatchedPropertyB")
+				DrawStepStatusLine();
 		}
 		private void DrawStepStatusLine()
 		{
