@@ -36,6 +36,11 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// </summary>
         private readonly System.Windows.Media.Brush blockedBrush = (System.Windows.Media.Brush)new BrushConverter().ConvertFromString("#FFB09FCC");
 
+        // Items source and handlers currently hooked by GPortSection_ItemsSourceChanged.
+        private ObservableCollection<PortRotation> hookedItemsSource;
+        private NotifyCollectionChangedEventHandler hookedCollectionChangedHandler;
+        private PropertyChangedEventHandler hookedPropertyChangedHandler;
+
         // Model을 반환하는 프로퍼티.
         private VoyageManagerVM ViewModel => (VoyageManagerVM)DataContext;
 
@@ -788,19 +793,34 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
             DrawStepStatusLine();
 
+            if (hookedItemsSource != null)
+            {
+                hookedItemsSource.CollectionChanged -= hookedCollectionChangedHandler;
+
+                foreach (var item in hookedItemsSource)
+                {
+                    item.PropertyChanged -= hookedPropertyChangedHandler;
+                }
+
+                hookedItemsSource = null;
+            }
+
             if (!(e.NewItemsSource is ObservableCollection<PortRotation> itemsSource))
                 return;
 
-            // Removing before adding keeps each handler attached once if the same delegate is
-            // hooked again; these handlers capture this call's arguments, so each
-            // ItemsSourceChanged creates new delegate instances.
-            itemsSource.CollectionChanged -= OnItemsSourceCollectionChanged;
-            itemsSource.CollectionChanged += OnItemsSourceCollectionChanged;
+            // These handlers capture this call's arguments, so each ItemsSourceChanged creates
+            // new delegate instances; they are stored so the next change can remove them.
+            hookedItemsSource = itemsSource;
+            hookedCollectionChangedHandler = OnItemsSourceCollectionChanged;
+            hookedPropertyChangedHandler = OnPortPropertyChanged;
+
+            itemsSource.CollectionChanged -= hookedCollectionChangedHandler;
+            itemsSource.CollectionChanged += hookedCollectionChangedHandler;
 
             foreach (var item in itemsSource)
             {
-                item.PropertyChanged -= OnPortPropertyChanged;
-                item.PropertyChanged += OnPortPropertyChanged;
+                item.PropertyChanged -= hookedPropertyChangedHandler;
+                item.PropertyChanged += hookedPropertyChangedHandler;
             }
         }
 
