@@ -60,7 +60,7 @@ namespace Jaldevo.Nvm.Types
 			TimeSpan offset;
 			switch (TimeZoneType)
 			{
-				case TimeZoneType.LocalTime: offset = TimeZoneInfo.Local.BaseUtcOffset; break;
+				case TimeZoneType.LocalTime: offset = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now); break;
 				case TimeZoneType.D_LT: offset = TimeSpan.FromHours(GmtOffsetPresentLocation); break;
 				default: offset = portUtcOffset; break;
 			}

@@ -37,10 +37,10 @@ namespace Jaldevo.Nvm.Converters
             switch (timeZoneData.TimeZoneType)
             {
                 case TimeZoneType.LocalTime:
-                    // BaseUtcOffset is the machine zone's standard offset, so daylight saving is
-                    // not applied.
+                    // GetUtcOffset gives the machine zone's current offset, so daylight saving is
+                    // applied.
                     var gtZone = TimeZoneInfo.Local;
-                    return gtZone.BaseUtcOffset;
+                    return gtZone.GetUtcOffset(DateTime.Now);
                 case TimeZoneType.D_LT:
                 {
                     var gmt = timeZoneData.GmtOffsetPresentLocation;
