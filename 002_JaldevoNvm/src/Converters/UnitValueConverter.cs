@@ -34,7 +34,7 @@ namespace Jaldevo.Nvm.Converters
             double convertValue = UnitOption(type);
 
             object[] objs = new object[2];
-            objs[0] = res == null ? null : res * convertValue;
+            objs[0] = res == null ? null : res / convertValue;
             // Echoes the stored unit back, so the source's unit is left as it was.
             objs[1] = type;
 
