@@ -38,6 +38,13 @@ namespace Jaldevo.Nvm.Converters.VoyageManager
                 ecaDistance = PortRotationManager.GetEcaDistance(portRotation);
                 distance = PortRotationManager.GetDistance(portRotation);
             }
+            else
+            {
+                portConsumptionOption = null;
+                isEcaPort = false;
+                ecaDistance = null;
+                distance = null;
+            }
         }
         string GetTooltip()
         {
