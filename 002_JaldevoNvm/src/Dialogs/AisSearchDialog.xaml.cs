@@ -53,10 +53,10 @@ namespace Jaldevo.Nvm.Dialogs
 			this.defaultPorts = defaultPorts;
 			DataContext = this;
 			var offset = DateTimeOffset.Now.Offset;
-			// The minutes take Math.Abs because a negative offset already carries its sign on the
-			// hours. For example, -3:30 gives Hours -3 and Minutes -30, which shows as
-			// "(UTC-3:30)".
-			lbGMT.SetValue(Label.ContentProperty, $"(UTC{offset.Hours}:{Math.Abs(offset.Minutes)})");
+			// The sign comes from the whole offset and the hours and minutes take Math.Abs. For
+			// example, -3:30 gives Hours -3 and Minutes -30, which shows as "(UTC-3:30)".
+			var offsetSign = offset < TimeSpan.Zero ? "-" : "+";
+			lbGMT.SetValue(Label.ContentProperty, $"(UTC{offsetSign}{Math.Abs(offset.Hours)}:{Math.Abs(offset.Minutes):D2})");
 			SearchResult = new WpfObservableRangeCollection<AisVessel>();
 			// The grid's binding was read when DataContext was set, before the list existed.
 			gcGrid.ItemsSource = SearchResult;
