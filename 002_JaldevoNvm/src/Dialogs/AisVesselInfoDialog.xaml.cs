@@ -36,12 +36,12 @@ namespace Jaldevo.Nvm.Dialogs
         }
         public static void ShowVesselInfoDialog(AisVessel vessel, System.Collections.Generic.List<IPort> defaultPorts, WindowPosition windowPosition, Action<AisVessel, System.Collections.Generic.List<IPort>> selectVessel, Action callback)
         {
-            // selectVessel is attached only when the panel is built, so on later calls the handler
-            // from the first call stays in use.
+            // The panel is built once; each call replaces the select handler with its own.
             if (dialog == null)
             {
                 dialog = new AisVesselInfoDialog(vessel, selectVessel);
             }
+            dialog.SelectVessel = selectVessel;
             dialog.SetOwner(windowPosition.Owner);
             // With no position given, the panel goes to 0,0.
             dialog.Left = (windowPosition.Position == null ? 0 : windowPosition.Position.Value.X);
@@ -68,7 +68,7 @@ namespace Jaldevo.Nvm.Dialogs
 
         private void SetAisFieldValue()
         {
-            TimeSpan offset = DateTime.Now - DateTimeOffset.Now;
+            TimeSpan offset = DateTimeOffset.Now.Offset;
             lbVesselName.Content = DomainConvert.GetFullName(Vessel);
             lbCallSign.Content = Vessel.CallSign;
             lbMMSI.Content = Vessel.MMSI;
