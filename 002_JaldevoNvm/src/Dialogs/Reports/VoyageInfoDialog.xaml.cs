@@ -126,6 +126,7 @@ namespace Jaldevo.Nvm.Dialogs.Reports
             var aisReport = this.Report as AisReport;
             if (aisReport == null)
             {
+                lbCaptainEta.Content = null;
                 return;
             }
 
