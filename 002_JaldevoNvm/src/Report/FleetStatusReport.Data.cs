@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Text;
 using DevExpress.XtraReports.Parameters;
-using Microsoft.Win32;
 using Jaldevo.Nvm.Types;
 
 namespace Jaldevo.Nvm.Report
@@ -28,8 +27,6 @@ namespace Jaldevo.Nvm.Report
             secondDetailReport.DataSource = fleetItems;
             thirdDetailReport.DataSource = fleetItems;
 
-            // The choices are read from the key, which holds nothing until the user saves one.
-            Registry.CurrentUser.CreateSubKey(Constants.RegistryUserKey)?.Dispose();
             ParametersRequestBeforeShow += OnParametersRequestBeforeShow;
             ApplyParameterValues();
         }

@@ -249,10 +249,10 @@ namespace Jaldevo.Nvm.Report
             {
                 // The fuel consumption choice controls secondDetailReport. The commercial choice
                 // read below controls thirdDetailReport.
-                consumptionTypeParam.Value = (ShowConsumptionType) userKey.GetValue(ShowFuelConsumptionTypeOptionControl.RegKeyName, 0);
-                mapTypeParameter.Value = (ShowMapType)userKey.GetValue(ShowMapTypeOptionControl.RegKeyName, 0);
-                timeUnitParam.Value = (TimeUnitType) userKey.GetValue(TimeUnitOptionControl.RegKeyName, 0);
-                consumptionParam.Value = (ShowConsumptionType) userKey.GetValue(ShowCommercialFuelConsumptionTypeOptionControl.RegKeyName, 0);
+                consumptionTypeParam.Value = (ShowConsumptionType) (userKey?.GetValue(ShowFuelConsumptionTypeOptionControl.RegKeyName, 0) ?? 0);
+                mapTypeParameter.Value = (ShowMapType)(userKey?.GetValue(ShowMapTypeOptionControl.RegKeyName, 0) ?? 0);
+                timeUnitParam.Value = (TimeUnitType) (userKey?.GetValue(TimeUnitOptionControl.RegKeyName, 0) ?? 0);
+                consumptionParam.Value = (ShowConsumptionType) (userKey?.GetValue(ShowCommercialFuelConsumptionTypeOptionControl.RegKeyName, 0) ?? 0);
             }
         }
 
@@ -298,7 +298,13 @@ namespace Jaldevo.Nvm.Report
                 // is read only in that case.
                 reportFooter.Visible = true;
                 logoPictureBox.ImageAlignment = ImageAlignment.MiddleCenter;
-                logoPictureBox.ImageSource = new ImageSource(Image.FromFile(imagePath));
+                if (logoPictureBox.ImageSource == null)
+                {
+                    using (var logo = Image.FromFile(imagePath))
+                    {
+                        logoPictureBox.ImageSource = new ImageSource(new Bitmap(logo));
+                    }
+                }
             }
             else
             {
