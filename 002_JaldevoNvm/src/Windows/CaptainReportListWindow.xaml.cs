@@ -191,7 +191,7 @@ namespace Jaldevo.Nvm.Windows
             {
                 // The hidden Id column supplies the key. The number shown is the view model's
                 // position plus one, and a negative position leaves the cell blank.
-                int itemId = (int)gcGrid.GetCellValue(e.ListSourceRowIndex, gcId);
+                int itemId = (int)e.GetListSourceFieldValue(gcId.FieldName);
 
                 int i = ViewModel.GetCaptainReportIndex(itemId);
                 if (i < 0)
