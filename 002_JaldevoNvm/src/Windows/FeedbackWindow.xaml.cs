@@ -79,7 +79,7 @@ namespace Jaldevo.Nvm.Windows
                 }
                 else if (rb.Name == "rbBug")
                 {
-                    ViewModel.Title = "";
+                    ViewModel.Title = UniString.Key("FEEDBACK_BUG_TITLE");
                 }
             }
         }
