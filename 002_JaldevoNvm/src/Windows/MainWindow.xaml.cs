@@ -161,7 +161,7 @@ namespace Jaldevo.Nvm.Windows
                 reg.SetValue("WindowState", (int)WindowState);
                 reg.SetValue("Width", this.Width);
                 reg.SetValue("Height", this.Height);
-                reg.SetValue("cdLeftColumn", this.cdLeftColumn.Width.Value);
+                reg.SetValue("cdLeftColumn", this.cdLeftColumn.ActualWidth);
             }
         }
         #endregion
