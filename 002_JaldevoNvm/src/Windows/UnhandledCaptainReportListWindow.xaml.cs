@@ -251,7 +251,7 @@ namespace Jaldevo.Nvm.Windows
 
                 if (retVal is DepartureReport departureReport)
                 {
-                    var nextPort = ViewModel.Voyage.FindPreviousItem(port, false)?.Port;
+                    var nextPort = ViewModel.Voyage.GetNextPortRotation(port, false)?.Port;
 
                     // When nextPort is null, the next-port time zone falls back to the selected
                     // port's EsspECA.
