@@ -62,7 +62,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
             Folder folder,
             bool isEmptyFolder,
             IEnumerable<VesselData> vessels) :
-            this(windowPosition, folder, isEmptyFolder, ImportMode.FileSystem)
+            this(windowPosition, folder, isEmptyFolder, ImportMode.InMemory)
         {
             this.vessels.CopyAddRange(vessels);
         }
@@ -73,15 +73,7 @@ namespace Jaldevo.Nvm.Windows.Vessel
             {
                 if (importMode == ImportMode.FileSystem)
                 {
-                    string? importFolderPath = GetImportFolderPath();
-                    if (!string.IsNullOrWhiteSpace(importFolderPath))
-                    {
-                        await ImportFromFolder();
-                    }
-                    else
-                    {
-                        this.DialogResult = false;
-                    }
+                    await ImportFromFolder();
                 }
                 else if (importMode == ImportMode.Excel)
                 {
