@@ -24,6 +24,8 @@ namespace Jaldevo.Nvm.Windows
     {
         private List<IPort> defaultPorts;
 
+        private bool isClosed;
+
         private VoyageManagerVM ViewModel
         {
             get { return (VoyageManagerVM)DataContext; }
@@ -553,6 +555,7 @@ namespace Jaldevo.Nvm.Windows
         /// </summary>
         private void BwVoyageManager_Closed(object sender, EventArgs e)
         {
+            isClosed = true;
             ViewModel.BypassEca -= OnBypassEca;
             ViewModel.Cleanup();
         }
@@ -603,6 +606,8 @@ namespace Jaldevo.Nvm.Windows
         private void ShowNewVoyageWindow(Voyage newVoyage)
         {
             Close();
+            if (!isClosed)
+                return;
             if (newVoyage.VoyageType == VoyageType.Normal)
             {
                 new VoyageManagerWindow(Owner, (Voyage)newVoyage.Clone(), null).ShowDialog();
