@@ -128,7 +128,7 @@ namespace Jaldevo.App.Updater
         /// <param name="progress">The progress.</param>
         private void UpdateFile(IProgress<int> progress)
         {
-            this.GetAllxXmlFileInfo();
+            this.ReadBuildInfo();
             progress.Report(5);
 
             this.GetUpdateFileList();
@@ -144,7 +144,7 @@ namespace Jaldevo.App.Updater
         /// <summary>
         /// Reads the list of files of the new version from the build info.
         /// </summary>
-        private void GetAllxXmlFileInfo()
+        private void ReadBuildInfo()
         {
             var configDocument = new XmlDocument();
             configDocument.Load(Program.BuildInfoPath);
