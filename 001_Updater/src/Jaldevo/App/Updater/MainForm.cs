@@ -15,7 +15,7 @@ namespace Jaldevo.App.Updater
     {
         #region Fields
 
-        private List<FileInfo> _OldVersionFiles;
+        private List<FileInfo> _FilesToUpdate;
         private List<FileInfo> _ActualVersionFiles;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.ProgressBar mActualizeProgressBar;
@@ -183,7 +183,7 @@ namespace Jaldevo.App.Updater
         {
             var updateDirectory = new DirectoryInfo(Program.UpdateFolder);
 
-            this._OldVersionFiles = new List<FileInfo>();
+            this._FilesToUpdate = new List<FileInfo>();
 
             var updateFiles = updateDirectory.GetFiles();
             foreach (var updateFile in updateFiles)
@@ -200,7 +200,7 @@ namespace Jaldevo.App.Updater
                     throw new UpdaterException("Контрольная сумма файла не совпадает.");
                 }
 
-                this._OldVersionFiles.Add(new FileInfo()
+                this._FilesToUpdate.Add(new FileInfo()
                 {
                     FileName = updateFile.Name,
                     FolderPath = this.GetTargetFilePath(actualFile.FolderPath),
@@ -237,7 +237,7 @@ namespace Jaldevo.App.Updater
         /// <param name="progress">The progress.</param>
         private void UpdateFiles(IProgress<int> progress)
         {
-            foreach (var file in this._OldVersionFiles)
+            foreach (var file in this._FilesToUpdate)
             {
                 var updateFolder = Program.UpdateFolder;
                 var targetPath = file.FolderPath;
@@ -245,7 +245,7 @@ namespace Jaldevo.App.Updater
 
                 CopyWithRetry(updateFolder, targetPath, fileName);
 
-                progress.Report(10 + 80 * (this._OldVersionFiles.IndexOf(file) + 1) / this._OldVersionFiles.Count);
+                progress.Report(10 + 80 * (this._FilesToUpdate.IndexOf(file) + 1) / this._FilesToUpdate.Count);
             }
 
             CopyWithRetry(Program.UpdateFolder, Program.ApplicationFolder, Path.GetFileName(Program.BuildInfoPath));
@@ -258,7 +258,7 @@ namespace Jaldevo.App.Updater
         /// </summary>
         private void LoadActualFiles()
         {
-            foreach (var item in this._OldVersionFiles.FindAll(f => Path.GetExtension(f.FileName) == ".zip"))
+            foreach (var item in this._FilesToUpdate.FindAll(f => Path.GetExtension(f.FileName) == ".zip"))
             {
                 try
                 {
