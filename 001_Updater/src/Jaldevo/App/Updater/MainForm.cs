@@ -89,7 +89,7 @@ namespace Jaldevo.App.Updater
 
                 // шаг 3: обновляем сами файлы
                 var progressItem = new Progress<int>(this.RaiseProgressChanged);
-                await Task.Run(() => this.UpdateFile(progressItem));
+                await Task.Run(() => this.UpdateApplication(progressItem));
             }
             catch (UpdaterException errs)
             {
@@ -126,7 +126,7 @@ namespace Jaldevo.App.Updater
         /// Updates the application.
         /// </summary>
         /// <param name="progress">The progress.</param>
-        private void UpdateFile(IProgress<int> progress)
+        private void UpdateApplication(IProgress<int> progress)
         {
             this.ReadBuildInfo();
             progress.Report(5);
