@@ -137,7 +137,7 @@ namespace Jaldevo.App.Updater
             this.UpdateFiles(progress);
             progress.Report(90);
 
-            this.LoadActualFiles();
+            this.ExtractArchives();
             progress.Report(100);
         }
 
@@ -256,7 +256,7 @@ namespace Jaldevo.App.Updater
         /// <summary>
         /// Extracts the archives for the current platform.
         /// </summary>
-        private void LoadActualFiles()
+        private void ExtractArchives()
         {
             foreach (var item in this._FilesToUpdate.FindAll(f => Path.GetExtension(f.FileName) == ".zip"))
             {
