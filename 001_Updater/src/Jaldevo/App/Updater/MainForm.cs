@@ -250,7 +250,7 @@ namespace Jaldevo.App.Updater
 
             CopyWithRetry(Program.UpdateFolder, Program.ApplicationFolder, Path.GetFileName(Program.BuildInfoPath));
 
-            TryDeleteFile(Program.UpdateFolder);
+            TryDeleteFolder(Program.UpdateFolder);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace Jaldevo.App.Updater
             }
         }
 
-        internal static void TryDeleteFile(string path)
+        internal static void TryDeleteFolder(string path)
         {
             try { Directory.Delete(path, true); }
             catch (Exception) { }
