@@ -203,7 +203,7 @@ namespace Jaldevo.App.Updater
                 this._FilesToUpdate.Add(new FileInfo()
                 {
                     FileName = updateFile.Name,
-                    FolderPath = this.GetTargetFilePath(actualFile.FolderPath),
+                    FolderPath = this.GetTargetFolderPath(actualFile.FolderPath),
                     Hash = checkSum,
                 });
             }
@@ -214,7 +214,7 @@ namespace Jaldevo.App.Updater
         /// </summary>
         /// <param name="path">The folder path from the build info.</param>
         /// <returns>Folder path ending with a separator.</returns>
-        private string GetTargetFilePath(string path)
+        private string GetTargetFolderPath(string path)
         {
             var targetPath = path.Replace("{AppFolder}", Program.ApplicationFolder ?? string.Empty);
 
