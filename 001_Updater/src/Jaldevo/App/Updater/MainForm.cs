@@ -224,11 +224,11 @@ namespace Jaldevo.App.Updater
         /// <summary>
         /// Gets the CRC32.
         /// </summary>
-        /// <param name="inString">The file path.</param>
+        /// <param name="filePath">The file path.</param>
         /// <returns></returns>
-        private uint GetCrc32(string inString)
+        private uint GetCrc32(string filePath)
         {
-            return Crc32.Compute(File.ReadAllBytes(inString));
+            return Crc32.Compute(File.ReadAllBytes(filePath));
         }
 
         /// <summary>
