@@ -396,12 +396,12 @@ namespace Jaldevo.App.Updater
             return currentProcesses.ToArray();
         }
 
-        internal static string GetProcessPath(Process processes)
+        internal static string GetProcessPath(Process process)
         {
             using (var searcher = new ManagementObjectSearcher("SELECT ProcessId, ExecutablePath FROM Win32_Process"))
             using (var results = searcher.Get())
             {
-                var firstProcessManagementObject = results.OfType<ManagementObject>().FirstOrDefault(mo => Convert.ToString(mo["ProcessId"]) == processes.Id.ToString());
+                var firstProcessManagementObject = results.OfType<ManagementObject>().FirstOrDefault(mo => Convert.ToString(mo["ProcessId"]) == process.Id.ToString());
                 if (firstProcessManagementObject == null)
                     return null;
                 return Convert.ToString(firstProcessManagementObject["ExecutablePath"]);
