@@ -53,7 +53,7 @@ namespace Jaldevo.App.Updater
             var processes = FindRunningProcesses();
             if (Program.IsSilentMode == false)
             {
-                if (processes.Length != 0 && this.ShowApplicationNeedRunDialog() == false)
+                if (processes.Length != 0 && this.AskToCloseApplication() == false)
                     return false;
             }
 
@@ -359,7 +359,7 @@ namespace Jaldevo.App.Updater
         /// Asks whether the running application may be closed.
         /// </summary>
         /// <returns></returns>
-        private bool ShowApplicationNeedRunDialog()
+        private bool AskToCloseApplication()
         {
             var question = new string[]
             {
