@@ -48,7 +48,7 @@ namespace Jaldevo.App.Updater
         /// Проверяет, запущено ли приложение, и завершает его процессы
         /// </summary>
         /// <returns>Продолжать ли обновление</returns>
-        private bool ShowApplicationRunningDialog()
+        private bool CloseRunningApplication()
         {
             var processes = FindRunningProcesses();
             if (Program.IsSilentMode == false)
@@ -84,7 +84,7 @@ namespace Jaldevo.App.Updater
                 VerifyInstallPaths();
 
                 // шаг 2: закрываем запущенное приложение, если нужно
-                if (!this.ShowApplicationRunningDialog())
+                if (!this.CloseRunningApplication())
                     return;
 
                 // шаг 3: обновляем сами файлы
