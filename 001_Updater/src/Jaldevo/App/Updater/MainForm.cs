@@ -38,7 +38,7 @@ namespace Jaldevo.App.Updater
         /// <summary>
         /// Handles the ProgressChanged event
         /// </summary>
-        private void RaiseProgressChanged(int value) => this.mActualizeProgressBar.Value = value;
+        private void OnProgressChanged(int value) => this.mActualizeProgressBar.Value = value;
 
         #endregion Event raised methods
 
@@ -88,7 +88,7 @@ namespace Jaldevo.App.Updater
                     return;
 
                 // шаг 3: обновляем сами файлы
-                var progressItem = new Progress<int>(this.RaiseProgressChanged);
+                var progressItem = new Progress<int>(this.OnProgressChanged);
                 await Task.Run(() => this.UpdateApplication(progressItem));
             }
             catch (UpdaterException errs)
