@@ -327,7 +327,7 @@ namespace Jaldevo.App.Updater
         /// <param name="entry">The archive entry.</param>
         private void ExtractEntry(string destinationPath, ZipArchiveEntry entry)
         {
-            bool VerifyAndRestore()
+            bool HasSameContent()
             {
                 try
                 {
@@ -350,7 +350,7 @@ namespace Jaldevo.App.Updater
             }
             catch (Exception)
             {
-                if (!VerifyAndRestore())
+                if (!HasSameContent())
                     throw;
             }
         }
