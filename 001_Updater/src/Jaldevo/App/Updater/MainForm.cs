@@ -239,11 +239,7 @@ namespace Jaldevo.App.Updater
         {
             foreach (var file in this._FilesToUpdate)
             {
-                var updateFolder = Program.UpdateFolder;
-                var targetPath = file.FolderPath;
-                var fileName = file.FileName;
-
-                CopyWithRetry(updateFolder, targetPath, fileName);
+                CopyWithRetry(Program.UpdateFolder, file.FolderPath, file.FileName);
 
                 progress.Report(10 + 80 * (this._FilesToUpdate.IndexOf(file) + 1) / this._FilesToUpdate.Count);
             }
