@@ -387,7 +387,7 @@ namespace Jaldevo.App.Updater
             foreach (var name in names)
             {
                 currentProcesses.AddRange(Process.GetProcessesByName(name)
-                    .Where(ip => string.Equals(Path.GetDirectoryName(GetProcessPath(ip)), localPath, StringComparison.OrdinalIgnoreCase)));
+                    .Where(process => string.Equals(Path.GetDirectoryName(GetProcessPath(process)), localPath, StringComparison.OrdinalIgnoreCase)));
             }
             return currentProcesses.ToArray();
         }
