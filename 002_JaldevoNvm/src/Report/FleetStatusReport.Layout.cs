@@ -26,7 +26,7 @@ namespace Jaldevo.Nvm.Report
         /// the name of each registered parameter to debug output and changes nothing in the report
         /// or in the submitted values.
         /// </summary>
-        private void FleetStatusReportxx(object sender, DevExpress.XtraReports.Parameters.ParametersRequestEventArgs e)
+        private void FleetStatusReport_ParametersRequestSubmit(object sender, DevExpress.XtraReports.Parameters.ParametersRequestEventArgs e)
         {
             // Walks the Parameters collection by index, so names appear in the order of the
             // Parameters.AddRange call. With an empty collection the body never runs.
@@ -2341,7 +2341,7 @@ namespace Jaldevo.Nvm.Report
             this.PageWidth = ConstantTable.gur(41);
             this.PaperKind = System.Drawing.Printing.PaperKind.A4;
             // This order is the order of the parameters panel and the index order
-            // FleetStatusReportxx walks. titleParameter is in the list but never appears in the
+            // FleetStatusReport_ParametersRequestSubmit walks. titleParameter is in the list but never appears in the
             // panel because it is hidden.
             this.Parameters.AddRange(new Parameter[] {
                 this.personalOptionParameter,
@@ -2355,7 +2355,7 @@ namespace Jaldevo.Nvm.Report
             this.StyleSheet.AddRange(new XRControlStyle[] { this.labelStyle });
             this.Version = EmbeddedStringTable.Lookup(92895);
             // Fires when the user submits values in the parameters panel.
-            this.ParametersRequestSubmit += this.FleetStatusReportxx;
+            this.ParametersRequestSubmit += this.FleetStatusReport_ParametersRequestSubmit;
             // The report's BeforePrint runs once before the document is generated. Work that
             // depends on submitted parameter values belongs there, not in the constructor, which
             // runs before any value is known.

@@ -39,7 +39,7 @@ namespace Jaldevo.Nvm.Report
         /// <summary>
         /// The seven Parameter fields are added to the report in one Parameters.AddRange call near
         /// the end of BuildReportLayout. The order of that call is the order the parameters panel
-        /// shows them and the index order FleetStatusReportxx walks.
+        /// shows them and the index order FleetStatusReport_ParametersRequestSubmit walks.
         /// </summary>
         private Parameter personalOptionParameter;
         private Parameter mapOptionParameter;
