@@ -15,9 +15,9 @@ public partial class PortRotationReport : XtraReport
     /// Draws separator borders on the highlighted row of the departure band and shows the quantity
     /// for the fuel type held in the cell's tag.
     /// </summary>
-    private void SetCellBorders(object a, System.ComponentModel.CancelEventArgs b)
+    private void SetCellBorders(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        XRTableCell xrcell = a as XRTableCell;
+        XRTableCell xrcell = sender as XRTableCell;
         if (xrcell == null)
             return;
         int nBunkerType = NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26606), xrcell.Tag));
@@ -59,11 +59,11 @@ public partial class PortRotationReport : XtraReport
     /// The arrival band checks the same highlight rule as the departure band but only ever draws a
     /// bottom border.
     /// </summary>
-    private void SetBunkerCellValue(object a, System.ComponentModel.CancelEventArgs b)
+    private void SetBunkerCellValue(object sender, System.ComponentModel.CancelEventArgs e)
     {
         double insurQ = 0.0;
         double insurR = 0.0;
-        XRTableCell xrcell = a as XRTableCell;
+        XRTableCell xrcell = sender as XRTableCell;
         if (xrcell == null)
             return;
         int intShowStatusLineType = this.arrivalDetailReport.CurrentRowIndex;
@@ -89,7 +89,7 @@ public partial class PortRotationReport : XtraReport
         NvmReportService.SetDateTimeAlignment(xrcell, xrcell.Text);
     }
 
-    private void ToggleRobBand(object a, CancelEventArgs b)
+    private void ToggleRobBand(object sender, CancelEventArgs e)
     {
         // The departure detail band is printed only for the Total ROB view. It is hidden for
         // Laden, Ballast and any other value.
@@ -99,10 +99,10 @@ public partial class PortRotationReport : XtraReport
             this.departureDetailReport.Visible = false;
     }
 
-    private void FormatTimeUnitCell(object a, System.ComponentModel.CancelEventArgs b)
+    private void FormatTimeUnitCell(object sender, System.ComponentModel.CancelEventArgs e)
     {
         XRControl xrc;
-        xrc = a as XRControl;
+        xrc = sender as XRControl;
         // The loop always exits after one pass, so it only acts as a null check on the control.
         while (xrc != null)
         {
@@ -117,9 +117,9 @@ public partial class PortRotationReport : XtraReport
         }
     }
 
-    private void FormatValueWithUnit(object a, System.ComponentModel.CancelEventArgs b)
+    private void FormatValueWithUnit(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        XRTableCell xrcell = a as XRTableCell;
+        XRTableCell xrcell = sender as XRTableCell;
         if (xrcell == null)
             return;
         TimeUnitType timeUnit = (TimeUnitType)this.TimeUnitParameter.Value;
@@ -146,9 +146,9 @@ public partial class PortRotationReport : XtraReport
         NvmReportService.SetDateTimeAlignment(xrcell, xrcell.Text);
     }
 
-    private void ShowRobCaption(object a, System.ComponentModel.CancelEventArgs b)
+    private void ShowRobCaption(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        XRControl xrc = a as XRControl;
+        XRControl xrc = sender as XRControl;
         if (xrc == null)
             return;
         switch ((Jaldevo.Nvm.Report.ShowRobType)this.RobTypeParameter.Value)
@@ -173,9 +173,9 @@ public partial class PortRotationReport : XtraReport
         NvmReportService.SetDateTimeAlignment(xrc, xrc.Text);
     }
 
-    private void ShowRobCaptionAlt(object a, CancelEventArgs b)
+    private void ShowRobCaptionAlt(object sender, CancelEventArgs e)
     {
-        XRControl xrc = a as XRControl;
+        XRControl xrc = sender as XRControl;
         if (xrc == null)
             return;
         switch ((Jaldevo.Nvm.Report.ShowRobType)this.RobTypeParameter.Value)
@@ -231,7 +231,7 @@ public partial class PortRotationReport : XtraReport
         return true;
     }
 
-    private void ComputeAverageConsumption(object a, CancelEventArgs b)
+    private void ComputeAverageConsumption(object sender, CancelEventArgs e)
     {
         double avgObjValue;
         double insurExpValue;
@@ -239,7 +239,7 @@ public partial class PortRotationReport : XtraReport
         double portInsurExpValue;
         ObservableCollection<PortRotation> portRotations;
         XRControl xrc;
-        xrc = a as XRControl;
+        xrc = sender as XRControl;
         if (xrc == null)
             return;
         portRotations = NvmReportService.GetCellData(xrc) as ObservableCollection<PortRotation>;
@@ -273,7 +273,7 @@ public partial class PortRotationReport : XtraReport
         NvmReportService.SetDateTimeAlignment(xrc, xrc.Text);
     }
 
-    private void ComputeDeltaConsumption(object a, System.ComponentModel.CancelEventArgs b)
+    private void ComputeDeltaConsumption(object sender, System.ComponentModel.CancelEventArgs e)
     {
         double avgObjValue;
         double insurExpValue;
@@ -281,7 +281,7 @@ public partial class PortRotationReport : XtraReport
         double portInsurExpValue;
         ObservableCollection<PortRotation> portRotations;
         XRControl xrc;
-        xrc = a as XRControl;
+        xrc = sender as XRControl;
         if (xrc == null)
             return;
         portRotations = NvmReportService.GetCellData(xrc) as ObservableCollection<PortRotation>;

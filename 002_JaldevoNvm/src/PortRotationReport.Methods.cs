@@ -10,8 +10,8 @@ using System;
 public partial class PortRotationReport : XtraReport {
     #region Private Methods
 
-    private void FormatPortRotationCell(object a, CancelEventArgs b) {
-        var cell = a as XRControl;
+    private void FormatPortRotationCell(object sender, CancelEventArgs e) {
+        var cell = sender as XRControl;
         if (cell == null) return;
         var net = SingletonHolder5462.Invoke(cell) as ObservableCollection<PortRotation>;
         if (net == null) return;
@@ -45,12 +45,12 @@ public partial class PortRotationReport : XtraReport {
         SingletonHolder5492.Invoke(cell, SingletonHolder5482.Invoke(cell));
     }
 
-    private void RequestParameters(object a, ParametersRequestEventArgs b) {
+    private void RequestParameters(object sender, ParametersRequestEventArgs e) {
         InstanceHolder151.Invoke(this);
     }
 
-    private void ApplyTableCellBorder(object a, CancelEventArgs b) {
-        var cell = a as XRTableCell;
+    private void ApplyTableCellBorder(object sender, CancelEventArgs e) {
+        var cell = sender as XRTableCell;
         if (cell == null) return;
         int lastGroupPort = SingletonHolder5362.Invoke(arrivalDetailReport);
         int port = (int)countParameter.Value;
@@ -65,8 +65,8 @@ public partial class PortRotationReport : XtraReport {
         cell.Borders = BorderSide.Left | BorderSide.Right;
     }
 
-    private void ApplyRowBorder(object a, CancelEventArgs b) {
-        var cell = a as XRTableCell;
+    private void ApplyRowBorder(object sender, CancelEventArgs e) {
+        var cell = sender as XRTableCell;
         if (cell == null) return;
         int lastGroupPort = SingletonHolder5362.Invoke(arrivalDetailReport);
         int port = (int)countParameter.Value;
