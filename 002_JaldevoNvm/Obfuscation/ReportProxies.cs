@@ -6,10 +6,6 @@ using DevExpress.XtraReports.UI;
 using Jaldevo.Nvm.Report;
 using Jaldevo.Nvm.Types;
 
-internal static partial class InstanceHolder57 { public static Color ldf() => Color.Transparent; }
-internal static partial class InstanceHolder58 { public static void ldh(XRControlStyle style, Color color) => style.BackColor = color; }
-internal static partial class InstanceHolder66 { public static Color ldx() => Color.Black; }
-internal static partial class InstanceHolder71 { public static Color leh() => Color.Gray; }
 internal static partial class InstanceHolder83 { public static ExportOptions lfg(XtraReport report) => report.ExportOptions; }
 internal static partial class InstanceHolder84 { public static PrintPreviewExportOptions lfi(ExportOptions options) => options.PrintPreview; }
 internal static partial class InstanceHolder85 { public static void lfk(PrintPreviewExportOptions options, string fileName) => options.DefaultFileName = fileName; }

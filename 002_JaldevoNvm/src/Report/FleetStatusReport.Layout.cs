@@ -545,7 +545,7 @@ namespace Jaldevo.Nvm.Report
             // detailCell4, detailCell5, footerCell4 and footerCell5.
             this.timeOptionParameter.ValueInfo = EmbeddedStringTable.Lookup(57873);
             // labelStyle
-            InstanceHolder58.ldh(this.labelStyle, InstanceHolder57.ldf());
+            this.labelStyle.BackColor = Color.Transparent;
             this.labelStyle.Name = EmbeddedStringTable.Lookup(57875);
             // The same 2, 2, 0, 0 padding the controls set on themselves. A control that turns
             // UsePadding back on and gets this style prints no differently.
@@ -595,7 +595,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselTable.SizeF = new SizeF(ConstantTable.qnu(25), ConstantTable.qnu(24));
             this.vesselTable.StylePriority.UseFont = false;
             // vesselRow
-            this.vesselRow.BorderColor = InstanceHolder66.ldx();
+            this.vesselRow.BorderColor = Color.Black;
             this.vesselRow.BorderWidth = ConstantTable.qnu(26);
             // The cell order here is the column order on the page. Reordering cells without
             // reordering groupRow2B's cells puts values under the wrong headings.
@@ -619,7 +619,7 @@ namespace Jaldevo.Nvm.Report
             // the whole table height whatever its value.
             this.vesselRow.Weight = ConstantTable.qnv(26);
             // vesselCell1
-            this.vesselCell1.BorderColor = InstanceHolder71.leh();
+            this.vesselCell1.BorderColor = Color.Gray;
             this.vesselCell1.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell1.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(57697)) });
@@ -640,7 +640,7 @@ namespace Jaldevo.Nvm.Report
             // of detailTable and footerTable.
             this.vesselCell1.BeforePrint += this.ApplyGroupBorders;
             // vesselCell2
-            this.vesselCell2.BorderColor = InstanceHolder71.leh();
+            this.vesselCell2.BorderColor = Color.Gray;
             this.vesselCell2.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell2.CanGrow = false;
             // Cells 2 to 8 here and cells 2 to 7 of detailTable and footerTable all carry the
@@ -664,7 +664,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselCell2.Weight = ConstantTable.qnv(28);
             this.vesselCell2.BeforePrint += this.ApplyGroupBorders;
             // vesselCell3
-            this.vesselCell3.BorderColor = InstanceHolder71.leh();
+            this.vesselCell3.BorderColor = Color.Gray;
             this.vesselCell3.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell3.CanGrow = false;
             this.vesselCell3.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -685,7 +685,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselCell3.Weight = ConstantTable.qnv(29);
             this.vesselCell3.BeforePrint += this.ApplyGroupBorders;
             // vesselCell4
-            this.vesselCell4.BorderColor = InstanceHolder71.leh();
+            this.vesselCell4.BorderColor = Color.Gray;
             this.vesselCell4.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell4.CanGrow = false;
             this.vesselCell4.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -708,7 +708,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselCell4.Weight = ConstantTable.qnv(30);
             this.vesselCell4.BeforePrint += this.ApplyGroupBorders;
             // vesselCell5
-            this.vesselCell5.BorderColor = InstanceHolder71.leh();
+            this.vesselCell5.BorderColor = Color.Gray;
             this.vesselCell5.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell5.CanGrow = false;
             this.vesselCell5.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -734,7 +734,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselCell5.Weight = ConstantTable.qnv(31);
             this.vesselCell5.BeforePrint += this.ApplyGroupBorders;
             // vesselCell6
-            this.vesselCell6.BorderColor = InstanceHolder71.leh();
+            this.vesselCell6.BorderColor = Color.Gray;
             this.vesselCell6.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell6.CanGrow = false;
             this.vesselCell6.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -755,7 +755,7 @@ namespace Jaldevo.Nvm.Report
             // three columns, which groupRow2B heads with three cells of equal weight qnv(43).
             this.vesselCell6.BeforePrint += this.FormatEnergyCell;
             // vesselCell7
-            this.vesselCell7.BorderColor = InstanceHolder71.leh();
+            this.vesselCell7.BorderColor = Color.Gray;
             this.vesselCell7.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell7.CanGrow = false;
             this.vesselCell7.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -774,7 +774,7 @@ namespace Jaldevo.Nvm.Report
             this.vesselCell7.Weight = ConstantTable.qnv(32);
             this.vesselCell7.BeforePrint += this.FormatEnergyCell;
             // vesselCell8
-            this.vesselCell8.BorderColor = InstanceHolder71.leh();
+            this.vesselCell8.BorderColor = Color.Gray;
             this.vesselCell8.BorderWidth = ConstantTable.qnu(27);
             this.vesselCell8.CanGrow = false;
             this.vesselCell8.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1046,7 +1046,7 @@ namespace Jaldevo.Nvm.Report
             this.detailTable.SizeF = new SizeF(ConstantTable.qnu(44), ConstantTable.qnu(24));
             this.detailTable.StylePriority.UseFont = false;
             // detailRow
-            this.detailRow.BorderColor = InstanceHolder66.ldx();
+            this.detailRow.BorderColor = Color.Black;
             this.detailRow.BorderWidth = ConstantTable.qnu(26);
             // Thirteen cells, matching the 13 cells of groupRow3C one for one. The cell order is
             // the column order.
@@ -1073,7 +1073,7 @@ namespace Jaldevo.Nvm.Report
             this.detailRow.TextAlignment = (TextAlignment)ConstantTable.gur(15);
             this.detailRow.Weight = ConstantTable.qnv(26);
             // detailCell1
-            this.detailCell1.BorderColor = InstanceHolder71.leh();
+            this.detailCell1.BorderColor = Color.Gray;
             this.detailCell1.BorderWidth = ConstantTable.qnu(27);
             // Uses the expression Lookup(33103), which footerCell1 also uses. vesselCell1 binds a
             // different one. Cells 2 and 3 share their expressions with cells 2 and 3 of both
@@ -1095,7 +1095,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell1.Weight = ConstantTable.qnv(44);
             this.detailCell1.BeforePrint += this.ApplyGroupBorders;
             // detailCell2
-            this.detailCell2.BorderColor = InstanceHolder71.leh();
+            this.detailCell2.BorderColor = Color.Gray;
             this.detailCell2.BorderWidth = ConstantTable.qnu(27);
             this.detailCell2.CanGrow = false;
             this.detailCell2.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1113,7 +1113,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell2.Weight = ConstantTable.qnv(45);
             this.detailCell2.BeforePrint += this.ApplyGroupBorders;
             // detailCell3
-            this.detailCell3.BorderColor = InstanceHolder71.leh();
+            this.detailCell3.BorderColor = Color.Gray;
             this.detailCell3.BorderWidth = ConstantTable.qnu(27);
             this.detailCell3.CanGrow = false;
             this.detailCell3.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1132,7 +1132,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell3.Weight = ConstantTable.qnv(46);
             this.detailCell3.BeforePrint += this.ApplyGroupBorders;
             // detailCell4
-            this.detailCell4.BorderColor = InstanceHolder71.leh();
+            this.detailCell4.BorderColor = Color.Gray;
             this.detailCell4.BorderWidth = ConstantTable.qnu(27);
             this.detailCell4.CanGrow = false;
             this.detailCell4.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1157,7 +1157,7 @@ namespace Jaldevo.Nvm.Report
             // cell's Tag and Name are what set the five apart.
             this.detailCell4.BeforePrint += this.FormatBunkerConsumption;
             // detailCell5
-            this.detailCell5.BorderColor = InstanceHolder71.leh();
+            this.detailCell5.BorderColor = Color.Gray;
             this.detailCell5.BorderWidth = ConstantTable.qnu(27);
             this.detailCell5.CanGrow = false;
             // Cells 4 to 9 and 11 to 13 all bind Lookup(13226) to the same expression,
@@ -1181,7 +1181,7 @@ namespace Jaldevo.Nvm.Report
             // The ratio handler serves cells 5, 7, 9, 11 and 13, the second cell of each Tag pair.
             this.detailCell5.BeforePrint += this.FormatBunkerRatio;
             // detailCell6
-            this.detailCell6.BorderColor = InstanceHolder71.leh();
+            this.detailCell6.BorderColor = Color.Gray;
             this.detailCell6.BorderWidth = ConstantTable.qnu(27);
             this.detailCell6.CanGrow = false;
             this.detailCell6.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1201,7 +1201,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell6.Weight = ConstantTable.qnv(47);
             this.detailCell6.BeforePrint += this.FormatBunkerConsumption;
             // detailCell7
-            this.detailCell7.BorderColor = InstanceHolder71.leh();
+            this.detailCell7.BorderColor = Color.Gray;
             this.detailCell7.BorderWidth = ConstantTable.qnu(27);
             this.detailCell7.CanGrow = false;
             this.detailCell7.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1221,7 +1221,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell7.Weight = ConstantTable.qnv(47);
             this.detailCell7.BeforePrint += this.FormatBunkerRatio;
             // detailCell8
-            this.detailCell8.BorderColor = InstanceHolder71.leh();
+            this.detailCell8.BorderColor = Color.Gray;
             this.detailCell8.BorderWidth = ConstantTable.qnu(27);
             // From cell 8 on, CanGrow stays at its default and no Lookup(7595) binding or ellipsis
             // trimming is set. Long text in these cells wraps and makes the row taller, while
@@ -1241,7 +1241,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell8.Weight = ConstantTable.qnv(47);
             this.detailCell8.BeforePrint += this.FormatBunkerConsumption;
             // detailCell9
-            this.detailCell9.BorderColor = InstanceHolder71.leh();
+            this.detailCell9.BorderColor = Color.Gray;
             this.detailCell9.BorderWidth = ConstantTable.qnu(27);
             this.detailCell9.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1258,7 +1258,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell9.Weight = ConstantTable.qnv(47);
             this.detailCell9.BeforePrint += this.FormatBunkerRatio;
             // detailCell10
-            this.detailCell10.BorderColor = InstanceHolder71.leh();
+            this.detailCell10.BorderColor = Color.Gray;
             this.detailCell10.BorderWidth = ConstantTable.qnu(27);
             // The one binding in cells 4 to 13 with its own expression, Lookup(39777). Its partner
             // cell 11 uses the shared Lookup(34669).
@@ -1277,7 +1277,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell10.Weight = ConstantTable.qnv(47);
             this.detailCell10.BeforePrint += this.FormatBunkerConsumption;
             // detailCell11
-            this.detailCell11.BorderColor = InstanceHolder71.leh();
+            this.detailCell11.BorderColor = Color.Gray;
             this.detailCell11.BorderWidth = ConstantTable.qnu(27);
             this.detailCell11.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1294,7 +1294,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell11.Weight = ConstantTable.qnv(47);
             this.detailCell11.BeforePrint += this.FormatBunkerRatio;
             // detailCell12
-            this.detailCell12.BorderColor = InstanceHolder71.leh();
+            this.detailCell12.BorderColor = Color.Gray;
             this.detailCell12.BorderWidth = ConstantTable.qnu(27);
             this.detailCell12.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1311,7 +1311,7 @@ namespace Jaldevo.Nvm.Report
             this.detailCell12.Weight = ConstantTable.qnv(47);
             this.detailCell12.BeforePrint += this.FormatBunkerConsumption;
             // detailCell13
-            this.detailCell13.BorderColor = InstanceHolder71.leh();
+            this.detailCell13.BorderColor = Color.Gray;
             this.detailCell13.BorderWidth = ConstantTable.qnu(27);
             this.detailCell13.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1712,7 +1712,7 @@ namespace Jaldevo.Nvm.Report
             this.footerTable.SizeF = new SizeF(ConstantTable.qnu(44), ConstantTable.qnu(24));
             this.footerTable.StylePriority.UseFont = false;
             // footerRow
-            this.footerRow.BorderColor = InstanceHolder66.ldx();
+            this.footerRow.BorderColor = Color.Black;
             this.footerRow.BorderWidth = ConstantTable.qnu(26);
             // The same 13-cell layout and weights as detailRow. Only the handlers on cells 4 to 13
             // differ.
@@ -1739,7 +1739,7 @@ namespace Jaldevo.Nvm.Report
             this.footerRow.TextAlignment = (TextAlignment)ConstantTable.gur(15);
             this.footerRow.Weight = ConstantTable.qnv(26);
             // footerCell1
-            this.footerCell1.BorderColor = InstanceHolder71.leh();
+            this.footerCell1.BorderColor = Color.Gray;
             this.footerCell1.BorderWidth = ConstantTable.qnu(27);
             this.footerCell1.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(33103)) });
@@ -1755,7 +1755,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell1.Weight = ConstantTable.qnv(44);
             this.footerCell1.BeforePrint += this.ApplyGroupBorders;
             // footerCell2
-            this.footerCell2.BorderColor = InstanceHolder71.leh();
+            this.footerCell2.BorderColor = Color.Gray;
             this.footerCell2.BorderWidth = ConstantTable.qnu(27);
             this.footerCell2.CanGrow = false;
             this.footerCell2.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1773,7 +1773,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell2.Weight = ConstantTable.qnv(45);
             this.footerCell2.BeforePrint += this.ApplyGroupBorders;
             // footerCell3
-            this.footerCell3.BorderColor = InstanceHolder71.leh();
+            this.footerCell3.BorderColor = Color.Gray;
             this.footerCell3.BorderWidth = ConstantTable.qnu(27);
             this.footerCell3.CanGrow = false;
             this.footerCell3.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1792,7 +1792,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell3.Weight = ConstantTable.qnv(46);
             this.footerCell3.BeforePrint += this.ApplyGroupBorders;
             // footerCell4
-            this.footerCell4.BorderColor = InstanceHolder71.leh();
+            this.footerCell4.BorderColor = Color.Gray;
             this.footerCell4.BorderWidth = ConstantTable.qnu(27);
             this.footerCell4.CanGrow = false;
             this.footerCell4.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1816,7 +1816,7 @@ namespace Jaldevo.Nvm.Report
             // own Tag.
             this.footerCell4.BeforePrint += this.FormatFooterConsumption;
             // footerCell5
-            this.footerCell5.BorderColor = InstanceHolder71.leh();
+            this.footerCell5.BorderColor = Color.Gray;
             this.footerCell5.BorderWidth = ConstantTable.qnu(27);
             this.footerCell5.CanGrow = false;
             this.footerCell5.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1837,7 +1837,7 @@ namespace Jaldevo.Nvm.Report
             // One handler for cells 5, 7, 9, 11 and 13, the second cell of each Tag pair.
             this.footerCell5.BeforePrint += this.FormatFooterRatio;
             // footerCell6
-            this.footerCell6.BorderColor = InstanceHolder71.leh();
+            this.footerCell6.BorderColor = Color.Gray;
             this.footerCell6.BorderWidth = ConstantTable.qnu(27);
             this.footerCell6.CanGrow = false;
             this.footerCell6.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1857,7 +1857,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell6.Weight = ConstantTable.qnv(47);
             this.footerCell6.BeforePrint += this.FormatFooterConsumption;
             // footerCell7
-            this.footerCell7.BorderColor = InstanceHolder71.leh();
+            this.footerCell7.BorderColor = Color.Gray;
             this.footerCell7.BorderWidth = ConstantTable.qnu(27);
             this.footerCell7.CanGrow = false;
             this.footerCell7.ExpressionBindings.AddRange(new ExpressionBinding[] {
@@ -1877,7 +1877,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell7.Weight = ConstantTable.qnv(47);
             this.footerCell7.BeforePrint += this.FormatFooterRatio;
             // footerCell8
-            this.footerCell8.BorderColor = InstanceHolder71.leh();
+            this.footerCell8.BorderColor = Color.Gray;
             this.footerCell8.BorderWidth = ConstantTable.qnu(27);
             this.footerCell8.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1894,7 +1894,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell8.Weight = ConstantTable.qnv(47);
             this.footerCell8.BeforePrint += this.FormatFooterConsumption;
             // footerCell9
-            this.footerCell9.BorderColor = InstanceHolder71.leh();
+            this.footerCell9.BorderColor = Color.Gray;
             this.footerCell9.BorderWidth = ConstantTable.qnu(27);
             this.footerCell9.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1911,7 +1911,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell9.Weight = ConstantTable.qnv(47);
             this.footerCell9.BeforePrint += this.FormatFooterRatio;
             // footerCell10
-            this.footerCell10.BorderColor = InstanceHolder71.leh();
+            this.footerCell10.BorderColor = Color.Gray;
             this.footerCell10.BorderWidth = ConstantTable.qnu(27);
             this.footerCell10.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(39777)) });
@@ -1928,7 +1928,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell10.Weight = ConstantTable.qnv(47);
             this.footerCell10.BeforePrint += this.FormatFooterConsumption;
             // footerCell11
-            this.footerCell11.BorderColor = InstanceHolder71.leh();
+            this.footerCell11.BorderColor = Color.Gray;
             this.footerCell11.BorderWidth = ConstantTable.qnu(27);
             this.footerCell11.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1945,7 +1945,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell11.Weight = ConstantTable.qnv(47);
             this.footerCell11.BeforePrint += this.FormatFooterRatio;
             // footerCell12
-            this.footerCell12.BorderColor = InstanceHolder71.leh();
+            this.footerCell12.BorderColor = Color.Gray;
             this.footerCell12.BorderWidth = ConstantTable.qnu(27);
             this.footerCell12.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
@@ -1962,7 +1962,7 @@ namespace Jaldevo.Nvm.Report
             this.footerCell12.Weight = ConstantTable.qnv(47);
             this.footerCell12.BeforePrint += this.FormatFooterConsumption;
             // footerCell13
-            this.footerCell13.BorderColor = InstanceHolder71.leh();
+            this.footerCell13.BorderColor = Color.Gray;
             this.footerCell13.BorderWidth = ConstantTable.qnu(27);
             this.footerCell13.ExpressionBindings.AddRange(new ExpressionBinding[] {
                 new ExpressionBinding(EmbeddedStringTable.Lookup(15484), EmbeddedStringTable.Lookup(13226), EmbeddedStringTable.Lookup(34669)) });
