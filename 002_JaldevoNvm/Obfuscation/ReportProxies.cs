@@ -6,9 +6,6 @@ using DevExpress.XtraReports.UI;
 using Jaldevo.Nvm.Report;
 using Jaldevo.Nvm.Types;
 
-internal static partial class InstanceHolder83 { public static ExportOptions lfg(XtraReport report) => report.ExportOptions; }
-internal static partial class InstanceHolder84 { public static PrintPreviewExportOptions lfi(ExportOptions options) => options.PrintPreview; }
-internal static partial class InstanceHolder85 { public static void lfk(PrintPreviewExportOptions options, string fileName) => options.DefaultFileName = fileName; }
 
 internal static partial class InstanceHolder148
 {

@@ -2327,7 +2327,7 @@ namespace Jaldevo.Nvm.Report
                 this.reportFooter,
                 this.secondDetailReport,
                 this.thirdDetailReport });
-            InstanceHolder85.lfk(InstanceHolder84.lfi(InstanceHolder83.lfg(this)), EmbeddedStringTable.Lookup(92814));
+            this.ExportOptions.PrintPreview.DefaultFileName = EmbeddedStringTable.Lookup(92814);
             // The report font is what controls and rows without their own Font inherit, for
             // example headerRow2 and its cells.
             this.Font = new Font(EmbeddedStringTable.Lookup(15521), ConstantTable.qnu(13));
