@@ -13,7 +13,7 @@ public partial class PortRotationReport : XtraReport {
     private void FormatPortRotationCell(object sender, CancelEventArgs e) {
         var cell = sender as XRControl;
         if (cell == null) return;
-        var net = SingletonHolder5462.Invoke(cell) as ObservableCollection<PortRotation>;
+        var net = NvmReportService.GetCellData(cell) as ObservableCollection<PortRotation>;
         if (net == null) return;
         // Cleared first so the cell stays empty when nothing qualifies.
         cell.Text = "";
@@ -24,8 +24,8 @@ public partial class PortRotationReport : XtraReport {
         foreach (var entry in net) {
             if (entry.iPoints != null && entry.iPoints > 0) {
                 if (entry.obtnCoordPort != entry.iPoints) {
-                    if (InstanceHolder148.calcSegmentInfo(this, lastEntry, entry, SingletonHolder5512.Invoke(string.Format(EmbeddedStringTable.Lookup(18529), SingletonHolder5502.Invoke(cell))), ref segWeight)) {
-                        // Length is added only when calcSegmentInfo succeeds, so both sums cover
+                    if (TryGetSeaConsumption(lastEntry, entry, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18529), cell.Tag)), out segWeight)) {
+                        // Length is added only when TryGetSeaConsumption succeeds, so both sums cover
                         // the same segments.
                         lenght += entry.DType_FI.GetValueOrDefault();
                         weight += segWeight;
@@ -40,19 +40,19 @@ public partial class PortRotationReport : XtraReport {
         // Guards the division; a zero total weight also leaves the cell blank. Example: segment
         // weights 30 and 50 over lengths 10 and 30 give 80 / 40 = 2.
         if (lenght > 0 && weight != 0) {
-            cell.Text = string.Format(SingletonHolder1202.Invoke(ratioFormatParameter.Value), (object)(weight / lenght));
+            cell.Text = string.Format(Convert.ToString(ratioFormatParameter.Value), (object)(weight / lenght));
         }
-        SingletonHolder5492.Invoke(cell, SingletonHolder5482.Invoke(cell));
+        NvmReportService.SetDateTimeAlignment(cell, cell.Text);
     }
 
     private void RequestParameters(object sender, ParametersRequestEventArgs e) {
-        InstanceHolder151.Invoke(this);
+        CreateDocument();
     }
 
     private void ApplyTableCellBorder(object sender, CancelEventArgs e) {
         var cell = sender as XRTableCell;
         if (cell == null) return;
-        int lastGroupPort = SingletonHolder5362.Invoke(arrivalDetailReport);
+        int lastGroupPort = arrivalDetailReport.CurrentRowIndex;
         int port = (int)countParameter.Value;
         // Only the last group port in ALL status-line mode drops the side borders.
         if (port >= 1 && port == lastGroupPort) {
@@ -68,7 +68,7 @@ public partial class PortRotationReport : XtraReport {
     private void ApplyRowBorder(object sender, CancelEventArgs e) {
         var cell = sender as XRTableCell;
         if (cell == null) return;
-        int lastGroupPort = SingletonHolder5362.Invoke(arrivalDetailReport);
+        int lastGroupPort = arrivalDetailReport.CurrentRowIndex;
         int port = (int)countParameter.Value;
         if (port >= 1 && port == lastGroupPort) {
             var statusLinetype = (ShowStatusLineType)StatusLineParameter.Value;
