@@ -40,7 +40,7 @@ public partial class PortRotationReport : XtraReport {
         // Guards the division; a zero total weight also leaves the cell blank. Example: segment
         // weights 30 and 50 over lengths 10 and 30 give 80 / 40 = 2.
         if (lenght > 0 && weight != 0) {
-            cell.Text = string.Format(Convert.ToString(ratioFormatParameter.Value), (object)(weight / lenght));
+            cell.Text = string.Format(Convert.ToString(ratioFormatParameter.Value), weight / lenght);
         }
         NvmReportService.SetDateTimeAlignment(cell, cell.Text);
     }
