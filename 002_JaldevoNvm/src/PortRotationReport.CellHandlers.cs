@@ -21,12 +21,12 @@ public partial class PortRotationReport : XtraReport
         if (xrcell == null)
             return;
         int nBunkerType = NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26606), xrcell.Tag));
-        int intShowStatusLineType = this.departureDetailReport.CurrentRowIndex;
-        int intHighlightPortBunkerType = (int)this.countParameter.Value;
+        int currentRow = this.departureDetailReport.CurrentRowIndex;
+        int highlightRow = (int)this.countParameter.Value;
         // A row is highlighted only when the count parameter is non-negative, matches the current
         // row index and the status line mode is RotationSerial. Every other row gets no border.
-        if (intHighlightPortBunkerType >= 0
-            && intHighlightPortBunkerType == intShowStatusLineType
+        if (highlightRow >= 0
+            && highlightRow == currentRow
             && (ShowStatusLineType)this.StatusLineParameter.Value == ShowStatusLineType.RotationSerial)
         {
             PortRotation pr = this.departureDetailReport.GetCurrentRow() as PortRotation;
@@ -66,10 +66,10 @@ public partial class PortRotationReport : XtraReport
         XRTableCell xrcell = sender as XRTableCell;
         if (xrcell == null)
             return;
-        int intShowStatusLineType = this.arrivalDetailReport.CurrentRowIndex;
-        int intHighlightPortBunkerType = (int)this.countParameter.Value;
-        if (intHighlightPortBunkerType >= 0
-            && intHighlightPortBunkerType == intShowStatusLineType
+        int currentRow = this.arrivalDetailReport.CurrentRowIndex;
+        int highlightRow = (int)this.countParameter.Value;
+        if (highlightRow >= 0
+            && highlightRow == currentRow
             && (ShowStatusLineType)this.StatusLineParameter.Value == ShowStatusLineType.RotationSerial)
             xrcell.Borders = BorderSide.Bottom;
         else
@@ -123,10 +123,10 @@ public partial class PortRotationReport : XtraReport
         if (xrcell == null)
             return;
         TimeUnitType timeUnit = (TimeUnitType)this.TimeUnitParameter.Value;
-        int intShowStatusLineType = this.arrivalDetailReport.CurrentRowIndex;
-        int intHighlightPortBunkerType = (int)this.countParameter.Value;
-        if (intHighlightPortBunkerType >= 0
-            && intHighlightPortBunkerType == intShowStatusLineType
+        int currentRow = this.arrivalDetailReport.CurrentRowIndex;
+        int highlightRow = (int)this.countParameter.Value;
+        if (highlightRow >= 0
+            && highlightRow == currentRow
             && (ShowStatusLineType)this.StatusLineParameter.Value == ShowStatusLineType.RotationSerial)
             xrcell.Borders = BorderSide.Bottom;
         else
