@@ -61,8 +61,8 @@ public partial class PortRotationReport : XtraReport
     /// </summary>
     private void SetBunkerCellValue(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        double insurQ = 0.0;
-        double insurR = 0.0;
+        double supplyQuantity = 0.0;
+        double deliveryQuantity = 0.0;
         XRTableCell xrcell = sender as XRTableCell;
         if (xrcell == null)
             return;
@@ -78,12 +78,12 @@ public partial class PortRotationReport : XtraReport
         PortBunker portBunker = NvmReportService.GetCellData(xrcell) as PortBunker;
         if (portBunker == null)
             return;
-        AvgRule.TryGetQuantity(portBunker.SupplyQuantities, (BunkerType)NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26128), xrcell.Tag)), ref insurQ);
-        AvgRule.TryGetQuantity(portBunker.DeliveryQuantities, (BunkerType)NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26128), xrcell.Tag)), ref insurR);
+        AvgRule.TryGetQuantity(portBunker.SupplyQuantities, (BunkerType)NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26128), xrcell.Tag)), ref supplyQuantity);
+        AvgRule.TryGetQuantity(portBunker.DeliveryQuantities, (BunkerType)NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(26128), xrcell.Tag)), ref deliveryQuantity);
         // The cell shows supply plus delivery for the tagged fuel type. It is blank only when both
         // are zero.
-        if (insurQ != 0.0 || insurR != 0.0)
-            xrcell.Text = string.Format(string.Format(EmbeddedStringTable.Lookup(26194), this.formatBuilder), insurQ + insurR);
+        if (supplyQuantity != 0.0 || deliveryQuantity != 0.0)
+            xrcell.Text = string.Format(string.Format(EmbeddedStringTable.Lookup(26194), this.formatBuilder), supplyQuantity + deliveryQuantity);
         else
             xrcell.Text = "";
         NvmReportService.SetDateTimeAlignment(xrcell, xrcell.Text);
