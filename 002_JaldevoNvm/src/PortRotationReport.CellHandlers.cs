@@ -233,10 +233,10 @@ public partial class PortRotationReport : XtraReport
 
     private void ComputeAverageConsumption(object sender, CancelEventArgs e)
     {
-        double avgObjValue;
-        double insurExpValue;
+        double totalSeaDays;
+        double totalConsumption;
         PortRotation portRotationLast;
-        double portInsurExpValue;
+        double legConsumption;
         ObservableCollection<PortRotation> portRotations;
         XRControl xrc;
         xrc = sender as XRControl;
@@ -247,38 +247,38 @@ public partial class PortRotationReport : XtraReport
             return;
         // The text is cleared before the loop, so the cell stays blank when no leg qualifies.
         xrc.Text = "";
-        avgObjValue = 0.0;
-        insurExpValue = 0.0;
+        totalSeaDays = 0.0;
+        totalConsumption = 0.0;
         portRotationLast = null;
         foreach (PortRotation pr in portRotations)
         {
             // Only legs whose arriving rotation has no positive delay are counted.
             if (!(pr.DelayDays > 0.0)
-                && this.GetSeaConsumption(portRotationLast, pr, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18893), xrc.Tag)), out portInsurExpValue))
+                && this.GetSeaConsumption(portRotationLast, pr, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18893), xrc.Tag)), out legConsumption))
             {
                 // The average is weighted by days, not a mean of per-leg rates. For example, 80
                 // over 2 days and 120 over 3 days gives 200 / 5 = 40 per day. A null SeaDays adds
                 // no days but still adds its consumption.
-                avgObjValue = avgObjValue + pr.SeaDays.GetValueOrDefault();
-                insurExpValue = insurExpValue + portInsurExpValue;
+                totalSeaDays = totalSeaDays + pr.SeaDays.GetValueOrDefault();
+                totalConsumption = totalConsumption + legConsumption;
             }
             // The previous rotation advances even for skipped rows, so each leg always runs from
             // the immediately preceding port.
             portRotationLast = pr;
         }
-        if (avgObjValue > 0.0 && insurExpValue != 0.0)
+        if (totalSeaDays > 0.0 && totalConsumption != 0.0)
         {
-            xrc.Text = string.Format(Convert.ToString(this.ratioFormatParameter.Value), insurExpValue / avgObjValue);
+            xrc.Text = string.Format(Convert.ToString(this.ratioFormatParameter.Value), totalConsumption / totalSeaDays);
         }
         NvmReportService.SetDateTimeAlignment(xrc, xrc.Text);
     }
 
     private void ComputeDeltaConsumption(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        double avgObjValue;
-        double insurExpValue;
+        double totalSeaDays;
+        double totalConsumption;
         PortRotation portRotationLast;
-        double portInsurExpValue;
+        double legConsumption;
         ObservableCollection<PortRotation> portRotations;
         XRControl xrc;
         xrc = sender as XRControl;
@@ -288,8 +288,8 @@ public partial class PortRotationReport : XtraReport
         if (portRotations == null)
             return;
         xrc.Text = "";
-        avgObjValue = 0.0;
-        insurExpValue = 0.0;
+        totalSeaDays = 0.0;
+        totalConsumption = 0.0;
         portRotationLast = null;
         foreach (PortRotation pr in portRotations)
         {
@@ -297,16 +297,16 @@ public partial class PortRotationReport : XtraReport
             // is the complement of the undelayed average above.
             if (pr.DelayDays > 0.0
                 && pr.ConfirmedDelayDays == pr.DelayDays
-                && this.GetSeaConsumption(portRotationLast, pr, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18621), xrc.Tag)), out portInsurExpValue))
+                && this.GetSeaConsumption(portRotationLast, pr, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18621), xrc.Tag)), out legConsumption))
             {
-                avgObjValue = avgObjValue + pr.SeaDays.GetValueOrDefault();
-                insurExpValue = insurExpValue + portInsurExpValue;
+                totalSeaDays = totalSeaDays + pr.SeaDays.GetValueOrDefault();
+                totalConsumption = totalConsumption + legConsumption;
             }
             portRotationLast = pr;
         }
-        if (avgObjValue > 0.0 && insurExpValue != 0.0)
+        if (totalSeaDays > 0.0 && totalConsumption != 0.0)
         {
-            xrc.Text = string.Format(Convert.ToString(this.ratioFormatParameter.Value), insurExpValue / avgObjValue);
+            xrc.Text = string.Format(Convert.ToString(this.ratioFormatParameter.Value), totalConsumption / totalSeaDays);
         }
         NvmReportService.SetDateTimeAlignment(xrc, xrc.Text);
     }
