@@ -74,7 +74,7 @@ namespace Jaldevo.Nvm.Report
             this.headerRow2Cell3 = new XRTableCell();
             this.headerRow2Cell4 = new XRTableCell();
             this.headerRow2Cell5 = new XRTableCell();
-            this.personalOptionParameter = new Parameter();
+            this.appVersionParameter = new Parameter();
             this.mapOptionParameter = new Parameter();
             this.consumptionOptionParameter = new Parameter();
             this.timeOptionParameter = new Parameter();
@@ -528,9 +528,9 @@ namespace Jaldevo.Nvm.Report
             this.headerRow2Cell5.Padding = new PaddingInfo(2, 2, 0, 0, ConstantTable.qnu(4));
             this.headerRow2Cell5.StylePriority.UseBorders = false;
             this.headerRow2Cell5.Weight = ConstantTable.qnv(24);
-            // personalOptionParameter
-            this.personalOptionParameter.Description = EmbeddedStringTable.Lookup(58237);
-            this.personalOptionParameter.Name = EmbeddedStringTable.Lookup(58006);
+            // appVersionParameter
+            this.appVersionParameter.Description = EmbeddedStringTable.Lookup(58237);
+            this.appVersionParameter.Name = EmbeddedStringTable.Lookup(58006);
             // mapOptionParameter
             this.mapOptionParameter.Description = EmbeddedStringTable.Lookup(57985);
             this.mapOptionParameter.Name = EmbeddedStringTable.Lookup(57996);
@@ -2344,7 +2344,7 @@ namespace Jaldevo.Nvm.Report
             // FleetStatusReport_ParametersRequestSubmit walks. titleParameter is in the list but never appears in the
             // panel because it is hidden.
             this.Parameters.AddRange(new Parameter[] {
-                this.personalOptionParameter,
+                this.appVersionParameter,
                 this.mapOptionParameter,
                 this.consumptionOptionParameter,
                 this.timeOptionParameter,

@@ -41,7 +41,7 @@ namespace Jaldevo.Nvm.Report
         /// the end of BuildReportLayout. The order of that call is the order the parameters panel
         /// shows them and the index order FleetStatusReport_ParametersRequestSubmit walks.
         /// </summary>
-        private Parameter personalOptionParameter;
+        private Parameter appVersionParameter;
         private Parameter mapOptionParameter;
         private Parameter consumptionOptionParameter;
         private Parameter timeOptionParameter;
@@ -236,7 +236,7 @@ namespace Jaldevo.Nvm.Report
         /// </summary>
         private void ApplyPersonalOptions(PersonalOptions options)
         {
-            personalOptionParameter.Value = options.AppVersion;
+            appVersionParameter.Value = options.AppVersion;
             mapOptionParameter.Value = options.DistanceUnitString;
             consumptionOptionParameter.Value = options.SpeedUnitString;
             timeOptionParameter.Value = options.SpeedShortUnitString;
