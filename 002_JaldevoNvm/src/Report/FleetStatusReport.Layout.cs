@@ -75,7 +75,7 @@ namespace Jaldevo.Nvm.Report
             this.headerRow2Cell4 = new XRTableCell();
             this.headerRow2Cell5 = new XRTableCell();
             this.appVersionParameter = new Parameter();
-            this.mapOptionParameter = new Parameter();
+            this.distanceUnitParameter = new Parameter();
             this.consumptionOptionParameter = new Parameter();
             this.timeOptionParameter = new Parameter();
             this.labelStyle = new XRControlStyle();
@@ -531,9 +531,9 @@ namespace Jaldevo.Nvm.Report
             // appVersionParameter
             this.appVersionParameter.Description = EmbeddedStringTable.Lookup(58237);
             this.appVersionParameter.Name = EmbeddedStringTable.Lookup(58006);
-            // mapOptionParameter
-            this.mapOptionParameter.Description = EmbeddedStringTable.Lookup(57985);
-            this.mapOptionParameter.Name = EmbeddedStringTable.Lookup(57996);
+            // distanceUnitParameter
+            this.distanceUnitParameter.Description = EmbeddedStringTable.Lookup(57985);
+            this.distanceUnitParameter.Name = EmbeddedStringTable.Lookup(57996);
             // consumptionOptionParameter
             this.consumptionOptionParameter.Description = EmbeddedStringTable.Lookup(58020);
             this.consumptionOptionParameter.Name = EmbeddedStringTable.Lookup(58031);
@@ -2345,7 +2345,7 @@ namespace Jaldevo.Nvm.Report
             // panel because it is hidden.
             this.Parameters.AddRange(new Parameter[] {
                 this.appVersionParameter,
-                this.mapOptionParameter,
+                this.distanceUnitParameter,
                 this.consumptionOptionParameter,
                 this.timeOptionParameter,
                 this.titleParameter,

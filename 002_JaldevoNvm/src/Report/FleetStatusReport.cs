@@ -42,7 +42,7 @@ namespace Jaldevo.Nvm.Report
         /// shows them and the index order FleetStatusReport_ParametersRequestSubmit walks.
         /// </summary>
         private Parameter appVersionParameter;
-        private Parameter mapOptionParameter;
+        private Parameter distanceUnitParameter;
         private Parameter consumptionOptionParameter;
         private Parameter timeOptionParameter;
         private XRControlStyle labelStyle;
@@ -237,7 +237,7 @@ namespace Jaldevo.Nvm.Report
         private void ApplyPersonalOptions(PersonalOptions options)
         {
             appVersionParameter.Value = options.AppVersion;
-            mapOptionParameter.Value = options.DistanceUnitString;
+            distanceUnitParameter.Value = options.DistanceUnitString;
             consumptionOptionParameter.Value = options.SpeedUnitString;
             timeOptionParameter.Value = options.SpeedShortUnitString;
             optionsParameter.Value = options.FuelConsumption.MasterUnitString;
