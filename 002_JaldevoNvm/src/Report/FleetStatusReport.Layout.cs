@@ -76,7 +76,7 @@ namespace Jaldevo.Nvm.Report
             this.headerRow2Cell5 = new XRTableCell();
             this.appVersionParameter = new Parameter();
             this.distanceUnitParameter = new Parameter();
-            this.consumptionOptionParameter = new Parameter();
+            this.speedUnitParameter = new Parameter();
             this.timeOptionParameter = new Parameter();
             this.labelStyle = new XRControlStyle();
             this.titleParameter = new Parameter();
@@ -534,9 +534,9 @@ namespace Jaldevo.Nvm.Report
             // distanceUnitParameter
             this.distanceUnitParameter.Description = EmbeddedStringTable.Lookup(57985);
             this.distanceUnitParameter.Name = EmbeddedStringTable.Lookup(57996);
-            // consumptionOptionParameter
-            this.consumptionOptionParameter.Description = EmbeddedStringTable.Lookup(58020);
-            this.consumptionOptionParameter.Name = EmbeddedStringTable.Lookup(58031);
+            // speedUnitParameter
+            this.speedUnitParameter.Description = EmbeddedStringTable.Lookup(58020);
+            this.speedUnitParameter.Name = EmbeddedStringTable.Lookup(58031);
             // timeOptionParameter
             this.timeOptionParameter.Description = EmbeddedStringTable.Lookup(58074);
             this.timeOptionParameter.Name = EmbeddedStringTable.Lookup(58053);
@@ -2346,7 +2346,7 @@ namespace Jaldevo.Nvm.Report
             this.Parameters.AddRange(new Parameter[] {
                 this.appVersionParameter,
                 this.distanceUnitParameter,
-                this.consumptionOptionParameter,
+                this.speedUnitParameter,
                 this.timeOptionParameter,
                 this.titleParameter,
                 this.optionsParameter,

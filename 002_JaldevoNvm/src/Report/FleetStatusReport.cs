@@ -43,7 +43,7 @@ namespace Jaldevo.Nvm.Report
         /// </summary>
         private Parameter appVersionParameter;
         private Parameter distanceUnitParameter;
-        private Parameter consumptionOptionParameter;
+        private Parameter speedUnitParameter;
         private Parameter timeOptionParameter;
         private XRControlStyle labelStyle;
         private Parameter titleParameter;
@@ -238,7 +238,7 @@ namespace Jaldevo.Nvm.Report
         {
             appVersionParameter.Value = options.AppVersion;
             distanceUnitParameter.Value = options.DistanceUnitString;
-            consumptionOptionParameter.Value = options.SpeedUnitString;
+            speedUnitParameter.Value = options.SpeedUnitString;
             timeOptionParameter.Value = options.SpeedShortUnitString;
             optionsParameter.Value = options.FuelConsumption.MasterUnitString;
             countParameter.Value = options.FuelConsumption.EngineerUnitString;
