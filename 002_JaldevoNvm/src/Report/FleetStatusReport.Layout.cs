@@ -77,7 +77,7 @@ namespace Jaldevo.Nvm.Report
             this.appVersionParameter = new Parameter();
             this.distanceUnitParameter = new Parameter();
             this.speedUnitParameter = new Parameter();
-            this.timeOptionParameter = new Parameter();
+            this.speedShortUnitParameter = new Parameter();
             this.labelStyle = new XRControlStyle();
             this.titleParameter = new Parameter();
             this.detailBand2 = new DetailReportBand();
@@ -537,13 +537,13 @@ namespace Jaldevo.Nvm.Report
             // speedUnitParameter
             this.speedUnitParameter.Description = EmbeddedStringTable.Lookup(58020);
             this.speedUnitParameter.Name = EmbeddedStringTable.Lookup(58031);
-            // timeOptionParameter
-            this.timeOptionParameter.Description = EmbeddedStringTable.Lookup(58074);
-            this.timeOptionParameter.Name = EmbeddedStringTable.Lookup(58053);
+            // speedShortUnitParameter
+            this.speedShortUnitParameter.Description = EmbeddedStringTable.Lookup(58074);
+            this.speedShortUnitParameter.Name = EmbeddedStringTable.Lookup(58053);
             // ValueInfo holds the default value as a string and is converted to the parameter's
             // Type. The same entry, Lookup(57873), is titleParameter's default and the Tag of
             // detailCell4, detailCell5, footerCell4 and footerCell5.
-            this.timeOptionParameter.ValueInfo = EmbeddedStringTable.Lookup(57873);
+            this.speedShortUnitParameter.ValueInfo = EmbeddedStringTable.Lookup(57873);
             // labelStyle
             this.labelStyle.BackColor = Color.Transparent;
             this.labelStyle.Name = EmbeddedStringTable.Lookup(57875);
@@ -2347,7 +2347,7 @@ namespace Jaldevo.Nvm.Report
                 this.appVersionParameter,
                 this.distanceUnitParameter,
                 this.speedUnitParameter,
-                this.timeOptionParameter,
+                this.speedShortUnitParameter,
                 this.titleParameter,
                 this.optionsParameter,
                 this.countParameter });

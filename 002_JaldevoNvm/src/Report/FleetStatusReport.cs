@@ -44,7 +44,7 @@ namespace Jaldevo.Nvm.Report
         private Parameter appVersionParameter;
         private Parameter distanceUnitParameter;
         private Parameter speedUnitParameter;
-        private Parameter timeOptionParameter;
+        private Parameter speedShortUnitParameter;
         private XRControlStyle labelStyle;
         private Parameter titleParameter;
         private XRLabel titleLabel;
@@ -239,7 +239,7 @@ namespace Jaldevo.Nvm.Report
             appVersionParameter.Value = options.AppVersion;
             distanceUnitParameter.Value = options.DistanceUnitString;
             speedUnitParameter.Value = options.SpeedUnitString;
-            timeOptionParameter.Value = options.SpeedShortUnitString;
+            speedShortUnitParameter.Value = options.SpeedShortUnitString;
             optionsParameter.Value = options.FuelConsumption.MasterUnitString;
             countParameter.Value = options.FuelConsumption.EngineerUnitString;
 
