@@ -159,7 +159,7 @@ namespace Jaldevo.Nvm.Report
             this.groupRow3CCell11 = new XRTableCell();
             this.groupRow3CCell12 = new XRTableCell();
             this.groupRow3CCell13 = new XRTableCell();
-            this.optionsParameter = new Parameter();
+            this.masterFuelUnitParameter = new Parameter();
             this.countParameter = new Parameter();
             this.thirdDetailReport = new DetailReportBand();
             this.thirdDetailBand = new DetailBand();
@@ -306,7 +306,7 @@ namespace Jaldevo.Nvm.Report
             this.summaryLabel1.SizeF = new SizeF(ConstantTable.qnu(8), ConstantTable.qnu(11));
             this.summaryLabel1.StylePriority.UseFont = false;
             this.summaryLabel1.StylePriority.UseTextAlignment = false;
-            // The same EmbeddedStringTable entry is optionsParameter.Description. In the same way
+            // The same EmbeddedStringTable entry is masterFuelUnitParameter.Description. In the same way
             // summaryLabel2's text is countParameter.Description. Editing either entry changes the
             // caption on the page and the prompt in the parameters panel together.
             this.summaryLabel1.Text = EmbeddedStringTable.Lookup(12600);
@@ -1680,10 +1680,10 @@ namespace Jaldevo.Nvm.Report
             this.groupRow3CCell13.Text = EmbeddedStringTable.Lookup(35585);
             this.groupRow3CCell13.TextAlignment = (TextAlignment)ConstantTable.gur(15);
             this.groupRow3CCell13.Weight = ConstantTable.qnv(57);
-            // optionsParameter
-            this.optionsParameter.AllowNull = true;
-            this.optionsParameter.Description = EmbeddedStringTable.Lookup(12600);
-            this.optionsParameter.Name = EmbeddedStringTable.Lookup(39955);
+            // masterFuelUnitParameter
+            this.masterFuelUnitParameter.AllowNull = true;
+            this.masterFuelUnitParameter.Description = EmbeddedStringTable.Lookup(12600);
+            this.masterFuelUnitParameter.Name = EmbeddedStringTable.Lookup(39955);
             // countParameter
             this.countParameter.AllowNull = true;
             this.countParameter.Description = EmbeddedStringTable.Lookup(12503);
@@ -2349,7 +2349,7 @@ namespace Jaldevo.Nvm.Report
                 this.speedUnitParameter,
                 this.speedShortUnitParameter,
                 this.titleParameter,
-                this.optionsParameter,
+                this.masterFuelUnitParameter,
                 this.countParameter });
             // Adds labelStyle to the report's style sheet so controls can refer to it by name.
             this.StyleSheet.AddRange(new XRControlStyle[] { this.labelStyle });

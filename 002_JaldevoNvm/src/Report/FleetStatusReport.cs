@@ -93,10 +93,10 @@ namespace Jaldevo.Nvm.Report
         private DetailReportBand secondDetailReport;
         private DetailBand secondDetailBand;
         /// <summary>
-        /// optionsParameter and countParameter are the only parameters with AllowNull set. An
+        /// masterFuelUnitParameter and countParameter are the only parameters with AllowNull set. An
         /// expression or handler that reads them has to cope with a null value.
         /// </summary>
-        private Parameter optionsParameter;
+        private Parameter masterFuelUnitParameter;
         private Parameter countParameter;
         private XRTable detailTable;
         private XRTableRow detailRow;
@@ -240,7 +240,7 @@ namespace Jaldevo.Nvm.Report
             distanceUnitParameter.Value = options.DistanceUnitString;
             speedUnitParameter.Value = options.SpeedUnitString;
             speedShortUnitParameter.Value = options.SpeedShortUnitString;
-            optionsParameter.Value = options.FuelConsumption.MasterUnitString;
+            masterFuelUnitParameter.Value = options.FuelConsumption.MasterUnitString;
             countParameter.Value = options.FuelConsumption.EngineerUnitString;
 
             // Each value falls back to 0 when it is missing, and 0 becomes the enum member with
