@@ -160,7 +160,7 @@ namespace Jaldevo.Nvm.Report
             this.groupRow3CCell12 = new XRTableCell();
             this.groupRow3CCell13 = new XRTableCell();
             this.masterFuelUnitParameter = new Parameter();
-            this.countParameter = new Parameter();
+            this.engineerFuelUnitParameter = new Parameter();
             this.thirdDetailReport = new DetailReportBand();
             this.thirdDetailBand = new DetailBand();
             this.footerTable = new XRTable();
@@ -307,7 +307,7 @@ namespace Jaldevo.Nvm.Report
             this.summaryLabel1.StylePriority.UseFont = false;
             this.summaryLabel1.StylePriority.UseTextAlignment = false;
             // The same EmbeddedStringTable entry is masterFuelUnitParameter.Description. In the same way
-            // summaryLabel2's text is countParameter.Description. Editing either entry changes the
+            // summaryLabel2's text is engineerFuelUnitParameter.Description. Editing either entry changes the
             // caption on the page and the prompt in the parameters panel together.
             this.summaryLabel1.Text = EmbeddedStringTable.Lookup(12600);
             this.summaryLabel1.TextAlignment = (TextAlignment)ConstantTable.gur(14);
@@ -1684,10 +1684,10 @@ namespace Jaldevo.Nvm.Report
             this.masterFuelUnitParameter.AllowNull = true;
             this.masterFuelUnitParameter.Description = EmbeddedStringTable.Lookup(12600);
             this.masterFuelUnitParameter.Name = EmbeddedStringTable.Lookup(39955);
-            // countParameter
-            this.countParameter.AllowNull = true;
-            this.countParameter.Description = EmbeddedStringTable.Lookup(12503);
-            this.countParameter.Name = EmbeddedStringTable.Lookup(39967);
+            // engineerFuelUnitParameter
+            this.engineerFuelUnitParameter.AllowNull = true;
+            this.engineerFuelUnitParameter.Description = EmbeddedStringTable.Lookup(12503);
+            this.engineerFuelUnitParameter.Name = EmbeddedStringTable.Lookup(39967);
             // thirdDetailReport
             this.thirdDetailReport.Bands.AddRange(new Band[] { this.thirdDetailBand, this.groupHeader1 });
             // Level 1 places this detail report between detailBand2 (Level 0) and
@@ -2350,7 +2350,7 @@ namespace Jaldevo.Nvm.Report
                 this.speedShortUnitParameter,
                 this.titleParameter,
                 this.masterFuelUnitParameter,
-                this.countParameter });
+                this.engineerFuelUnitParameter });
             // Adds labelStyle to the report's style sheet so controls can refer to it by name.
             this.StyleSheet.AddRange(new XRControlStyle[] { this.labelStyle });
             this.Version = EmbeddedStringTable.Lookup(92895);

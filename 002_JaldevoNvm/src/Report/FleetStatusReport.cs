@@ -93,11 +93,11 @@ namespace Jaldevo.Nvm.Report
         private DetailReportBand secondDetailReport;
         private DetailBand secondDetailBand;
         /// <summary>
-        /// masterFuelUnitParameter and countParameter are the only parameters with AllowNull set. An
+        /// masterFuelUnitParameter and engineerFuelUnitParameter are the only parameters with AllowNull set. An
         /// expression or handler that reads them has to cope with a null value.
         /// </summary>
         private Parameter masterFuelUnitParameter;
-        private Parameter countParameter;
+        private Parameter engineerFuelUnitParameter;
         private XRTable detailTable;
         private XRTableRow detailRow;
         private XRTableCell detailCell1;
@@ -241,7 +241,7 @@ namespace Jaldevo.Nvm.Report
             speedUnitParameter.Value = options.SpeedUnitString;
             speedShortUnitParameter.Value = options.SpeedShortUnitString;
             masterFuelUnitParameter.Value = options.FuelConsumption.MasterUnitString;
-            countParameter.Value = options.FuelConsumption.EngineerUnitString;
+            engineerFuelUnitParameter.Value = options.FuelConsumption.EngineerUnitString;
 
             // Each value falls back to 0 when it is missing, and 0 becomes the enum member with
             // underlying value 0.
