@@ -13,15 +13,15 @@ public partial class PortRotationReport : XtraReport {
     private void FormatPortRotationCell(object sender, CancelEventArgs e) {
         var cell = sender as XRControl;
         if (cell == null) return;
-        var net = NvmReportService.GetCellData(cell) as ObservableCollection<PortRotation>;
-        if (net == null) return;
+        var portRotations = NvmReportService.GetCellData(cell) as ObservableCollection<PortRotation>;
+        if (portRotations == null) return;
         // Cleared first so the cell stays empty when nothing qualifies.
         cell.Text = "";
         PortRotation lastEntry = null;
         double lenght = 0;
         double weight = 0;
         double segWeight = 0;
-        foreach (var entry in net) {
+        foreach (var entry in portRotations) {
             if (entry.iPoints != null && entry.iPoints > 0) {
                 if (entry.obtnCoordPort != entry.iPoints) {
                     if (TryGetSeaConsumption(lastEntry, entry, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18529), cell.Tag)), out segWeight)) {
