@@ -6,7 +6,7 @@ public partial class VesselReport
 {
     private const int GearRowCount = 20;
     private IContainer components;
-    private string m_modelFullFileName;
+    private string m_reportCaption;
     private TopMarginBand topMarginBand;
     private DetailBand detailBand;
     private BottomMarginBand bottomMarginBand;

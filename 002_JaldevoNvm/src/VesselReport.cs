@@ -12,10 +12,10 @@ public partial class VesselReport : XtraReport, IReportHost
 {
     public string ReportCaption
     {
-        get { return m_modelFullFileName; }
+        get { return m_reportCaption; }
         set
         {
-            m_modelFullFileName = value;
+            m_reportCaption = value;
         }
     }
 
