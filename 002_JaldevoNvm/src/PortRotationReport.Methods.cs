@@ -24,8 +24,8 @@ public partial class PortRotationReport : XtraReport {
         foreach (var entry in portRotations) {
             if (entry.iPoints != null && entry.iPoints > 0) {
                 if (entry.obtnCoordPort != entry.iPoints) {
-                    if (TryGetSeaConsumption(lastEntry, entry, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18529), cell.Tag)), out segWeight)) {
-                        // Length is added only when TryGetSeaConsumption succeeds, so both sums cover
+                    if (GetSeaConsumption(lastEntry, entry, NvmReportService.ConvertTag2Int32(string.Format(EmbeddedStringTable.Lookup(18529), cell.Tag)), out segWeight)) {
+                        // Length is added only when GetSeaConsumption succeeds, so both sums cover
                         // the same segments.
                         lenght += entry.DType_FI.GetValueOrDefault();
                         weight += segWeight;
