@@ -37,7 +37,7 @@ namespace Jaldevo.Nvm
 				return false;
 			}
 			string folder = FileRepo.GetTempDirectory(true);
-			string path = Path.Combine(folder, string.IsNullOrEmpty(fileName) ? "vessel.ves" : Path.GetFileName(fileName));
+			string path = Path.Combine(folder, string.IsNullOrEmpty(fileName) ? VesselFileConstructor.VesselFileName : Path.GetFileName(fileName));
 			if (vesselData is byte[] bytes)
 				File.WriteAllBytes(path, bytes);
 			else if (vesselData is string text)
