@@ -18,7 +18,7 @@ namespace Jaldevo.Nvm.ViewModel
         private Voyage nextVoyage;
         private Voyage latestVoyage;
         private bool isReadOnly;
-        private double windowScale = 1.0;
+        private double windowScale = VoyageManagerVM.DefaultWindowScale;
         private TimeUnitType timeUnitType;
         private VoyageMonitoringOption monitoringOption = new VoyageMonitoringOption();
 
