@@ -47,11 +47,11 @@ public static class Translations {
 
     /// <summary>
     /// Looks up a message by a composite key formed from two table strings and
-    /// ModelResolver.GetKey(messageId). A constructor entry meant for this lookup must be keyed in
+    /// messageId?.ToString(). A constructor entry meant for this lookup must be keyed in
     /// exactly the same composed form, or this overload always takes the fallback.
     /// </summary>
     public static string Get(IViewModelSource messageId, params object[] args) {
-        if (Map.TryGetValue(string.Format(EmbeddedStringTable.Lookup(17659), EmbeddedStringTable.Lookup(17635), ModelResolver.GetKey(messageId)), out var value)) {
+        if (Map.TryGetValue(string.Format(EmbeddedStringTable.Lookup(17659), EmbeddedStringTable.Lookup(17635), messageId?.ToString()), out var value)) {
             if (args != null) {
                 return string.Format(value, args);
             }
@@ -61,16 +61,16 @@ public static class Translations {
 
         // On a miss, the fallback text is returned as is and args are never applied to it, so
         // callers cannot rely on placeholders being filled on this path.
-        return FallbackResolver.GetText(messageId);
+        return messageId?.ToString();
     }
 
     /// <summary>
     /// Same pattern as the overload above, for query ids. It uses its own format and prefix lookups
-    /// together with SingletonHolder267.GetKey(queryId), so constructor entries for query ids must
+    /// together with queryId?.ToString(), so constructor entries for query ids must
     /// be composed in this form.
     /// </summary>
     public static string Get(IElementSource queryId, params object[] args) {
-        if (Map.TryGetValue(string.Format(EmbeddedStringTable.Lookup(8744), EmbeddedStringTable.Lookup(8815), SingletonHolder267.GetKey(queryId)), out var value)) {
+        if (Map.TryGetValue(string.Format(EmbeddedStringTable.Lookup(8744), EmbeddedStringTable.Lookup(8815), queryId?.ToString()), out var value)) {
             if (args != null) {
                 return string.Format(value, args);
             }
@@ -79,7 +79,7 @@ public static class Translations {
         }
 
         // As with message ids, the fallback text is returned without args being applied.
-        return FallbackResolver.GetText(queryId);
+        return queryId?.ToString();
     }
 
     /// <summary>
