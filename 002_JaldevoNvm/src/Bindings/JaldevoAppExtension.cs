@@ -24,7 +24,7 @@ namespace Jaldevo.Nvm.Bindings {
             } else if (Key == "User") {
                 return Nvm.Client.System.Setting.User();
             } else if (Key == EmbeddedStringTable.Lookup(20889)) {
-                return SingletonHolder273.GetValue();
+                return Jaldevo.Nvm.Types.OptionManager.Shared;
             } else if (App.UserInformation.TryGetValue(Key, out ret)) {
                 return ret;
             }
