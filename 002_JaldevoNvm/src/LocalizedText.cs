@@ -83,8 +83,8 @@ public class LocalizedText {
         Text22 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22206));
         Text23 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22230));
         // Unlike its neighbours, this caption does not use the manager lookup. It comes from
-        // PathBuilder.Combine, with a flag that is true when ConstantTable.Get(2) is nonzero.
-        Text24 = PathBuilder.Combine(BoolBoxer.Box(ConstantTable.Get(2) != 0), EmbeddedStringTable.Lookup(22396));
+        // string.Concat, with a flag that is true when ConstantTable.Get(2) is nonzero.
+        Text24 = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22396));
         Text25 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22170));
         Text26 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22467));
         Text27 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22331));
@@ -104,7 +104,7 @@ public class LocalizedText {
         Text41 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21989));
         Text42 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22214));
         // Built the same way as Text24, so both captions follow the same flag.
-        Text43 = PathBuilder.Combine(BoolBoxer.Box(ConstantTable.Get(2) != 0), EmbeddedStringTable.Lookup(22270));
+        Text43 = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22270));
         Text44 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(11827));
     }
 }
