@@ -30,7 +30,7 @@ namespace Jaldevo.Nvm.Converters
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
-            double? res = (double?) StringValueConverter(value);
+            double? res = StringValueConverter(value);
             double convertValue = UnitOption(type);
 
             object[] objs = new object[2];
