@@ -243,7 +243,7 @@ namespace Jaldevo.Nvm.Converters
         /// <summary>
         /// The number in a bound value (number or text); null when there is none.
         /// </summary>
-        private static double? StringValueConverter(object value)
+        private static double? ReadNumber(object value)
         {
             return ConverterValue.ToDouble(value);
         }

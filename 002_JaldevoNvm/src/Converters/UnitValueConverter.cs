@@ -16,11 +16,11 @@ namespace Jaldevo.Nvm.Converters
             type = values[1];
 
 
-            double? res = StringValueConverter(values[0]);
+            double? res = ReadNumber(values[0]);
             double? convertValue = UnitOption(type);
 
 
-            // Null when StringValueConverter yields null; otherwise the number scaled by the unit
+            // Null when ReadNumber yields null; otherwise the number scaled by the unit
             // factor.
             if (res == null)
                 return null;
@@ -30,7 +30,7 @@ namespace Jaldevo.Nvm.Converters
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
-            double? res = StringValueConverter(value);
+            double? res = ReadNumber(value);
             double convertValue = UnitOption(type);
 
             object[] objs = new object[2];
