@@ -252,7 +252,7 @@ namespace Jaldevo.Nvm.Converters
         /// The factor of the bound unit option: a numeric unit is its own factor, any other
         /// unit (or none) leaves the value unscaled.
         /// </summary>
-        private static double UnitOption(object unit)
+        private static double UnitFactor(object unit)
         {
             return ConverterValue.ToDouble(unit) ?? 1d;
         }

@@ -17,7 +17,7 @@ namespace Jaldevo.Nvm.Converters
 
 
             double? res = ReadNumber(values[0]);
-            double? convertValue = UnitOption(type);
+            double? convertValue = UnitFactor(type);
 
 
             // Null when ReadNumber yields null; otherwise the number scaled by the unit
@@ -31,7 +31,7 @@ namespace Jaldevo.Nvm.Converters
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
             double? res = ReadNumber(value);
-            double convertValue = UnitOption(type);
+            double convertValue = UnitFactor(type);
 
             object[] objs = new object[2];
             objs[0] = res == null ? null : res / convertValue;
