@@ -45,7 +45,7 @@ namespace Jaldevo.Nvm.Converters
                 {
                     var gmt = timeZoneData.GmtOffsetPresentLocation;
                     // The offset is read as hours: 9 gives 09:00:00, and -3 gives -03:00:00.
-                    return TimeSpan.FromHours((double)gmt);
+                    return TimeSpan.FromHours(gmt);
                 }
                 case TimeZoneType.PortTimeZone:
                     return portTimeZone;
