@@ -657,7 +657,7 @@ namespace Jaldevo.Nvm.Windows
         private void BbiReport_ItemClick(object sender, ItemClickEventArgs e)
         {
             // The report works on a clone, so later edits in the window do not change it.
-            ShowReport(new VoyageManagerReport((Voyage)ViewModel.Voyage.Clone()), (double)ConstantTable.GetInt32(24));
+            ShowReport(new VoyageManagerReport((Voyage)ViewModel.Voyage.Clone()), ConstantTable.GetInt32(24));
         }
 
         private void BtnImportHistory_Click(object sender, RoutedEventArgs e)
