@@ -1099,7 +1099,7 @@ namespace Jaldevo.Nvm.Windows
             List<Voyage> voyages = new List<Voyage>();
 
             object value;
-            if (folder.Data.TryGetValue("Voyages", out value))
+            if (folder.Data.TryGetValue(MainVM.VoyagesDataKey, out value))
             {
                 voyages = ((List<Voyage>)value).Where(m => m.OwnerCode == ViewModel.UserCode).ToList();
             }
