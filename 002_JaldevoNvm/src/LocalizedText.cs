@@ -51,7 +51,7 @@ public class LocalizedText {
     public static readonly string Text41;
     public static readonly string Text42;
     public static readonly string Text43;
-    public static readonly string Text44;
+    public static readonly string EulaPath;
 
     /// <summary>
     /// Each field is independent and none reads another, so lines can be reordered or added without
@@ -105,6 +105,6 @@ public class LocalizedText {
         Text42 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22214));
         // Built the same way as Text24, so both captions follow the same flag.
         Text43 = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22270));
-        Text44 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(11827));
+        EulaPath = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(11827));
     }
 }

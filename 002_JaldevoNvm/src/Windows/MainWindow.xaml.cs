@@ -1196,7 +1196,7 @@ namespace Jaldevo.Nvm.Windows
         /// </summary>
         private void BbiEula_ItemClick(object sender, ItemClickEventArgs e)
         {
-            FileCommand.Run(LocalizedText.Text44);
+            FileCommand.Run(LocalizedText.EulaPath);
         }
 
         /// <summary>
