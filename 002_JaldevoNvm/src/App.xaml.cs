@@ -181,13 +181,13 @@ namespace Jaldevo.Nvm
 			// Any failure of this call is ignored, and startup goes on to the next step.
 			try
 			{
-				lo.hch(LocalizedText.Text25, LocalizedText.Text24, true);
+				lo.hch(LocalizedText.Text25, LocalizedText.NativeLibraryPath, true);
 			}
 			catch
 			{
 			}
 
-			lp.hcj(LocalizedText.Text24);
+			lp.hcj(LocalizedText.NativeLibraryPath);
 		}
 
 		/// <summary>
@@ -234,7 +234,7 @@ namespace Jaldevo.Nvm
 		/// <param name="e">Аргументы.</param>
 		private void OnExit(object sender, ExitEventArgs e)
 		{
-			ly.hdb(LocalizedText.Text24);
+			ly.hdb(LocalizedText.NativeLibraryPath);
 			lk.hbz(PathBuilder.hdd(DefaultValueB.gyx(), EmbeddedStringTable.Lookup(24230)), EmbeddedStringTable.Lookup(24237), EmbeddedStringTable.Lookup(24308));
 			ma.hdf();
 		}

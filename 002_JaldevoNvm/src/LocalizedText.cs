@@ -31,7 +31,7 @@ public class LocalizedText {
     public static readonly string Text21;
     public static readonly string Text22;
     public static readonly string Text23;
-    public static readonly string Text24;
+    public static readonly string NativeLibraryPath;
     public static readonly string Text25;
     public static readonly string Text26;
     public static readonly string Text27;
@@ -84,7 +84,7 @@ public class LocalizedText {
         Text23 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22230));
         // Unlike its neighbours, this caption does not use the manager lookup. It comes from
         // string.Concat, with a flag that is true when ConstantTable.Get(2) is nonzero.
-        Text24 = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22396));
+        NativeLibraryPath = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22396));
         Text25 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22170));
         Text26 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22467));
         Text27 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22331));
@@ -103,7 +103,7 @@ public class LocalizedText {
         Text40 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21983));
         Text41 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21989));
         Text42 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22214));
-        // Built the same way as Text24, so both captions follow the same flag.
+        // Built the same way as NativeLibraryPath, so both captions follow the same flag.
         Text43 = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22270));
         EulaPath = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(11827));
     }
