@@ -181,7 +181,7 @@ namespace Jaldevo.Nvm
 			// Any failure of this call is ignored, and startup goes on to the next step.
 			try
 			{
-				lo.hch(LocalizedText.Text25, LocalizedText.NativeLibraryPath, true);
+				lo.hch(LocalizedText.NativeLibrarySourcePath, LocalizedText.NativeLibraryPath, true);
 			}
 			catch
 			{

@@ -32,7 +32,7 @@ public class LocalizedText {
     public static readonly string Text22;
     public static readonly string Text23;
     public static readonly string NativeLibraryPath;
-    public static readonly string Text25;
+    public static readonly string NativeLibrarySourcePath;
     public static readonly string Text26;
     public static readonly string Text27;
     public static readonly string Text28;
@@ -85,7 +85,7 @@ public class LocalizedText {
         // Unlike its neighbours, this caption does not use the manager lookup. It comes from
         // string.Concat, with a flag that is true when ConstantTable.Get(2) is nonzero.
         NativeLibraryPath = string.Concat(ConstantTable.Get(2) != 0, EmbeddedStringTable.Lookup(22396));
-        Text25 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22170));
+        NativeLibrarySourcePath = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22170));
         Text26 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22467));
         Text27 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22331));
         Text28 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21842));
