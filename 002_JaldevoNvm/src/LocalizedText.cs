@@ -28,7 +28,7 @@ public class LocalizedText {
     public static readonly string Text18;
     public static readonly string Text19;
     public static readonly string Text20;
-    public static readonly string Text21;
+    public static readonly string OceanDepthData;
     public static readonly string Text22;
     public static readonly string Text23;
     public static readonly string NativeLibraryPath;
@@ -79,7 +79,7 @@ public class LocalizedText {
         Text18 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21938));
         Text19 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21923));
         Text20 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21755));
-        Text21 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21740));
+        OceanDepthData = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21740));
         Text22 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22206));
         Text23 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22230));
         // Unlike its neighbours, this caption does not use the manager lookup. It comes from

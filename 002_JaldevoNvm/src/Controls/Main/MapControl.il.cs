@@ -165,7 +165,7 @@ namespace Jaldevo.Nvm.Controls.Main
 				return;
 			}
 			Color contourColor = (MapControl.IsMapSkinBlack() ? KnownColor.White.ColorStructure() : KnownColor.Black.ColorStructure());
-			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.Text21, new Color?(contourColor), null, 3);
+			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.OceanDepthData, new Color?(contourColor), null, 3);
 		}
 
 		private static bool IsMapSkinBlack()
