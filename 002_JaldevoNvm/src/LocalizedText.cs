@@ -29,7 +29,7 @@ public class LocalizedText {
     public static readonly string Text19;
     public static readonly string Text20;
     public static readonly string OceanDepthData;
-    public static readonly string Text22;
+    public static readonly string PgnTooltipBlockData;
     public static readonly string Text23;
     public static readonly string NativeLibraryPath;
     public static readonly string NativeLibrarySourcePath;
@@ -80,7 +80,7 @@ public class LocalizedText {
         Text19 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21923));
         Text20 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21755));
         OceanDepthData = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(21740));
-        Text22 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22206));
+        PgnTooltipBlockData = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22206));
         Text23 = SingletonHolder552.GetString(InstanceHolder2210.GetManager(), EmbeddedStringTable.Lookup(22230));
         // Unlike its neighbours, this caption does not use the manager lookup. It comes from
         // string.Concat, with a flag that is true when ConstantTable.Get(2) is nonzero.

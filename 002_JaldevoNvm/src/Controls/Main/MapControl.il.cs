@@ -240,7 +240,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
 		private void DrawPgnTooltipBlock()
 		{
-			this.webMap.ViewIceDataMapObjects(LocalizedText.Text22, new Color?(Color.Transparent), null, 10);
+			this.webMap.ViewIceDataMapObjects(LocalizedText.PgnTooltipBlockData, new Color?(Color.Transparent), null, 10);
 		}
 
 		private void RemoveAnchorZone()
