@@ -27,14 +27,10 @@ using Jaldevo.Nvm.Windows;
 using Microsoft.Win32;
 
 // --- start-up values ---
-internal static partial class LookupSource { public static Dictionary<string, object> gyd() => Jaldevo.Nvm.App.SharedProperties; }
-internal static partial class jp { public static double gyj() => SystemParameters.PrimaryScreenWidth; }
-internal static partial class jq { public static double gyl() => SystemParameters.PrimaryScreenHeight; }
-internal static partial class jr { public static void gyn(object value) => GC.KeepAlive(value); }
 /// <summary>The image at uri; a missing image is the blank placeholder.</summary>
-internal static partial class jt
+internal static partial class ImageLoader
 {
-	public static ImageSource gyr(Uri uri)
+	public static ImageSource LoadOrBlank(Uri uri)
 	{
 		try { return new BitmapImage(uri); }
 		catch (Exception ex) when (ex is IOException || ex is UriFormatException || ex is NotSupportedException || ex is InvalidOperationException) { return ImageFactory.Blank; }

@@ -113,14 +113,14 @@ namespace Jaldevo.Nvm
 		/// <param name="args">Аргументы командной строки.</param>
 		public void ApplyStartupArguments(string[] args)
 		{
-			Dictionary<string, object> values = LookupSource.gyd();
+			Dictionary<string, object> values = SharedProperties;
 			values[EmbeddedStringTable.Lookup(28657)] = args;
 			values[EmbeddedStringTable.Lookup(28199)] = this.LoadImage(EmbeddedStringTable.Lookup(24996), UriKind.Relative);
 			// Collapsed hides the debug elements and takes no layout space.
 			values[EmbeddedStringTable.Lookup(25027)] = this.showDebugElements ? Visibility.Visible : Visibility.Collapsed;
 			// True when either reading is below its threshold from the constant table.
-			values[EmbeddedStringTable.Lookup(25056)] = jp.gyj() < ConstantTable.qnv(0) || jq.gyl() < ConstantTable.qnv(1);
-			jr.gyn(this.c);
+			values[EmbeddedStringTable.Lookup(25056)] = SystemParameters.PrimaryScreenWidth < ConstantTable.qnv(0) || SystemParameters.PrimaryScreenHeight < ConstantTable.qnv(1);
+			GC.KeepAlive(this.c);
 		}
 
 		/// <summary>
@@ -131,7 +131,7 @@ namespace Jaldevo.Nvm
 		/// <returns>Источник изображения.</returns>
 		private ImageSource LoadImage(string uri, UriKind uriKind = UriKind.Relative)
 		{
-			return jt.gyr(new Uri(uri, uriKind));
+			return ImageLoader.LoadOrBlank(new Uri(uri, uriKind));
 		}
 
 		/// <summary>
