@@ -38,51 +38,29 @@ internal static partial class ImageLoader
 }
 
 // --- registry and log ---
-/// <summary>The program's key under HKEY_CURRENT_USER, and its name and version for the log.</summary>
+/// <summary>The program's key under HKEY_CURRENT_USER.</summary>
 internal static partial class DefaultValueF
 {
 	public const string SoftwareKey = @"Software\Jaldevo\Nvm";
 
-	public static string gzd() => SoftwareKey;
-
 	public static string Get() => SoftwareKey;
 }
 
-internal static partial class DefaultValueB { public static string gyx() => typeof(Jaldevo.Nvm.App).Assembly.GetName().Name; }
-internal static partial class DefaultValueC { public static string gyz() => typeof(Jaldevo.Nvm.App).Assembly.GetName().Version.ToString(); }
-internal static partial class RegistryHelper { public static RegistryKey hbf(RegistryKey key, string subKey) => key.CreateSubKey(subKey); }
-
-/// <summary>A yes/no value of the key; null when it is missing or no yes/no.</summary>
-internal static partial class lb
+internal static partial class RegistryValueReader
 {
-	public static bool? hbh(RegistryKey key, string name) => bool.TryParse(Convert.ToString(key?.GetValue(name), CultureInfo.InvariantCulture), out bool value) ? value : (bool?)null;
+	/// <summary>A yes/no value of the key; null when it is missing or no yes/no.</summary>
+	public static bool? ReadBool(RegistryKey key, string name) => bool.TryParse(Convert.ToString(key?.GetValue(name), CultureInfo.InvariantCulture), out bool value) ? value : (bool?)null;
 }
 
-internal static partial class le { public static TraceListenerCollection hbn() => Trace.Listeners; }
-/// <summary>A trace listener writing to the program's trace file in the log folder.</summary>
-internal static partial class lf { public static TraceListener hbp(Application app) => new TextWriterTraceListener(Path.Combine(Logger.LogFolder, app.GetType().Assembly.GetName().Name + ".trace.log")); }
-internal static partial class lg { public static void hbr(TraceListenerCollection listeners, TraceListener listener) => listeners.Add(listener); }
-internal static partial class li { public static int hbv() => IntPtr.Size; }
-internal static partial class ArrayJoiner { public static string hbx(string[] parts) => string.Concat(parts); }
-internal static partial class lk { public static void hbz(string message, string category, string source) => Logger.Info(message, category, source); }
-internal static partial class np { public static void hgj(string message, string category, string source) => Logger.Warn(message, category, source); }
-internal static partial class lx { public static void hcz(Exception exception, string category, string source) => Logger.Error(exception, category, source); }
 internal static partial class PathBuilder
 {
-	public static string hdd(string first, string second) => string.Concat(first, second);
-
 	public static string Combine(object first, object second) => string.Concat(first, second);
 }
 
 internal static partial class BoolBoxer
 {
-	public static object hkn(bool value) => value;
-
 	public static object Box(bool value) => value;
 }
-
-internal static partial class pu { public static string hkp(object a, object b, object c, object d) => string.Concat(a, b, c, d); }
-internal static partial class nm { public static string hgd(string separator, IEnumerable<string> values) => string.Join(separator, values); }
 
 // --- library ---
 internal static partial class pz { public static CultureInfo hkz(string name) => CultureInfo.GetCultureInfo(name); }

@@ -17,6 +17,7 @@ namespace Jaldevo.Nvm
 	using DevExpress.Xpf.Editors;
 	using Microsoft.Win32;
 	using Jaldevo.App.Dialogs;
+	using Jaldevo.App.Windows;
 	using Jaldevo.Nvm.Types;
 	using Jaldevo.Nvm.Windows;
 
@@ -139,27 +140,27 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void InitializeLog()
 		{
-			using (RegistryKey softwareKey = RegistryHelper.hbf(Registry.CurrentUser, DefaultValueF.gzd()))
+			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(DefaultValueF.SoftwareKey))
 			{
-				bool? remember = lb.hbh(softwareKey, EmbeddedStringTable.Lookup(24613));
+				bool? remember = RegistryValueReader.ReadBool(softwareKey, EmbeddedStringTable.Lookup(24613));
 				// A missing or null value counts as false, so only an explicit true runs this
 				// branch.
 				if (remember == true)
 				{
-					lg.hbr(le.hbn(), lf.hbp(this));
+					Trace.Listeners.Add(new TextWriterTraceListener(Path.Combine(Logger.LogFolder, this.GetType().Assembly.GetName().Name + ".trace.log")));
 				}
 			}
 
 			string[] logLines =
 			{
-				DefaultValueB.gyx(),
+				typeof(App).Assembly.GetName().Name,
 				EmbeddedStringTable.Lookup(24622),
-				DefaultValueC.gyz(),
+				typeof(App).Assembly.GetName().Version.ToString(),
 				EmbeddedStringTable.Lookup(24644),
-				li.hbv() == 4 ? EmbeddedStringTable.Lookup(30098) : EmbeddedStringTable.Lookup(24677),
+				IntPtr.Size == 4 ? EmbeddedStringTable.Lookup(30098) : EmbeddedStringTable.Lookup(24677),
 				EmbeddedStringTable.Lookup(30121),
 			};
-			lk.hbz(ArrayJoiner.hbx(logLines), EmbeddedStringTable.Lookup(24351), EmbeddedStringTable.Lookup(24407));
+			Logger.Info(string.Concat(logLines), EmbeddedStringTable.Lookup(24351), EmbeddedStringTable.Lookup(24407));
 		}
 
 		/// <summary>
@@ -223,7 +224,7 @@ namespace Jaldevo.Nvm
 			}
 			catch (Exception ex)
 			{
-				lx.hcz(ex, EmbeddedStringTable.Lookup(24421), EmbeddedStringTable.Lookup(24249));
+				Logger.Error(ex, EmbeddedStringTable.Lookup(24421), EmbeddedStringTable.Lookup(24249));
 			}
 		}
 
@@ -235,7 +236,7 @@ namespace Jaldevo.Nvm
 		private void OnExit(object sender, ExitEventArgs e)
 		{
 			ly.hdb(LocalizedText.NativeLibraryPath);
-			lk.hbz(PathBuilder.hdd(DefaultValueB.gyx(), EmbeddedStringTable.Lookup(24230)), EmbeddedStringTable.Lookup(24237), EmbeddedStringTable.Lookup(24308));
+			Logger.Info(string.Concat(typeof(App).Assembly.GetName().Name, EmbeddedStringTable.Lookup(24230)), EmbeddedStringTable.Lookup(24237), EmbeddedStringTable.Lookup(24308));
 			ma.hdf();
 		}
 
@@ -318,7 +319,7 @@ namespace Jaldevo.Nvm
 		/// <param name="args">Аргументы.</param>
 		private void ProcessCommandLine(IEnumerable<string> args)
 		{
-			lk.hbz(PathBuilder.hdd(EmbeddedStringTable.Lookup(23912), nm.hgd(EmbeddedStringTable.Lookup(23766), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
+			Logger.Info(string.Concat(EmbeddedStringTable.Lookup(23912), string.Join(EmbeddedStringTable.Lookup(23766), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
 			nn.hgf(this);
 
 			MainWindow mainWindow = na.hff();
@@ -335,7 +336,7 @@ namespace Jaldevo.Nvm
 			}
 			else
 			{
-				np.hgj(PathBuilder.hdd(EmbeddedStringTable.Lookup(10860), nm.hgd(EmbeddedStringTable.Lookup(3978), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
+				Logger.Warn(string.Concat(EmbeddedStringTable.Lookup(10860), string.Join(EmbeddedStringTable.Lookup(3978), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
 			}
 		}
 
@@ -363,7 +364,7 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void LoadOptions()
 		{
-			using (RegistryKey softwareKey = RegistryHelper.hbf(Registry.CurrentUser, DefaultValueF.gzd()))
+			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(DefaultValueF.SoftwareKey))
 			{
 				// Settings are imported only while the flag is unset and the source key exists.
 				if (!nu.hgt(softwareKey, EmbeddedStringTable.Lookup(4062), false))
@@ -520,7 +521,7 @@ namespace Jaldevo.Nvm
 		/// <returns>Ключ экземпляра.</returns>
 		private string BuildInstanceKey()
 		{
-			return pu.hkp(BoolBoxer.hkn(true), this.instanceName, EmbeddedStringTable.Lookup(3254), PathBuilder.hdd(this.instanceName, EmbeddedStringTable.Lookup(3194)));
+			return string.Concat(true, this.instanceName, EmbeddedStringTable.Lookup(3254), string.Concat(this.instanceName, EmbeddedStringTable.Lookup(3194)));
 		}
 
 		/// <summary>
@@ -538,7 +539,7 @@ namespace Jaldevo.Nvm
 				return;
 			}
 
-			lk.hbz(message, EmbeddedStringTable.Lookup(57933), EmbeddedStringTable.Lookup(57748));
+			Logger.Info(message, EmbeddedStringTable.Lookup(57933), EmbeddedStringTable.Lookup(57748));
 		}
 
 		/// <summary>
