@@ -63,27 +63,14 @@ internal static partial class BoolBoxer
 }
 
 // --- library ---
-internal static partial class pz { public static CultureInfo hkz(string name) => CultureInfo.GetCultureInfo(name); }
-internal static partial class ll { public static void hcb(Action action) => Dispatcher.CurrentDispatcher.BeginInvoke(action, DispatcherPriority.ApplicationIdle); }
-internal static partial class qa { public static string hlb() => Logger.LogFolder; }
-internal static partial class qb { public static void hld(string folder) => Directory.CreateDirectory(folder); }
-internal static partial class lm { public static void hcd(bool value) => ServicePointManager.Expect100Continue = value; }
-internal static partial class qc { public static UserSettings hlf() => UserSettings.Instance; }
-internal static partial class qd { public static void hlh() => System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Translations).TypeHandle); }
-internal static partial class ln { public static Task hcf(Task[] tasks) => Task.WhenAll(tasks); }
-internal static partial class lo { public static void hch(string source, string target, bool overwrite) => File.Copy(source, target, overwrite); }
-
 /// <summary>Loads the native library copied by App.InitializeLib.</summary>
-internal static partial class lp
+internal static partial class NativeLibrary
 {
 	[DllImport("kernel32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
 	private static extern IntPtr LoadLibrary(string fileName);
 
-	public static IntPtr hcj(string path) => LoadLibrary(path);
+	public static IntPtr Load(string path) => LoadLibrary(path);
 }
-
-internal static partial class ly { public static void hdb(string path) => File.Delete(path); }
-internal static partial class ma { public static void hdf() => Environment.Exit(0); }
 
 // --- error messages ---
 /// <summary>Error messages the program reports for the user (App shows or logs them); no part of this build reports one.</summary>

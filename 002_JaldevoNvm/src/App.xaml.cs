@@ -4,8 +4,11 @@ namespace Jaldevo.Nvm
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using System.Diagnostics;
+	using System.Globalization;
 	using System.IO;
 	using System.Linq;
+	using System.Net;
+	using System.Runtime.CompilerServices;
 	using System.Threading;
 	using System.Threading.Tasks;
 	using System.Windows;
@@ -168,27 +171,27 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void InitializeLib()
 		{
-			Task.Run(() => pz.hkz(""));
-			ll.hcb(() => qb.hld(qa.hlb()));
-			lm.hcd(false);
+			Task.Run(() => CultureInfo.GetCultureInfo(""));
+			Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => Directory.CreateDirectory(Logger.LogFolder)), DispatcherPriority.ApplicationIdle);
+			ServicePointManager.Expect100Continue = false;
 
 			// Both tasks start at once and run side by side; the array is passed on without
 			// waiting here.
 			Task[] auxiliaryTasks = new Task[2];
-			auxiliaryTasks[0] = Task.Run(() => qc.hlf());
-			auxiliaryTasks[1] = Task.Run(() => qd.hlh());
-			ln.hcf(auxiliaryTasks);
+			auxiliaryTasks[0] = Task.Run(() => UserSettings.Instance);
+			auxiliaryTasks[1] = Task.Run(() => RuntimeHelpers.RunClassConstructor(typeof(Translations).TypeHandle));
+			Task.WhenAll(auxiliaryTasks);
 
 			// Any failure of this call is ignored, and startup goes on to the next step.
 			try
 			{
-				lo.hch(LocalizedText.NativeLibrarySourcePath, LocalizedText.NativeLibraryPath, true);
+				File.Copy(LocalizedText.NativeLibrarySourcePath, LocalizedText.NativeLibraryPath, true);
 			}
 			catch
 			{
 			}
 
-			lp.hcj(LocalizedText.NativeLibraryPath);
+			NativeLibrary.Load(LocalizedText.NativeLibraryPath);
 		}
 
 		/// <summary>
@@ -235,9 +238,9 @@ namespace Jaldevo.Nvm
 		/// <param name="e">Аргументы.</param>
 		private void OnExit(object sender, ExitEventArgs e)
 		{
-			ly.hdb(LocalizedText.NativeLibraryPath);
+			File.Delete(LocalizedText.NativeLibraryPath);
 			Logger.Info(string.Concat(typeof(App).Assembly.GetName().Name, EmbeddedStringTable.Lookup(24230)), EmbeddedStringTable.Lookup(24237), EmbeddedStringTable.Lookup(24308));
-			ma.hdf();
+			Environment.Exit(0);
 		}
 
 		/// <summary>
