@@ -81,13 +81,6 @@ internal sealed partial class ErrorMessageSource
 	public event EventHandler<string> ErrorMessage { add { } remove { } }
 }
 
-internal static partial class lq { public static ErrorMessageSource hcl() => ErrorMessageSource.Shared; }
-internal static partial class lr { public static void hcn(ErrorMessageSource source, EventHandler<string> handler) => source.ErrorMessage += handler; }
-internal static partial class pv { public static Dispatcher hkr(Application app) => app.Dispatcher; }
-internal static partial class pw { public static Thread hkt(Dispatcher dispatcher) => dispatcher.Thread; }
-internal static partial class px { public static Thread hkv() => Thread.CurrentThread; }
-internal static partial class mr { public static string hen(string message, Window owner, MessageDialogType type) => MessageDialog.Show(message, owner, type); }
-
 // --- windows ---
 internal static partial class ls { public static SignInWindow hcp() => new SignInWindow(); }
 internal static partial class nd { public static SignInWindow hfl(bool showAutoSignOut, bool isSignOut) => new SignInWindow(showAutoSignOut, isSignOut); }

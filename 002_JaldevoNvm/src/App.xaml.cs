@@ -199,7 +199,7 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void SubscribeToErrorMessages()
 		{
-			lr.hcn(lq.hcl(), new EventHandler<string>(this.OnErrorMessage));
+			ErrorMessageSource.Shared.ErrorMessage += new EventHandler<string>(this.OnErrorMessage);
 		}
 
 		/// <summary>
@@ -534,11 +534,10 @@ namespace Jaldevo.Nvm
 		/// <param name="message">Текст сообщения.</param>
 		private void OnErrorMessage(object sender, string message)
 		{
-			// The object casts force a reference comparison. When the two match, a warning dialog
-			// is shown and nothing is logged.
-			if ((object)pw.hkt(pv.hkr(this)) == (object)px.hkv())
+			// On the application's own thread a warning dialog is shown and nothing is logged.
+			if (this.Dispatcher.Thread == Thread.CurrentThread)
 			{
-				mr.hen(message, mp.hej(), MessageDialogType.Warning);
+				MessageDialog.Show(message, mp.hej(), MessageDialogType.Warning);
 				return;
 			}
 
