@@ -82,29 +82,19 @@ internal sealed partial class ErrorMessageSource
 }
 
 // --- windows ---
-internal static partial class ls { public static SignInWindow hcp() => new SignInWindow(); }
-internal static partial class nd { public static SignInWindow hfl(bool showAutoSignOut, bool isSignOut) => new SignInWindow(showAutoSignOut, isSignOut); }
-internal static partial class LoadedRegistrar { public static void hcr(FrameworkElement element, RoutedEventHandler handler) => element.Loaded += handler; }
-internal static partial class WindowActivator { public static void hct(Window window) => window.Show(); }
-internal static partial class DialogOwnerSetter { public static void hfn(BaseWindow dialog, Window owner) => dialog.SetOwner(owner); }
-internal static partial class ClosingBinder { public static void hfp(Window window, System.ComponentModel.CancelEventHandler handler) => window.Closing += handler; }
-internal static partial class qg { public static bool? hln(Window window) => window.DialogResult; }
-internal static partial class SingletonHolder0013 { public static bool hlp(BaseWindow window, string message) => window.ShowConfirm(message); }
-internal static partial class DialogResultReader { public static bool? hfr(Window window) => window.ShowDialog(); }
-/// <summary>The program's main window (the application's first window is the sign-in window).</summary>
-internal static partial class na { public static MainWindow hff() => Application.Current?.Windows.OfType<MainWindow>().FirstOrDefault(); }
-internal static partial class nb { public static bool hfh(Window window) => window.IsVisible; }
-internal static partial class ns { public static bool hgp(Window window) => window.IsLoaded; }
-internal static partial class nh { public static void hft(Window window) => window.Close(); }
-internal static partial class mp { public static Window hej() => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? Application.Current?.MainWindow; }
-internal static partial class qe { public static bool hlj(Window window) => window.IsActive; }
-internal static partial class nn { public static void hgf(Application app) => app.MainWindow?.Activate(); }
-internal static partial class no { public static void hgh(MainWindow window, IEnumerable<string> args) => window.HandleMessage(args); }
+internal static partial class OpenWindows
+{
+	/// <summary>The program's main window (the application's first window is the sign-in window).</summary>
+	public static MainWindow FirstMainWindow() => Application.Current?.Windows.OfType<MainWindow>().FirstOrDefault();
+
+	/// <summary>The active window of the application, else its main window.</summary>
+	public static Window ActiveOrMainWindow() => Application.Current?.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive) ?? Application.Current?.MainWindow;
+}
 
 /// <summary>Stops another running instance (never this process).</summary>
-internal static partial class lw
+internal static partial class ProcessKiller
 {
-	public static void hcx(Process process)
+	public static void KillUnlessCurrent(Process process)
 	{
 		if (process.Id != Process.GetCurrentProcess().Id)
 			process.Kill();

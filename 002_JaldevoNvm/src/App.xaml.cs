@@ -207,9 +207,9 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void ShowSignIn()
 		{
-			SignInWindow signInWindow = ls.hcp();
-			LoadedRegistrar.hcr(signInWindow, new RoutedEventHandler(this.OnSignInWindowLoaded));
-			WindowActivator.hct(signInWindow);
+			SignInWindow signInWindow = new SignInWindow();
+			signInWindow.Loaded += new RoutedEventHandler(this.OnSignInWindowLoaded);
+			signInWindow.Show();
 		}
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace Jaldevo.Nvm
 				Process[] processes = Process.GetProcessesByName(EmbeddedStringTable.Lookup(24433));
 				for (int i = 0; i < processes.Length; i++)
 				{
-					lw.hcx(processes[i]);
+					ProcessKiller.KillUnlessCurrent(processes[i]);
 				}
 			}
 			catch (Exception ex)
@@ -267,30 +267,30 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		internal static void RequestSignIn()
 		{
-			MainWindow mainWindow = na.hff();
-			// Returns with nothing shown when there is no main window or the check on it fails.
-			if (mainWindow == null || !nb.hfh(mainWindow))
+			MainWindow mainWindow = OpenWindows.FirstMainWindow();
+			// Returns with nothing shown when there is no main window or it is not visible.
+			if (mainWindow == null || !mainWindow.IsVisible)
 			{
 				return;
 			}
 
-			SignInWindow signInWindow = nd.hfl(false, false);
-			DialogOwnerSetter.hfn(signInWindow, mp.hej());
+			SignInWindow signInWindow = new SignInWindow(false, false);
+			signInWindow.SetOwner(OpenWindows.ActiveOrMainWindow());
 			// Closing is cancelled unless one of the two checks passes, so the user cannot just
 			// close the window.
-			ClosingBinder.hfp(signInWindow, new CancelEventHandler((sender, e) =>
+			signInWindow.Closing += new CancelEventHandler((sender, e) =>
 			{
-				if (qg.hln(signInWindow) != true && !SingletonHolder0013.hlp(signInWindow, EmbeddedStringTable.Lookup(27260)))
+				if (signInWindow.DialogResult != true && !signInWindow.ShowConfirm(EmbeddedStringTable.Lookup(27260)))
 				{
 					e.Cancel = true;
 				}
-			}));
+			});
 
-			bool? signInResult = DialogResultReader.hfr(signInWindow);
+			bool? signInResult = signInWindow.ShowDialog();
 			// Null, from a window closed without a result, is handled the same as false.
 			if (signInResult != true)
 			{
-				nh.hft(mainWindow);
+				mainWindow.Close();
 			}
 		}
 
@@ -300,7 +300,7 @@ namespace Jaldevo.Nvm
 		/// <returns>Экземпляр окна.</returns>
 		private static Window FindWindow()
 		{
-			return Application.Current.Windows.OfType<Window>().FirstOrDefault(window => qe.hlj(window));
+			return Application.Current.Windows.OfType<Window>().FirstOrDefault(window => window.IsActive);
 		}
 
 		/// <summary>
@@ -310,7 +310,7 @@ namespace Jaldevo.Nvm
 		public static void SendReport(Exception exception)
 		{
 			CrashReportDialog dialog = nk.hfz();
-			DialogOwnerSetter.hfn(dialog, mp.hej());
+			dialog.SetOwner(OpenWindows.ActiveOrMainWindow());
 			string reportAddress = EmbeddedStringTable.Lookup(23889);
 			// The cast throws InvalidCastException if the value is not a string.
 			nl.hgb(dialog, exception, reportAddress, (string)mm.hed(ml.heb(exception), EmbeddedStringTable.Lookup(23880)));
@@ -323,14 +323,14 @@ namespace Jaldevo.Nvm
 		private void ProcessCommandLine(IEnumerable<string> args)
 		{
 			Logger.Info(string.Concat(EmbeddedStringTable.Lookup(23912), string.Join(EmbeddedStringTable.Lookup(23766), args)), EmbeddedStringTable.Lookup(11071), EmbeddedStringTable.Lookup(11110));
-			nn.hgf(this);
+			this.MainWindow?.Activate();
 
-			MainWindow mainWindow = na.hff();
+			MainWindow mainWindow = OpenWindows.FirstMainWindow();
 			if (mainWindow != null)
 			{
 				try
 				{
-					no.hgh(mainWindow, args);
+					mainWindow.HandleMessage(args);
 				}
 				catch (Exception ex)
 				{
@@ -353,7 +353,7 @@ namespace Jaldevo.Nvm
 			{
 				// Returns the first match in the order of Application.Windows, or null when none
 				// matches.
-				if (window is MainWindow mainWindow && ns.hgp(mainWindow))
+				if (window is MainWindow mainWindow && mainWindow.IsLoaded)
 				{
 					return mainWindow;
 				}
@@ -537,7 +537,7 @@ namespace Jaldevo.Nvm
 			// On the application's own thread a warning dialog is shown and nothing is logged.
 			if (this.Dispatcher.Thread == Thread.CurrentThread)
 			{
-				MessageDialog.Show(message, mp.hej(), MessageDialogType.Warning);
+				MessageDialog.Show(message, OpenWindows.ActiveOrMainWindow(), MessageDialogType.Warning);
 				return;
 			}
 
@@ -551,7 +551,7 @@ namespace Jaldevo.Nvm
 		/// <param name="e">Аргументы.</param>
 		private void OnSignInWindowLoaded(object sender, RoutedEventArgs e)
 		{
-			nn.hgf(this);
+			this.MainWindow?.Activate();
 		}
 
 		static App()
