@@ -101,13 +101,6 @@ internal static partial class ProcessKiller
 	}
 }
 
-// --- crash report ---
-internal static partial class mc { public static void hdj(Exception exception) => Jaldevo.Nvm.App.SendReport(exception); }
-internal static partial class nk { public static CrashReportDialog hfz() => new CrashReportDialog(); }
-internal static partial class nl { public static void hgb(CrashReportDialog dialog, Exception exception, string address, string message) => dialog.ShowReport(exception, address, message); }
-internal static partial class ml { public static IDictionary heb(Exception exception) => exception.Data; }
-internal static partial class mm { public static object hed(IDictionary values, object key) => values[key]; }
-
 // --- options ---
 internal static partial class nu { public static bool hgt(RegistryKey key, string name, bool defaultValue) => key.Get(name, defaultValue); }
 internal static partial class nv { public static bool hgv(RegistryKey key, string subKey) => key.OpenSubKey(subKey) != null; }

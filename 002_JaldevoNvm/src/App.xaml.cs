@@ -252,7 +252,7 @@ namespace Jaldevo.Nvm
 		{
 			try
 			{
-				mc.hdj(e.Exception);
+				SendReport(e.Exception);
 			}
 			finally
 			{
@@ -309,11 +309,11 @@ namespace Jaldevo.Nvm
 		/// <param name="exception">Исключение.</param>
 		public static void SendReport(Exception exception)
 		{
-			CrashReportDialog dialog = nk.hfz();
+			CrashReportDialog dialog = new CrashReportDialog();
 			dialog.SetOwner(OpenWindows.ActiveOrMainWindow());
 			string reportAddress = EmbeddedStringTable.Lookup(23889);
 			// The cast throws InvalidCastException if the value is not a string.
-			nl.hgb(dialog, exception, reportAddress, (string)mm.hed(ml.heb(exception), EmbeddedStringTable.Lookup(23880)));
+			dialog.ShowReport(exception, reportAddress, (string)exception.Data[EmbeddedStringTable.Lookup(23880)]);
 		}
 
 		/// <summary>
@@ -334,7 +334,7 @@ namespace Jaldevo.Nvm
 				}
 				catch (Exception ex)
 				{
-					mc.hdj(ex);
+					SendReport(ex);
 				}
 			}
 			else
