@@ -102,22 +102,17 @@ internal static partial class ProcessKiller
 }
 
 // --- options ---
-internal static partial class nu { public static bool hgt(RegistryKey key, string name, bool defaultValue) => key.Get(name, defaultValue); }
-internal static partial class nv { public static bool hgv(RegistryKey key, string subKey) => key.OpenSubKey(subKey) != null; }
-internal static partial class od { public static RegistryKey hhl(RegistryKey key, string subKey) => key.CreateSubKey(subKey); }
-internal static partial class ok { public static void hhz(RegistryKey key, string name, object value) => key.SetValue(name, value); }
-internal static partial class op { public static void hih(RegistryKey key, string name, object value) => key.SetValue(name, value); }
-internal static partial class ol { public static double? hib(RegistryKey key, string name) => double.TryParse(Convert.ToString(key.GetValue(name), CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : (double?)null; }
-internal static partial class oe { public static System.Text.Encoding hhn() => System.Text.Encoding.Unicode; }
-internal static partial class og { public static System.Text.Encoding hhr() => System.Text.Encoding.Unicode; }
-internal static partial class oh { public static byte[] hht(System.Text.Encoding encoding, string text) => encoding.GetBytes(text); }
-internal static partial class oi { public static byte[] hhv(byte[] data, byte[] fallback) => data != null && data.Length != 0 ? data : fallback; }
-internal static partial class oj { public static string hhx(System.Text.Encoding encoding, byte[] data) => encoding.GetString(data); }
-internal static partial class ApplicationContextProvider { public static Application hhb() => Application.Current; }
-internal static partial class nz { public static void hhd(Application app) => app.ApplySkin(null); }
-internal static partial class ApplicationResolver { public static OptionManager hhf(Application app) => Jaldevo.Nvm.App.Option; }
-internal static partial class ob { public static GeneralOptions hhh(OptionManager options) => options.General; }
-internal static partial class oc { public static void hhj(GeneralOptions options) => NvmApp.Current.GeneralOptions = options; }
+internal static partial class RegistryValueReader
+{
+	/// <summary>A number value of the key (read with the invariant culture); null when it is missing or no number.</summary>
+	public static double? ReadDouble(RegistryKey key, string name) => double.TryParse(Convert.ToString(key.GetValue(name), CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : (double?)null;
+}
+
+internal static partial class ByteArrays
+{
+	/// <summary>data when it holds any byte, else fallback.</summary>
+	public static byte[] NonEmptyOr(byte[] data, byte[] fallback) => data != null && data.Length != 0 ? data : fallback;
+}
 
 // --- tooltips and editors ---
 /// <summary>The tooltip App keeps placed at the mouse on an element.</summary>

@@ -9,6 +9,7 @@ namespace Jaldevo.Nvm
 	using System.Linq;
 	using System.Net;
 	using System.Runtime.CompilerServices;
+	using System.Text;
 	using System.Threading;
 	using System.Threading.Tasks;
 	using System.Windows;
@@ -21,6 +22,7 @@ namespace Jaldevo.Nvm
 	using Microsoft.Win32;
 	using Jaldevo.App.Dialogs;
 	using Jaldevo.App.Windows;
+	using Jaldevo.Extensions;
 	using Jaldevo.Nvm.Types;
 	using Jaldevo.Nvm.Windows;
 
@@ -370,9 +372,9 @@ namespace Jaldevo.Nvm
 			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(DefaultValueF.SoftwareKey))
 			{
 				// Settings are imported only while the flag is unset and the source key exists.
-				if (!nu.hgt(softwareKey, EmbeddedStringTable.Lookup(4062), false))
+				if (!softwareKey.Get(EmbeddedStringTable.Lookup(4062), false))
 				{
-					if (nv.hgv(Registry.CurrentUser, EmbeddedStringTable.Lookup(4084)))
+					if (Registry.CurrentUser.OpenSubKey(EmbeddedStringTable.Lookup(4084)) != null)
 					{
 						this.ImportVisualSettings(softwareKey);
 					}
@@ -380,7 +382,7 @@ namespace Jaldevo.Nvm
 
 				// One-time defaults. The marker is written last, so if an earlier write throws,
 				// the defaults are tried again on the next start.
-				if (!nu.hgt(softwareKey, EmbeddedStringTable.Lookup(4077), false))
+				if (!softwareKey.Get(EmbeddedStringTable.Lookup(4077), false))
 				{
 					softwareKey.SetValue(EmbeddedStringTable.Lookup(3852), 2);
 					softwareKey.SetValue(EmbeddedStringTable.Lookup(3844), 6);
@@ -388,8 +390,8 @@ namespace Jaldevo.Nvm
 				}
 			}
 
-			nz.hhd(ApplicationContextProvider.hhb());
-			oc.hhj(ob.hhh(ApplicationResolver.hhf(ApplicationContextProvider.hhb())));
+			Application.Current.ApplySkin(null);
+			NvmApp.Current.GeneralOptions = Option.General;
 		}
 
 		/// <summary>
@@ -398,22 +400,22 @@ namespace Jaldevo.Nvm
 		/// <param name="key">Ключ записей.</param>
 		private void ImportVisualSettings(RegistryKey key)
 		{
-			using (RegistryKey visualKey = od.hhl(Registry.CurrentUser, EmbeddedStringTable.Lookup(3951)))
+			using (RegistryKey visualKey = Registry.CurrentUser.CreateSubKey(EmbeddedStringTable.Lookup(3951)))
 			{
 				// A missing value is read as an empty byte array, not null.
-				ok.hhz(key, EmbeddedStringTable.Lookup(3720), oj.hhx(oe.hhn(), oi.hhv((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3727), new byte[0]), oh.hht(og.hhr(), EmbeddedStringTable.Lookup(3772)))));
-				ok.hhz(key, EmbeddedStringTable.Lookup(3820), oj.hhx(oe.hhn(), oi.hhv((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3605), new byte[0]), oh.hht(og.hhr(), EmbeddedStringTable.Lookup(3590)))));
+				key.SetValue(EmbeddedStringTable.Lookup(3720), Encoding.Unicode.GetString(ByteArrays.NonEmptyOr((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3727), new byte[0]), Encoding.Unicode.GetBytes(EmbeddedStringTable.Lookup(3772)))));
+				key.SetValue(EmbeddedStringTable.Lookup(3820), Encoding.Unicode.GetString(ByteArrays.NonEmptyOr((byte[])visualKey.GetValue(EmbeddedStringTable.Lookup(3605), new byte[0]), Encoding.Unicode.GetBytes(EmbeddedStringTable.Lookup(3590)))));
 
-				double? firstValue = ol.hib(visualKey, EmbeddedStringTable.Lookup(3653));
+				double? firstValue = RegistryValueReader.ReadDouble(visualKey, EmbeddedStringTable.Lookup(3653));
 				// A lifted comparison with null gives false. Missing maps to false, 1.0 to true,
 				// and 2.0 to false.
 				key.SetValue(EmbeddedStringTable.Lookup(3620), firstValue == 1);
 
-				double? secondValue = ol.hib(visualKey, EmbeddedStringTable.Lookup(3796));
+				double? secondValue = RegistryValueReader.ReadDouble(visualKey, EmbeddedStringTable.Lookup(3796));
 				key.SetValue(EmbeddedStringTable.Lookup(3796), secondValue == 1);
 			}
 
-			op.hih(key, EmbeddedStringTable.Lookup(3357), new bool?(true));
+			key.SetValue(EmbeddedStringTable.Lookup(3357), new bool?(true));
 		}
 
 		/// <summary>
