@@ -116,18 +116,9 @@ internal static partial class ByteArrays
 
 // --- tooltips and editors ---
 /// <summary>The tooltip App keeps placed at the mouse on an element.</summary>
-internal static partial class os
+internal static partial class ToolTipPlacement
 {
-	internal static readonly DependencyProperty PlacedToolTipProperty = DependencyProperty.RegisterAttached("PlacedToolTip", typeof(ToolTip), typeof(os));
+	internal static readonly DependencyProperty PlacedToolTipProperty = DependencyProperty.RegisterAttached("PlacedToolTip", typeof(ToolTip), typeof(ToolTipPlacement));
 
-	public static void hil(FrameworkElement element, ToolTip toolTip) => element.SetValue(PlacedToolTipProperty, toolTip);
+	public static void SetPlacedToolTip(FrameworkElement element, ToolTip toolTip) => element.SetValue(PlacedToolTipProperty, toolTip);
 }
-
-internal static partial class ox { public static object hiv(FrameworkElement element) => element.GetValue(os.PlacedToolTipProperty); }
-internal static partial class oq { public static UIElement hij(ToolTip toolTip) => toolTip.PlacementTarget; }
-internal static partial class ot { public static void hin(FrameworkElement element, MouseEventHandler handler) => element.MouseLeave += handler; }
-internal static partial class ou { public static void hip(FrameworkElement element, MouseEventHandler handler) => element.MouseMove += handler; }
-internal static partial class ov { public static void hir(FrameworkElement element, MouseEventHandler handler) => element.MouseMove -= handler; }
-internal static partial class ow { public static void hit(FrameworkElement element, MouseEventHandler handler) => element.MouseLeave -= handler; }
-internal static partial class pf { public static object hjl(RoutedEventArgs e) => e.Source; }
-internal static partial class pg { public static void hjn(TextEdit textEdit, int delay) => ToolTipService.SetInitialShowDelay(textEdit, delay); }

@@ -431,16 +431,16 @@ namespace Jaldevo.Nvm
 				return;
 			}
 
-			FrameworkElement element = oq.hij(toolTip) as FrameworkElement;
+			FrameworkElement element = toolTip.PlacementTarget as FrameworkElement;
 			if (element == null)
 			{
 				return;
 			}
 
 			// DetachToolTip clears this link and removes both handlers added here.
-			os.hil(element, toolTip);
-			ot.hin(element, new MouseEventHandler(this.DetachToolTip));
-			ou.hip(element, new MouseEventHandler(this.UpdateToolTipPosition));
+			ToolTipPlacement.SetPlacedToolTip(element, toolTip);
+			element.MouseLeave += new MouseEventHandler(this.DetachToolTip);
+			element.MouseMove += new MouseEventHandler(this.UpdateToolTipPosition);
 		}
 
 		/// <summary>
@@ -456,9 +456,9 @@ namespace Jaldevo.Nvm
 				return;
 			}
 
-			os.hil(element, null);
-			ov.hir(element, new MouseEventHandler(this.UpdateToolTipPosition));
-			ow.hit(element, new MouseEventHandler(this.DetachToolTip));
+			ToolTipPlacement.SetPlacedToolTip(element, null);
+			element.MouseMove -= new MouseEventHandler(this.UpdateToolTipPosition);
+			element.MouseLeave -= new MouseEventHandler(this.DetachToolTip);
 		}
 
 		/// <summary>
@@ -474,7 +474,7 @@ namespace Jaldevo.Nvm
 				return;
 			}
 
-			ToolTip toolTip = ox.hiv(element) as ToolTip;
+			ToolTip toolTip = element.GetValue(ToolTipPlacement.PlacedToolTipProperty) as ToolTip;
 			if (toolTip == null)
 			{
 				return;
@@ -513,10 +513,10 @@ namespace Jaldevo.Nvm
 		/// <param name="e">Аргументы.</param>
 		private void OnTextEditLoaded(object sender, RoutedEventArgs e)
 		{
-			TextEdit textEdit = pf.hjl(e) as TextEdit;
+			TextEdit textEdit = e.Source as TextEdit;
 			if (textEdit != null)
 			{
-				pg.hjn(textEdit, 10);
+				ToolTipService.SetInitialShowDelay(textEdit, 10);
 			}
 		}
 
