@@ -38,7 +38,7 @@ namespace Jaldevo.Nvm
 		/// <summary>
 		/// The named mutex of this instance (name from BuildInstanceKey), held while the program runs.
 		/// </summary>
-		private Mutex c;
+		private Mutex instanceMutex;
 
 		public App()
 		{
@@ -77,7 +77,7 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void h(object sender, StartupEventArgs e)
 		{
-			this.c = new Mutex(false, this.BuildInstanceKey());
+			this.instanceMutex = new Mutex(false, this.BuildInstanceKey());
 			this.ApplyStartupArguments(e.Args);
 			this.InitializeLog();
 			this.InitializeLib();
@@ -126,7 +126,7 @@ namespace Jaldevo.Nvm
 			values[EmbeddedStringTable.Lookup(25027)] = this.showDebugElements ? Visibility.Visible : Visibility.Collapsed;
 			// True when either reading is below its threshold from the constant table.
 			values[EmbeddedStringTable.Lookup(25056)] = SystemParameters.PrimaryScreenWidth < ConstantTable.qnv(0) || SystemParameters.PrimaryScreenHeight < ConstantTable.qnv(1);
-			GC.KeepAlive(this.c);
+			GC.KeepAlive(this.instanceMutex);
 		}
 
 		/// <summary>
