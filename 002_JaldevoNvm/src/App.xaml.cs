@@ -75,7 +75,7 @@ namespace Jaldevo.Nvm
 		/// <summary>
 		/// Startup: App's own steps in order, ending with the sign-in window.
 		/// </summary>
-		private void h(object sender, StartupEventArgs e)
+		private void OnStartup(object sender, StartupEventArgs e)
 		{
 			this.instanceMutex = new Mutex(false, this.BuildInstanceKey());
 			this.ApplyStartupArguments(e.Args);
