@@ -1,28 +1,15 @@
-// One-call proxies of App.xaml.cs (start-up, log, library, options, sign-in, tooltips, crash report).
+// Helpers of App.xaml.cs (start-up image, registry values, native library, error messages, windows, options, tooltips).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Runtime.InteropServices;
-using System.Threading;
-using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
-using DevExpress.Xpf.Editors;
-using Jaldevo.App.Dialogs;
-using Jaldevo.App.Windows;
-using Jaldevo.Extensions;
 using Jaldevo.Nvm;
-using Jaldevo.Nvm.Types;
-using Jaldevo.Nvm.Types.Option;
 using Jaldevo.Nvm.Windows;
 using Microsoft.Win32;
 
