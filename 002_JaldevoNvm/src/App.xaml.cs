@@ -124,7 +124,7 @@ namespace Jaldevo.Nvm
 			values[EmbeddedStringTable.Lookup(28199)] = this.LoadImage(EmbeddedStringTable.Lookup(24996), UriKind.Relative);
 			// Collapsed hides the debug elements and takes no layout space.
 			values[EmbeddedStringTable.Lookup(25027)] = this.showDebugElements ? Visibility.Visible : Visibility.Collapsed;
-			// True when either reading is below its threshold from the constant table.
+			// True when the primary screen's width or height is below its threshold from the constant table.
 			values[EmbeddedStringTable.Lookup(25056)] = SystemParameters.PrimaryScreenWidth < ConstantTable.qnv(0) || SystemParameters.PrimaryScreenHeight < ConstantTable.qnv(1);
 			GC.KeepAlive(this.instanceMutex);
 		}
