@@ -26,27 +26,15 @@ internal static partial class ImageLoader
 
 // --- registry and log ---
 /// <summary>The program's key under HKEY_CURRENT_USER.</summary>
-internal static partial class DefaultValueF
+internal static partial class ProgramRegistry
 {
 	public const string SoftwareKey = @"Software\Jaldevo\Nvm";
-
-	public static string Get() => SoftwareKey;
 }
 
 internal static partial class RegistryValueReader
 {
 	/// <summary>A yes/no value of the key; null when it is missing or no yes/no.</summary>
 	public static bool? ReadBool(RegistryKey key, string name) => bool.TryParse(Convert.ToString(key?.GetValue(name), CultureInfo.InvariantCulture), out bool value) ? value : (bool?)null;
-}
-
-internal static partial class PathBuilder
-{
-	public static string Combine(object first, object second) => string.Concat(first, second);
-}
-
-internal static partial class BoolBoxer
-{
-	public static object Box(bool value) => value;
 }
 
 // --- library ---

@@ -145,7 +145,7 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void InitializeLog()
 		{
-			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(DefaultValueF.SoftwareKey))
+			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(ProgramRegistry.SoftwareKey))
 			{
 				bool? remember = RegistryValueReader.ReadBool(softwareKey, EmbeddedStringTable.Lookup(24613));
 				// A missing or null value counts as false, so only an explicit true runs this
@@ -369,7 +369,7 @@ namespace Jaldevo.Nvm
 		/// </summary>
 		private void LoadOptions()
 		{
-			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(DefaultValueF.SoftwareKey))
+			using (RegistryKey softwareKey = Registry.CurrentUser.CreateSubKey(ProgramRegistry.SoftwareKey))
 			{
 				// Settings are imported only while the flag is unset and the source key exists.
 				if (!softwareKey.Get(EmbeddedStringTable.Lookup(4062), false))

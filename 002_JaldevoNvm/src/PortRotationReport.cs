@@ -296,7 +296,7 @@ public partial class PortRotationReport : XtraReport
         // These values are stored as ints in the current user's registry and cast back to their
         // enums. The enum passed as the second argument is what each call hands over as the
         // default: Estimated, Big and GreenwichTime.
-        using (var key = Registry.CurrentUser.OpenSubKey(DefaultValueF.Get()))
+        using (var key = Registry.CurrentUser.OpenSubKey(ProgramRegistry.SoftwareKey))
             {
             RobTypeParameter.Value = (Jaldevo.Nvm.Report.ShowRobType)key.Get(EmbeddedStringTable.Lookup(24890), (int)Jaldevo.Nvm.Report.ShowRobType.Estimated);
             StatusLineParameter.Value = (Jaldevo.Nvm.Report.ShowStatusLineType)key.Get(EmbeddedStringTable.Lookup(24900), (int)Jaldevo.Nvm.Report.ShowStatusLineType.Big);
