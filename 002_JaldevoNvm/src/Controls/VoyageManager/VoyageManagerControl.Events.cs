@@ -34,10 +34,9 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// </summary>
         public event EventHandler LadenSpeedChanged
         {
-            // Subscribers are stored in callSignChangedHandler, so only code that invokes that
-            // field reaches LadenSpeedChanged listeners.
-            add { callSignChangedHandler += value; }
-            remove { callSignChangedHandler -= value; }
+            // Nothing in this control raises LadenSpeedChanged; listeners are only stored.
+            add { ladenSpeedHandler += value; }
+            remove { ladenSpeedHandler -= value; }
         }
 
         /// <summary>

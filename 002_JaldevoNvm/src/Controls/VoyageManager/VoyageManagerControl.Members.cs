@@ -16,7 +16,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
     public partial class VoyageManagerControl
     {
         private EventHandler ballastSpeedHandler;
-        private EventHandler callSignChangedHandler;
+        private EventHandler ladenSpeedHandler;
         private EventHandler mmsiChangedHandler;
         private EventHandler addVesselHandler;
         private EventHandler alertChangedHandler;
