@@ -47,10 +47,9 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         public event EventHandler SpeedTypeChanged
         {
-            // SpeedTypeChanged listeners are kept in mmsiChangedHandler and hear whatever invokes
-            // that field.
-            add { mmsiChangedHandler += value; }
-            remove { mmsiChangedHandler -= value; }
+            // Nothing in this control raises SpeedTypeChanged; listeners are only stored.
+            add { speedTypeHandler += value; }
+            remove { speedTypeHandler -= value; }
         }
         public event EventHandler AddVesselClick
         {

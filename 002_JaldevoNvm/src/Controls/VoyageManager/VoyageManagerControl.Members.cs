@@ -17,7 +17,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
     {
         private EventHandler ballastSpeedHandler;
         private EventHandler ladenSpeedHandler;
-        private EventHandler mmsiChangedHandler;
+        private EventHandler speedTypeHandler;
         private EventHandler addVesselHandler;
         private EventHandler alertChangedHandler;
         private EventHandler fixPortConsumptionHandler;
