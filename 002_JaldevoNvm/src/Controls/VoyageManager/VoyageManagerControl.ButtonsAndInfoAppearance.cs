@@ -57,7 +57,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             object              sender,
             RoutedEventArgs     e)
         {
-            alertChangedHandler?.Invoke(this, e);
+            getVesselSpecHandler?.Invoke(this, e);
         }
 
         private void BtnAddVessel_Click(

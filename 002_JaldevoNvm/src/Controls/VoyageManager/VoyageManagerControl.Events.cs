@@ -58,10 +58,9 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         }
         public event EventHandler GetVesselSpecClick
         {
-            // GetVesselSpecClick listeners share storage with alertChangedHandler, so invoking
-            // that field notifies them.
-            add { alertChangedHandler += value; }
-            remove { alertChangedHandler -= value; }
+            // Raised by BtnGetVesselSpec_Click.
+            add { getVesselSpecHandler += value; }
+            remove { getVesselSpecHandler -= value; }
         }
 
 

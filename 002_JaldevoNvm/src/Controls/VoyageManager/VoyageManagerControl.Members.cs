@@ -19,7 +19,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private EventHandler ladenSpeedHandler;
         private EventHandler speedTypeHandler;
         private EventHandler addVesselHandler;
-        private EventHandler alertChangedHandler;
+        private EventHandler getVesselSpecHandler;
         private EventHandler fixPortConsumptionHandler;
         private KeyEventHandler keyDownHandler;
         private EditValueChangedEventHandler draftUnitTypeEditValueChangedHandler;
