@@ -179,7 +179,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                     if ((tvVesselMain.FocusedRowHandle == 1 || isSyncMainConsumption) && !IsAddingNewRow(tvVesselMain))
                     {
                         e.Handled = true;
-                        keyDownHandler?.Invoke(this, e);
+                        focusChangedHandler?.Invoke(this, e);
                     }
 
                     break;
@@ -305,7 +305,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                     if ((tvVesselSub.FocusedRowHandle == 1 || isSyncSubConsumption) && !IsAddingNewRow(tvVesselSub))
                     {
                         e.Handled = true;
-                        keyDownHandler?.Invoke(this, e);
+                        focusChangedHandler?.Invoke(this, e);
                     }
 
                     break;

@@ -75,9 +75,9 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// </summary>
         public event KeyEventHandler FocusChanged
         {
-            // Listeners receive key event data from keyDownHandler rather than a plain EventArgs.
-            add { keyDownHandler += value; }
-            remove { keyDownHandler -= value; }
+            // Listeners receive the key event data rather than a plain EventArgs.
+            add { focusChangedHandler += value; }
+            remove { focusChangedHandler -= value; }
         }
 
 

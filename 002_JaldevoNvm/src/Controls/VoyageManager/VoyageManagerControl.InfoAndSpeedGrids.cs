@@ -68,7 +68,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                         if (IsComboBoxEditPopupOpen(tvVesselInfo)) break;
 
                         e.Handled = true;
-                        keyDownHandler?.Invoke(this, e);
+                        focusChangedHandler?.Invoke(this, e);
                         break;
                     }
             }
@@ -354,7 +354,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 case Key.Down:
                     {
                         e.Handled = true;
-                        keyDownHandler?.Invoke(this, e);
+                        focusChangedHandler?.Invoke(this, e);
                         break;
                     }
             }

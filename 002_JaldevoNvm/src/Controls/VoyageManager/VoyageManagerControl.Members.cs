@@ -21,7 +21,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private EventHandler addVesselHandler;
         private EventHandler getVesselSpecHandler;
         private EventHandler fixPortConsumptionHandler;
-        private KeyEventHandler keyDownHandler;
+        private KeyEventHandler focusChangedHandler;
         private EditValueChangedEventHandler draftUnitTypeEditValueChangedHandler;
         private EditValueChangedEventHandler draftUnitTypeChangedHandler;
         private EditValueChangedEventHandler bunkerRobOptionEditValueChangedHandler;

@@ -145,11 +145,11 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
             state.KeyArgs.Handled = true;
 
-            // With sub consumption synced, the second main row passes the key to keyDownHandler
+            // With sub consumption synced, the second main row passes the key to FocusChanged listeners
             // instead of moving into the sub grid.
             if (state.isSyncSubConsumption && tvVesselMain.FocusedRowHandle == 1)
             {
-                keyDownHandler?.Invoke(this, state.KeyArgs);
+                focusChangedHandler?.Invoke(this, state.KeyArgs);
             }
             else
             {
@@ -188,10 +188,10 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             state.KeyArgs.Handled = true;
 
             // Only the sub grid's first row moves focus itself. Later rows hand the key to
-            // keyDownHandler.
+            // FocusChanged listeners.
             if (tvVesselSub.FocusedRowHandle != 0)
             {
-                keyDownHandler?.Invoke(this, state.KeyArgs);
+                focusChangedHandler?.Invoke(this, state.KeyArgs);
             }
             else if (!state.isSyncMainConsumption)
             {
@@ -199,7 +199,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             }
             else if (state.isSyncSubConsumption)
             {
-                keyDownHandler?.Invoke(this, state.KeyArgs);
+                focusChangedHandler?.Invoke(this, state.KeyArgs);
             }
             else
             {
