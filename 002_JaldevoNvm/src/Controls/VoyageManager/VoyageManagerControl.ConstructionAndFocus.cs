@@ -114,8 +114,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         #region event
         public event EditValueChangedEventHandler SpeedConsumptionNameChanged
         {
-            add { draftUnitTypeEditValueChangedHandler += value; }
-            remove { draftUnitTypeEditValueChangedHandler -= value; }
+            add { speedConsumptionNameChangedHandler += value; }
+            remove { speedConsumptionNameChangedHandler -= value; }
         }
 
         public event EditValueChangedEventHandler DraftUnitTypeChanged

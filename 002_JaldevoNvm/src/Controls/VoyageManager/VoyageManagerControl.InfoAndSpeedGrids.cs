@@ -252,7 +252,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 // rejected edit never stays on screen.
                 try
                 {
-                    EditValueChangedEventHandler eventRef = draftUnitTypeEditValueChangedHandler;
+                    EditValueChangedEventHandler eventRef = speedConsumptionNameChangedHandler;
                     if (eventRef is EditValueChangedEventHandler)
                     {
                         eventRef(sender, new EditValueChangedEventArgs(GetMainSpeedTitle(), text));

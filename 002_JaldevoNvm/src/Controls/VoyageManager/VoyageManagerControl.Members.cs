@@ -22,7 +22,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private EventHandler getVesselSpecHandler;
         private EventHandler fixPortConsumptionHandler;
         private KeyEventHandler focusChangedHandler;
-        private EditValueChangedEventHandler draftUnitTypeEditValueChangedHandler;
+        private EditValueChangedEventHandler speedConsumptionNameChangedHandler;
         private EditValueChangedEventHandler draftUnitTypeChangedHandler;
         private EditValueChangedEventHandler bunkerRobOptionEditValueChangedHandler;
 
