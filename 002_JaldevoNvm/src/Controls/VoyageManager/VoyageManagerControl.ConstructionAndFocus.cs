@@ -126,8 +126,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         public event EditValueChangedEventHandler TpcUnitTypeChanged
         {
-            add { bunkerRobOptionEditValueChangedHandler += value; }
-            remove { bunkerRobOptionEditValueChangedHandler -= value; }
+            add { tpcUnitTypeChangedHandler += value; }
+            remove { tpcUnitTypeChangedHandler -= value; }
         }
         #endregion
         #region dependency property

@@ -206,7 +206,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             }
             else if (comboBox == ceTpcUnitType)
             {
-                EditValueChangedEventHandler eventRef = bunkerRobOptionEditValueChangedHandler;
+                EditValueChangedEventHandler eventRef = tpcUnitTypeChangedHandler;
                 if (eventRef is EditValueChangedEventHandler)
                 {
                     eventRef(this, e);

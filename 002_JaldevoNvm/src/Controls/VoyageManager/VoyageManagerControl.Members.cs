@@ -24,7 +24,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         private KeyEventHandler focusChangedHandler;
         private EditValueChangedEventHandler speedConsumptionNameChangedHandler;
         private EditValueChangedEventHandler draftUnitTypeChangedHandler;
-        private EditValueChangedEventHandler bunkerRobOptionEditValueChangedHandler;
+        private EditValueChangedEventHandler tpcUnitTypeChangedHandler;
 
         public static readonly DependencyProperty VesselWarningVisibilityProperty =
             DependencyProperty.Register(nameof(VesselWarningVisibility), typeof(Visibility), typeof(VoyageManagerControl), new PropertyMetadata(Visibility.Collapsed));
