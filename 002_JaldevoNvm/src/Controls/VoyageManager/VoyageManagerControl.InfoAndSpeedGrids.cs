@@ -198,19 +198,11 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
             if (comboBox == ceDraftUnitType)
             {
-                EditValueChangedEventHandler eventRef = draftUnitTypeChangedHandler;
-                if (eventRef is EditValueChangedEventHandler)
-                {
-                    eventRef(this, e);
-                }
+                draftUnitTypeChangedHandler?.Invoke(this, e);
             }
             else if (comboBox == ceTpcUnitType)
             {
-                EditValueChangedEventHandler eventRef = tpcUnitTypeChangedHandler;
-                if (eventRef is EditValueChangedEventHandler)
-                {
-                    eventRef(this, e);
-                }
+                tpcUnitTypeChangedHandler?.Invoke(this, e);
             }
         }
 
@@ -252,11 +244,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 // rejected edit never stays on screen.
                 try
                 {
-                    EditValueChangedEventHandler eventRef = speedConsumptionNameChangedHandler;
-                    if (eventRef is EditValueChangedEventHandler)
-                    {
-                        eventRef(sender, new EditValueChangedEventArgs(GetMainSpeedTitle(), text));
-                    }
+                    speedConsumptionNameChangedHandler?.Invoke(sender, new EditValueChangedEventArgs(GetMainSpeedTitle(), text));
 
                     // An empty or whitespace title is still passed to the owner, but the box then
                     // shows the stored title again.
