@@ -52,13 +52,13 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 					item.PropertyChanged -= OnItemPropertyChanged;
 			}
 
-			if (e.NewItemsSource is ObservableCollection<PortRotation> portRotations_ci)
+			if (e.NewItemsSource is ObservableCollection<PortRotation> newPortRotations)
 			{
 				// Removing the handler first means repeated calls never attach it twice.
-				portRotations_ci.CollectionChanged -= OnCollectionChanged;
-				portRotations_ci.CollectionChanged += OnCollectionChanged;
+				newPortRotations.CollectionChanged -= OnCollectionChanged;
+				newPortRotations.CollectionChanged += OnCollectionChanged;
 
-				foreach (PortRotation item in portRotations_ci)
+				foreach (PortRotation item in newPortRotations)
 				{
 					item.PropertyChanged -= OnItemPropertyChanged;
 					item.PropertyChanged += OnItemPropertyChanged;
