@@ -845,7 +845,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 : gPortSection.VisibleItems.IndexOf(portItem);
 
             // 반환한 visible index 기준 line 스타일 지정.
-            gStepStatus.Margin = new Thickness(11, 20 + 43 + index * 21, 11, 11);
+            gStepStatus.Margin = new Thickness(11, 20 + 43 + index * RowHeight, 11, 11);
 
             // 도착이나 출발 현황을 표시.
             if (portItem.IsDeparted)
