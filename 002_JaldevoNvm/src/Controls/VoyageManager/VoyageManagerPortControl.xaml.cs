@@ -50,9 +50,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             get
             {
                 // False when there is no view model or no current voyage.
-                VoyageManagerVM viewModel = ViewModel;
-                Voyage currentVoyage = viewModel?.CurrentVoyage;
-                return currentVoyage?.IsStarted ?? false;
+                return ViewModel?.CurrentVoyage?.IsStarted ?? false;
             }
         }
 
