@@ -54,9 +54,7 @@ public partial class DepartureReportControl : UserControl
     /// </summary>
     private void UcDepartureReport_KeyDown(object sender, KeyEventArgs e)
     {
-        var key = e.Key;
-        var enter = Key.Enter;
-        if (key == enter)
+        if (e.Key == Key.Enter)
         {
             if (Keyboard.FocusedElement is UIElement focusedElement)
             {
