@@ -26,10 +26,10 @@ namespace Jaldevo.Nvm.Controls.Reports
             if (IsReadOnly)
                 return;
             // With no report or no port, the dialog opens at 0,0 with a zero time offset.
-            var position = Report?.Port?.Latitude ?? 0;
+            var latitude = Report?.Port?.Latitude ?? 0;
             var longitude = Report?.Port?.Longitude ?? 0;
             var timeOffset = Report?.TimeOffset ?? TimeSpan.Zero;
-            var coordinateDialog = new CoordinateDialog( position, longitude, timeOffset )
+            var coordinateDialog = new CoordinateDialog( latitude, longitude, timeOffset )
             {
                 Owner = Window.GetWindow( this ),
                 WindowStartupLocation = WindowStartupLocation.CenterOwner
