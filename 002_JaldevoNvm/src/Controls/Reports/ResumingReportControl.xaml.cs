@@ -47,8 +47,7 @@ public partial class ResumingReportControl : UserControl
       // A read-only report keeps its position.
       if (IsReadOnly)
           return;
-      var report = Report;
-      var latitude = report?.DeparturePort?.Lat ?? 0;
+      var latitude = Report?.DeparturePort?.Lat ?? 0;
       var longitude = Report?.DeparturePort?.Lon ?? 0;
       var previousPortTimezone = Report is null ? TimeSpan.Zero : Report.ReferencedTimezone();
       var dialog = new CoordinateDialog(new GeoPosition(latitude, longitude, previousPortTimezone), null)
