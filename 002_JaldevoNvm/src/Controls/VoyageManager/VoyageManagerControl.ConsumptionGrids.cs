@@ -116,7 +116,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
             {
                 // The consumption event is raised first; if it throws, the generic value-changed
                 // handler is not called.
-                ConsumptionChanged?.Invoke(this, new VesselConsumptionChangeEventArgs(GetChangedBunkerType(e), GetChangedConsumption(e)));
+                ConsumptionChanged?.Invoke(this, new VesselConsumptionChangeEventArgs(GetChangedConsumptionArea(e), GetChangedConsumption(e)));
                 ValueChanged?.Invoke(this, e);
             }
             catch (Exception ex)

@@ -277,7 +277,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         #region Values and messages
 
-        private VesselConsumptionAreaType GetChangedBunkerType(CellValueChangedEventArgs e)
+        private VesselConsumptionAreaType GetChangedConsumptionArea(CellValueChangedEventArgs e)
         {
             var state = new CellChangeState { Owner = this, CellArgs = e };
             return GetConsumptionArea(ref state);
