@@ -200,7 +200,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         {
             VesselBunkerConsumptionItem item = gVesselSub.GetRow(e.RowHandle) as VesselBunkerConsumptionItem;
             if (item == null || VesselData == null) return;
-            if (IsSyncedRow(e))
+            if (IsBackgroundProperty(e))
             {
                 // The missing-value check is skipped for the focused cell while the grid has
                 // keyboard focus, unless an earlier handler already handled it, and it needs
@@ -219,8 +219,8 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 return;
             }
 
-            // Synced rows returned above, so only other rows are compared with the vessel's
-            // original data.
+            // Background requests returned above, so only foreground requests are compared with
+            // the vessel's original data.
             if (!ShouldCompareWithOrigin(e)) return;
             if (ViewModel.VesselDataConsumption == null) return;
             VesselDataBunkerConsumption originVesselConsumption = ViewModel.VesselDataConsumption.GetBunkerConsumption(VesselData.BunkerType);

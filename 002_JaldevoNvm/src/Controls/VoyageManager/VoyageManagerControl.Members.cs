@@ -225,15 +225,6 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 SetBackgroundColor(e, item.WorkConsumption > 0 || mainConsumption.WorkConsumption <= 0);
         }
 
-        /// <summary>
-        /// Background requests get the sync, fixed and missing-value marks; foreground requests
-        /// are compared with the vessel's original data instead.
-        /// </summary>
-        private bool IsSyncedRow(CustomCellAppearanceEventArgs e)
-        {
-            return IsBackgroundProperty(e);
-        }
-
         /// <summary>The second sub row is checked against the stored vessel's second generator fuel.</summary>
         private void SetSecondSubConsumptionCellBackground(CustomCellAppearanceEventArgs e, VesselBunkerConsumptionItem item)
         {
