@@ -387,7 +387,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
                 if (isSyncVisible == true && e.RowHandle == 1)
                 {
-                    SetVisible(e);
+                    HideCellText(e);
                 }
 
                 if (isLowLight == true)

@@ -173,7 +173,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// <summary>
         /// A synced second row shows no values: its text is transparent.
         /// </summary>
-        private void SetVisible(CustomCellAppearanceEventArgs e)
+        private void HideCellText(CustomCellAppearanceEventArgs e)
         {
             e.Result = Brushes.Transparent;
             e.Handled = true;
