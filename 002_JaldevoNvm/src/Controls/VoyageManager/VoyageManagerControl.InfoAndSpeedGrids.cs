@@ -156,7 +156,6 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         private void CeDraftUnitType_Initialized(object sender, EventArgs e)
         {
-            ComboBoxEdit draftUnitTypeEdit = ceDraftUnitType;
             ObservableCollection<UnitViewItem> draftUnitTypeComboItemSource = new ObservableCollection<UnitViewItem>();
             draftUnitTypeComboItemSource.Add(new UnitViewItem
             {
@@ -168,7 +167,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
                 Name = "N00242",
                 Type = UnitType.Meter
             });
-            draftUnitTypeEdit.ItemsSource = draftUnitTypeComboItemSource;
+            ceDraftUnitType.ItemsSource = draftUnitTypeComboItemSource;
         }
 
         private void ComboBoxEdit_PopupClosed(object sender, ClosePopupEventArgs e)
