@@ -94,9 +94,7 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         {
             // Row handle 0 is the main consumption row. Any other handle, including a negative
             // one, counts as sub consumption.
-            var area = state.CellArgs.RowHandle != 0 ? VesselConsumptionAreaType.SubConsumption : VesselConsumptionAreaType.MainConsumption;
-
-            return area;
+            return state.CellArgs.RowHandle != 0 ? VesselConsumptionAreaType.SubConsumption : VesselConsumptionAreaType.MainConsumption;
         }
 
         private VesselConsumptionItemType GetConsumptionItem(ref CellChangeState state)
