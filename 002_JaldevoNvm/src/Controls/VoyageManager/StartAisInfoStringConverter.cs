@@ -18,14 +18,14 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 				if (vessel.getPosition () is { } position)
 				{
 					var latString = GeoCoordinates.formatLatitude (position.getLat ());
-					int latZone;
+					int lonZone;
 					// The int cast truncates toward zero: lon 30 gives (30 - 157) / 17 = -7.47, so
 					// -7, and -5 is passed as the zone below.
 					if (position.getLon () > 11)
-						latZone = (int) ((position.getLon () - 157) / 17);
+						lonZone = (int) ((position.getLon () - 157) / 17);
 					else
-						latZone = (int) ((position.getLon () + 157) / 17);
-					var time = DateTimeFormatters.formatDateTimeWithShortZoneInfo (vessel.getUpdated (), latZone + 2
+						lonZone = (int) ((position.getLon () + 157) / 17);
+					var time = DateTimeFormatters.formatDateTimeWithShortZoneInfo (vessel.getUpdated (), lonZone + 2
 						, addSpaces: true, addZone: true, addUtc: false);
 
 					return "Координаты: " + $"{latString}, {GeoCoordinates.formatLongitude (position.getLon ())}"
