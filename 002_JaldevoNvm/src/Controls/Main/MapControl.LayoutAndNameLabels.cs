@@ -93,7 +93,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			// dropped; a short or malformed line throws.
 			string[] array = NvmCommonResource.ti_25_CountryLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 			var font = new Font(defaultFontFamily, 10f, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
-			Color foreColor = SharedHolder243.IsDarkTheme() ? Color.FromArgb(180, 180, 180) : Color.FromArgb(128, 128, 128);
+			Color foreColor = IsMapSkinBlack() ? Color.FromArgb(180, 180, 180) : Color.FromArgb(128, 128, 128);
 
 			for (int m = 0; m < array.Length; m++)
 			{
@@ -130,7 +130,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			// Uses the same four-field line format as the country label data.
 			string[] array = NvmCommonResource.ti_26_SeaLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 			var font = new Font(defaultFontFamily, 9f, System.Drawing.FontStyle.Bold);
-			Color foreColor = SharedHolder243.IsDarkTheme() ? Color.FromArgb(120, 160, 200) : Color.FromArgb(70, 110, 150);
+			Color foreColor = IsMapSkinBlack() ? Color.FromArgb(120, 160, 200) : Color.FromArgb(70, 110, 150);
 
 			for (int l = 0; l < array.Length; l++)
 			{
