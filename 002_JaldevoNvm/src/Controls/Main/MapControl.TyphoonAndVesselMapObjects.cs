@@ -49,9 +49,9 @@ namespace Jaldevo.Nvm.Controls.Main
                 Typhoon = typhoon;
             }
 
-            public bool HasPointId(string poinId)
+            public bool HasPointId(string pointId)
             {
-                return pointIdMap.TryGetValue(poinId, out _);
+                return pointIdMap.TryGetValue(pointId, out _);
             }
 
             /// <summary>
