@@ -69,9 +69,9 @@ namespace Jaldevo.Nvm.Controls.Main
                     // 9 and UTC+5:30 gives 5.5.
                     var utcOffset = DateTimeOffset.Now.Offset;
                     var utcOffsetHours = utcOffset.TotalHours;
-                    var corvertMetocDatetime = (isCurrent ? DateTime.UtcNow : point.MetocDateTime).ToLocal();
+                    var localMetocDateTime = (isCurrent ? DateTime.UtcNow : point.MetocDateTime).ToLocal();
                     // The current position has no forecast time, so its heading is left empty.
-                    var head = isCurrent ? string.Empty : string.Format(EmbeddedStringTable.Lookup(17926), corvertMetocDatetime);
+                    var head = isCurrent ? string.Empty : string.Format(EmbeddedStringTable.Lookup(17926), localMetocDateTime);
 
                     var url = string.Format(
                         EmbeddedStringTable.Lookup(18006),
