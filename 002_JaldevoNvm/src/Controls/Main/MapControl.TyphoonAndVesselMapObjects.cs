@@ -96,7 +96,7 @@ namespace Jaldevo.Nvm.Controls.Main
             /// </summary>
             public void DrawTyphoon()
             {
-                var lines = new List<(GeoLine GedLine, LineOption LinerOption)>();
+                var lines = new List<(GeoLine GeoLine, LineOption LineOption)>();
                 var points = new List<(GeoPoint GeoPoint, PointOption PointOption)>();
                 var circles = new List<(GeoPoint GeoPoint, CircleOption CircleOption)>();
                 // Kept in the same order as the points list, so that the nth returned point id
