@@ -19,9 +19,6 @@ namespace Jaldevo.Nvm.Controls.Main
     /// </summary>
     public partial class MapControl
     {
-        /// <summary>The voyage data context of the map: the main view model it shows.</summary>
-        private Jaldevo.Nvm.ViewModel.MainVM VDC => ViewModel;
-
         /// <summary>Builds, draws, shows and clears MapControl's map objects.</summary>
         private static class WebMapUtil
         {

@@ -36,20 +36,20 @@ namespace Jaldevo.Nvm.Controls.Main
             if (e.PropertyName == EmbeddedStringTable.Lookup(16523) ||
                 e.PropertyName == EmbeddedStringTable.Lookup(16557))
             {
-                if (voyage.ShowAlways && !VDC.IsRouteHidden)
+                if (voyage.ShowAlways && !ViewModel.IsRouteHidden)
                 {
                     ManageShowRouteAlways();
                 }
 
                 // The selected-voyage redraw takes precedence. Returning here skips the
                 // remaining-route redraw even when the same voyage is also SelectedRouteVoyage.
-                if (VDC.SelectedVoyage == voyage)
+                if (ViewModel.SelectedVoyage == voyage)
                 {
                     ManageSelectVoyageRoute();
                     return;
                 }
 
-                if (VDC.SelectedRouteVoyage == voyage)
+                if (ViewModel.SelectedRouteVoyage == voyage)
                 {
                     ManageRemainVoyageRoute();
                 }
@@ -74,21 +74,21 @@ namespace Jaldevo.Nvm.Controls.Main
             voyageMapObject.Initialize();
 
             // Both the voyage instance and its vessel id must match the current selection.
-            if (voyage == VDC.SelectedVoyage && voyage.VesselId == VDC.SelectedVesselId)
+            if (voyage == ViewModel.SelectedVoyage && voyage.VesselId == ViewModel.SelectedVesselId)
             {
                 if (MDC.IsTrackingMode)
                 {
-                    MoveTo(VDC.SelectedVoyage.CurrentPosition);
+                    MoveTo(ViewModel.SelectedVoyage.CurrentPosition);
                 }
                 ManageSelectVoyageRoute();
             }
 
-            if (voyage == VDC.SelectedRouteVoyage && voyage.VesselId == VDC.SelectedVesselId)
+            if (voyage == ViewModel.SelectedRouteVoyage && voyage.VesselId == ViewModel.SelectedVesselId)
             {
                 ManageRemainVoyageRoute();
             }
 
-            if (voyage.ShowAlways && !VDC.IsRouteHidden)
+            if (voyage.ShowAlways && !ViewModel.IsRouteHidden)
             {
                 ManageShowRouteAlways();
             }
@@ -100,9 +100,9 @@ namespace Jaldevo.Nvm.Controls.Main
             // and leave the old lines on the map.
             webMap.RemoveLineString(selectedVoyageRouteLayerIds);
             selectedVoyageRouteLayerIds.Clear();
-            if (VDC.SelectedVoyage != null)
+            if (ViewModel.SelectedVoyage != null)
             {
-                var voyageMapObject = GetVoyageMapObject(VDC.SelectedVoyage);
+                var voyageMapObject = GetVoyageMapObject(ViewModel.SelectedVoyage);
                 VRC.GetLineStrings(voyageMapObject);
                 selectedVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
                 // The ids now belong to this control's list and are removed on the next redraw.
@@ -131,9 +131,9 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             webMap.RemoveLineString(remainVoyageRouteLayerIds);
             remainVoyageRouteLayerIds.Clear();
-            if (VDC.SelectedRouteVoyage != null)
+            if (ViewModel.SelectedRouteVoyage != null)
             {
-                var voyageMapObject = GetVoyageMapObject(VDC.SelectedRouteVoyage);
+                var voyageMapObject = GetVoyageMapObject(ViewModel.SelectedRouteVoyage);
                 VRC.GetLineStrings(voyageMapObject);
                 remainVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
                 voyageMapObject.LineStringIds.Clear();
@@ -146,7 +146,7 @@ namespace Jaldevo.Nvm.Controls.Main
             showRouteAlwaysLayerIds.Clear();
             // Existing lines are removed even while routes are hidden, so hiding clears them from
             // the map.
-            if (VDC.IsRouteHidden)
+            if (ViewModel.IsRouteHidden)
             {
                 return;
             }
@@ -211,9 +211,9 @@ namespace Jaldevo.Nvm.Controls.Main
                 if (Math.Abs(newSize.Width - mapSize.Width) > 10 ||
                     Math.Abs(newSize.Height - mapSize.Height) > 10)
                 {
-                    if (VDC.Snapshot.IsSnapshotSize)
+                    if (ViewModel.Snapshot.IsSnapshotSize)
                     {
-                        VDC.SnapshotSizeChanged();
+                        ViewModel.SnapshotSizeChanged();
                     }
                 }
             };
@@ -311,16 +311,16 @@ namespace Jaldevo.Nvm.Controls.Main
                 var voyageMapObject = voyageMapObjects.SingleOrDefault(x => x.VesselMapObject.VesselPointId == pointId);
                 // If no map object matches, Voyage is null. The click is then handled as a
                 // selected-voyage click only when nothing is selected.
-                if (voyageMapObject?.Voyage == VDC.SelectedVoyage)
+                if (voyageMapObject?.Voyage == ViewModel.SelectedVoyage)
                 {
                     if (!MDC.IsTrackingMode)
                     {
-                        VDC.StopTracking();
+                        ViewModel.StopTracking();
                     }
                 }
                 else
                 {
-                    VDC.ClickVesselItemCommand(voyageMapObject?.Voyage);
+                    ViewModel.ClickVesselItemCommand(voyageMapObject?.Voyage);
                 }
             }
             finally
@@ -349,7 +349,7 @@ namespace Jaldevo.Nvm.Controls.Main
             {
                 var pt = CLAMC.GetPt(webMap);
                 var position = CLAMC.GetWindowPosition(this, pt, 6, 6);
-                VoyageInfoDialog.ShowInfoDialog(voyageMapObject.Voyage, data, position, true, VDC.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
+                VoyageInfoDialog.ShowInfoDialog(voyageMapObject.Voyage, data, position, true, ViewModel.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
             }
         }
 
