@@ -130,12 +130,6 @@ namespace Jaldevo.Nvm.Controls.Main
             public static bool IsTrackingMode { get; set; }
         }
 
-        /// <summary>Port points.</summary>
-        private static class PMC
-        {
-            public static void OpenPortInfoWindow(PortsMapObject portsMapObject, string pointId) => portsMapObject.OpenPortInfoDialog(pointId);
-        }
-
         /// <summary>Typhoon points.</summary>
         private static class TC
         {

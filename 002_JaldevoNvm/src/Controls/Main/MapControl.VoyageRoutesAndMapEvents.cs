@@ -285,7 +285,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
             if (portsMapObject.HasPortPointId(featureId))
             {
-                PMC.OpenPortInfoWindow(portsMapObject, featureId);
+                portsMapObject.OpenPortInfoDialog(featureId);
                 return;
             }
 
