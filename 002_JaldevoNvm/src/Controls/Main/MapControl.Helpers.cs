@@ -130,12 +130,6 @@ namespace Jaldevo.Nvm.Controls.Main
             public static bool IsTrackingMode { get; set; }
         }
 
-        /// <summary>Typhoon points.</summary>
-        private static class TC
-        {
-            public static void OpenCurrentPositionInfoWindow(TyphoonMapObject typhoonMapObject, string pointId) => typhoonMapObject.OnTyphoonPointClicked(pointId);
-        }
-
         /// <summary>Collects the points of an AIS track: one marker per report and the line through them.</summary>
         private sealed class AisHistoryContext
         {

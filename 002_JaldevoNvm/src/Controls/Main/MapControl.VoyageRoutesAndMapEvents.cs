@@ -292,7 +292,7 @@ namespace Jaldevo.Nvm.Controls.Main
             var typhoon = typhoonMapObjects.SingleOrDefault(x => x.HasPointId(featureId));
             if (typhoon != null)
             {
-                TC.OpenCurrentPositionInfoWindow(typhoon, featureId);
+                typhoon.OnTyphoonPointClicked(featureId);
             }
         }
 
