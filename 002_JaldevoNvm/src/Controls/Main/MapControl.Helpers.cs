@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Windows;
-using System.Windows.Input;
-using Jaldevo.App.Windows;
 using Jaldevo.Geo.Types;
 using Jaldevo.Nvm.Types;
 using Jaldevo.WebMap;
@@ -115,12 +112,6 @@ namespace Jaldevo.Nvm.Controls.Main
                 var reports = VMOMC.Find(voyage)?.CaptainReportMapObject;
                 return reports != null && pointId != null && reports.HasPointId(pointId) ? reports.GetReportByPointId(pointId) : null;
             }
-
-            /// <summary>The mouse position on the map, in map pixels.</summary>
-            public static Point GetPt(WebMapControl webMap) => Mouse.GetPosition(webMap);
-
-            public static WindowPosition GetWindowPosition(MapControl mapControl, Point point, int leftMargin, int topMargin)
-                => mapControl.GetMapWindowPosition(point, leftMargin, topMargin);
         }
 
         /// <summary>Map display state shared by the map parts.</summary>

@@ -347,8 +347,8 @@ namespace Jaldevo.Nvm.Controls.Main
             // Report types other than NoonReport and AisReport open nothing.
             if (data is AisReport)
             {
-                var pt = CLAMC.GetPt(webMap);
-                var position = CLAMC.GetWindowPosition(this, pt, 6, 6);
+                var pt = Mouse.GetPosition(webMap);
+                var position = GetMapWindowPosition(pt, 6, 6);
                 VoyageInfoDialog.ShowInfoDialog(voyageMapObject.Voyage, data, position, true, ViewModel.ChangeRouteVisible, PositionReportClick, VoyageManagerClick, VoyageReportClick, null);
             }
         }
