@@ -104,7 +104,7 @@ namespace Jaldevo.Nvm.Controls.Main
         }
 
         /// <summary>Captain reports shown on the map.</summary>
-        private static class CLAMC
+        private static class CaptainReportLookup
         {
             /// <summary>The report drawn as pointId on the voyage's map object, or null.</summary>
             public static CaptainReport GetCaptainReport(Voyage voyage, string pointId)

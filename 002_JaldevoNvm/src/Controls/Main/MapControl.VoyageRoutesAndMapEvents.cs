@@ -331,7 +331,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
         private void OnCaptainReportClicked(VoyageMapObject voyageMapObject, string pointId)
         {
-            var data = CLAMC.GetCaptainReport(voyageMapObject.Voyage, pointId);
+            var data = CaptainReportLookup.GetCaptainReport(voyageMapObject.Voyage, pointId);
             if (data is NoonReport b)
             {
                 var report = b;
