@@ -73,7 +73,7 @@ namespace Jaldevo.Nvm.Controls.Main
         }
 
         /// <summary>Voyage map objects: makes them and remembers which belongs to which voyage.</summary>
-        private static class VMOMC
+        private static class VoyageMapObjectRegistry
         {
             private static readonly ConditionalWeakTable<Voyage, VoyageMapObject> made = new ConditionalWeakTable<Voyage, VoyageMapObject>();
 
@@ -109,7 +109,7 @@ namespace Jaldevo.Nvm.Controls.Main
             /// <summary>The report drawn as pointId on the voyage's map object, or null.</summary>
             public static CaptainReport GetCaptainReport(Voyage voyage, string pointId)
             {
-                var reports = VMOMC.Find(voyage)?.CaptainReportMapObject;
+                var reports = VoyageMapObjectRegistry.Find(voyage)?.CaptainReportMapObject;
                 return reports != null && pointId != null && reports.HasPointId(pointId) ? reports.GetReportByPointId(pointId) : null;
             }
         }

@@ -122,7 +122,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 return voyageMapObject;
             }
             
-            voyageMapObject = VMOMC.MakeVoyageMapObject(webMap, voyage);
+            voyageMapObject = VoyageMapObjectRegistry.MakeVoyageMapObject(webMap, voyage);
             voyageMapObjects.Add(voyageMapObject);
             return voyageMapObject;
         }
