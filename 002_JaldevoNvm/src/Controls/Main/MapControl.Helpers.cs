@@ -91,7 +91,7 @@ namespace Jaldevo.Nvm.Controls.Main
         }
 
         /// <summary>Route lines of voyages.</summary>
-        private static class VRC
+        private static class VoyageRouteDrawer
         {
             /// <summary>Draws the voyage's route and puts the ids of the drawn layers into LineStringIds.</summary>
             public static void GetLineStrings(VoyageMapObject voyageMapObject)

@@ -72,7 +72,7 @@ namespace Jaldevo.Nvm.Controls.Main
             public List<string> LayerIds { get; private set; } = new List<string>();
 
             /// <summary>
-            /// Ids of the route layers last drawn for this voyage (filled by VRC.GetLineStrings).
+            /// Ids of the route layers last drawn for this voyage (filled by VoyageRouteDrawer.GetLineStrings).
             /// </summary>
             public List<string> LineStringIds { get; } = new List<string>();
 

@@ -103,7 +103,7 @@ namespace Jaldevo.Nvm.Controls.Main
             if (ViewModel.SelectedVoyage != null)
             {
                 var voyageMapObject = GetVoyageMapObject(ViewModel.SelectedVoyage);
-                VRC.GetLineStrings(voyageMapObject);
+                VoyageRouteDrawer.GetLineStrings(voyageMapObject);
                 selectedVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
                 // The ids now belong to this control's list and are removed on the next redraw.
                 // Clearing the map object's list means the next GetLineStrings call starts from an
@@ -134,7 +134,7 @@ namespace Jaldevo.Nvm.Controls.Main
             if (ViewModel.SelectedRouteVoyage != null)
             {
                 var voyageMapObject = GetVoyageMapObject(ViewModel.SelectedRouteVoyage);
-                VRC.GetLineStrings(voyageMapObject);
+                VoyageRouteDrawer.GetLineStrings(voyageMapObject);
                 remainVoyageRouteLayerIds.AddRange(voyageMapObject.LineStringIds);
                 voyageMapObject.LineStringIds.Clear();
             }
@@ -159,7 +159,7 @@ namespace Jaldevo.Nvm.Controls.Main
             }
 
             var voyageMapObject = GetVoyageMapObject(voyage);
-            VRC.GetLineStrings(voyageMapObject);
+            VoyageRouteDrawer.GetLineStrings(voyageMapObject);
             showRouteAlwaysLayerIds.AddRange(voyageMapObject.LineStringIds);
             voyageMapObject.LineStringIds.Clear();
         }
