@@ -115,7 +115,7 @@ namespace Jaldevo.Nvm.Controls.Main
         }
 
         /// <summary>Map display state shared by the map parts.</summary>
-        private static class MDC
+        private static class MapDisplayState
         {
             /// <summary>Whether the map follows the selected vessel.</summary>
             public static bool IsTrackingMode { get; set; }

@@ -76,7 +76,7 @@ namespace Jaldevo.Nvm.Controls.Main
             // Both the voyage instance and its vessel id must match the current selection.
             if (voyage == ViewModel.SelectedVoyage && voyage.VesselId == ViewModel.SelectedVesselId)
             {
-                if (MDC.IsTrackingMode)
+                if (MapDisplayState.IsTrackingMode)
                 {
                     MoveTo(ViewModel.SelectedVoyage.CurrentPosition);
                 }
@@ -313,7 +313,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 // selected-voyage click only when nothing is selected.
                 if (voyageMapObject?.Voyage == ViewModel.SelectedVoyage)
                 {
-                    if (!MDC.IsTrackingMode)
+                    if (!MapDisplayState.IsTrackingMode)
                     {
                         ViewModel.StopTracking();
                     }
