@@ -332,9 +332,8 @@ namespace Jaldevo.Nvm.Controls.Main
         private void OnCaptainReportClicked(VoyageMapObject voyageMapObject, string pointId)
         {
             var data = CaptainReportLookup.GetCaptainReport(voyageMapObject.Voyage, pointId);
-            if (data is NoonReport b)
+            if (data is NoonReport report)
             {
-                var report = b;
                 var dialog = DialogMaker.Make<CaptainReportDialog>(voyageMapObject.Voyage, report);
                 dialog.Owner = Window.GetWindow(this);
                 // Clear any cursor override before the modal dialog opens, so the override does
