@@ -322,11 +322,10 @@ namespace Jaldevo.Nvm.Controls.Main
             b.Source = nameof(MainWindow);
             b.Mode = BindingMode.OneWay;
 
-            Binding a = b;
             // Activated and Deactivated share this handler, so IsActive decides the popup state
             // each time.
             if (parentWindow != null && parentWindow.IsActive)
-                puForecastTime.SetBinding(Popup.IsOpenProperty, a);
+                puForecastTime.SetBinding(Popup.IsOpenProperty, b);
             else
                 puForecastTime.IsOpen = true;
             #endregion
