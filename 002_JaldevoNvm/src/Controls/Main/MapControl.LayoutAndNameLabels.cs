@@ -91,16 +91,16 @@ namespace Jaldevo.Nvm.Controls.Main
 			// Each line holds four comma-separated fields: columns 1 and 0 go to GeoPoint in that
 			// order, column 2 is the label text and column 3 the zoom level. Blank lines are
 			// dropped; a short or malformed line throws.
-			string[] array = NvmCommonResource.ti_25_CountryLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			string[] lines = NvmCommonResource.ti_25_CountryLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 			var font = new Font(defaultFontFamily, 10f, System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic);
 			Color foreColor = IsMapSkinBlack() ? Color.FromArgb(180, 180, 180) : Color.FromArgb(128, 128, 128);
 
-			for (int m = 0; m < array.Length; m++)
+			for (int i = 0; i < lines.Length; i++)
 			{
-				string[] array2 = array[m].Split(',');
-				int zoomLevel = int.Parse(array2[3]);
-				var position = new GeoPoint(double.Parse(array2[1], CultureInfo.InvariantCulture), double.Parse(array2[0], CultureInfo.InvariantCulture));
-				var pointOption = new PointOption(0d, null, null, IconType.Triangle, array2[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
+				string[] fields = lines[i].Split(',');
+				int zoomLevel = int.Parse(fields[3]);
+				var position = new GeoPoint(double.Parse(fields[1], CultureInfo.InvariantCulture), double.Parse(fields[0], CultureInfo.InvariantCulture));
+				var pointOption = new PointOption(0d, null, null, IconType.Triangle, fields[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
 
 				if (dictionary.TryGetValue(zoomLevel, out var val))
 				{
@@ -128,16 +128,16 @@ namespace Jaldevo.Nvm.Controls.Main
 		{
 			var dictionary = new Dictionary<int, List<(GeoPoint Point, PointOption Option)>>();
 			// Uses the same four-field line format as the country label data.
-			string[] array = NvmCommonResource.ti_26_SeaLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			string[] lines = NvmCommonResource.ti_26_SeaLabelData.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 			var font = new Font(defaultFontFamily, 9f, System.Drawing.FontStyle.Bold);
 			Color foreColor = IsMapSkinBlack() ? Color.FromArgb(120, 160, 200) : Color.FromArgb(70, 110, 150);
 
-			for (int l = 0; l < array.Length; l++)
+			for (int i = 0; i < lines.Length; i++)
 			{
-				string[] array2 = array[l].Split(',');
-				int zoomLevel = int.Parse(array2[3]);
-				var position = new GeoPoint(double.Parse(array2[1], CultureInfo.InvariantCulture), double.Parse(array2[0], CultureInfo.InvariantCulture));
-				var pointOption = new PointOption(0d, null, null, IconType.Triangle, array2[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
+				string[] fields = lines[i].Split(',');
+				int zoomLevel = int.Parse(fields[3]);
+				var position = new GeoPoint(double.Parse(fields[1], CultureInfo.InvariantCulture), double.Parse(fields[0], CultureInfo.InvariantCulture));
+				var pointOption = new PointOption(0d, null, null, IconType.Triangle, fields[2], TitleAlignment.Start, foreColor, font, false, true, 0d, false, true);
 
 				if (dictionary.TryGetValue(zoomLevel, out var val))
 				{
