@@ -185,7 +185,7 @@ namespace Jaldevo.Nvm.Controls.Main
 		/// Detaches the handler from each voyage; removing a handler that was never attached does
 		/// nothing.
 		/// </summary>
-		private void SubscribeVoyagePropertyChangesWeak(IList<Voyage> voyageList)
+		private void UnsubscribeVoyagePropertyChanges(IList<Voyage> voyageList)
 		{
 			foreach (var voyage in voyageList)
 			{
