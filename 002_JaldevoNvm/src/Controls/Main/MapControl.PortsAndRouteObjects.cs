@@ -167,7 +167,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 var portsGroup = new SortedList<int, List<Port>>();
                 foreach (var port in Config.Ports)
                 {
-                    if ((int)port.GetPortCategoryCode() != (int)PortCategoryCode.Port)
+                    if (port.GetPortCategoryCode() != PortCategoryCode.Port)
                         continue;
 
                     var zoomLevel = majorPortNames.Contains(port.PortName) ? (int)ExtraZoomLevel.MajorPortCode : port.GetNvmZoomLevel();
