@@ -275,7 +275,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			this.ViewModel.VoyagesAdded -= this.OnVoyageListChanged;
 			this.ViewModel.VoyagesRemoved -= this.OnVoyageListChanged;
 			this.ViewModel.TyphoonList.CollectionChanged -= this.OnTyphoonListChanged;
-			((INotifyPropertyChanged)this.ViewModel).PropertyChanged -= this.OnViewModelPropertyChanged;
+			this.ViewModel.PropertyChanged -= this.OnViewModelPropertyChanged;
 			this.typhoonReloadTimer.Tick -= this.OnTyphoonReloadTimerFired;
 			this.icelineReloadTimer.Tick -= this.OnIcelineReloadTimerFired;
 			this.typhoonPositionCalcTimer.Tick -= this.OnTyphoonPositionCalcTimerFired;
