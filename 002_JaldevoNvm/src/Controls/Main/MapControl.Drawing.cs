@@ -83,21 +83,16 @@ namespace Jaldevo.Nvm.Controls.Main
 
 		private void DrawAisHistory()
 		{
-			string labelId = default(string);
-			List<string> labelIds = default(List<string>);
-			int pointCount = default(int);
-			LineOption lineOption = default(LineOption);
-			string polylineId = default(string);
 			AisHistoryContext context = new AisHistoryContext();
 			context.geoPoints = new List<GeoPoint>();
 			context.aisPointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
 			this.ViewModel.AisHistoryPoints.ForEach(new Action<AisReport>(context.AddAisTrack));
 			// Layer ids are only appended here. RemoveAisHistory is what clears them along with
 			// the id-to-report map, so calling this twice without it keeps both sets on the map.
-			labelId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
+			string labelId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
 			this.aisHistoryLayerIds.Add(labelId);
-			labelIds = this.webMap.AddPoints(labelId, context.aisPointTuples);
-			for (pointCount = 0; pointCount < this.ViewModel.AisHistoryPoints.Count; pointCount++)
+			List<string> labelIds = this.webMap.AddPoints(labelId, context.aisPointTuples);
+			for (int pointCount = 0; pointCount < this.ViewModel.AisHistoryPoints.Count; pointCount++)
 			{
 				AisReport report = this.ViewModel.AisHistoryPoints[pointCount];
 				// Reports and returned ids are matched by index, so AddAisTrack must add exactly
@@ -110,8 +105,8 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				// The track line contrasts with the skin: light gray on black, black otherwise.
 				Color lineColor = (MapControl.IsMapSkinBlack() ? Color.LightGray : Color.Black);
-				lineOption = new LineOption(2, lineColor, LineStyle.Solid, 0);
-				polylineId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, false);
+				LineOption lineOption = new LineOption(2, lineColor, LineStyle.Solid, 0);
+				string polylineId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, false);
 				this.aisHistoryLayerIds.Add(polylineId);
 				this.webMap.AddPolyline(polylineId, context.geoPoints, lineOption);
 			}
