@@ -89,16 +89,16 @@ namespace Jaldevo.Nvm.Controls.Main
 			this.ViewModel.AisHistoryPoints.ForEach(new Action<AisReport>(context.AddAisTrack));
 			// Layer ids are only appended here. RemoveAisHistory is what clears them along with
 			// the id-to-report map, so calling this twice without it keeps both sets on the map.
-			string labelId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
-			this.aisHistoryLayerIds.Add(labelId);
-			List<string> labelIds = this.webMap.AddPoints(labelId, context.aisPointTuples);
-			for (int pointCount = 0; pointCount < this.ViewModel.AisHistoryPoints.Count; pointCount++)
+			string pointLayerId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
+			this.aisHistoryLayerIds.Add(pointLayerId);
+			List<string> pointIds = this.webMap.AddPoints(pointLayerId, context.aisPointTuples);
+			for (int i = 0; i < this.ViewModel.AisHistoryPoints.Count; i++)
 			{
-				AisReport report = this.ViewModel.AisHistoryPoints[pointCount];
+				AisReport report = this.ViewModel.AisHistoryPoints[i];
 				// Reports and returned ids are matched by index, so AddAisTrack must add exactly
 				// one point per report and AddPoints must return ids in the same order. Fewer ids
 				// than reports makes this indexing throw.
-				this.aisHistoryPointIdMap.Add(labelIds[pointCount], report);
+				this.aisHistoryPointIdMap.Add(pointIds[i], report);
 			}
 			// A polyline needs at least two points, so a single report draws only its marker.
 			if (context.geoPoints.Count > 1)
@@ -106,9 +106,9 @@ namespace Jaldevo.Nvm.Controls.Main
 				// The track line contrasts with the skin: light gray on black, black otherwise.
 				Color lineColor = (MapControl.IsMapSkinBlack() ? Color.LightGray : Color.Black);
 				LineOption lineOption = new LineOption(2, lineColor, LineStyle.Solid, 0);
-				string polylineId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, false);
-				this.aisHistoryLayerIds.Add(polylineId);
-				this.webMap.AddPolyline(polylineId, context.geoPoints, lineOption);
+				string lineLayerId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, false);
+				this.aisHistoryLayerIds.Add(lineLayerId);
+				this.webMap.AddPolyline(lineLayerId, context.geoPoints, lineOption);
 			}
 		}
 
