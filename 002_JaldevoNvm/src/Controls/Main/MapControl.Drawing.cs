@@ -115,10 +115,7 @@ namespace Jaldevo.Nvm.Controls.Main
 		private void DrawWeather()
 		{
 			this.webMap.SetRadarVisibility(false);
-			Label lblForecastTime = this.lblForecastTime;
-			string text = "fh 1";
-			DateTime time = this.ViewModel.ForecastResult.Time;
-			lblForecastTime.Content = text + time.ToDateString();
+			this.lblForecastTime.Content = "fh 1" + this.ViewModel.ForecastResult.Time.ToDateString();
 			this.webMap.ViewWeatherObjects(this.ViewModel.ForecastResult.WeatherInfos);
 		}
 
