@@ -194,13 +194,11 @@ namespace Jaldevo.Nvm.Controls.Main
 
 		private void DrawLoadLineZone(LoadLineZone loadLineZone)
 		{
-			string polygonLayerId = default(string);
-			string labelLayerId = default(string);
 			LoadLineZoneContext context = new LoadLineZoneContext();
 			context.polygonTuples = new List<Tuple<PolyData, PolygonOption>>();
 			context.lablePointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
-			polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
-			labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
+			string polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
+			string labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
 			loadLineZone.PolyDatas.For(new Action<PolyData>(context.AddPolygon));
 			// Both ids are recorded before drawing, and each call adds two new layers per zone to
 			// loadLineZoneLayerIds.
