@@ -196,7 +196,7 @@ namespace Jaldevo.Nvm.Controls.Main
 		{
 			LoadLineZoneContext context = new LoadLineZoneContext();
 			context.polygonTuples = new List<Tuple<PolyData, PolygonOption>>();
-			context.lablePointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
+			context.labelPointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
 			string polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
 			string labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
 			loadLineZone.PolyDatas.For(new Action<PolyData>(context.AddPolygon));
@@ -209,7 +209,7 @@ namespace Jaldevo.Nvm.Controls.Main
 				p.Labels.ForEach(new Action<PolyDataLabel>(context.AddPolygonLabel));
 			});
 			this.webMap.AddPolygons(polygonLayerId, context.polygonTuples);
-			this.webMap.AddPoints(labelLayerId, context.lablePointTuples);
+			this.webMap.AddPoints(labelLayerId, context.labelPointTuples);
 		}
 
 		private void DrawVoyageVessels(List<Voyage> voyages)

@@ -144,11 +144,11 @@ namespace Jaldevo.Nvm.Controls.Main
             private static readonly PointOption labelOption = new PointOption(0, null, null, IconType.Triangle, string.Empty, TitleAlignment.CENTER, Color.FromArgb(70, 110, 150), null, false, true, 0, false, true);
 
             public List<Tuple<PolyData, PolygonOption>> polygonTuples;
-            public List<(GeoPoint, PointOption)> lablePointTuples;
+            public List<(GeoPoint, PointOption)> labelPointTuples;
 
             public void AddPolygon(PolyData polyData) => polygonTuples.Add(Tuple.Create(polyData, polygonOption.NewPolygonOption(polyData.Name)));
 
-            public void AddPolygonLabel(PolyDataLabel label) => lablePointTuples.Add((new GeoPoint(label.Latitude, label.Longitude), labelOption.NewPointOption(label.Text)));
+            public void AddPolygonLabel(PolyDataLabel label) => labelPointTuples.Add((new GeoPoint(label.Latitude, label.Longitude), labelOption.NewPointOption(label.Text)));
         }
     }
 }
