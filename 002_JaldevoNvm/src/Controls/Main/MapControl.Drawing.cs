@@ -217,14 +217,11 @@ namespace Jaldevo.Nvm.Controls.Main
 			// The layer id is created on the first call and reused afterwards. ClearVoyages
 			// removes the image but keeps this id, so later draws go back onto the same layer.
 			this.voyageVesselsLayerId = (this.voyageVesselsLayerId ?? this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, !this.ViewModel.ShowDependantsAlways, true, false));
-			using (List<Voyage>.Enumerator enumerator = voyages.GetEnumerator())
+			foreach (Voyage voyage in voyages)
 			{
-				while (enumerator.MoveNext())
-				{
-					VesselMapObject vesselMapObject = this.GetVoyageMapObject(enumerator.Current).VesselMapObject;
-					vesselMapObject.LayerId = this.voyageVesselsLayerId;
-					vesselMapObject.DrawVessel();
-				}
+				VesselMapObject vesselMapObject = this.GetVoyageMapObject(voyage).VesselMapObject;
+				vesselMapObject.LayerId = this.voyageVesselsLayerId;
+				vesselMapObject.DrawVessel();
 			}
 		}
 
