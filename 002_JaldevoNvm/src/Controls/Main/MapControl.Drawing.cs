@@ -29,7 +29,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			// Half-transparent arrow (alpha 128 of 255) that contrasts with the skin: white on the
 			// black skin, black otherwise.
 			Color arrowColor = ((!MapControl.IsMapSkinBlack()) ? Color.FromArgb(128, 0, 0, 0) : Color.FromArgb(128, 255, 255, 255));
-			this.aisVesselMapObject = new VesselMapObject(this.webMap, position, null, null, new int?(angle), vesselName, NvmModel.Extensions.ColorExtension.GetLabelColor(arrowColor), false, null, null);
+			this.aisVesselMapObject = new VesselMapObject(this.webMap, position, null, null, angle, vesselName, NvmModel.Extensions.ColorExtension.GetLabelColor(arrowColor), false, null, null);
 			this.aisVesselMapObject.LayerId = this.webMap.GetStringIdString(KeyNames.VoyageVesselLayer, 0, true, true, false);
 			this.aisVesselMapObject.DrawVessel();
 		}
@@ -60,7 +60,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			if (hasReportPoint)
 			{
 				Color targetLineColor = UserSettings.Instance.MapOption.TargetLineColor;
-				pointTuples.Add(new ValueTuple<GeoPoint, PointOption>(position, new PointOption(255, new Color?(targetLineColor), new Color?(UserSettings.Instance.MapOption.TargetIconBorderColor), IconType.SolidFlag, title, TitleAlignment.TopCenter, new Color?(UserSettings.Instance.MapOption.TargetIconBorderColor), null, false, true, 5, true, true)));
+				pointTuples.Add(new ValueTuple<GeoPoint, PointOption>(position, new PointOption(255, targetLineColor, UserSettings.Instance.MapOption.TargetIconBorderColor, IconType.SolidFlag, title, TitleAlignment.TopCenter, UserSettings.Instance.MapOption.TargetIconBorderColor, null, false, true, 5, true, true)));
 			}
 			this.targetLayerId = this.webMap.GetStringIdString(KeyNames.TargetLayer, 0, true, true, false);
 			this.webMap.AddPoints(this.targetLayerId, pointTuples);
@@ -140,9 +140,9 @@ namespace Jaldevo.Nvm.Controls.Main
 			}
 			Color icelineColor = this.ViewModel.IceLineInfo.GetColor().GetLineColor();
 			Color dangerColor = "#33FF0000".GetColorByString(null);
-			string dangerSeaIconLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceArea, new Color?(dangerColor), KeyNames.IceDangerSeaIconLayer, 3);
+			string dangerSeaIconLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceArea, dangerColor, KeyNames.IceDangerSeaIconLayer, 3);
 			this.seaIceLayerIds.Add(dangerSeaIconLayerId);
-			string icelineLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceLine, new Color?(icelineColor), KeyNames.IceLineLayer, 3);
+			string icelineLayerId = this.webMap.ViewIceDataMapObjects(this.ViewModel.IceLineInfo.IceLine, icelineColor, KeyNames.IceLineLayer, 3);
 			this.seaIceLayerIds.Add(icelineLayerId);
 		}
 
@@ -157,7 +157,7 @@ namespace Jaldevo.Nvm.Controls.Main
 				return;
 			}
 			Color contourColor = (MapControl.IsMapSkinBlack() ? KnownColor.White.ColorStructure() : KnownColor.Black.ColorStructure());
-			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.OceanDepthData, new Color?(contourColor), null, 3);
+			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.OceanDepthData, contourColor, null, 3);
 		}
 
 		private static bool IsMapSkinBlack()
@@ -227,7 +227,7 @@ namespace Jaldevo.Nvm.Controls.Main
 
 		private void DrawPgnTooltipBlock()
 		{
-			this.webMap.ViewIceDataMapObjects(LocalizedText.PgnTooltipBlockData, new Color?(Color.Transparent), null, 10);
+			this.webMap.ViewIceDataMapObjects(LocalizedText.PgnTooltipBlockData, Color.Transparent, null, 10);
 		}
 
 		private void RemoveAnchorZone()
