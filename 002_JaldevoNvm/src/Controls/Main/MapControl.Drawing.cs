@@ -51,16 +51,16 @@ namespace Jaldevo.Nvm.Controls.Main
 			// The previous target is removed first. Otherwise its layer id would be overwritten
 			// and that layer could no longer be removed.
 			this.RemoveTargetPoint();
-			List<ValueTuple<GeoPoint, PointOption>> pointTuples = new List<ValueTuple<GeoPoint, PointOption>>
+			List<(GeoPoint, PointOption)> pointTuples = new List<(GeoPoint, PointOption)>
 			{
-				new ValueTuple<GeoPoint, PointOption>(position, new PointOption(5, null, null, IconType.Round, "", TitleAlignment.TopCenter, null, null, false, true, 5, true, true))
+				(position, new PointOption(5, null, null, IconType.Round, "", TitleAlignment.TopCenter, null, null, false, true, 5, true, true))
 			};
 			// A report point adds a second point at the same position: a titled flag drawn over
 			// the round marker.
 			if (hasReportPoint)
 			{
 				Color targetLineColor = UserSettings.Instance.MapOption.TargetLineColor;
-				pointTuples.Add(new ValueTuple<GeoPoint, PointOption>(position, new PointOption(255, targetLineColor, UserSettings.Instance.MapOption.TargetIconBorderColor, IconType.SolidFlag, title, TitleAlignment.TopCenter, UserSettings.Instance.MapOption.TargetIconBorderColor, null, false, true, 5, true, true)));
+				pointTuples.Add((position, new PointOption(255, targetLineColor, UserSettings.Instance.MapOption.TargetIconBorderColor, IconType.SolidFlag, title, TitleAlignment.TopCenter, UserSettings.Instance.MapOption.TargetIconBorderColor, null, false, true, 5, true, true)));
 			}
 			this.targetLayerId = this.webMap.GetStringIdString(KeyNames.TargetLayer, 0, true, true, false);
 			this.webMap.AddPoints(this.targetLayerId, pointTuples);
@@ -85,7 +85,7 @@ namespace Jaldevo.Nvm.Controls.Main
 		{
 			AisHistoryContext context = new AisHistoryContext();
 			context.geoPoints = new List<GeoPoint>();
-			context.aisPointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
+			context.aisPointTuples = new List<(GeoPoint, PointOption)>();
 			this.ViewModel.AisHistoryPoints.ForEach(new Action<AisReport>(context.AddAisTrack));
 			// Layer ids are only appended here. RemoveAisHistory is what clears them along with
 			// the id-to-report map, so calling this twice without it keeps both sets on the map.
@@ -196,7 +196,7 @@ namespace Jaldevo.Nvm.Controls.Main
 		{
 			LoadLineZoneContext context = new LoadLineZoneContext();
 			context.polygonTuples = new List<Tuple<PolyData, PolygonOption>>();
-			context.labelPointTuples = new List<ValueTuple<GeoPoint, PointOption>>();
+			context.labelPointTuples = new List<(GeoPoint, PointOption)>();
 			string polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
 			string labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
 			loadLineZone.PolyDatas.For(new Action<PolyData>(context.AddPolygon));
