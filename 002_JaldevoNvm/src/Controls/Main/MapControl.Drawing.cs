@@ -86,7 +86,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			AisHistoryContext context = new AisHistoryContext();
 			context.geoPoints = new List<GeoPoint>();
 			context.aisPointTuples = new List<(GeoPoint, PointOption)>();
-			this.ViewModel.AisHistoryPoints.ForEach(new Action<AisReport>(context.AddAisTrack));
+			this.ViewModel.AisHistoryPoints.ForEach(context.AddAisTrack);
 			// Layer ids are only appended here. RemoveAisHistory is what clears them along with
 			// the id-to-report map, so calling this twice without it keeps both sets on the map.
 			string pointLayerId = this.webMap.GetStringIdString(KeyNames.AisHistoryLayer, 0, true, true, true);
@@ -199,14 +199,14 @@ namespace Jaldevo.Nvm.Controls.Main
 			context.labelPointTuples = new List<(GeoPoint, PointOption)>();
 			string polygonLayerId = this.webMap.GetStringIdString(KeyNames.PolygonLayer, 0, true, true, false);
 			string labelLayerId = this.webMap.GetStringIdString(KeyNames.LabelLayer, 0, true, true, false);
-			loadLineZone.PolyDatas.For(new Action<PolyData>(context.AddPolygon));
+			loadLineZone.PolyDatas.For(context.AddPolygon);
 			// Both ids are recorded before drawing, and each call adds two new layers per zone to
 			// loadLineZoneLayerIds.
 			this.loadLineZoneLayerIds.Add(polygonLayerId);
 			this.loadLineZoneLayerIds.Add(labelLayerId);
 			loadLineZone.PolyDatas.ForEach(delegate(PolyData p)
 			{
-				p.Labels.ForEach(new Action<PolyDataLabel>(context.AddPolygonLabel));
+				p.Labels.ForEach(context.AddPolygonLabel);
 			});
 			this.webMap.AddPolygons(polygonLayerId, context.polygonTuples);
 			this.webMap.AddPoints(labelLayerId, context.labelPointTuples);
