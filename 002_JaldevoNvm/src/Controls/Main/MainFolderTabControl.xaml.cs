@@ -455,23 +455,23 @@ namespace Jaldevo.Nvm.Controls.Main
 
             if (sourceVoyage is not null)
             {
-                var newKey = this.ViewModel.GetCopiedVoyageName(sourceVoyage);
+                var newName = this.ViewModel.GetCopiedVoyageName(sourceVoyage);
                 bool nameExists;
 
                 // The prompt repeats, filled with the last entry, until the name is free. Cancel
                 // returns null and aborts without duplicating.
                 do
                 {
-                    newKey = GeneralTextInputDialog.GetInput("복제된 항차 명칭", "항차 명칭 입력", newKey, Window.GetWindow(this));
-                    if (newKey is null) { return; } // 취소
-                    nameExists = this.ViewModel.NameExists(newKey);
+                    newName = GeneralTextInputDialog.GetInput("복제된 항차 명칭", "항차 명칭 입력", newName, Window.GetWindow(this));
+                    if (newName is null) { return; } // 취소
+                    nameExists = this.ViewModel.NameExists(newName);
                     if (nameExists)
                     {
                         this.ShowMessageBox("이름이 중복되었습니다.");
                     }
                 } while (nameExists);
 
-                this.ViewModel.DuplicateVoyage(sourceVoyage, newKey);
+                this.ViewModel.DuplicateVoyage(sourceVoyage, newName);
             }
         }
 
