@@ -47,7 +47,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			Content = grid;
 		}
 
-		private void OnMapPropertyChanged(object sender, PropertyChangedEventArgs e)
+		private void OnFreeRouteDialogPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
 			// IsPortsOn drives the country layer and returns early; property names other than
 			// these two are ignored.

@@ -96,7 +96,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 return;
 
             freeRouteDialog.Closed -= OnFreeRouteReset;
-            freeRouteDialog.PropertyChanged -= OnMapPropertyChanged;
+            freeRouteDialog.PropertyChanged -= OnFreeRouteDialogPropertyChanged;
         }
 
         private void RemoveWebMapHandlers()

@@ -264,7 +264,7 @@ namespace Jaldevo.Nvm.Controls.Main
                 };
                 freeRouteDialog.Closed += OnFreeRouteReset;
                 // The Ports and Ship switches of the dialog show or hide the country names and the vessel.
-                freeRouteDialog.PropertyChanged += OnMapPropertyChanged;
+                freeRouteDialog.PropertyChanged += OnFreeRouteDialogPropertyChanged;
                 freeRouteDialog.WindowClosed += (sender, e) =>
                 {
                     webMap.ClearFreeRouteCollection();
