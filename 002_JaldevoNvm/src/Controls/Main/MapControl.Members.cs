@@ -357,7 +357,7 @@ namespace Jaldevo.Nvm.Controls.Main
         /// <summary>
         /// A point of the map (browser) surface in screen coordinates.
         /// </summary>
-        private Point BtoS(double x, double y)
+        private Point BrowserToScreen(double x, double y)
         {
             return PointToScreen(new Point(x, y));
         }

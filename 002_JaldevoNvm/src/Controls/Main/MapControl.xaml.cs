@@ -366,7 +366,7 @@ namespace Jaldevo.Nvm.Controls.Main
         public WindowPosition GetMapWindowPosition(Point point, int leftMargin, int topMargin)
         {
             // The margins are added after conversion, so they shift the converted point.
-            Point p = this.BtoS(point.X, point.Y);
+            Point p = this.BrowserToScreen(point.X, point.Y);
             p.X += leftMargin;
             p.Y += topMargin;
 
@@ -418,7 +418,7 @@ namespace Jaldevo.Nvm.Controls.Main
             VesselDetailWindow.CloseWindow();
             CaptionPopup.ShowPopup();
 
-            Point point = this.BtoS(0, 0);
+            Point point = this.BrowserToScreen(0, 0);
             WindowPosition position = this.GetWindow().GetWindowPosition(point, WindowPositionType.Upper);
             DateTime? completedDate = voyage.CompletedDate;
             if (completedDate.HasValue)
