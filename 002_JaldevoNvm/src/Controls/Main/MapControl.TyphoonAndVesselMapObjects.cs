@@ -194,17 +194,17 @@ namespace Jaldevo.Nvm.Controls.Main
                 // Suffix with the UTC offset. TotalHours carries the sign and Minutes is made
                 // positive. For example, UTC-3:30 gives -3.5 and 30.
                 var diff = DateTimeOffset.Now.Offset;
-                var timeSpan = string.Format(EmbeddedStringTable.Lookup(17789), diff.TotalHours, Math.Abs(diff.Minutes));
+                var utcOffsetSuffix = string.Format(EmbeddedStringTable.Lookup(17789), diff.TotalHours, Math.Abs(diff.Minutes));
 
                 if (isCurrent)
                 {
                     // The current title shows the present UTC time, not the time of the point.
-                    return string.Format(EmbeddedStringTable.Lookup(23869), point.Name, point.Level, DateTime.UtcNow) + timeSpan;
+                    return string.Format(EmbeddedStringTable.Lookup(23869), point.Name, point.Level, DateTime.UtcNow) + utcOffsetSuffix;
                 }
                 else
                 {
                     var metocDateTime = point.MetocDateTime;
-                    return string.Format(EmbeddedStringTable.Lookup(17558), metocDateTime.ToLocalTime()) + timeSpan;
+                    return string.Format(EmbeddedStringTable.Lookup(17558), metocDateTime.ToLocalTime()) + utcOffsetSuffix;
                 }
             }
 
