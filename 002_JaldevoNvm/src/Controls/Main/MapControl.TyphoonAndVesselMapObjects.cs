@@ -137,9 +137,9 @@ namespace Jaldevo.Nvm.Controls.Main
                 {
                     var titleIcon = Typhoon.CurrentPoint.Latitude > 0 ? IconType.TyphoonForecast : IconType.Typhoon;
                     var currentPoint = Typhoon.TyphoonPoints[Typhoon.CurrentIndex];
-                    var titleStyle = GetTyphoonTitle(currentPoint, true);
+                    var titleText = GetTyphoonTitle(currentPoint, true);
                     var titleColor = WebMapControlEnvironment.BlueColor;
-                    var titleOption = WebMapControlEnvironment.CreatePointOption(0, default(Color?), default(Color?), titleIcon, titleStyle, TitleAlignment.LeftTop, titleColor, font, false, true, 0, true, true);
+                    var titleOption = WebMapControlEnvironment.CreatePointOption(0, default(Color?), default(Color?), titleIcon, titleText, TitleAlignment.LeftTop, titleColor, font, false, true, 0, true, true);
                     // The wind circle radius is WindSpeed / 10. For example, a WindSpeed of 350
                     // gives 35.
                     var windOption = WebMapControlEnvironment.CreateCircleOption(3, GetTyphoonColor(currentPoint.Level), LineStyle.Dash, 0, (double)currentPoint.WindSpeed / 10);
