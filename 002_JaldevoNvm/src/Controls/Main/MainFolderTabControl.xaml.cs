@@ -649,9 +649,9 @@ namespace Jaldevo.Nvm.Controls.Main
         {
             // Only clicks that land inside a cell editor count; clicks on headers, indents or
             // empty space are ignored.
-            if (FindCellEditor(e.OriginalSource as DependencyObject) is LightweightCellEditor gridCellContentControl)
+            if (FindCellEditor(e.OriginalSource as DependencyObject) is LightweightCellEditor cellEditor)
             {
-                var rowHandle = gridCellContentControl.RowData.RowHandle.Value;
+                var rowHandle = cellEditor.RowData.RowHandle.Value;
 
                 if (e.ChangedButton == MouseButton.Right)
                 {
