@@ -79,8 +79,6 @@ namespace Jaldevo.Nvm
         /// <summary>The window that holds the element, or null.</summary>
         public static Window GetWindow(this DependencyObject element) => element == null ? null : Window.GetWindow(element);
 
-        public static Color ColorStructure(this KnownColor knownColor) => Color.FromKnownColor(knownColor);
-
         /// <summary>Runs the action; an exception is written to the trace instead of being thrown.</summary>
         public static void SafeInvoke<T>(this Action<T> action, T argument)
         {

@@ -156,7 +156,7 @@ namespace Jaldevo.Nvm.Controls.Main
 			{
 				return;
 			}
-			Color contourColor = (MapControl.IsMapSkinBlack() ? KnownColor.White.ColorStructure() : KnownColor.Black.ColorStructure());
+			Color contourColor = (MapControl.IsMapSkinBlack() ? Color.FromKnownColor(KnownColor.White) : Color.FromKnownColor(KnownColor.Black));
 			this.oceanDepthLayerId = this.webMap.ViewIceDataMapObjects(LocalizedText.OceanDepthData, contourColor, null, 3);
 		}
 
