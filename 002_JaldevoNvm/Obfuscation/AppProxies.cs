@@ -35,6 +35,9 @@ internal static partial class RegistryValueReader
 {
 	/// <summary>A yes/no value of the key; null when it is missing or no yes/no.</summary>
 	public static bool? ReadBool(RegistryKey key, string name) => bool.TryParse(Convert.ToString(key?.GetValue(name), CultureInfo.InvariantCulture), out bool value) ? value : (bool?)null;
+
+	/// <summary>A number value of the key (read with the invariant culture); null when it is missing or no number.</summary>
+	public static double? ReadDouble(RegistryKey key, string name) => double.TryParse(Convert.ToString(key.GetValue(name), CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : (double?)null;
 }
 
 // --- library ---
@@ -77,12 +80,6 @@ internal static partial class ProcessKiller
 }
 
 // --- options ---
-internal static partial class RegistryValueReader
-{
-	/// <summary>A number value of the key (read with the invariant culture); null when it is missing or no number.</summary>
-	public static double? ReadDouble(RegistryKey key, string name) => double.TryParse(Convert.ToString(key.GetValue(name), CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double value) ? value : (double?)null;
-}
-
 internal static partial class ByteArrays
 {
 	/// <summary>data when it holds any byte, else fallback.</summary>
