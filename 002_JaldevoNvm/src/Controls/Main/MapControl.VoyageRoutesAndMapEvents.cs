@@ -167,8 +167,6 @@ namespace Jaldevo.Nvm.Controls.Main
         #region Anchor
 
         private Window anchorWindow;
-        private EventHandler anchorContentRenderedHandler;
-        private SizeChangedEventHandler anchorSizeChangedHandler;
 
         private Point GetVisualPoint(double relativeX, double relativeY)
         {
@@ -190,34 +188,36 @@ namespace Jaldevo.Nvm.Controls.Main
 
             if (anchorWindow != null)
             {
-                anchorWindow.ContentRendered -= anchorContentRenderedHandler;
+                anchorWindow.ContentRendered -= AnchorWindow_ContentRendered;
             }
-            this.SizeChanged -= anchorSizeChangedHandler;
+            this.SizeChanged -= Anchor_SizeChanged;
             anchorWindow = window;
 
-            anchorContentRenderedHandler = delegate
-            {
-                UpdateAnchors();
-            };
-            window.ContentRendered += anchorContentRenderedHandler;
-            anchorSizeChangedHandler = delegate (object sender2, SizeChangedEventArgs e2)
-            {
-                UpdateAnchors();
+            window.ContentRendered += AnchorWindow_ContentRendered;
+            this.SizeChanged += Anchor_SizeChanged;
+        }
 
-                var newSize = e2.NewSize;
+        private void AnchorWindow_ContentRendered(object sender, EventArgs e)
+        {
+            UpdateAnchors();
+        }
 
-                // Small jitter is ignored. For example, a width change from 800 to 805 is skipped,
-                // while 800 to 811 triggers the snapshot update.
-                if (Math.Abs(newSize.Width - mapSize.Width) > 10 ||
-                    Math.Abs(newSize.Height - mapSize.Height) > 10)
+        private void Anchor_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            UpdateAnchors();
+
+            var newSize = e.NewSize;
+
+            // Small jitter is ignored. For example, a width change from 800 to 805 is skipped,
+            // while 800 to 811 triggers the snapshot update.
+            if (Math.Abs(newSize.Width - mapSize.Width) > 10 ||
+                Math.Abs(newSize.Height - mapSize.Height) > 10)
+            {
+                if (ViewModel.Snapshot.IsSnapshotSize)
                 {
-                    if (ViewModel.Snapshot.IsSnapshotSize)
-                    {
-                        ViewModel.SnapshotSizeChanged();
-                    }
+                    ViewModel.SnapshotSizeChanged();
                 }
-            };
-            this.SizeChanged += anchorSizeChangedHandler;
+            }
         }
 
         #endregion
