@@ -36,10 +36,6 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
         /// </summary>
         private readonly System.Windows.Media.Brush blockedBrush = (System.Windows.Media.Brush)new BrushConverter().ConvertFromString("#FFB09FCC");
 
-        // Items source and handlers currently hooked by GPortSection_ItemsSourceChanged.
-        private ObservableCollection<PortRotation> hookedItemsSource;
-        private NotifyCollectionChangedEventHandler hookedCollectionChangedHandler;
-        private PropertyChangedEventHandler hookedPropertyChangedHandler;
 
         // Model을 반환하는 프로퍼티.
         private VoyageManagerVM ViewModel => (VoyageManagerVM)DataContext;
@@ -757,68 +753,62 @@ namespace Jaldevo.Nvm.Controls.VoyageManager
 
         private void GPortSection_ItemsSourceChanged(object sender, ItemsSourceChangedEventArgs e)
         {
-            void OnPortPropertyChanged(object s, PropertyChangedEventArgs args)
-            {
-                // Only port or status changes can move the last arrived or departed row, so other
-                // properties do not redraw the line.
-                if (args.PropertyName == "PortItem" || args.PropertyName == "Status")
-                {
-                    DrawStepStatusLine();
-                }
-            }
-
-            void OnItemsSourceCollectionChanged(object s, NotifyCollectionChangedEventArgs args)
-            {
-                DrawStepStatusLine();
-
-                // Rehooks every item after any collection change so rows added since the last
-                // change also report PortItem and Status changes.
-                if (e.NewItemsSource is ObservableCollection<PortRotation> items)
-                {
-                    foreach (var item in items)
-                    {
-                        item.PropertyChanged -= OnPortPropertyChanged;
-                        item.PropertyChanged += OnPortPropertyChanged;
-                    }
-                }
-
-                // RefreshData is skipped while a port is being edited.
-                if (IsPortEditing == false)
-                {
-                    gPortSection.RefreshData();
-                }
-            }
-
             DrawStepStatusLine();
 
-            if (hookedItemsSource != null)
+            if (e.OldItemsSource is ObservableCollection<PortRotation> oldItemsSource)
             {
-                hookedItemsSource.CollectionChanged -= hookedCollectionChangedHandler;
+                oldItemsSource.CollectionChanged -= OnItemsSourceCollectionChanged;
 
-                foreach (var item in hookedItemsSource)
+                foreach (var item in oldItemsSource)
                 {
-                    item.PropertyChanged -= hookedPropertyChangedHandler;
+                    item.PropertyChanged -= OnPortPropertyChanged;
                 }
-
-                hookedItemsSource = null;
             }
 
             if (!(e.NewItemsSource is ObservableCollection<PortRotation> itemsSource))
                 return;
 
-            // These handlers capture this call's arguments, so each ItemsSourceChanged creates
-            // new delegate instances; they are stored so the next change can remove them.
-            hookedItemsSource = itemsSource;
-            hookedCollectionChangedHandler = OnItemsSourceCollectionChanged;
-            hookedPropertyChangedHandler = OnPortPropertyChanged;
-
-            itemsSource.CollectionChanged -= hookedCollectionChangedHandler;
-            itemsSource.CollectionChanged += hookedCollectionChangedHandler;
+            // Removing before adding keeps each handler attached once if the same collection is
+            // set again.
+            itemsSource.CollectionChanged -= OnItemsSourceCollectionChanged;
+            itemsSource.CollectionChanged += OnItemsSourceCollectionChanged;
 
             foreach (var item in itemsSource)
             {
-                item.PropertyChanged -= hookedPropertyChangedHandler;
-                item.PropertyChanged += hookedPropertyChangedHandler;
+                item.PropertyChanged -= OnPortPropertyChanged;
+                item.PropertyChanged += OnPortPropertyChanged;
+            }
+        }
+
+        private void OnPortPropertyChanged(object s, PropertyChangedEventArgs args)
+        {
+            // Only port or status changes can move the last arrived or departed row, so other
+            // properties do not redraw the line.
+            if (args.PropertyName == "PortItem" || args.PropertyName == "Status")
+            {
+                DrawStepStatusLine();
+            }
+        }
+
+        private void OnItemsSourceCollectionChanged(object s, NotifyCollectionChangedEventArgs args)
+        {
+            DrawStepStatusLine();
+
+            // Rehooks every item after any collection change so rows added since the last
+            // change also report PortItem and Status changes.
+            if (s is ObservableCollection<PortRotation> items)
+            {
+                foreach (var item in items)
+                {
+                    item.PropertyChanged -= OnPortPropertyChanged;
+                    item.PropertyChanged += OnPortPropertyChanged;
+                }
+            }
+
+            // RefreshData is skipped while a port is being edited.
+            if (IsPortEditing == false)
+            {
+                gPortSection.RefreshData();
             }
         }
 
