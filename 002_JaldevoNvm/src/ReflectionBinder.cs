@@ -37,7 +37,7 @@ using System.Globalization;
             for (Int32 i = 0; i < match.Length; i++)
             {
                 field = match[i];
-                if (field.GetType().Equals(value.GetType()))
+                if (field.FieldType.Equals(value.GetType()))
                 {
                     break;
                 }
@@ -58,6 +58,18 @@ using System.Globalization;
                 if (this.isGeneric != method.IsGenericMethodDefinition)
                 {
                     continue;
+                }
+
+                if (this.isGeneric)
+                {
+                    try
+                    {
+                        method = ((MethodInfo)method).MakeGenericMethod(this.genericArguments);
+                    }
+                    catch (Exception)
+                    {
+                        continue;
+                    }
                 }
 
                 ParameterInfo[] parameters = method.GetParameters();
@@ -143,7 +155,7 @@ using System.Globalization;
             for (Int32 i = 0; i < match.Length; i++)
             {
                 PropertyInfo property = match[i];
-                if (!property.GetType().Equals(returnType))
+                if (!property.PropertyType.Equals(returnType))
                 {
                     continue;
                 }
@@ -166,7 +178,8 @@ using System.Globalization;
 
             for (Int32 i = 0; i < parameters.Length; i++)
             {
-                if (!parameters[i].ParameterType.Equals(args[i].GetType()))
+                Type type = parameters[i].ParameterType;
+                if (args[i] == null ? type.IsValueType && Nullable.GetUnderlyingType(type) == null : !type.Equals(args[i].GetType()))
                 {
                     return false;
                 }
