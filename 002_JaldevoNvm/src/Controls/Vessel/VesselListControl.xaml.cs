@@ -289,6 +289,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void HandleOpenEvent()
         {
+            if (CheckItemSelected() is false) return;
             OpenVessel(SelectedVesselId);
         }
 
@@ -356,6 +357,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
             // properties read the grid live and deleting changes what is selected.
             var selectedVesselIds = SelectedVesselIds.ToList();
             var linkedVessels = SelectedLinkedVesselIds.ToList();
+            var linkedCreatorNames = SelectedLinkedCreatorNames.ToList();
             var selectedVessels = SelectedVessel.ToList();
 
             if (selectedVesselIds.Count > 0 && MessageBoxUtility.ShowQuestion(this, ""))
@@ -385,7 +387,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
                 }
             }
 
-            if (linkedVessels.Count > 0 && MessageBoxUtility.ShowQuestion(this, Texts.WarningCanNotRemoveShared_, string.Join("", SelectedLinkedCreatorNames)))
+            if (linkedVessels.Count > 0 && MessageBoxUtility.ShowQuestion(this, Texts.WarningCanNotRemoveShared_, string.Join("", linkedCreatorNames)))
             {
                 CloseVessels(linkedVessels);
                 viewModel.Delete(linkedVessels);
@@ -461,8 +463,11 @@ namespace Jaldevo.Nvm.Controls.Vessel
 
         private void HandleMoveEvent()
         {
-            var vesselIds = SelectedVesselIds;
-            var linkedVesselIds = SelectedLinkedVesselIds;
+            // The selection is copied first, because moving reloads the list and changes what is
+            // selected.
+            var vesselIds = SelectedVesselIds.ToList();
+            var linkedVesselIds = SelectedLinkedVesselIds.ToList();
+            var linkedCreatorNames = SelectedLinkedCreatorNames.ToList();
 
             // All selected vessels are moved first. Linked ones are then offered for removal and
             // closed if the user agrees.
@@ -471,7 +476,7 @@ namespace Jaldevo.Nvm.Controls.Vessel
                 viewModel.MoveVessel(vesselIds);
             }
 
-            if (linkedVesselIds.Count() > 0 && MessageBoxUtility.ShowQuestion(this, "", string.Join("", SelectedLinkedCreatorNames)))
+            if (linkedVesselIds.Count() > 0 && MessageBoxUtility.ShowQuestion(this, "", string.Join("", linkedCreatorNames)))
             {
                 CloseVessels(linkedVesselIds);
                 viewModel.Delete(linkedVesselIds);
