@@ -1527,7 +1527,7 @@ namespace Jaldevo.Nvm.Windows
             {
                 if (Convert.ToBoolean(reg.GetValue("ShowUpdaterConfirm", true)) == false)
                 {
-                    return false;
+                    return Convert.ToBoolean(reg.GetValue("UpdaterConfirmAnswer", false));
                 }
 
                 MessageDialog dialog = new MessageDialog();
@@ -1550,6 +1550,7 @@ namespace Jaldevo.Nvm.Windows
                 if (dialog.IsChecked)
                 {
                     reg.SetValue("ShowUpdaterConfirm", false);
+                    reg.SetValue("UpdaterConfirmAnswer", isYes);
                 }
 
                 return isYes;
