@@ -319,7 +319,12 @@ namespace Jaldevo.Nvm.Dialogs.Vessel
             }
         }
 
-        private void BtnSendEmail_Click(object sender, RoutedEventArgs e) => SendMail(new VesselDetailReport(Item), null, null, ExportFormat.Pdf, true);
+        private void BtnSendEmail_Click(object sender, RoutedEventArgs e)
+        {
+            // As for print, the gear grid is written into Item first.
+            SetGearDesc();
+            SendMail(new VesselDetailReport(Item), null, null, ExportFormat.Pdf, true);
+        }
 
         private void ComboBoxEdit_EditorActivated(object sender, RoutedEventArgs e)
         {
