@@ -327,7 +327,7 @@ namespace Jaldevo.Nvm.Controls.Main
             if (parentWindow != null && parentWindow.IsActive)
                 puForecastTime.SetBinding(Popup.IsOpenProperty, b);
             else
-                puForecastTime.IsOpen = true;
+                puForecastTime.IsOpen = false;
             #endregion
         }
     }
